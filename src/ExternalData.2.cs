@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using GameConfig;
+using static GameConfig;
 using LanguageStringParams;
 using Net;
 using Pvp;
-using TutorialPageManager;
+using static TutorialPageManager;
 
 public partial class ExternalData : SingleObject<ExternalData>
 {

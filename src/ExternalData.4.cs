@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameConfig;
+using static GameConfig;
 using Net;
 
 public partial class ExternalData : SingleObject<ExternalData>

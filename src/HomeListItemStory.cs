@@ -1,5 +1,4 @@
 using UnityEngine;
-using Gsc.Core.Loading;
 
 public class HomeListItemStory : HomeListItem
 {

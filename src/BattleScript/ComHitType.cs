@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameManager;
+using static GameManager;
 using BattleCompute;
 
 namespace BattleScript

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameManager;
+using static GameManager;
 using GameBattle;
 
 namespace DebugTaskManager

@@ -1,7 +1,7 @@
 using UnityEngine;
 using BattleCompute;
-using GameBattle.GameUtility;
-using GameManager;
+using static GameBattle.GameUtility;
+using static GameManager;
 using BattleScript;
 using MIROVIA;
 using AIPattern;

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using GameManager;
+using static GameManager;
 
 namespace Gimmick
 {

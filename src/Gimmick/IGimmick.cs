@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameManager;
+using static GameManager;
 using BattleScript;
 using BattleCompute;
 

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using GameBattle.GameUtility;
+using static GameBattle.GameUtility;
 
 
 namespace RTPvPChamp

@@ -1,4 +1,4 @@
-using GameBattle.GameUtility;
+using static GameBattle.GameUtility;
 using System.Collections.Generic;
 using System.Linq;
 using System;

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using GameBattle;
+
+// The potions of the battle: beaten enemies leave one where they fell; it shows after its wait
+// turns, ranks up with time and is taken by aiming an action at it.
+public class BattleItemManager
+{
+	public enum PotionType
+	{
+		Heal,
+		Chakra,
+		ChangeRange,
+		ResetDebuff,
+	}
+
+	// A potion's data: its kind, starting rank (type 0/1/2), the turns before it shows and
+	// between rank-ups (growth null: it never ranks up).
+	[Serializable]
+	public class ItemStatus
+	{
+		public PotionType potionType;
+		public int type;
+		public EntangledInt turn = new EntangledInt(1);
+		public EntangledInt growth = new EntangledInt(2);
+		public bool initPos = true;
+		public bool wait;
+	}
+
+	// The potions of an interrupted battle.
+	[Serializable]
+	public class MileStone
+	{
+		public BattleItemPotion.MileStone[] potions = new BattleItemPotion.MileStone[0];
+	}
+
+	readonly List<BattleItemTypedPotion> items = new List<BattleItemTypedPotion>();
+	readonly Action<PotionType, GameUtility.ItemLevelType> useCall;
+	readonly Action<PotionType, GameUtility.ItemLevelType, Vector2> getCall;
+	int drops;
+
+	public BattleItemManager(Action<PotionType, GameUtility.ItemLevelType> useCall, Action<PotionType, GameUtility.ItemLevelType, Vector2> getCall)
+	{
+		this.useCall = useCall;
+		this.getCall = getCall;
+	}
+
+	// A beaten enemy leaves a heal and a chakra potion in turn.
+	public void Drop(CharacterUnit unit)
+	{
+		ItemStatus status = new ItemStatus();
+		status.potionType = drops++ % 2 == 0 ? PotionType.Heal : PotionType.Chakra;
+		status.type = unit.isBoss ? 1 : 0;
+		BattleItemTypedPotion potion = new BattleItemTypedPotion(status.potionType);
+		potion.Initialize();
+		potion.SetGrowthStage(3);
+		potion.SetEmitCallback(t => Effect("PotionEmit"));
+		potion.SetMountEffectCallback(t => Effect("PotionMount"));
+		potion.SetLevelCallback(t => Effect("PotionLevelUp"));
+		potion.SetUseCallback(t => Effect("PotionUse"));
+		potion.SetCommitCallback((s, level) => useCall(s.potionType, level));
+		potion.SetResultCallback((s, level, p) => getCall(s.potionType, level, p));
+		potion.SetStatus(status, unit.mapPosition);
+		items.Add(potion);
+	}
+
+	static SpriteEffectController Effect(string name)
+	{
+		GameManager gm = GameManager.instance;
+		return SpriteEffectController.Create(name, gm && gm.container ? gm.container.mapEffectFrontRoot : null);
+	}
+
+	public void TurnUpdate()
+	{
+		foreach (BattleItemTypedPotion item in items)
+		{
+			item.TurnUpdate();
+		}
+	}
+
+	// An action aimed at a shown potion takes it.
+	public void Pick(Vector2 point)
+	{
+		foreach (BattleItemTypedPotion item in items)
+		{
+			if (item.isUseItem() && item.IsHit(point))
+			{
+				item.Use();
+				return;
+			}
+		}
+	}
+
+	public void Update()
+	{
+		for (int i = items.Count - 1; 0 <= i; --i)
+		{
+			BattleItemTypedPotion item = items[i];
+			item.Update();
+			if (item.isDestroy)
+			{
+				item.Destroy();
+				items.RemoveAt(i);
+			}
+		}
+	}
+
+	// Potions stay on their map: a new map clears them.
+	public void Clear()
+	{
+		foreach (BattleItemTypedPotion item in items)
+		{
+			item.Destroy();
+		}
+		items.Clear();
+	}
+}

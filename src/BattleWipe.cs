@@ -1,0 +1,5 @@
+// The wipe that covers the screen between maps.
+public class BattleWipe
+{
+	public bool isWipeOutEnd = true;
+}

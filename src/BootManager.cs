@@ -1,0 +1,56 @@
+using System.Collections;
+using UnityEngine;
+using AssetBundleResource;
+
+/// <summary>
+/// The manager of SceneBoot, the first scene: sets the common managers going, logs in, loads the
+/// master data, then opens the home screen. A restart (LoadScene(SceneBoot)) runs it again.
+/// </summary>
+public class BootManager : MonoBehaviour
+{
+	private IEnumerator Start()
+	{
+		SceneManager sm = SingleObject<SceneManager>.instance;
+		ExternalData ed = SingleObject<ExternalData>.instance;
+		NetworkManager nm = SingleObject<NetworkManager>.instance;
+		CommonManager cm = SingleObject<CommonManager>.instance;
+		SingleObject<UIManager>.instance.InitializePOPUP();
+		SingleObject<AudioManager>.instance.enabled = true;
+		SingleObject<TutorialManager>.instance.enabled = true;
+		SingleObject<WebViewManager>.instance.enabled = true;
+		if (sm.nowScene == null)
+		{
+			sm.nowScene = new TransitParam(SceneList.SceneBoot, TransitMode.Boot_Top);
+			ed.transitParam = sm.nowScene;
+		}
+		SceneManager.isInitialize = true;
+		SceneManager.isInitializeCommon = false;
+
+		bool isLoggedIn = false;
+		bool isFailed = false;
+		cm.ConnectOpen();
+		nm.Login((res) =>
+		{
+			isLoggedIn = true;
+			isFailed = !NetworkManager.IsConflictResponseOk((StatusCode)res.status_code);
+		});
+		while (!isLoggedIn)
+		{
+			yield return null;
+		}
+		if (isFailed)
+		{
+			cm.ConnectClose();
+			yield break;
+		}
+		bool isLoaded = false;
+		yield return StartCoroutine(SingleObject<ABRManager>.instance.LoadMasterDataCoroutine(nm.asset_bundle_list, () => isLoaded = true));
+		while (!isLoaded)
+		{
+			yield return null;
+		}
+		cm.ConnectClose();
+		SceneManager.isInitializeCommon = true;
+		sm.LoadScene(SceneList.SceneHome, TransitMode.Home_Home, false, false, null);
+	}
+}

@@ -1,0 +1,8 @@
+// Where a loading-help entry's text and image stand.
+public enum LoadingHelpPhase
+{
+	Unload,
+	Loading,
+	Wait,
+	Error,
+}

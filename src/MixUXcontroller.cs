@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MixUXcontroller : MonoBehaviour
+{
+	public interface IUXPlayer
+	{
+	}
+}

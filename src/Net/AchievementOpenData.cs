@@ -1,0 +1,14 @@
+// An achievement open in a period (m_achievement_open row).
+using System;
+using System.Collections.Generic;
+
+namespace Net
+{
+	[Serializable]
+	public class AchievementOpenData
+	{
+		public uint achievement_id;
+		public DateTime op_date;
+		public DateTime ed_date;
+	}
+}

@@ -1,0 +1,22 @@
+// A banner of the home, title, gasha and event screens (m_banner row).
+using System;
+using System.Collections.Generic;
+
+namespace Net
+{
+	[Serializable]
+	public class BannerData
+	{
+		public uint banner_id;
+		public int banner_division;
+		public string banner_img_url;
+		public string popup;
+		public string url;
+		public uint crc;
+		public uint sort_no;
+		public uint scene;
+		public uint gasha_id;
+		public DateTime op_date;
+		public DateTime ed_date;
+	}
+}

@@ -1,0 +1,24 @@
+// One present in the present box (u_box row), also used for shop bonuses and rewards.
+using System;
+using System.Collections.Generic;
+
+namespace Net
+{
+	[Serializable]
+	public class BoxData
+	{
+		public ulong box_no;
+		public uint type;
+		public uint id;
+		public uint num;
+		public uint chara_id;
+		public uint g_ticket_id;
+		public uint jewel_limited_id;
+		public int sort_no;
+		public byte pflag;
+		public string message;
+		public string message_detail;
+		public DateTime create_date;
+		public DateTime expire_date;
+	}
+}

@@ -1,0 +1,52 @@
+// One unit the player owns (u_chara row), as the server sends it.
+using System;
+using System.Collections.Generic;
+
+namespace Net
+{
+	[Serializable]
+	public class CharaData
+	{
+		public ulong chara_no;
+		public uint chara_id;
+		public uint chara_level;
+		public uint skill_level;
+		public uint ability_count;
+		public uint exlimit_count;
+		public uint luck;
+		public uint grade;
+		public uint exp;
+		public int plus_a;
+		public int plus_d;
+		public int plus_s;
+		public byte favorite_flag;
+
+		public CharaData()
+		{
+		}
+		
+		public CharaData(CharaData other)
+		{
+			chara_no = other.chara_no;
+			chara_id = other.chara_id;
+			chara_level = other.chara_level;
+			skill_level = other.skill_level;
+			ability_count = other.ability_count;
+			exlimit_count = other.exlimit_count;
+			luck = other.luck;
+			grade = other.grade;
+			exp = other.exp;
+			plus_a = other.plus_a;
+			plus_d = other.plus_d;
+			plus_s = other.plus_s;
+			favorite_flag = other.favorite_flag;
+		}
+		
+		public CharaData(uint chara_id)
+		{
+			this.chara_id = chara_id;
+			chara_level = 1;
+			skill_level = 1;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+// The limited jewels of one kind the player holds (u_jewel_limited row).
+using System;
+using System.Collections.Generic;
+
+namespace Net
+{
+	[Serializable]
+	public class JewelLimitedData
+	{
+		public uint jewel_limited_id;
+		public uint num;
+		public DateTime expire_date;
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace RewardCommon
+{
+	[Serializable]
+	public class Unit
+	{
+	}
+}

@@ -1,0 +1,35 @@
+/// <summary>
+/// The game's scenes; each name is the scene's name in the engine's scene table.
+/// </summary>
+public enum SceneList
+{
+	SceneBoot,
+	SceneTitle,
+	SceneDownLoader,
+	SceneHome,
+	SceneUnitMenu,
+	SceneUnit,
+	SceneUnitDetail,
+	SceneLocation,
+	SceneMission,
+	SceneBattleLoader,
+	SceneBattle,
+	SceneBattleResult,
+	SceneGacha,
+	SceneGachaResult,
+	SceneGashaView,
+	SceneMix,
+	SceneEvolve,
+	SceneShop,
+	SceneNekobaa,
+	SceneFriendMenu,
+	SceneFriend,
+	SceneOtherMenu,
+	SceneAchievements,
+	SceneArena,
+	SceneTower,
+	SceneLeague,
+	SceneLeagueResult,
+	SceneSkillViewer,
+	SceneStoryPlayer,
+}

@@ -1,0 +1,413 @@
+// Stand-in for the game server: gasha draws, the shops (refills, list widening, jewel shops, store packs) and
+// unit growth and sale.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+public static partial class GameApi
+{
+	static void AddShopRoutes()
+	{
+		routes["RareGasha"] = req => RareGasha(req, U(req, "gasha_id"));
+		routes["EventGasha"] = req => RareGasha(req, U(req, "gasha_id"));
+		routes["TutorialGasha"] = req => Draw(Master("m_gasha_rare", U(req, "gasha_id")), Math.Max(1, U(req, "play_count")));
+		routes["StepUpGasha"] = StepUpGasha;
+		routes["FreeGasha"] = FreeGasha;
+		routes["FriendGasha"] = req =>
+		{
+			JObject gasha = Master("m_gasha_friend", U(req, "gasha_id"));
+			uint count = Math.Max(1, U(req, "play_count"));
+			Pay("friend_point", U(gasha, "price", 200) * count);
+			return Draw(gasha, count);
+		};
+		routes["TicketGasha"] = TicketGasha;
+		routes["Stamina"] = req =>
+		{
+			if (U(Status, "stamina") >= U(Status, "stamina_max"))
+			{
+				throw new Refusal(FullStamina);
+			}
+			PayStone(Rule("stamina_price", 1));
+			Status["stamina"] = U(Status, "stamina_max");
+			return With("u_status");
+		};
+		routes["ShopCharaList"] = req => Widen(req, "chara_max", Rule("chara_max_step", 5), Rule("chara_max_limit", 400));
+		routes["ShopFriendList"] = req => Widen(req, "friend_max", Rule("friend_max_step", 5), Rule("friend_max_limit", 100));
+		routes["JewelShopList"] = req => new JObject { ["m_jewel_shop"] = shop["m_jewel_shop"] == null ? new JObject() : shop["m_jewel_shop"].DeepClone() };
+		routes["JewelShopLimitedList"] = req => new JObject { ["m_jewel_shop_limited"] = shop["m_jewel_shop_limited"] == null ? new JObject() : shop["m_jewel_shop_limited"].DeepClone() };
+		routes["JewelShop"] = req => JewelShop((JObject)(shop["m_jewel_shop"] ?? new JObject())[U(req, "jewel_shop_id").ToString()], U(req, "jewel_shop_id"), U(req, "count"));
+		routes["JewelShopLimited"] = req => JewelShop((JObject)(shop["m_jewel_shop_limited"] ?? new JObject())[U(req, "jewel_shop_limited_id").ToString()], U(req, "jewel_shop_limited_id"), U(req, "count"));
+		routes["Productcheck"] = req => new JObject();
+		routes["AndroidCheck"] = AndroidCheck;
+		routes["AndroidVerify"] = AndroidVerify;
+		routes["CharaGrowth"] = CharaGrowth;
+		routes["Sale"] = Sale;
+	}
+
+	static JObject Master(string table, uint id)
+	{
+		JToken t = startUp[table];
+		JObject row = t == null ? null : t[id.ToString()] as JObject;
+		if (row == null || !IsOpen(row))
+		{
+			throw new Refusal(Conflict);
+		}
+		return row;
+	}
+
+	static bool IsOpen(JToken row)
+	{
+		return D(row, "op_date", DateTime.MinValue) <= Now && Now < D(row, "ed_date", DateTime.MaxValue);
+	}
+
+	// Draws count units from the gasha's pool (chara_ids, the raised tokkou_chara_ids twice as likely).
+	static JObject Draw(JObject gasha, uint count)
+	{
+		var pool = Ids(gasha["chara_ids"]).ToList();
+		pool.AddRange(Ids(gasha["tokkou_chara_ids"]));
+		if (pool.Count == 0)
+		{
+			throw new Refusal(Conflict);
+		}
+		if (Table("u_chara").Count + count > U(Status, "chara_max", 100))
+		{
+			throw new Refusal(Conflict);
+		}
+		var drawn = new List<uint>();
+		for (int i = 0; i < count; i++)
+		{
+			drawn.Add(pool[random.Next(pool.Count)]);
+		}
+		return GrantCharas(drawn, With("u_status"));
+	}
+
+	// A rare gasha costs its price a draw; the first first_free_count plays are free. Counters by day and in all
+	// are kept.
+	static JObject RareGasha(JObject req, uint gashaId)
+	{
+		JObject gasha = Master("m_gasha_rare", gashaId);
+		uint count = Math.Max(1, U(req, "play_count"));
+		JObject counters = Table("u_gasha_rare_counter_each");
+		JObject counter = counters[gashaId.ToString()] as JObject ?? new JObject { ["gasha_rare_id"] = gashaId, ["counter_daily"] = 0, ["counter_all"] = 0 };
+		if (D(counter, "up_date", DateTime.MinValue).Date != Now.Date)
+		{
+			counter["counter_daily"] = 0;
+		}
+		uint limit = U(gasha, "counter_daily_limit");
+		if (limit > 0 && U(counter, "counter_daily") + count > limit)
+		{
+			throw new Refusal(Conflict);
+		}
+		bool free = U(gasha, "first_free_flag") != 0 && U(counter, "counter_all") < U(gasha, "first_free_count");
+		if (!free)
+		{
+			PayStone(U(gasha, "price", 5) * count);
+		}
+		JObject answer = Draw(gasha, count);
+		counter["counter_daily"] = U(counter, "counter_daily") + 1;
+		counter["counter_all"] = U(counter, "counter_all") + 1;
+		counter["up_date"] = Time(Now);
+		counters[gashaId.ToString()] = counter;
+		answer["u_gasha_rare_counter_each"] = counters.DeepClone();
+		answer["u_status"] = Status.DeepClone();
+		return answer;
+	}
+
+	// Each step of a step-up gasha has its own price; after the last step it starts again.
+	static JObject StepUpGasha(JObject req)
+	{
+		uint stepupId = U(req, "gasha_stepup_id");
+		JObject step = Master("m_gasha_stepup", stepupId);
+		JObject steps = Table("u_gasha_stepup");
+		JObject user = steps[stepupId.ToString()] as JObject ?? new JObject { ["gasha_stepup_id"] = stepupId, ["stepup_count"] = 0 };
+		var prices = Ids(step["step_prices"]).ToList();
+		int at = prices.Count == 0 ? 0 : (int)(U(user, "stepup_count") % prices.Count);
+		PayStone(prices.Count == 0 ? U(req, "used") : prices[at]);
+		JObject answer = Draw(Master("m_gasha_rare", U(step, "gasha_rare_id")), Math.Max(1, U(req, "play_count")));
+		user["stepup_count"] = U(user, "stepup_count") + 1;
+		steps[stepupId.ToString()] = user;
+		answer["u_gasha_stepup"] = steps.DeepClone();
+		return answer;
+	}
+
+	// A daily free gasha: counter_limit free draws a day.
+	static JObject FreeGasha(JObject req)
+	{
+		uint freeId = U(req, "gasha_free_id");
+		JObject data = Master("m_gasha_free_data", freeId);
+		JObject table = Table("u_gasha_free");
+		JObject user = table[freeId.ToString()] as JObject ?? new JObject { ["gasha_free_id"] = freeId, ["counter"] = 0 };
+		if (D(user, "up_date", Now).Date != Now.Date)
+		{
+			user["counter"] = 0;
+		}
+		if (U(user, "counter") >= Math.Max(1, U(data, "counter_limit")))
+		{
+			throw new Refusal(Conflict);
+		}
+		JObject answer = Draw(Master("m_gasha_rare", U(data, "base_gasha_rare_id")), 1);
+		user["counter"] = U(user, "counter") + 1;
+		user["up_date"] = Time(Now);
+		table[freeId.ToString()] = user;
+		answer["u_gasha_free"] = table.DeepClone();
+		return answer;
+	}
+
+	static JObject TicketGasha(JObject req)
+	{
+		JObject gasha = Master("m_gasha_g_ticket", U(req, "gasha_id"));
+		uint ticketId = U(req, "g_ticket_id", U(gasha, "g_ticket_id"));
+		JObject tickets = Table("u_g_ticket");
+		JObject own = tickets[ticketId.ToString()] as JObject;
+		uint used = Math.Max(1, U(req, "used"));
+		if (own == null || U(own, "g_ticket_num") < used)
+		{
+			throw new Refusal(ShortageStone);
+		}
+		own["g_ticket_num"] = U(own, "g_ticket_num") - used;
+		JObject answer = Draw(gasha, 1);
+		answer["u_g_ticket"] = tickets.DeepClone();
+		return answer;
+	}
+
+	// Widens the unit (or friend) list by count steps, a jewel each.
+	static JObject Widen(JObject req, string field, uint step, uint limit)
+	{
+		uint count = Math.Max(1, U(req, "count"));
+		if (U(Status, field) + step * count > limit)
+		{
+			throw new Refusal(Conflict);
+		}
+		PayStone(Rule("widen_price", 1) * count);
+		Status[field] = U(Status, field) + step * count;
+		return With("u_status");
+	}
+
+	// Pays the product's consume package count times and grants its get package (jewels, coin, units,
+	// tickets, limited jewels).
+	static JObject JewelShop(JObject product, uint id, uint count)
+	{
+		if (product == null || !IsOpen(product))
+		{
+			throw new Refusal(ClosedJewelShopItem);
+		}
+		count = Math.Max(1, count);
+		JObject bought = Table("u_jewel_shop");
+		JObject record = bought[id.ToString()] as JObject ?? new JObject { ["jewel_shop_id"] = id, ["get_count"] = 0 };
+		uint stock = U(product, "get_count");
+		if (stock > 0 && U(record, "get_count") + count > stock)
+		{
+			throw new Refusal(ClosedJewelShopItem);
+		}
+		foreach (JToken item in JArray.Parse((string)product["consume_item_package"] ?? "[]"))
+		{
+			Take(item, count);
+		}
+		var units = new List<uint>();
+		foreach (JToken item in JArray.Parse((string)product["get_item_package"] ?? "[]"))
+		{
+			units.AddRange(Give(item, count));
+		}
+		record["get_count"] = U(record, "get_count") + count;
+		bought[id.ToString()] = record;
+		JObject answer = GrantCharas(units, With("u_status", "u_jewel_limited", "u_g_ticket"));
+		answer["u_jewel_shop"] = bought.DeepClone();
+		return answer;
+	}
+
+	// Item types as the game's ItemStatusType: 1 unit, 2 jewel, 3 coin, 4 friend point, 5 ticket, 6 limited jewel.
+	static void Take(JToken item, uint count)
+	{
+		uint num = U(item, "num") * count;
+		switch (U(item, "type"))
+		{
+		case 2:
+			PayStone(num);
+			break;
+		case 3:
+			Pay("coin", num);
+			break;
+		case 4:
+			Pay("friend_point", num);
+			break;
+		case 6:
+			JObject own = Table("u_jewel_limited")[U(item, "id").ToString()] as JObject;
+			if (own == null || U(own, "num") < num)
+			{
+				throw new Refusal(ShortageStone);
+			}
+			own["num"] = U(own, "num") - num;
+			break;
+		}
+	}
+
+	static IEnumerable<uint> Give(JToken item, uint count)
+	{
+		uint num = Math.Max(1, U(item, "num")) * count;
+		switch (U(item, "type"))
+		{
+		case 1:
+			var ids = Ids(item["chara_id"]).ToList();
+			if (ids.Count == 0 && U(item, "id") != 0)
+			{
+				ids.Add(U(item, "id"));
+			}
+			return Enumerable.Range(0, (int)count).SelectMany(i => ids).ToList();
+		case 2:
+			Status["stone_free"] = U(Status, "stone_free") + num;
+			break;
+		case 3:
+			Status["coin"] = U(Status, "coin") + num;
+			break;
+		case 5:
+			uint ticket = U(item, "g_ticket_id", U(item, "id"));
+			JObject t = Table("u_g_ticket")[ticket.ToString()] as JObject ?? new JObject { ["g_ticket_id"] = ticket, ["g_ticket_num"] = 0 };
+			t["g_ticket_num"] = U(t, "g_ticket_num") + num;
+			Table("u_g_ticket")[ticket.ToString()] = t;
+			break;
+		}
+		return Enumerable.Empty<uint>();
+	}
+
+	static JObject Product(string platformId)
+	{
+		JToken products = startUp["m_product"];
+		return products == null ? null : products.Children<JProperty>().Select(p => (JObject)p.Value).FirstOrDefault(p => (string)p["platform_product_id"] == platformId);
+	}
+
+	static readonly Dictionary<string, string> purchaseTokens = new Dictionary<string, string>();
+
+	// Checks that a pack may be bought (open; the age's monthly limit) and hands out the purchase's token.
+	static JObject AndroidCheck(JObject req)
+	{
+		JObject product = Product((string)req["product_id"]);
+		if (product == null || !IsOpen(product))
+		{
+			throw new Refusal(ClosedJewelShopItem);
+		}
+		uint limitId = U(req, "limit_id");
+		uint monthly = limitId == 1 ? 5000u : limitId == 2 ? 10000u : uint.MaxValue;
+		if (U(account, "purchased_this_month") + U(product, "price") > monthly)
+		{
+			throw new Refusal(ExceedPurchaseLimit);
+		}
+		if (U(Status, "stone_purchase") + U(product, "num") > Rule("stone_limit", 99999))
+		{
+			throw new Refusal(ExceedStoneLimit);
+		}
+		string token = NewHash();
+		purchaseTokens[token] = (string)req["product_id"];
+		return new JObject { ["token"] = token };
+	}
+
+	// Takes the store's receipt: when its token is one this server handed out for that product, grants the jewels.
+	static JObject AndroidVerify(JObject req)
+	{
+		JObject receipt;
+		try
+		{
+			receipt = JObject.Parse((string)req["original_json"] ?? "{}");
+		}
+		catch (Newtonsoft.Json.JsonException)
+		{
+			throw new Refusal(BadRequest);
+		}
+		string token = (string)receipt["developerPayload"], productId = (string)receipt["productId"];
+		string expected;
+		if (token == null || !purchaseTokens.TryGetValue(token, out expected) || expected != productId)
+		{
+			throw new Refusal(BadRequest);
+		}
+		purchaseTokens.Remove(token);
+		JObject product = Product(productId);
+		Status["stone_purchase"] = U(Status, "stone_purchase") + U(product, "num");
+		account["purchased_this_month"] = U(account, "purchased_this_month") + U(product, "price");
+		JObject rookie = Table("u_product_rookie");
+		rookie.Remove(U(product, "product_id").ToString());
+		JObject answer = With("u_status", "u_product_rookie");
+		if (product["bonus"] is JArray)
+		{
+			foreach (JToken present in product["bonus"])
+			{
+				AddPresent(present);
+			}
+		}
+		return answer;
+	}
+
+	static void AddPresent(JToken present)
+	{
+		JObject box = Table("u_box");
+		ulong no = box.Properties().Select(p => (ulong)p.Value["box_no"]).DefaultIfEmpty(0ul).Max() + 1;
+		var copy = (JObject)present.DeepClone();
+		copy["box_no"] = no;
+		copy["create_date"] = Time(Now);
+		box[no.ToString()] = copy;
+	}
+
+	// Feeds material units to a unit: each gives experience by its level; the growth costs coin.
+	static JObject CharaGrowth(JObject req)
+	{
+		JObject charas = Table("u_chara");
+		JObject baseChara = charas[U(req, "chara_no").ToString()] as JObject;
+		var materials = (req["material_chara_nos"] ?? new JArray()).Select(x => x.ToString()).ToList();
+		if (baseChara == null || materials.Any(m => charas[m] == null || m == U(req, "chara_no").ToString()))
+		{
+			throw new Refusal(Conflict);
+		}
+		Pay("coin", U(req, "cost"));
+		uint exp = 0;
+		foreach (string m in materials)
+		{
+			exp += U(charas[m], "chara_level") * 20 + 10;
+			charas.Remove(m);
+		}
+		foreach (var mat in (req["material_charas"] as JObject ?? new JObject()).Properties())
+		{
+			JObject own = Table("u_chara_material")[mat.Name] as JObject;
+			if (own != null)
+			{
+				uint used = Math.Min(U(own, "num"), Math.Max(1, U(mat.Value, "num")));
+				exp += used * 100;
+				own["num"] = U(own, "num") - used;
+			}
+		}
+		baseChara["exp"] = U(baseChara, "exp") + exp;
+		while (U(baseChara, "exp") >= U(baseChara, "chara_level") * 10 && U(baseChara, "chara_level") < 99)
+		{
+			baseChara["exp"] = U(baseChara, "exp") - U(baseChara, "chara_level") * 10;
+			baseChara["chara_level"] = U(baseChara, "chara_level") + 1;
+		}
+		return With("u_status", "u_chara", "u_chara_material");
+	}
+
+	// Sells units (and materials) for coin: 100 a level.
+	static JObject Sale(JObject req)
+	{
+		JObject charas = Table("u_chara");
+		uint coin = 0;
+		foreach (JToken no in req["chara_nos"] ?? new JArray())
+		{
+			JToken chara = charas[no.ToString()];
+			if (chara == null)
+			{
+				throw new Refusal(Conflict);
+			}
+			coin += U(chara, "chara_level") * 100;
+			charas.Remove(no.ToString());
+		}
+		foreach (var mat in (req["material_charas"] as JObject ?? new JObject()).Properties())
+		{
+			JObject own = Table("u_chara_material")[mat.Name] as JObject;
+			if (own != null)
+			{
+				uint sold = Math.Min(U(own, "num"), Math.Max(1, U(mat.Value, "num")));
+				coin += sold * 50;
+				own["num"] = U(own, "num") - sold;
+			}
+		}
+		Status["coin"] = U(Status, "coin") + coin;
+		return With("u_status", "u_chara", "u_chara_material");
+	}
+}

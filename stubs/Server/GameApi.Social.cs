@@ -1,0 +1,258 @@
+// Stand-in for the game server: the arena (PvP), the league (RtPvP2), friends and achievements. The other
+// players come from data/players.json.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+public static partial class GameApi
+{
+	static void AddSocialRoutes()
+	{
+		routes["OpponentList"] = req => new JObject { ["opponent_list"] = new JArray(Others().Take(3).Select(p => Opponent(p))) };
+		routes["TeamPvP"] = req =>
+		{
+			if (req["teams"] is JObject)
+			{
+				account["u_chara_team_pvp"] = req["teams"].DeepClone();
+			}
+			return With("u_chara_team_pvp");
+		};
+		routes["PvPStart"] = PvPStart;
+		routes["Result"] = PvPResult;
+		routes["PvPEnergy"] = req =>
+		{
+			if (U(Status, "pvp_energy") >= U(Status, "pvp_energy_max"))
+			{
+				throw new Refusal(FullStamina);
+			}
+			PayStone(Rule("pvp_energy_price", 1));
+			Status["pvp_energy"] = U(Status, "pvp_energy_max");
+			return With("u_status");
+		};
+		routes["RankingTotal"] = req => Ranking(Others());
+		routes["RankingFriend"] = req => Ranking(Others().Where(IsFriend));
+		routes["RankingAround"] = req => Ranking(Others().OrderBy(p => Math.Abs((long)U(p, "pvp_point") - U(account["u_pvp"], "pvp_point"))).Take(5));
+		routes["RankingLog"] = req => Ranking(Others());
+		routes["RankingSelf"] = req => With("u_pvp");
+		routes["RankingLogList"] = req => new JObject { ["m_pvp"] = rules["m_pvp"] == null ? new JObject() : rules["m_pvp"].DeepClone() };
+
+		routes["RtPvP2Top"] = req => League();
+		routes["RtPvP2Matching"] = req => new JObject();
+		routes["RtPvP2StartHost"] = req => StartMission(req, false);
+		routes["RtPvP2StartGuest"] = req => StartMission(req, false);
+		routes["RtPvP2PracticeStartHost"] = req => StartMission(req, false);
+		routes["RtPvP2PracticeStartGuest"] = req => StartMission(req, false);
+		routes["RtPvP2Result"] = LeagueResult;
+		routes["RtPvP2PracticeResult"] = req =>
+		{
+			missionHash = null;
+			return new JObject();
+		};
+		routes["RtPvP2TRankingTotal"] = req => League(Ranking(Others()));
+		routes["RtPvP2RRankingLog"] = req => League(Ranking(Others()));
+		routes["RtPvPRRankingLog"] = req => League(Ranking(Others()));
+		routes["RtPvP2LogPastDetail"] = req => League();
+
+		routes["FriendList"] = req => new JObject { ["friend_list"] = new JArray(Others().Where(p => IsFriend(p) || IsRequested(p)).Select(Friend)) };
+		routes["SupportList"] = req => new JObject { ["support_list"] = new JArray(Others().Select(Friend)) };
+		routes["Detail"] = req => new JObject { ["friend_list"] = new JArray(Others().Where(p => U(p, "player_id") == U(req, "player_id")).Select(Friend)) };
+		routes["Request"] = FriendRequest;
+		routes["Cancel"] = req =>
+		{
+			var ids = new HashSet<string>((req["player_ids"] ?? new JArray()).Select(x => x.ToString()));
+			foreach (string list in new[] { "requests", "friends" })
+			{
+				account[list] = new JArray((account[list] ?? new JArray()).Where(x => !ids.Contains(x.ToString())));
+			}
+			return new JObject();
+		};
+
+		routes["AchievementList"] = req => With("u_achievement");
+		routes["AchievementGet"] = AchievementGet;
+		routes["LotteryWinConfirm"] = req => new JObject();
+	}
+
+	static IEnumerable<JObject> Others()
+	{
+		return (players["players"] as JArray ?? new JArray()).Cast<JObject>();
+	}
+
+	static bool IsFriend(JObject p)
+	{
+		return (account["friends"] ?? new JArray()).Any(x => (uint)(long)x == U(p, "player_id"));
+	}
+
+	static bool IsRequested(JObject p)
+	{
+		return (account["requests"] ?? new JArray()).Any(x => (uint)(long)x == U(p, "player_id"));
+	}
+
+	// A player as the friend lists show him; friend_status as the game's FriendStatus (1 friend, 2 asked).
+	static JObject Friend(JObject p)
+	{
+		var f = new JObject();
+		foreach (var prop in p.Properties().Where(x => x.Name != "team" && x.Name != "pvp_point"))
+		{
+			f[prop.Name] = prop.Value.DeepClone();
+		}
+		f["friend_status"] = IsFriend(p) ? 1 : IsRequested(p) ? 2 : 0;
+		f["charas"] = p["team"] == null ? new JArray() : p["team"].DeepClone();
+		return f;
+	}
+
+	static JObject Opponent(JObject p)
+	{
+		return new JObject
+		{
+			["player_id"] = p["player_id"], ["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = p["pvp_point"],
+			["ranking"] = Rank(p), ["chara"] = p["team"] == null ? new JArray() : p["team"].DeepClone(),
+		};
+	}
+
+	// The place of a player (or of the player, p null) among all by arena points.
+	static uint Rank(JObject p)
+	{
+		uint points = p == null ? U(account["u_pvp"], "pvp_point") : U(p, "pvp_point");
+		uint above = (uint)Others().Count(o => U(o, "pvp_point") > points);
+		if (p != null && U(account["u_pvp"], "pvp_point") > points)
+		{
+			above++;
+		}
+		return above + 1;
+	}
+
+	// A ranking of the given players and the player himself, keyed by player id.
+	static JObject Ranking(IEnumerable<JObject> others)
+	{
+		var list = new JObject();
+		foreach (JObject p in others)
+		{
+			list[p["player_id"].ToString()] = new JObject
+			{
+				["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = p["pvp_point"], ["ranking"] = Rank(p),
+				["win_count"] = p["win_count"] ?? 0, ["lose_count"] = p["lose_count"] ?? 0, ["rtpvp2_frame_id"] = p["rtpvp2_frame_id"] ?? 0,
+				["u_chara"] = p["team"] == null ? new JArray() : p["team"].DeepClone(),
+			};
+		}
+		JToken pvp = account["u_pvp"];
+		list[Status["player_id"].ToString()] = new JObject
+		{
+			["player_name"] = Status["player_name"], ["player_rank"] = Status["player_rank"], ["pvp_point"] = U(pvp, "pvp_point"), ["ranking"] = Rank(null),
+			["win_count"] = U(pvp, "win_count"), ["lose_count"] = U(pvp, "lose_count"), ["u_chara"] = new JArray(),
+		};
+		return new JObject { ["ranking_list"] = list };
+	}
+
+	// An arena battle costs one arena energy.
+	static JObject PvPStart(JObject req)
+	{
+		if (rules["pvp_open"] != null && !(bool)rules["pvp_open"])
+		{
+			throw new Refusal(ClosedPvp);
+		}
+		if (U(Status, "pvp_energy") < 1)
+		{
+			throw new Refusal(Conflict);
+		}
+		Status["pvp_energy"] = U(Status, "pvp_energy") - 1;
+		if (D(Status, "pvp_energy_recovery_date", DateTime.MinValue) < Now)
+		{
+			Status["pvp_energy_recovery_date"] = Time(Now.AddSeconds(Rule("pvp_energy_seconds", 1800)));
+		}
+		missionHash = NewHash();
+		JObject answer = With("u_status");
+		answer["hash"] = missionHash;
+		answer["enemy_sets"] = new JArray();
+		answer["date"] = Time(Now);
+		return answer;
+	}
+
+	// kind 1: fought to the end (won when it dealt more damage than it took), 2: gave up (lost).
+	static JObject PvPResult(JObject req)
+	{
+		CheckHash(req);
+		missionHash = null;
+		bool won = U(req, "kind") == 1 && (long)req["player_hp"] > (long)req["enemy_hp"];
+		JObject pvp = account["u_pvp"] as JObject ?? new JObject();
+		pvp["pvp_point"] = won ? U(pvp, "pvp_point") + 20 : Math.Max(0, (int)U(pvp, "pvp_point") - 10);
+		pvp[won ? "win_count" : "lose_count"] = U(pvp, won ? "win_count" : "lose_count") + 1;
+		pvp["ranking"] = Rank(null);
+		account["u_pvp"] = pvp;
+		return With("u_pvp", "u_status");
+	}
+
+	static JObject League(JObject answer = null)
+	{
+		answer = answer ?? new JObject();
+		answer["u_rtpvp2"] = account["u_rtpvp2"] == null ? new JObject() : account["u_rtpvp2"].DeepClone();
+		answer["log_past"] = account["rtpvp2_log_past"] == null ? new JObject() : account["rtpvp2_log_past"].DeepClone();
+		return answer;
+	}
+
+	// type 1: won; the league points rise by 30 on a win and fall by 15 on a loss.
+	static JObject LeagueResult(JObject req)
+	{
+		missionHash = null;
+		JObject league = account["u_rtpvp2"] as JObject ?? new JObject();
+		bool won = U(req, "type") == 1 && U(req, "giveup") == 0;
+		league["ranking_pt"] = won ? U(league, "ranking_pt") + 30 : Math.Max(0, (int)U(league, "ranking_pt") - 15);
+		league["title_pt"] = won ? U(league, "title_pt") + 10 : U(league, "title_pt");
+		league[won ? "win_count" : "lose_count"] = U(league, won ? "win_count" : "lose_count") + 1;
+		account["u_rtpvp2"] = league;
+		AddPlayerExp(won ? 20u : 5u);
+		return League(With("u_status"));
+	}
+
+	static JObject FriendRequest(JObject req)
+	{
+		uint id = U(req, "player_id");
+		JObject other = Others().FirstOrDefault(p => U(p, "player_id") == id);
+		if (other == null)
+		{
+			throw new Refusal(Conflict);
+		}
+		if (IsFriend(other))
+		{
+			throw new Refusal(AlreadyFriend);
+		}
+		if (IsRequested(other))
+		{
+			throw new Refusal(AlreadyFriendRequest);
+		}
+		JArray friends = account["friends"] as JArray ?? new JArray();
+		if (friends.Count >= U(Status, "friend_max", 20))
+		{
+			throw new Refusal(FullMyFriendList);
+		}
+		JArray requests = account["requests"] as JArray ?? new JArray();
+		if (requests.Count >= Rule("friend_request_max", 10))
+		{
+			throw new Refusal(FullMyFriendRequestList);
+		}
+		requests.Add(id);
+		account["requests"] = requests;
+		return new JObject();
+	}
+
+	// Takes the rewards of achieved achievements (keys: category -> key -> {achievement_id, daily_date}); each
+	// gives reward_stone jewels as a present.
+	static JObject AchievementGet(JObject req)
+	{
+		JObject table = Table("u_achievement");
+		foreach (JToken key in (req["keys"] as JObject ?? new JObject()).Descendants().OfType<JObject>().Where(o => o["achievement_id"] != null))
+		{
+			string id = U(key, "achievement_id").ToString();
+			JObject row = table[id] as JObject;
+			if (row == null || U(row, "status") == 2)
+			{
+				throw new Refusal(Conflict);
+			}
+			row["status"] = 2;
+			AddPresent(new JObject { ["type"] = 2, ["id"] = 0, ["num"] = Rule("achievement_stone", 5), ["message"] = "achievement " + id });
+		}
+		JObject answer = With("u_achievement");
+		answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };
+		return answer;
+	}
+}

@@ -1,0 +1,321 @@
+// Stand-in for the game server's logic: the player's state (loaded from data/*.json at start, kept for the run)
+// and one handler per request of the game's NetworkManager. Each answer is computed from the request and the
+// state: spending is real, draws use a seeded random, results add drops and experience.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using Newtonsoft.Json.Linq;
+
+public static partial class GameApi
+{
+	// Status codes the game reads (see the game's StatusCode).
+	public const int OK = 200, BadRequest = 400, NotFound = 404, Conflict = 409, ShortageStone = 460, FullStamina = 461,
+		ExceedStoneLimit = 462, ExceedPurchaseLimit = 463, ClosedJewelShopItem = 464, ClosedPvp = 465, AlreadyFriend = 470,
+		AlreadyFriendRequest = 471, FullMyFriendList = 472, FullMyFriendRequestList = 473;
+
+	static string dataDir;
+	static JObject account, startUp, shop, players, rules;
+	static Random random;
+	static string missionHash;
+	static JObject missionDrops;
+
+	// Thrown by a handler to answer a status other than OK.
+	class Refusal : Exception
+	{
+		public readonly int status;
+		public Refusal(int status) { this.status = status; }
+	}
+
+	static readonly Dictionary<string, Func<JObject, JObject>> routes = new Dictionary<string, Func<JObject, JObject>>(StringComparer.OrdinalIgnoreCase);
+
+	public static void Load(string dir)
+	{
+		dataDir = dir;
+		account = Read("account.json");
+		startUp = Read("startup.json");
+		shop = Read("shop.json");
+		players = Read("players.json");
+		rules = Read("rules.json");
+		random = new Random((int?)rules["seed"] ?? 12345);
+		missionHash = null;
+		missionDrops = null;
+		if (routes.Count == 0)
+		{
+			AddMissionRoutes();
+			AddShopRoutes();
+			AddSocialRoutes();
+		}
+	}
+
+	static JObject Read(string name)
+	{
+		string file = Path.Combine(dataDir, name);
+		return File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+	}
+
+	public static JObject Call(string api, JObject request)
+	{
+		Func<JObject, JObject> route;
+		if (!routes.TryGetValue(api, out route))
+		{
+			return new JObject { ["status_code"] = NotFound };
+		}
+		try
+		{
+			RecoverStamina();
+			JObject answer = route(request) ?? new JObject();
+			answer["status_code"] = OK;
+			return answer;
+		}
+		catch (Refusal r)
+		{
+			return new JObject { ["status_code"] = r.status };
+		}
+	}
+
+	#region State helpers
+
+	static JObject Status { get { return (JObject)account["u_status"]; } }
+
+	static DateTime Now { get { return DateTime.Now; } }
+
+	static string Time(DateTime t)
+	{
+		return t.ToString("yyyy-MM-ddTHH:mm:ss");
+	}
+
+	static uint U(JToken t, string key, uint fallback = 0)
+	{
+		JToken v = t == null ? null : t[key];
+		return v == null || v.Type == JTokenType.Null ? fallback : (uint)(long)v;
+	}
+
+	static DateTime D(JToken t, string key, DateTime fallback)
+	{
+		JToken v = t == null ? null : t[key];
+		return v == null || v.Type == JTokenType.Null || (v.Type == JTokenType.String && (string)v == "") ? fallback : (DateTime)v;
+	}
+
+	static JObject Table(string name)
+	{
+		if (!(account[name] is JObject))
+		{
+			account[name] = new JObject();
+		}
+		return (JObject)account[name];
+	}
+
+	// An answer carrying the named tables of the player as they are now.
+	static JObject With(params string[] tables)
+	{
+		var answer = new JObject();
+		foreach (string t in tables)
+		{
+			answer[t] = account[t] == null ? null : account[t].DeepClone();
+		}
+		return answer;
+	}
+
+	static uint Rule(string key, uint fallback)
+	{
+		return U(rules, key, fallback);
+	}
+
+	// Stamina comes back one point per stamina_seconds up to the maximum.
+	static void RecoverStamina()
+	{
+		JObject s = Status;
+		if (s == null)
+		{
+			return;
+		}
+		uint seconds = Rule("stamina_seconds", 180);
+		DateTime since = D(s, "stamina_recovery_date", Now);
+		while (U(s, "stamina") < U(s, "stamina_max") && since.AddSeconds(seconds) <= Now)
+		{
+			s["stamina"] = U(s, "stamina") + 1;
+			since = since.AddSeconds(seconds);
+		}
+		s["stamina_recovery_date"] = Time(U(s, "stamina") >= U(s, "stamina_max") ? Now : since);
+		s["stamina_recovery_time"] = U(s, "stamina") >= U(s, "stamina_max") ? 0 : (uint)Math.Max(0, (since.AddSeconds(seconds) - Now).TotalSeconds);
+	}
+
+	// Jewels are paid from the free ones first.
+	static void PayStone(uint price)
+	{
+		JObject s = Status;
+		uint free = U(s, "stone_free"), paid = U(s, "stone_purchase");
+		if (free + paid < price)
+		{
+			throw new Refusal(ShortageStone);
+		}
+		uint fromFree = Math.Min(free, price);
+		s["stone_free"] = free - fromFree;
+		s["stone_purchase"] = paid - (price - fromFree);
+	}
+
+	static void Pay(string field, uint price)
+	{
+		if (U(Status, field) < price)
+		{
+			throw new Refusal(field == "coin" ? Conflict : ShortageStone);
+		}
+		Status[field] = U(Status, field) - price;
+	}
+
+	static ulong NextCharaNo()
+	{
+		ulong max = 0;
+		foreach (var p in Table("u_chara").Properties())
+		{
+			max = Math.Max(max, (ulong)p.Value["chara_no"]);
+		}
+		return max + 1;
+	}
+
+	// Adds a new unit to the player's list and answers it.
+	static JObject AddChara(uint charaId, uint level = 1, uint luck = 1)
+	{
+		ulong no = NextCharaNo();
+		var chara = new JObject
+		{
+			["chara_no"] = no, ["chara_id"] = charaId, ["chara_level"] = level, ["skill_level"] = 1, ["ability_count"] = 0, ["exlimit_count"] = 0,
+			["luck"] = luck, ["grade"] = 0, ["exp"] = 0, ["plus_a"] = 0, ["plus_d"] = 0, ["plus_s"] = 0, ["favorite_flag"] = 0,
+		};
+		Table("u_chara")[no.ToString()] = chara;
+		return chara;
+	}
+
+	// Grants units and answers what the client shows: drop_event_info (by order) and item_save_info.
+	static JObject GrantCharas(IEnumerable<uint> charaIds, JObject answer)
+	{
+		var info = new JObject();
+		var nos = new JArray();
+		foreach (uint id in charaIds)
+		{
+			JObject chara = AddChara(id);
+			nos.Add(chara["chara_no"]);
+			var e = (JObject)chara.DeepClone();
+			info[info.Count.ToString()] = e;
+		}
+		answer["drop_event_info"] = info;
+		answer["item_save_info"] = new JObject { ["chara_nos"] = nos, ["box_count"] = 0 };
+		answer["u_chara"] = account["u_chara"].DeepClone();
+		return answer;
+	}
+
+	// Adds experience; each rank needs rank * rank_exp more. A rank-up refills stamina.
+	static void AddPlayerExp(uint exp)
+	{
+		JObject s = Status;
+		s["exp"] = U(s, "exp") + exp;
+		uint step = Rule("rank_exp", 100);
+		while (U(s, "exp") >= U(s, "player_rank") * step)
+		{
+			s["exp"] = U(s, "exp") - U(s, "player_rank") * step;
+			s["player_rank"] = U(s, "player_rank") + 1;
+			s["stamina_max"] = U(s, "stamina_max") + 1;
+			s["stamina"] = Math.Max(U(s, "stamina"), U(s, "stamina_max"));
+		}
+	}
+
+	static string NewHash()
+	{
+		byte[] b = new byte[16];
+		random.NextBytes(b);
+		return BitConverter.ToString(b).Replace("-", "").ToLowerInvariant();
+	}
+
+	static void CheckHash(JObject req)
+	{
+		if (missionHash == null || (string)req["hash"] != missionHash)
+		{
+			throw new Refusal(Conflict);
+		}
+	}
+
+	static IEnumerable<uint> Ids(JToken t)
+	{
+		return t == null || t.Type != JTokenType.Array ? Enumerable.Empty<uint>() : t.Select(x => (uint)(long)x);
+	}
+
+	#endregion
+
+	#region Log-in
+
+	// The asset bundle list: every file under data/dl, with its path, name, hash, CRC and size.
+	static JArray AssetBundleList()
+	{
+		var list = new JArray();
+		string root = Path.Combine(dataDir, "dl");
+		if (!Directory.Exists(root))
+		{
+			return list;
+		}
+		foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
+		{
+			byte[] bytes = File.ReadAllBytes(file);
+			string hash;
+			using (MD5 md5 = MD5.Create())
+			{
+				hash = BitConverter.ToString(md5.ComputeHash(bytes)).Replace("-", "").ToLowerInvariant();
+			}
+			list.Add(new JObject
+			{
+				["asset_path"] = Path.GetRelativePath(root, file).Replace('\\', '/'),
+				["asset_name"] = Path.GetFileNameWithoutExtension(file),
+				["hash"] = hash,
+				["version"] = 1,
+				["crc"] = Crc32(bytes),
+				["utc"] = new DateTimeOffset(File.GetLastWriteTimeUtc(file)).ToUnixTimeSeconds(),
+				["size"] = bytes.LongLength,
+			});
+		}
+		return list;
+	}
+
+	static uint Crc32(byte[] bytes)
+	{
+		uint crc = 0xFFFFFFFF;
+		foreach (byte b in bytes)
+		{
+			crc ^= b;
+			for (int k = 0; k < 8; k++)
+			{
+				crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+			}
+		}
+		return ~crc;
+	}
+
+	static JObject Login(JObject req)
+	{
+		JObject answer = new JObject();
+		foreach (var p in account.Properties().Where(p => p.Name.StartsWith("u_") || p.Name == "tutorial_end_date"))
+		{
+			answer[p.Name] = p.Value.DeepClone();
+		}
+		var start = (JObject)startUp.DeepClone();
+		// Image addresses in the tables are relative to this server.
+		foreach (JObject row in new[] { "m_banner", "m_background" }.Where(t => start[t] is JObject).SelectMany(t => ((JObject)start[t]).Properties().Select(p => p.Value as JObject)))
+		{
+			foreach (string key in new[] { "banner_img_url", "background_img_url" })
+			{
+				string url = (string)row[key];
+				if (!string.IsNullOrEmpty(url) && !url.StartsWith("http"))
+				{
+					row[key] = "http://127.0.0.1:" + GameServer.port + "/" + url;
+				}
+			}
+		}
+		answer["start_up"] = start;
+		answer["asset_bundle_list"] = AssetBundleList();
+		answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };
+		answer["rookie_product_release"] = account["tutorial_end_date"] != null;
+		return answer;
+	}
+
+	#endregion
+}
