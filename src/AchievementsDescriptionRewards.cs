@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-[Serializable]
-public class AchievementsDescriptionRewards
+// The reward icons shown on an achievement description page.
+public class AchievementsDescriptionRewards : MonoBehaviour
 {
 	[Serializable]
 	public class ReceiveRewards
 	{
+		public uint type;
+		public uint id;
+		public uint num;
 	}
 }

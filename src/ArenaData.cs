@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
+// An arena (PvP) season of the master data.
 [Serializable]
 public class ArenaData
 {
+	public int PvPId;
+	public string nameLangId = string.Empty;
+	public uint missionId;
+	public string tipsLangId = string.Empty;
+	public int arenaHp;
 }

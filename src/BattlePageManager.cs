@@ -805,7 +805,7 @@ public class BattlePageManager : ManagerPageBase
 			}
 
 			if (ruleList == null) {
-				ruleList = new DataObjectPoolList<MissionRuleIcon> (dataBattleMenu.ruleRoot.gameObject);
+				ruleList = new DataObjectPoolList<MissionRuleIcon> (dataBattleMenu.ruleRoot.gameObject, 1);
 			}
 
 			SetMissionRule (mpb.ed.GetMissionInfo ((uint)selectMissionData.mission_id));

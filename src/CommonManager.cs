@@ -22,7 +22,7 @@ public class CommonManager : SingleObject<CommonManager>
 		LeaguNotCompleteJoinFinal, LeaguNotOpenFinal, LeagueConnectOut, LeagueFriendBattleDisconnectedFromOpponent, LeagueFriendBattleOpponentLeftFromRoom,
 		LeagueFriendBattleResultOpponentLeftFromRoom, LeagueNonperiodic, LeagueRefresh, LeagueWaitFinishPrelim, ShopCampaignUpdate, ShopCharaListApply,
 		ShopCharaListLimit, ShopFriendListApply, ShopFriendListLimit, ShopPurchaseCancel, ShopPurchaseError, ShopPurchaseSuccess, CloseRookieProduct,
-		ClosedJewelShopItem,
+		ClosedJewelShopItem, NekobaaBuySuccess, NekobaaCloseItem,
 	}
 
 	public enum CommonDialogType
@@ -44,6 +44,7 @@ public class CommonManager : SingleObject<CommonManager>
 	public enum TeamConnectSkillDetailType
 	{
 		Team,
+		TeamFront,
 		TeamAll,
 	}
 
@@ -70,7 +71,6 @@ public class CommonManager : SingleObject<CommonManager>
 	public bool isConnectOpen;
 	public bool isTransitMaskCollider;
 	public bool isOpenMultiStampMenu;
-	public bool isOpenNetworkErrorDialog;
 	private int connectCount;
 
 	// Language keys of the confirm dialogs whose text the language table names; the others use
@@ -105,13 +105,33 @@ public class CommonManager : SingleObject<CommonManager>
 		{ ConfirmDialogType.ShopPurchaseError, new[] { LC.ShopPurchaseErrorTitle, LC.ShopPurchaseErrorMessage } },
 		{ ConfirmDialogType.ShopPurchaseCancel, new[] { LC.ShopPurchaseCancelTitle, LC.ShopPurchaseCancelMessage } },
 		{ ConfirmDialogType.ShopPurchaseSuccess, new[] { LC.ShopPurchaseSuccessTitle, LC.ShopPurchaseSuccessMessage } },
+		{ ConfirmDialogType.EndTokkouTerm, new[] { LC.Confirmation, LC.EndTokkouTerm } },
+		{ ConfirmDialogType.NotExistEmissionTokkou, new[] { LC.Confirmation, LC.NotExistEmittionTokkou } },
+		{ ConfirmDialogType.CloseRookieProduct, new[] { LC.CloseRookieProductTitle, LC.CloseRookieProductText } },
+		{ ConfirmDialogType.NekobaaBuySuccess, new[] { LC.Confirmation, LC.NekobaaBuySuccess } },
+		{ ConfirmDialogType.NekobaaCloseItem, new[] { LC.Confirmation, LC.NekobaaCloseItem } },
+	};
+
+	// Yes/no dialogs whose text the language table names.
+	private static readonly Dictionary<CommonDialogType, string[]> commonTexts = new Dictionary<CommonDialogType, string[]>
+	{
+		{ CommonDialogType.StaminaRecoveryConfirm, new[] { LC.Stamina_Recovery, LC.Or_Stamina_Recovery } },
+		{ CommonDialogType.ShopStaminaRecoveryConfirm, new[] { LC.Stamina_Recovery, LC.Shop_Stamina_Recovery } },
+		{ CommonDialogType.PvPRecoveryConfirm, new[] { LC.ArenaAction_ForceRecovery, LC.Or_Arena_ActionForce_Recovery } },
+		{ CommonDialogType.JewelPurchase, new[] { LC.Stone_Shortage, LC.Or_Stone_Purchase } },
+		{ CommonDialogType.CharaExtendConfirm, new[] { LC.Extension_CharacterList, LC.CharaExtendConfirm } },
+		{ CommonDialogType.FriendExtendConfirm, new[] { LC.Extension_Friend, LC.FriendExtendConfirm } },
+		{ CommonDialogType.TitleConfirmationMove, new[] { LC.TitleMoveTitle, LC.TitleMoveMessage } },
+		{ CommonDialogType.LuckOverCharaMixConfirmation, new[] { LC.Confirmation, LC.LuckOverCharaMixConfirmation } },
 	};
 
 	private ExternalData ed { get { return SingleObject<ExternalData>.instance; } }
 
 	private void Awake()
 	{
-		pageManager = CreateChild<CommonPageManager>("CommonPageManager");
+		// The common layer is a prefab (its pages, dialogs, header and footer); it sets pageManager.
+		CommonPageManager prefab = Resources.Load<CommonPageManager>("Prefabs/Common/CommonPageManager");
+		Instantiate(prefab, transform);
 		systemFade = CreateChild<SystemFade>("SystemFade");
 		battleMultiStamp = CreateChild<BattleMultiStamp>("BattleMultiStamp");
 		battleMultiStamp.gameObject.SetActive(false);
@@ -190,12 +210,17 @@ public class CommonManager : SingleObject<CommonManager>
 
 	public bool isOpenCommonDialogOpen
 	{
-		get { return pageManager.pageFrameWindow.isOn; }
+		get { return pageManager.pageFrameWindow.isOn || pageManager.pageConfirmDialogWindow.isOn; }
 	}
 
 	public bool isOpenNetworkErrorDialogOpen
 	{
 		get { return pageManager.pageNetworkError.isOn; }
+	}
+
+	public bool isOpenNetworkErrorDialog
+	{
+		get { return isOpenNetworkErrorDialogOpen; }
 	}
 
 	public void CloseDialog()
@@ -226,7 +251,7 @@ public class CommonManager : SingleObject<CommonManager>
 		{
 			body = string.Format(body, args);
 		}
-		OpenFrame(title, body, Text("ui_other_0053"), null, callback, null);
+		pageManager.pageConfirmDialogWindow.Open(title, body, Text("ui_other_0053"), callback ?? ((close) => close()));
 	}
 
 	/// <summary>
@@ -234,12 +259,17 @@ public class CommonManager : SingleObject<CommonManager>
 	/// </summary>
 	public void OpenCommonDialog(CommonDialogType type, Action<Action> yesCallback, Action<Action> noCallback, params object[] args)
 	{
-		string body = Text("dialog_" + type + "_body");
+		string[] keys;
+		if (!commonTexts.TryGetValue(type, out keys))
+		{
+			keys = new[] { "dialog_" + type + "_title", "dialog_" + type + "_body" };
+		}
+		string body = Text(keys[1]);
 		if (args != null && args.Length > 0)
 		{
 			body = string.Format(body, args);
 		}
-		OpenFrame(Text("dialog_" + type + "_title"), body, Text(LC.Give_Up), Text(LC.Cancel), yesCallback, noCallback);
+		OpenFrame(Text(keys[0]), body, Text(LC.Give_Up), Text(LC.Cancel), yesCallback, noCallback);
 	}
 
 	public void OpenCustumDialog(CommonDialogType type, Action<Action> yesCallback, Action<Action> noCallback, params object[] args)
@@ -303,14 +333,22 @@ public class CommonManager : SingleObject<CommonManager>
 		pageManager.pageFriendDialogWindow.Open(friend, title, body, yesLabel, noLabel, yesCallback, noCallback, isCloseNowPage);
 	}
 
+	/// <summary>
+	/// Choosing how many steps to extend the unit or friend list by: each step adds 5 places for
+	/// one jewel, up to the list's limit. The bodies are formatted with the count, the limit, the
+	/// current size and the size after the extension.
+	/// </summary>
 	public void OpenMultiSelectDialog(MultiSelectDialogType type, Action<int> yesCallback, Action noCallback)
 	{
-		// Each step adds 5 slots for one jewel, up to the list's limit.
 		bool isChara = type == MultiSelectDialogType.ShopCharaListExtend;
-		int room = isChara ? (int)ed.getCharaListLimit - (int)ed.getCharaListMax : (int)ed.nm.startUpData.friend_list_max_cap - (int)ed.getFriendListMax;
-		int max = Mathf.Max(1, Mathf.Min((int)ed.getPlayerJewel, room / 5));
-		pageManager.pageMultiSelectWindow.Open(Text("dialog_" + type + "_title"), Text("dialog_" + type + "_body"), string.Empty,
-			Text(LC.Give_Up), Text(LC.Cancel), yesCallback, noCallback, null, null, max);
+		int limit = isChara ? (int)ed.getCharaListLimit : (int)ed.nm.startUpData.friend_list_max_cap;
+		int current = isChara ? (int)ed.getCharaListMax : (int)ed.getFriendListMax;
+		int max = Mathf.Max(1, Mathf.Min((int)ed.getPlayerJewel, (limit - current) / 5));
+		Func<int, string, string> format = (count, text) => string.Format(text, count, limit, current, current + count * 5);
+		pageManager.pageMultiSelectWindow.Open(Text(isChara ? LC.Extension_CharacterList : LC.Extension_Friend),
+			Text(isChara ? LC.Extension_CharacterListBody1st : LC.Extension_FriendListBody1st),
+			Text(isChara ? LC.Extension_CharacterListBody2st : LC.Extension_FriendListBody2st),
+			Text(LC.Give_Up), Text(LC.Cancel), yesCallback, noCallback, format, format, max);
 	}
 
 	public void OpenCharaListFullDialog(Action delCallback, Action extCallback, Action mixCallback, Action okCallback)
@@ -359,7 +397,7 @@ public class CommonManager : SingleObject<CommonManager>
 
 	public void OpenNewsTokkouCharaStage(ExternalData.TokkouCharaWithStage tokkouChara)
 	{
-		OpenTokkouCharaStage(tokkouChara);
+		pageManager.pageTokkouCharaStage.Open(tokkouChara, true);
 	}
 
 	public void OpenTokkouCharaDetail(ExternalData.TokkouInfoWithDate tokkouInfo, int listNo)

@@ -101,10 +101,6 @@ public partial class ExternalData : SingleObject<ExternalData>
 	{
 	}
 
-	public class SelectUICharaData
-	{
-	}
-
 	public class SubMissionAchievementInfo
 	{
 	}

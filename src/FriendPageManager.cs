@@ -1,7 +1,106 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class FriendPageManager : ManagerPageBase
+/// <summary>
+/// The friend screens (scenes SceneFriendMenu and SceneFriend): the friend menu, the friend,
+/// request, accept and support lists, and the actions of the friend detail window.
+/// </summary>
+public class FriendPageManager : ScenePageManagerBase
 {
+	public Transform rootPageFriendMenuTop;
+	public Transform rootPageFriendTop;
+
+	protected override SceneList sceneName
+	{
+		get { return ed.transitParam != null && ed.transitParam.to == (uint)TransitMode.Friend_Menu_Top ? SceneList.SceneFriendMenu : SceneList.SceneFriend; }
+	}
+
+	protected override TransitMode startMode
+	{
+		get { return scene == SceneList.SceneFriendMenu ? TransitMode.Friend_Menu_Top : TransitMode.Friend_Top; }
+	}
+
+	protected override void AddPages()
+	{
+		pages.AddPage(new ModePage(this, rootPageFriendMenuTop, mode => mode == TransitMode.Friend_Menu_Top));
+		pages.AddPage(new ModePage(this, rootPageFriendTop, mode => mode > TransitMode.Friend_Menu_Top && mode <= TransitMode.Friend_HelperSetting_Location));
+	}
+
+	// Reloads the friend lists from the server, then shows the given list.
+	public void OpenReloadFriendList(TransitMode mode)
+	{
+		nm.FriendList((res) =>
+		{
+			if (NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
+			{
+				TransitPage(mode);
+			}
+		});
+	}
+
+	// ---- the friend detail window (the friend is ed.selectPlayerId) ----
+
+	public void OnClickFriendRequest(Net.FriendData friendData)
+	{
+		SendAndReload(ExternalData.FriendListType.Request, TransitMode.Friend_Top_Request, CommonManager.ConfirmDialogType.FriendRequestApply,
+			callback => nm.Request(friendData.player_id, callback));
+	}
+
+	public void OnClickFriendRequestCancel()
+	{
+		SendAndReload(ExternalData.FriendListType.Request, TransitMode.Friend_Top_Request, CommonManager.ConfirmDialogType.FriendRequestCancel,
+			callback => nm.Cancel(NetOption.CancelTypeBit.Request, new ulong[] { ed.selectPlayerId }, callback));
+	}
+
+	public void OnClickFriendDelete()
+	{
+		SendAndReload(ExternalData.FriendListType.List, TransitMode.Friend_Top, CommonManager.ConfirmDialogType.None,
+			callback => nm.Cancel(NetOption.CancelTypeBit.Friend, new ulong[] { ed.selectPlayerId }, callback));
+	}
+
+	// Accepting a request is requesting back.
+	public void OnClickFriendAcceptOk()
+	{
+		SendAndReload(ExternalData.FriendListType.Accept, TransitMode.Friend_Top_Accept, CommonManager.ConfirmDialogType.None,
+			callback => nm.Request(ed.selectPlayerId, callback));
+	}
+
+	public void OnClickFriendAcceptCancel()
+	{
+		SendAndReload(ExternalData.FriendListType.Accept, TransitMode.Friend_Top_Accept, CommonManager.ConfirmDialogType.None,
+			callback => nm.Cancel(NetOption.CancelTypeBit.Accept, new ulong[] { ed.selectPlayerId }, callback));
+	}
+
+	// Marks or unmarks the friend as a favourite (a favourite cannot be removed).
+	public void OnClickFriendFavorite()
+	{
+		Net.FriendData friend = ed.GetFriendData(ed.selectPlayerId);
+		if (friend != null)
+		{
+			friend.favorite_flag = (byte)(friend.favorite_flag == 0 ? 1 : 0);
+		}
+	}
+
+	// Sends the request; on success shows the notice (if any), then reloads and shows the list.
+	private void SendAndReload(ExternalData.FriendListType listType, TransitMode mode, CommonManager.ConfirmDialogType notice, System.Action<System.Action<Net.CommonData>> send)
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		send((res) =>
+		{
+			if (!NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
+			{
+				return;
+			}
+			ed.friendListType = listType;
+			if (notice == CommonManager.ConfirmDialogType.None)
+			{
+				OpenReloadFriendList(mode);
+				return;
+			}
+			cm.OpenConfirmDialog(notice, (closeDialog) =>
+			{
+				closeDialog();
+				OpenReloadFriendList(mode);
+			});
+		});
+	}
 }

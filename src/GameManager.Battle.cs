@@ -117,6 +117,10 @@ public partial class GameManager : MonoBehaviour
 	public int mapIndex { get { return mapManager != null ? mapManager.mapIndex : 0; } }
 	public GameConfig.BattleMode battleMode { get; private set; }
 	public int getMaxCombo { get { return process != null ? process.maxCombo : 0; } }
+	public int getTurn { get { return process != null ? process.turn : 0; } }
+	public ResultCode resultCode { get { return process != null ? process.resultCode : ResultCode.Init; } }
+	// The give-up was already reported to the server, so leaving sends nothing more.
+	public bool isSendGiveUp { get; set; }
 	public float ScreenHeight { get { return SystemConfig.virtualScreenHeight; } }
 	public float invHeight { get { return 1f / SystemConfig.virtualScreenHeight; } }
 	public float screenRate { get { return (float)Screen.width / Mathf.Max(1, Screen.height); } }
@@ -423,7 +427,7 @@ public partial class GameManager : MonoBehaviour
 		process.Report(result);
 	}
 
-	MapObjSort GetBossMapObjSort(BossBase.Camp camp)
+	public MapObjSort GetBossMapObjSort(BossBase.Camp camp)
 	{
 		return mapManager.GetBossMapObj(camp, container ? container.mapInCharaRoot : cachedGameObject.transform);
 	}
@@ -485,6 +489,12 @@ public partial class GameManager : MonoBehaviour
 	public void ShowCutInLabel(string label)
 	{
 		CreateStatusLabel(label, new Vector2(0f, 200f));
+	}
+
+	// A screen point (y up) seen through the battle camera's follow and zoom.
+	public void SafeFollowConvertToPoint(ref Vector2 point)
+	{
+		SafeFollowConvertToPoint(ref point, false);
 	}
 
 	public void PlayCutIn(CharacterUnit unit)

@@ -43,7 +43,7 @@ public partial class GameManager : MonoBehaviour
 						// Each later check overwrites the earlier result, so the priority is Bind,
 						// then RestrictAttack, then SkillBindPoint, then ExCounter, then
 						// ComboAttack.
-						BattleHelpMessage.MessageType msgType = att.isSingle ? BattleHelpMessage.MessageType.ComboAttack :
+						BattleHelpMessage.MessageType msgType = att.isSingle ? BattleHelpMessage.MessageType.SingleTarget :
 																				 BattleHelpMessage.MessageType.None;
 						if (att.compute.isExCounter())
 						{

@@ -24,15 +24,15 @@ public class GashaTokkouButton : MonoBehaviour
         List<uint> valueList = new List<uint>();
         switch (gashaType)
         {
-            case SelectGashaData.GashaType.Loveca:
-            case SelectGashaData.GashaType.KAZUNOKO:
-            case SelectGashaData.GashaType.Other:
+            case SelectGashaData.GashaType.Rare:
+            case SelectGashaData.GashaType.Event:
+            case SelectGashaData.GashaType.Stepup:
                 if (nm.startUpData.m_gasha_rare.ContainsKey(gashaId.ToString()))
                 {
                     valueList = nm.startUpData.m_gasha_rare[gashaId.ToString()].GetTokkouCharaIds();
                 }
                 break;
-            case SelectGashaData.GashaType.Freejewel:
+            case SelectGashaData.GashaType.DailyFree:
             case SelectGashaData.GashaType.Ticket:
                 break;
         }

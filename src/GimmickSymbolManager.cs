@@ -77,7 +77,7 @@ public class GimmickSymbolManager : LanguageUtil
                         gameObject.layer = base.gameObject.layer;
                         GimmickSymbolLoader gimmickSymbolLoader = gameObject.AddComponent<GimmickSymbolLoader>();
                         gimmickSymbolLoader.Initialize(gimmickData, 20);
-                        gimmickSymbolLoader.LoadIconTexture(gimmickData.imageId);
+                        gimmickSymbolLoader.LoadIconTexture(gimmickData.imageId, () => { });
                         gimmickSymbolLoader.transform.parent = gimmickGrid.transform;
                         gimmickSymbolLoader.transform.localPosition = Vector3.zero;
                         gimmickSymbolLoader.transform.localScale = Vector3.one;
@@ -143,7 +143,7 @@ public class GimmickSymbolManager : LanguageUtil
     private void ShowWindow(Vector3 setPosition, string name, string exp)
     {
         gimmickSymbolPopup.panel.alpha = 1f;
-        gimmickSymbolPopup.Initialize(name, exp, setPosition);
+        gimmickSymbolPopup.Initialize(name, exp, setPosition, 0f, 0f);
     }
 
     private void OnReleaseGimmickSymbol()

@@ -36,7 +36,7 @@ public abstract class InfiniteScrollCommonListBase : InfiniteScrollBase
         try
         {
             // すべてのアイテムをリストから外す(Active切り替えで表示/非表示をしているのでここでしか外す事はない)
-            ResetListItems(isCenter: false);
+            ResetListItems(false);
             // The table scroll is reset to zero before the new data is built, so the first visible
             // index starts from the top.
             table.MovePosition(0f);

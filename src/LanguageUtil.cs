@@ -9,4 +9,5 @@ public class LanguageUtil : MonoBehaviour
 	public CommonManager cm { get { return SingleObject<CommonManager>.instance; } }
 	public SceneManager sm { get { return SingleObject<SceneManager>.instance; } }
 	public UIManager um { get { return SingleObject<UIManager>.instance; } }
+	public ExitGames.Client.MultiplayCode.MultiplayManager mm { get { return SingleObject<ExitGames.Client.MultiplayCode.MultiplayManager>.instance; } }
 }

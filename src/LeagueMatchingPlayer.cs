@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Plays the matched team's intro in order: lead card, then each of up to six unit icons one at a

@@ -58,7 +58,7 @@ public class LeagueMatchingVSPlayer : MonoBehaviour {
 		leagueIcon.SetLeagueIcon(leagueTeam.seasonId, ed.GetLeagueId(leagueTeam.titleId));
 		leagueLabel.text = ed.GetLeagueLeagueText(leagueTeam.titleId);
 		titleLabel.text = ed.GetLeagueTitleText(leagueTeam.titleId);
-		cpuTexture.SetActive(ed.isCpuPlayer(leagueTeam.playerID, true) || ed.IsS10CPU(leagueTeam.playerID));
+		cpuTexture.SetActive(ed.isCpuPlayer(leagueTeam.playerID, true) || ed.isS10CPUPlayer(leagueTeam.playerID));
 
 		NextPhase();
 	}

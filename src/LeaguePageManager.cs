@@ -6,6 +6,8 @@ using UnityEngine;
 
 public partial class LeaguePageManager : ManagerPageBase {
   public partial class PageLeagueChangeTeamPosition : PageBase {
+    public PageLeagueChangeTeamPosition(ManagerPageBase mpb, Transform root) : base(mpb, root) {}
+
     private DataPageLeagueBrigadeTeam dataPageLeagueBrigadeTeam {
       get { return lgpm.dataPageLeagueBrigadeTeam; }
     }

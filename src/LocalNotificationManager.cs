@@ -1,7 +1,50 @@
-using System;
 using System.Collections.Generic;
+using LocalNotificationDefine;
 using UnityEngine;
 
+/// <summary>
+/// Keeps the device's local notifications, one per category: registering a category replaces
+/// its pending notification. Once the player's data is loaded it runs the reminder updaters
+/// (PvP energy full, beginner shop offer) once a second.
+/// </summary>
 public class LocalNotificationManager : SingleObject<LocalNotificationManager>
 {
+	// The pending notifications by category (what the device would show, and when).
+	public Dictionary<NotificationCategory, NotificationParams> notifications = new Dictionary<NotificationCategory, NotificationParams>();
+
+	private List<BaseLocalNotificationUpdater> updaters;
+	private float nextUpdateTime;
+
+	public void RegisterNotification(NotificationParams param)
+	{
+		notifications[param.category] = new NotificationParams
+		{
+			category = param.category,
+			dateTime = param.dateTime,
+			title = param.title,
+			message = param.message,
+		};
+	}
+
+	public void UnregisterNotification(NotificationCategory category)
+	{
+		notifications.Remove(category);
+	}
+
+	private void Update()
+	{
+		if (Time.realtimeSinceStartup < nextUpdateTime || !SingleObject<ExternalData>.instance.isPlayerStatusData)
+		{
+			return;
+		}
+		nextUpdateTime = Time.realtimeSinceStartup + 1f;
+		if (updaters == null)
+		{
+			updaters = new List<BaseLocalNotificationUpdater> { new PvPEnergyUpdater(), new ShopBeginnerLimitedTimeUpdater() };
+		}
+		foreach (BaseLocalNotificationUpdater updater in updaters)
+		{
+			updater.Update();
+		}
+	}
 }

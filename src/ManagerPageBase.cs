@@ -34,6 +34,7 @@ public class ManagerPageBase : MonoBehaviour
 	public ABRManager abrm { get { return SingleObject<ABRManager>.instance; } }
 	public InputManager im { get { return SingleObject<InputManager>.instance; } }
 	public TutorialManager tm { get { return SingleObject<TutorialManager>.instance; } }
+	public TutorialManager tutorial { get { return SingleObject<TutorialManager>.instance; } }
 
 	public ArenaPageManager arenaPageManager { get { return this as ArenaPageManager; } }
 	public BattleResultPageManager battleResultPageManager { get { return this as BattleResultPageManager; } }
@@ -60,6 +61,12 @@ public class ManagerPageBase : MonoBehaviour
 				list[i].Update();
 			}
 		}
+	}
+
+	// The on-screen back button: the same as the back key.
+	public virtual void OnClickBackButton()
+	{
+		sm.BackAction();
 	}
 
 	// Registers this manager as the page manager of its scene.

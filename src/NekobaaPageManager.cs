@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using TS;
-using TS.Scene;
-using TsPageSystem;
 using UnityEngine;
 using static CommonManager;
 

@@ -212,7 +212,7 @@ public partial class NetworkManager
 	{
 		var counts = new Dictionary<uint, int>();
 		counts[0] = GetNekobaaProductLimitedList(0).Count;
-		foreach (LimitedCoinData coin in GetLimitedCoinDataList())
+		foreach (NekobaaPageManager.LimitedCoinData coin in GetLimitedCoinDataList())
 		{
 			counts[coin.id] = GetNekobaaProductLimitedList(coin.id).Count;
 		}

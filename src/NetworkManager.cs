@@ -260,6 +260,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	// Logs in: the player's data, the start-up master tables and the list of downloadable data.
 	public void Login(Action<CommonData> callback)
 	{
+		ed.userInfo.playerData = null;
 		Send<ResLogin>("Login", Args("uuid", SystemInfo.deviceUniqueIdentifier), res => callback(res), null, res =>
 		{
 			startUpData = res.start_up ?? new StartUpData();
@@ -278,10 +279,21 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		Send<CommonData>("Date", null, callback);
 	}
 
-	// Maps the in-app game's own asset bundles onto the downloaded list, so both load through one path.
-	public void SetAssetConvertData(List<UserCaching.AssetBundleCache> caches)
+	// The in-app game's own bundles stand for the downloaded ones of the same name (or join the list).
+	public void SetAssetConvertData(List<AssetBundleAssetData> inAppBundles)
 	{
-		AssetBundleResource.ABRManager.ApplyInAppGameAssetBundleList(caches);
+		foreach (AssetBundleAssetData data in inAppBundles)
+		{
+			int index = asset_bundle_list.FindIndex(a => a.asset_name == data.asset_name);
+			if (index < 0)
+			{
+				asset_bundle_list.Add(data);
+			}
+			else
+			{
+				asset_bundle_list[index] = data;
+			}
+		}
 	}
 
 	#endregion

@@ -1,7 +1,42 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class OtherMenuPageManager : ManagerPageBase
+/// <summary>
+/// The other-menu screen (scene SceneOtherMenu): the menu and its settings window.
+/// </summary>
+public class OtherMenuPageManager : ScenePageManagerBase
 {
+	// The settings window (sound, language, notices) over the menu.
+	public class PageOtherMenuSetting : PageBase
+	{
+		public PageOtherMenuSetting(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode == TransitMode.OtherMenu_Setting;
+		}
+
+		// callback runs when the window is closed.
+		public void Open(bool isLanguage, System.Action callback)
+		{
+			mpb.TransitPage(TransitMode.OtherMenu_Setting);
+			cm.OpenMenuSettingDialog(isLanguage, false, callback);
+		}
+	}
+
+	public Transform rootPageOtherMenuTop;
+	public Transform rootPageOtherMenuSetting;
+	[HideInInspector]
+	public PageOtherMenuSetting pageOtherMenuSetting;
+
+	protected override SceneList sceneName { get { return SceneList.SceneOtherMenu; } }
+
+	protected override TransitMode startMode { get { return TransitMode.OtherMenu_Top; } }
+
+	protected override void AddPages()
+	{
+		pages.AddPage(new ModePage(this, rootPageOtherMenuTop, mode => mode >= TransitMode.OtherMenu_AgreementConfirm && mode <= TransitMode.OtherMenu_Top));
+		pages.AddPage(pageOtherMenuSetting = new PageOtherMenuSetting(this, rootPageOtherMenuSetting));
+	}
 }

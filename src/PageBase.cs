@@ -34,6 +34,7 @@ public class PageBase
 
 	public ExternalData ed { get { return SingleObject<ExternalData>.instance; } }
 	public CommonManager cm { get { return SingleObject<CommonManager>.instance; } }
+	public TutorialManager tutorial { get { return SingleObject<TutorialManager>.instance; } }
 	public PurchaseManager pm { get { return SingleObject<PurchaseManager>.instance; } }
 	public CommonPageManager cpm { get { return SingleObject<CommonManager>.instance.pageManager; } }
 	public ArenaPageManager apm { get { return mpb as ArenaPageManager; } }
@@ -125,6 +126,19 @@ public class PageBase
 			}
 		}
 		return false;
+	}
+
+	// Holds the page's tweens where they are (e.g. until its content is loaded).
+	protected void PauseTweens(bool pause)
+	{
+		if (tweens == null)
+		{
+			return;
+		}
+		foreach (Tween tween in tweens)
+		{
+			tween.isPause = pause;
+		}
 	}
 
 	public bool isTweenActive()

@@ -1,6 +1,4 @@
 using UnityEngine;
-using StampAssetBuilder;
-using stamp;
 
 [System.Serializable]
 public class RTPvPChampItemInfo : LeagueItemInfo

@@ -1,8 +1,15 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
-[Serializable]
+// The ranks one ranking reward row covers.
 public class RankingTableData
 {
+	public long start;
+	public long end;
+
+	public RankingTableData(long start, long end)
+	{
+		this.start = start;
+		this.end = end;
+	}
 }

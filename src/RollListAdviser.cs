@@ -7,6 +7,8 @@ using UnityEngine;
 public class RollListAdviser : MonoBehaviour
 {
 	public Transform scrollView;
+	// The items' parent inside the scroll view.
+	public Transform contents;
 	public float itemSize = 600f;
 	public int max;
 	[HideInInspector]
@@ -19,12 +21,21 @@ public class RollListAdviser : MonoBehaviour
 	public SpringPanel springPanel;
 	[HideInInspector]
 	public UICenterOnChild centerOnChild;
+	// Set once Initialize has laid out the items.
+	[HideInInspector]
+	public bool initFlag;
+
+	protected ExternalData ed { get { return SingleObject<ExternalData>.instance; } }
 
 	public virtual void Awake()
 	{
 		if (scrollView == null)
 		{
 			scrollView = transform;
+		}
+		if (contents == null)
+		{
+			contents = scrollView;
 		}
 		scrollViewScript = scrollView.GetComponent<UIScrollView>() ?? scrollView.gameObject.AddComponent<UIScrollView>();
 		panel = scrollView.GetComponent<UIPanel>() ?? scrollView.gameObject.AddComponent<UIPanel>();

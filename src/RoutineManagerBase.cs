@@ -1,7 +1,7 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-
-public class RoutineManagerBase : MonoBehaviour
+/// <summary>
+/// Base of the battle's routine managers (unit change, battle clear, connect skills): plain
+/// objects that GameManager creates and drives with their Initialize, Update and Destroy.
+/// </summary>
+public class RoutineManagerBase
 {
 }

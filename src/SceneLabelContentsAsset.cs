@@ -1,8 +1,10 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class SceneLabelContentsAsset : ScriptableObject
+// The header of one screen: its title text key, colour, back button, and for unit screens the
+// unit's name, number and stars.
+[Serializable]
+public class SceneLabelContentsAsset
 {
 	public enum LabelColor
 	{
@@ -15,4 +17,17 @@ public class SceneLabelContentsAsset : ScriptableObject
 		Violet,
 		White_RedFrame,
 	}
+
+	public string transitMode = string.Empty;
+	public bool isChange = true;
+	public bool isBackButton;
+	public string language = string.Empty;
+	public LabelColor color;
+	public string charaName = string.Empty;
+	public string charaSubName = string.Empty;
+	public uint charaId;
+	public int rare;
+	public int maxEvoRare;
+	public Vector3 position;
+	public int description_id;
 }

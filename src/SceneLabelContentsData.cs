@@ -1,8 +1,23 @@
-using System;
 using System.Collections.Generic;
-using UnityEngine;
 
-[Serializable]
+// The screen headers by transit mode (master/scenelabelcontents.json). A mode with no entry gets
+// an empty header: no title and no back button.
 public class SceneLabelContentsData
 {
+	static readonly Dictionary<string, SceneLabelContentsAsset> table = new Dictionary<string, SceneLabelContentsAsset>();
+
+	public static void Set(List<SceneLabelContentsAsset> list)
+	{
+		table.Clear();
+		foreach (SceneLabelContentsAsset data in list)
+		{
+			table[data.transitMode] = data;
+		}
+	}
+
+	public SceneLabelContentsAsset GetData(TransitMode mode)
+	{
+		SceneLabelContentsAsset data;
+		return table.TryGetValue(mode.ToString(), out data) ? data : new SceneLabelContentsAsset();
+	}
 }

@@ -165,7 +165,7 @@ public class ShopMenuListItem : LanguageUtil {
 		var shopMenuType = (UIManager.ShopMenuType)menuId;
 		switch(shopMenuType)
 		{
-		case UIManager.ShopMenuType.JewelShop:
+		case UIManager.ShopMenuType.JewellPurchase:
 			cm.campaignUIManager.CreateCampainItem(ref campaignController, CampaignUIManager.CampaignType.Jewel, campaignParent.transform);
 			DisableBadge();
 			break;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Net;
-using Models;
 
 /// <summary>
 /// Shop scene manager. It holds one page object per shop dialog and drives them through transit

@@ -2,7 +2,14 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+// Master entry of an active skill.
 [Serializable]
 public class Skill
 {
+	public uint id;
+	public string langNameID = string.Empty;
+	public string langInfoID = string.Empty;
+	public uint circleId;
+	public int turn;
+	public string script = string.Empty;
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+// A stage kept as an asset (the in-app game stage).
 public class StageDataAsset : ScriptableObject
 {
+	public StageData data = new StageData();
 }

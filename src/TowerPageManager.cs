@@ -2,6 +2,85 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class TowerPageManager : ManagerPageBase
+/// <summary>
+/// The tower (legend) screens (scene SceneTower): the tower top and the brigade team carousel, a
+/// looping carousel of team cards (brigadeListItems) over the player's tower teams (brigadeTeams).
+/// </summary>
+public class TowerPageManager : ScenePageManagerBase
 {
+	[Serializable]
+	public class DataPageTowerBrigadeTeam
+	{
+		public BrigadeRollListAdviser rollListAdviser;
+		public GameObject brigadeListItemPrefab;
+		// Cards in the carousel; the teams rotate through them.
+		public int cardCount = 3;
+	}
+
+	// The team carousel: built on first opening, then re-centred on the current team.
+	public class PageTowerBrigadeTeam : PageBase
+	{
+		public PageTowerBrigadeTeam(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			TowerPageManager tpm = (TowerPageManager)mpb;
+			tpm.CreateBrigadeTeams();
+			tpm.dataPageTowerBrigadeTeam.rollListAdviser.Initialize((int)ed.currentTowerTeamNo - 1);
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode == TransitMode.Tower_BrigadeTeamTop || transitMode == TransitMode.Tower_ChangeTeamPosition;
+		}
+	}
+
+	public Transform rootPageTowerTop;
+	public Transform rootPageTowerBrigadeTeam;
+	public DataPageTowerBrigadeTeam dataPageTowerBrigadeTeam;
+	[HideInInspector]
+	public List<BrigadeTeam> brigadeTeams = new List<BrigadeTeam>();
+	[HideInInspector]
+	public List<BrigadeListItem> brigadeListItems = new List<BrigadeListItem>();
+	// The tower team being edited (1-based).
+	[HideInInspector]
+	public uint editTeamNo = 1;
+
+	protected override SceneList sceneName { get { return SceneList.SceneTower; } }
+
+	protected override TransitMode startMode { get { return TransitMode.Tower_Top; } }
+
+	protected override void AddPages()
+	{
+		pages.AddPage(new ModePage(this, rootPageTowerTop, mode => mode >= TransitMode.Tower_AutoBrigadeConfirm && mode <= TransitMode.Tower_Top
+			&& mode != TransitMode.Tower_BrigadeTeamTop && mode != TransitMode.Tower_ChangeTeamPosition));
+		pages.AddPage(new PageTowerBrigadeTeam(this, rootPageTowerBrigadeTeam));
+	}
+
+	// One BrigadeTeam per tower team of the player, and the carousel cards (made once).
+	private void CreateBrigadeTeams()
+	{
+		brigadeTeams.Clear();
+		for (int i = 0; i < ed.userInfo.towerTeams.Count; i++)
+		{
+			brigadeTeams.Add(new BrigadeTeam(i));
+		}
+		BrigadeRollListAdviser adviser = dataPageTowerBrigadeTeam.rollListAdviser;
+		adviser.mpb = this;
+		if (brigadeListItems.Count > 0 || brigadeTeams.Count == 0)
+		{
+			return;
+		}
+		for (int i = 0; i < Mathf.Min(dataPageTowerBrigadeTeam.cardCount, brigadeTeams.Count); i++)
+		{
+			BrigadeListItem item = ResourceManager.CreateObject<BrigadeListItem>(dataPageTowerBrigadeTeam.brigadeListItemPrefab, adviser.contents);
+			item.mpb = this;
+			item.itemIndex = i;
+			item.transform.localPosition = new Vector3(i * adviser.itemSize, 0f, 0f);
+			brigadeListItems.Add(item);
+		}
+	}
 }

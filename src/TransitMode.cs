@@ -363,6 +363,12 @@ public enum TransitMode
 	Common_NewsTokkouCharaStage = 90014,
 	Common_OtherMenu_HelpDescription = 90015,
 	Common_TokkouGashaCharaListWithStage = 90016,
+	Common_ConfirmDialogWindow = 90017,
+	Common_CharaListConfirm = 90018,
+	Common_OtherMenuSetting = 90019,
+	Common_TokkouCharaStage = 90020,
+	Common_TokkouCharaDetail = 90021,
+	Common_LeagueMatching = 90022,
 
 	Webview_Webview_Redraw = 90030,
 

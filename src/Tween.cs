@@ -21,6 +21,8 @@ public class Tween : MonoBehaviour
 	public float distance = 1000f;
 	public bool isAutoColors = true;
 	public System.Action callWhenTweenIn;
+	[System.NonSerialized]
+	public bool isPause;
 
 	private bool _isOn;
 	private float phase;
@@ -76,6 +78,10 @@ public class Tween : MonoBehaviour
 		{
 			basePosition = transform.localPosition;
 			isBaseSet = true;
+		}
+		if (isPause)
+		{
+			return;
 		}
 		if (!IsActive)
 		{

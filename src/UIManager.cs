@@ -8,7 +8,6 @@ using ExitGames.Client.MultiplayCode;
 using ExitGames.Client.Photon.LoadBalancing;
 using Prime31;
 using Prime31.IAP;
-using NTMath;
 
 /// <summary>
 /// UIとしての機能を提供するシングルトンクラス

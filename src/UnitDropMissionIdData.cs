@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
+// A mission a unit drops in (missiondata/unitdropmissionlist.json).
 [Serializable]
 public class UnitDropMissionIdData
 {
+	public uint unitId;
+	public uint missionId;
 }

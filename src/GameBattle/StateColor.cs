@@ -6,7 +6,6 @@ using BattleScript;
 using MIROVIA;
 using AIPattern;
 using Gimmick;
-using Gimmick.RedSpider;
 using Net;
 
 namespace GameBattle

@@ -13,7 +13,7 @@ namespace Net
 		public AchievementKeyData()
 		{
 		}
-		
+
 		public AchievementKeyData(uint achievement_id, string daily_date)
 		{
 			this.achievement_id = achievement_id;

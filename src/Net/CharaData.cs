@@ -24,7 +24,38 @@ namespace Net
 		public CharaData()
 		{
 		}
-		
+
+		// A unit as another player shows it: an arena opponent's leader.
+		public CharaData(PvPOopponentData data)
+		{
+			Set(data.chara_id, data.chara_level, data.skill_level, data.ability_count, data.exlimit_count, data.luck, data.grade, data.plus_a, data.plus_d, data.plus_s);
+		}
+
+		public CharaData(PvPMemberCharaData data)
+		{
+			Set(data.chara_id, data.chara_level, data.skill_level, data.ability_count, data.exlimit_count, data.luck, data.grade, data.plus_a, data.plus_d, data.plus_s);
+		}
+
+		// A friend's support unit.
+		public CharaData(FriendData data)
+		{
+			Set(data.chara_id, data.chara_level, data.skill_level, data.ability_count, data.exlimit_count, data.luck, 0, data.plus_a, data.plus_d, data.plus_s);
+		}
+
+		void Set(uint id, uint level, uint skill, uint ability, uint exlimit, uint luck, uint grade, int a, int d, int s)
+		{
+			chara_id = id;
+			chara_level = level;
+			skill_level = skill;
+			ability_count = ability;
+			exlimit_count = exlimit;
+			this.luck = luck;
+			this.grade = grade;
+			plus_a = a;
+			plus_d = d;
+			plus_s = s;
+		}
+
 		public CharaData(CharaData other)
 		{
 			chara_no = other.chara_no;
@@ -41,7 +72,7 @@ namespace Net
 			plus_s = other.plus_s;
 			favorite_flag = other.favorite_flag;
 		}
-		
+
 		public CharaData(uint chara_id)
 		{
 			this.chara_id = chara_id;

@@ -33,7 +33,7 @@ namespace Net
 		public FriendData()
 		{
 		}
-		
+
 		// A league opponent known only by name and leader (a CPU or friend-battle opponent).
 		public FriendData(string player_name, CharaData leader)
 		{

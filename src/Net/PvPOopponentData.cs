@@ -1,4 +1,4 @@
-// An arena opponent the server offers.
+// An arena opponent the server offers: his standing, his leader and his team.
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +12,16 @@ namespace Net
 		public uint player_rank;
 		public uint pvp_point;
 		public uint ranking;
-		public List<PvPMemberCharaData> chara;
+		public uint chara_id;
+		public uint chara_level;
+		public uint skill_level;
+		public uint ability_count;
+		public uint exlimit_count;
+		public uint luck;
+		public uint grade;
+		public int plus_a;
+		public int plus_d;
+		public int plus_s;
+		public Dictionary<string, PvPMemberCharaData> u_chara;
 	}
 }

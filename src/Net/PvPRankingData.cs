@@ -14,6 +14,6 @@ namespace Net
 		public uint win_count;
 		public uint lose_count;
 		public uint rtpvp2_frame_id;
-		public List<PvPMemberCharaData> u_chara;
+		public Dictionary<string, PvPMemberCharaData> u_chara;
 	}
 }

@@ -36,8 +36,8 @@ public static partial class GameApi
 		routes["ShopFriendList"] = req => Widen(req, "friend_max", Rule("friend_max_step", 5), Rule("friend_max_limit", 100));
 		routes["JewelShopList"] = req => new JObject { ["m_jewel_shop"] = shop["m_jewel_shop"] == null ? new JObject() : shop["m_jewel_shop"].DeepClone() };
 		routes["JewelShopLimitedList"] = req => new JObject { ["m_jewel_shop_limited"] = shop["m_jewel_shop_limited"] == null ? new JObject() : shop["m_jewel_shop_limited"].DeepClone() };
-		routes["JewelShop"] = req => JewelShop((JObject)(shop["m_jewel_shop"] ?? new JObject())[U(req, "jewel_shop_id").ToString()], U(req, "jewel_shop_id"), U(req, "count"));
-		routes["JewelShopLimited"] = req => JewelShop((JObject)(shop["m_jewel_shop_limited"] ?? new JObject())[U(req, "jewel_shop_limited_id").ToString()], U(req, "jewel_shop_limited_id"), U(req, "count"));
+		routes["JewelShop"] = req => JewelShop((JObject)(shop["m_jewel_shop"] ?? new JObject())[U(req, "jewel_shop_id").ToString()], "u_jewel_shop", U(req, "jewel_shop_id"), U(req, "count"));
+		routes["JewelShopLimited"] = req => JewelShop((JObject)(shop["m_jewel_shop_limited"] ?? new JObject())[U(req, "jewel_shop_limited_id").ToString()], "u_jewel_shop_limited", U(req, "jewel_shop_limited_id"), U(req, "count"));
 		routes["Productcheck"] = req => new JObject();
 		routes["AndroidCheck"] = AndroidCheck;
 		routes["AndroidVerify"] = AndroidVerify;
@@ -185,15 +185,15 @@ public static partial class GameApi
 	}
 
 	// Pays the product's consume package count times and grants its get package (jewels, coin, units,
-	// tickets, limited jewels).
-	static JObject JewelShop(JObject product, uint id, uint count)
+	// tickets); the purchases are counted in boughtTable against the product's stock.
+	static JObject JewelShop(JObject product, string boughtTable, uint id, uint count)
 	{
 		if (product == null || !IsOpen(product))
 		{
 			throw new Refusal(ClosedJewelShopItem);
 		}
 		count = Math.Max(1, count);
-		JObject bought = Table("u_jewel_shop");
+		JObject bought = Table(boughtTable);
 		JObject record = bought[id.ToString()] as JObject ?? new JObject { ["jewel_shop_id"] = id, ["get_count"] = 0 };
 		uint stock = U(product, "get_count");
 		if (stock > 0 && U(record, "get_count") + count > stock)
@@ -212,7 +212,7 @@ public static partial class GameApi
 		record["get_count"] = U(record, "get_count") + count;
 		bought[id.ToString()] = record;
 		JObject answer = GrantCharas(units, With("u_status", "u_jewel_limited", "u_g_ticket"));
-		answer["u_jewel_shop"] = bought.DeepClone();
+		answer[boughtTable] = bought.DeepClone();
 		return answer;
 	}
 

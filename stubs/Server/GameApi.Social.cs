@@ -101,13 +101,30 @@ public static partial class GameApi
 		return f;
 	}
 
+	// An arena opponent: his standing, his leader (the first of his team) and his team by slot.
 	static JObject Opponent(JObject p)
 	{
-		return new JObject
+		var o = new JObject { ["player_id"] = p["player_id"], ["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = p["pvp_point"], ["ranking"] = Rank(p) };
+		JToken leader = p["team"] == null ? null : p["team"].FirstOrDefault();
+		if (leader != null)
 		{
-			["player_id"] = p["player_id"], ["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = p["pvp_point"],
-			["ranking"] = Rank(p), ["chara"] = p["team"] == null ? new JArray() : p["team"].DeepClone(),
-		};
+			foreach (var prop in ((JObject)leader).Properties())
+			{
+				o[prop.Name] = prop.Value.DeepClone();
+			}
+		}
+		o["u_chara"] = Team(p);
+		return o;
+	}
+
+	static JObject Team(JObject p)
+	{
+		var team = new JObject();
+		foreach (JToken member in p["team"] ?? new JArray())
+		{
+			team[(team.Count + 1).ToString()] = member.DeepClone();
+		}
+		return team;
 	}
 
 	// The place of a player (or of the player, p null) among all by arena points.
@@ -132,14 +149,14 @@ public static partial class GameApi
 			{
 				["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = p["pvp_point"], ["ranking"] = Rank(p),
 				["win_count"] = p["win_count"] ?? 0, ["lose_count"] = p["lose_count"] ?? 0, ["rtpvp2_frame_id"] = p["rtpvp2_frame_id"] ?? 0,
-				["u_chara"] = p["team"] == null ? new JArray() : p["team"].DeepClone(),
+				["u_chara"] = Team(p),
 			};
 		}
 		JToken pvp = account["u_pvp"];
 		list[Status["player_id"].ToString()] = new JObject
 		{
 			["player_name"] = Status["player_name"], ["player_rank"] = Status["player_rank"], ["pvp_point"] = U(pvp, "pvp_point"), ["ranking"] = Rank(null),
-			["win_count"] = U(pvp, "win_count"), ["lose_count"] = U(pvp, "lose_count"), ["u_chara"] = new JArray(),
+			["win_count"] = U(pvp, "win_count"), ["lose_count"] = U(pvp, "lose_count"), ["u_chara"] = new JObject(),
 		};
 		return new JObject { ["ranking_list"] = list };
 	}

@@ -11,6 +11,7 @@ namespace UnityEngine
 		{
 			public Dictionary<string, int> ints = new Dictionary<string, int>();
 			public Dictionary<string, string> strings = new Dictionary<string, string>();
+			public Dictionary<string, float> floats = new Dictionary<string, float>();
 		}
 
 		static Store store;
@@ -47,6 +48,17 @@ namespace UnityEngine
 			return S.ints.TryGetValue(key, out v) ? v : defaultValue;
 		}
 
+		public static float GetFloat(string key, float defaultValue = 0f)
+		{
+			float v;
+			return S.floats.TryGetValue(key, out v) ? v : defaultValue;
+		}
+
+		public static void Save()
+		{
+			Flush();
+		}
+
 		public static string GetString(string key, string defaultValue = "")
 		{
 			string v;
@@ -70,6 +82,7 @@ namespace UnityEngine
 			Store s = S;
 			s.ints.Remove(key);
 			s.strings.Remove(key);
+			s.floats.Remove(key);
 			dirty = true;
 		}
 
@@ -78,6 +91,7 @@ namespace UnityEngine
 			store = S;
 			store.ints.Clear();
 			store.strings.Clear();
+			store.floats.Clear();
 			dirty = true;
 		}
 	}

@@ -41,6 +41,13 @@ namespace ExitGames.Client.MultiplayCode
 			public int trendPoint;
 		}
 
+		// What a multi mission's room name tells the guests: its stage and mission.
+		public class RoomInfoData
+		{
+			public int stageId;
+			public uint missionId;
+		}
+
 		const float ConnectTimeOutSec = 30f;
 		const byte MultiMaxPlayers = 3;
 
@@ -162,6 +169,12 @@ namespace ExitGames.Client.MultiplayCode
 			return string.Empty;
 		}
 
+		public static void GetRoomInfoDataFromName(string roomName, RoomInfoData data)
+		{
+			int.TryParse(GetRoomInfoValue(roomName, "_st"), out data.stageId);
+			uint.TryParse(GetRoomInfoValue(roomName, "_mi"), out data.missionId);
+		}
+
 		static string RoomName(params object[] pairs)
 		{
 			var entries = new List<string>();
@@ -184,7 +197,6 @@ namespace ExitGames.Client.MultiplayCode
 			ConnectStop();
 			ExternalData ed = SingleObject<ExternalData>.instance;
 			Client = new MultiplayClient();
-			Client.AppVersion = Application.version;
 			Client.CloudRegion = regionCode;
 			Client.UserId = ed.getPlayerId.ToString();
 			Client.NickName = ed.userInfo.playerData != null && ed.userInfo.playerData.u_status != null ? ed.userInfo.playerData.u_status.player_name : Client.UserId;
@@ -268,20 +280,20 @@ namespace ExitGames.Client.MultiplayCode
 			{
 				return;
 			}
+			ExternalData ed = SingleObject<ExternalData>.instance;
 			if (string.IsNullOrEmpty(connectParams))
 			{
-				CreateRoom(string.IsNullOrEmpty(connectLobby) ? RoomName("_mh", Client.UserId, "_t", Environment.TickCount) : connectLobby, MultiMaxPlayers, true);
+				CreateRoom(RoomName("_id", string.IsNullOrEmpty(connectLobby) ? Client.UserId + "_" + Environment.TickCount : connectLobby, "_st", ed.stageId, "_mi", ed.missionId), MultiMaxPlayers, string.IsNullOrEmpty(connectLobby));
 			}
 			else if (Client.gotRoomList)
 			{
-				if (string.IsNullOrEmpty(connectLobby))
+				RoomInfo room = Client.RoomInfoList.Values.FirstOrDefault(r => r.IsOpen && (string.IsNullOrEmpty(connectLobby) ? r.IsVisible : GetRoomInfoValue(r.Name, "_id") == connectLobby));
+				if (room == null)
 				{
-					Client.OpJoinRandomRoom(null, 0);
+					Client.lastLeaveCause = MultiplayClient.LeaveCause.NotExist;
+					return;
 				}
-				else
-				{
-					Client.OpJoinRoom(connectLobby);
-				}
+				Client.OpJoinRoom(room.Name);
 			}
 			if (Client.State == ClientState.JoinedLobby)
 			{

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The prefabs only a league battle uses.
+public class BattleLeagueContainer : MonoBehaviour
+{
+	public GameObject vsGaugePrefab;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The stamp menu of a multiplayer battle.
+public class BattleMultiStampMenu : MonoBehaviour
+{
+	public UIGrid stampGrid;
+}

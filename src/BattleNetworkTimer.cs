@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The countdown of a versus battle's turn.
+public class BattleNetworkTimer : MonoBehaviour
+{
+	public UILabel timeLabel;
+}

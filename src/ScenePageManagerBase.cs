@@ -1,0 +1,66 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The start of a scene's page manager: registers with SceneManager, waits for the common
+/// managers, adds its pages, fades the scene in and switches to the transit mode the scene was
+/// loaded with (else startMode). Coming back to the cached scene does the same again.
+/// </summary>
+public abstract class ScenePageManagerBase : ManagerPageBase
+{
+	protected abstract SceneList sceneName { get; }
+	protected abstract TransitMode startMode { get; }
+
+	protected abstract void AddPages();
+
+	public override void Awake()
+	{
+		base.Awake();
+		SetParam(sceneName);
+	}
+
+	private IEnumerator Start()
+	{
+		while (!SceneManager.isInitializeCommon)
+		{
+			yield return null;
+		}
+		AddPages();
+		Enter();
+	}
+
+	protected virtual void OnEnable()
+	{
+		if (SceneManager.isInitializeCommon && pages.list.Count > 0)
+		{
+			Enter();
+		}
+	}
+
+	private void Enter()
+	{
+		cm.SceneFadeOut(() =>
+		{
+			TransitPage(CheckStartTransitMode(startMode, ed.transitParam));
+			isReady = true;
+		});
+	}
+}
+
+/// <summary>
+/// A page that is on for every transit mode its test accepts.
+/// </summary>
+public class ModePage : PageBase
+{
+	private readonly System.Func<TransitMode, bool> isOnMode;
+
+	public ModePage(ManagerPageBase mpb, Transform root, System.Func<TransitMode, bool> isOnMode) : base(mpb, root)
+	{
+		this.isOnMode = isOnMode;
+	}
+
+	public override bool isOnTransitMode(TransitMode transitMode)
+	{
+		return isOnMode(transitMode);
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// A plain menu row of the menu lists (debug and tool menus): its title.
+/// </summary>
+public class UnitMenuListItem : LanguageUtil
+{
+	public UILabel title;
+
+	[HideInInspector]
+	public int menuId;
+
+	/// <summary>
+	/// The title is a language id; an id with no text shows as written.
+	/// </summary>
+	public void DebugListSetData(int _menuId, string _title)
+	{
+		menuId = _menuId;
+		title.text = ed.GetLanguageData(_title);
+	}
+}
