@@ -3,21 +3,14 @@ using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using SrpgPBR;
 using UserCaching;
-using SMVC.Language;
-using RestKit;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.IO;
-using TS.Message;
 
-using Language = SMVC.Language.Language;
 using UD = UserData;
 using UR = UserRequest;
-using HD = HomeDefines;
 using ED = ExternalData;
-using RD = ResourceDefines;
 
 using LevelInfo = UserRankData.UserLevelInfo;
 using LevelMaxCheck = UserRankData.UserLevelMaxCheck;

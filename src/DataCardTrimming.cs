@@ -1,7 +1,24 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class DataCardTrimming : MonoBehaviour
+/// <summary>
+/// How a unit's card picture is placed for one kind of display: its offset and scale inside the
+/// display's frame.
+/// </summary>
+[Serializable]
+public class DataCardTrimming
 {
+	public float x;
+	public float y;
+	public float scale = 1f;
+
+	public Vector3 GetPosition()
+	{
+		return new Vector3(x, y, 0f);
+	}
+
+	public Vector3 GetScalef()
+	{
+		return new Vector3(scale, scale, 1f);
+	}
 }

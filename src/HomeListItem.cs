@@ -14,6 +14,9 @@ public class HomeListItem : MonoBehaviour
 		League,
 	}
 
+	// The entry's background and title; both are greyed while the mode is closed.
+	public UISprite bg;
+	public TextureString textureString;
 	[HideInInspector]
 	public int index;
 	[HideInInspector]

@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections;
 
 using ExitGames.Client.MultiplayCode;
+using Net;
 public partial class LeaguePageManager
 {
 	[System.Serializable]

@@ -78,15 +78,15 @@ public class MapManager
 		yield return abrm.LoadEnemySetData(enemySetId, d => enemySet = d);
 		if (enemySet == null || enemySet.enemySet.Count == 0)
 			yield break;
-		foreach (WaveInfo.Enemy e in enemySet.enemySet[0].enemyList)
+		foreach (WaveInfo.Enemy e in enemySet.enemySet[0].enemies)
 		{
-			Unit unit = ed.GetUnit(e.charaId);
+			Unit unit = ed.GetUnit(e.unitId);
 			if (unit == null)
 				continue;
 			EnemyEntry entry = new EnemyEntry();
 			entry.unit = unit;
 			entry.level = e.level;
-			entry.bossId = e.bossId;
+			entry.bossId = e.isBoss ? (int)e.unitId : 0;
 			entry.position = GameManager.MapToAreaCenter(Map.ToPosition(new IVector2(e.x, e.y)));
 			enemies.Add(entry);
 		}

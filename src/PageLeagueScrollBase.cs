@@ -2,13 +2,35 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Base of the league's list pages that refill themselves when the scene's transit mode changes.
+/// </summary>
 public class PageLeagueScrollBase : PageBase
 {
 	public PageLeagueScrollBase(ManagerPageBase mpb, Transform root) : base(mpb, root)
 	{
 	}
 
+	private bool isSetPage;
+
+	// Fills the page from the data that is loaded.
 	protected virtual void SetPage()
 	{
+	}
+
+	// Back within the page's own modes: the page keeps what it shows (filled once).
+	protected void ReopenPage()
+	{
+		if (!isSetPage)
+		{
+			ResetPage();
+		}
+	}
+
+	// The page is filled anew.
+	protected void ResetPage()
+	{
+		isSetPage = true;
+		SetPage();
 	}
 }

@@ -21,7 +21,7 @@ public class PointShopInfo : LanguageUtil
 	{
 		consumeItem = _consumeItem;
 		limitedId = _limitedCoin != null ? _limitedCoin.id : 0u;
-		pointNameLabel.text = _limitedCoin != null ? _limitedCoin.name : ed.GetItemLanguage((uint)consumeItem);
+		pointNameLabel.text = _limitedCoin != null ? _limitedCoin.name : ed.GetItemLanguage((uint)consumeItem, 0u);
 		UpdateValue();
 	}
 

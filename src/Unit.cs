@@ -19,16 +19,22 @@ public class Unit
 	public int cardImageId;
 	public uint circleNormalId;
 	public uint skillId;
+	public uint sskillId;
 	public uint buddySkillId;
 	public uint fieldSkillId;
 	public uint[] connectSkills = new uint[0];
+	public string abilityScript = string.Empty;
 	public uint evoId;
 	public uint maxLevel;
 	public uint exLimitMax;
 	public uint exLimitLevel;
 	public bool degMix;
+	// Life and attack at level 1 and at the base level cap; levels between grow evenly, and
+	// levels above the cap (ex-limit) keep the same step.
 	public int hp;
+	public int hpMax;
 	public int attack;
+	public int attackMax;
 	public int speed;
 	public int cost;
 
@@ -38,6 +44,31 @@ public class Unit
 	{
 		uint count = exLimitCount < 0 ? exLimitMax : (uint)exLimitCount;
 		return maxLevel + exLimitLevel * Math.Min(count, exLimitMax);
+	}
+
+	public int GetHp(uint level)
+	{
+		return Grow(hp, hpMax, level);
+	}
+
+	public int GetAtk(uint level)
+	{
+		return Grow(attack, attackMax, level);
+	}
+
+	int Grow(int min, int max, uint level)
+	{
+		if (maxLevel <= 1 || max <= min)
+		{
+			return min;
+		}
+		return min + (int)((long)(max - min) * (Math.Max(level, 1u) - 1) / (maxLevel - 1));
+	}
+
+	// The battle's connect skill: the first of the unit's connect skills.
+	public uint connectSkillId
+	{
+		get { return connectSkills.Length > 0 ? connectSkills[0] : 0; }
 	}
 
 	public bool IsExLimitEnabled()

@@ -1,7 +1,38 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// A unit's card picture. It sits under a trimming root (CreateTrimmingStructure), which the
+/// display places; the picture itself is moved and scaled inside it by the card's trimming.
+/// </summary>
 public class UnitCardBase : LanguageUtil
 {
+	public UITexture cardTexture;
+
+	// Makes the root the display parents; the card hangs under it. Returns the root.
+	public GameObject CreateTrimmingStructure()
+	{
+		GameObject root = new GameObject("CardTrimming");
+		root.layer = gameObject.layer;
+		transform.parent = root.transform;
+		transform.localPosition = Vector3.zero;
+		transform.localScale = Vector3.one;
+		return root;
+	}
+
+	public void Initialize(Texture2D texture)
+	{
+		cardTexture.mainTexture = texture;
+		cardTexture.material = ResourceManager.CreateMaterial(texture);
+		cardTexture.SetDimensions(texture.width, texture.height);
+	}
+
+	public void ReflectTrimming(DataCardTrimming trimming)
+	{
+		if (trimming == null)
+		{
+			return;
+		}
+		cardTexture.transform.localPosition = trimming.GetPosition();
+		cardTexture.transform.localScale = trimming.GetScalef();
+	}
 }

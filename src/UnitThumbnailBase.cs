@@ -1,7 +1,8 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Base of a unit's small battle thumbnail (GameReferenceContainer.thumbnailBasePrefab).
+/// </summary>
 public class UnitThumbnailBase : LanguageUtil
 {
 }

@@ -2,28 +2,28 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// One wave of an enemy set: its enemies and their places.
+// One wave of an enemy set: its enemies, their levels and their places on the map (cells).
 [Serializable]
 public class WaveInfo
 {
 	[Serializable]
 	public class Enemy
 	{
-		public uint unitId;
+		public uint charaId;
 		public int level = 1;
 		public int x;
 		public int y;
-		public bool isBoss;
+		public int bossId;
 	}
 
-	public List<Enemy> enemies = new List<Enemy>();
+	public List<Enemy> enemyList = new List<Enemy>();
 
 	public WaveInfo Clone()
 	{
 		WaveInfo clone = new WaveInfo();
-		foreach (Enemy e in enemies)
+		foreach (Enemy e in enemyList)
 		{
-			clone.enemies.Add(new Enemy { unitId = e.unitId, level = e.level, x = e.x, y = e.y, isBoss = e.isBoss });
+			clone.enemyList.Add(new Enemy { charaId = e.charaId, level = e.level, x = e.x, y = e.y, bossId = e.bossId });
 		}
 		return clone;
 	}
