@@ -6,17 +6,17 @@ using System.Collections.Generic;
 public class ArenaFloorReward
 {
 	public int floor;
-	public uint jewel;
-	public uint coin;
-	public uint fp;
-	public uint gemNormal;
-	public uint gemRare;
-	public uint gemSpecial;
+	public int jewel;
+	public int coin;
+	public int fp;
+	public int gemNormal;
+	public int gemRare;
+	public int gemSpecial;
 	public uint g_ticket_id;
 	public uint g_ticket_num;
 	public uint gem_limited_id;
 	public uint gem_limited_num;
 	public uint lottery_id;
 	public uint lottery_num;
-	public uint[] units = new uint[0];
+	public RewardCommon.Unit[] units = new RewardCommon.Unit[0];
 }

@@ -18,6 +18,8 @@ public class BootManager : MonoBehaviour
 		SingleObject<AudioManager>.instance.enabled = true;
 		SingleObject<TutorialManager>.instance.enabled = true;
 		SingleObject<WebViewManager>.instance.enabled = true;
+		// Nothing else asks for it before its updaters run, so it is started here.
+		SingleObject<LocalNotificationManager>.instance.enabled = true;
 		if (sm.nowScene == null)
 		{
 			sm.nowScene = new TransitParam(SceneList.SceneBoot, TransitMode.Boot_Top);

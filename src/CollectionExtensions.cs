@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-// List and array helpers the data code uses: Find on arrays, and the element with the largest or
-// smallest key.
+// List and array helpers the data code uses: Find on arrays, the element with the largest or
+// smallest key, and the value nearest a target.
 public static class CollectionExtensions
 {
 	public static T Find<T>(this T[] array, Predicate<T> match)
@@ -35,6 +35,23 @@ public static class CollectionExtensions
 			{
 				best = item;
 				first = false;
+			}
+		}
+		return best;
+	}
+
+	// The value closest to target (the first of equally close ones; 0 for an empty list).
+	public static int Nearest(this IList<int> list, int target)
+	{
+		int best = 0;
+		long bestDistance = long.MaxValue;
+		foreach (int value in list)
+		{
+			long distance = Math.Abs((long)value - target);
+			if (distance < bestDistance)
+			{
+				best = value;
+				bestDistance = distance;
 			}
 		}
 		return best;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using static GameConfig;
-using LanguageStringParams;
 using Net;
 using Pvp;
 using static TutorialPageManager;

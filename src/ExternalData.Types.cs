@@ -105,18 +105,6 @@ public partial class ExternalData : SingleObject<ExternalData>
 	{
 	}
 
-	public class RtPvP2CampaignData
-	{
-	}
-
-	public class LeagueTeam
-	{
-	}
-
-	public class LeagueTeamHost
-	{
-	}
-
 	public class LimitedMissionInfo
 	{
 	}
@@ -126,26 +114,6 @@ public partial class ExternalData : SingleObject<ExternalData>
 	}
 
 	public class TokkouInfoWithDate
-	{
-	}
-
-	public class LeagueRankingInfo
-	{
-	}
-
-	public class LeagueRankingWorldRecordInfo
-	{
-	}
-
-	public class LeagueRankingPlateInfo
-	{
-	}
-
-	public class PvPResultData
-	{
-	}
-
-	public class LeagueFriendBattleRecordMatchingInfo : LeagueRecordMatchingInfo
 	{
 	}
 

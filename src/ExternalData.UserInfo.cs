@@ -51,6 +51,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 		public List<int> playDescriptionNo = new List<int>();
 		public Dictionary<string, bool[]> pointShopFilter = new Dictionary<string, bool[]>();
 		public List<CharaTeamMissionData> towerTeams = new List<CharaTeamMissionData>();
+		public List<CharaTeamMissionData> leagueTeams = new List<CharaTeamMissionData>();
 		public uint leagueFrameId;
 
 		public List<uint> newMissionIds = new List<uint>();
@@ -95,6 +96,12 @@ public partial class ExternalData : SingleObject<ExternalData>
 		{
 			PlayerPrefs.SetString(PrefsKey, JsonFx.Json.JsonWriter.Serialize(this));
 			PlayerPrefs.Save();
+		}
+
+		// Saved on a system event (UserInfoData_System.Event); the whole info is written.
+		public void Save(int systemEvent)
+		{
+			Save(Category.All);
 		}
 
 		// The current team's luck values are remembered before a battle so its result can show the
@@ -299,13 +306,13 @@ public partial class ExternalData : SingleObject<ExternalData>
 		}
 
 		// True when the league frame changed since it was last seen.
-		public bool UpdateLeagueFrameId(uint frameId)
+		public bool UpdateLeagueFrameId(Net.FrameInfoData frame)
 		{
-			if (leagueFrameId == frameId)
+			if (frame == null || leagueFrameId == frame.frame_id)
 			{
 				return false;
 			}
-			leagueFrameId = frameId;
+			leagueFrameId = frame.frame_id;
 			Save();
 			return true;
 		}

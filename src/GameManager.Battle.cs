@@ -23,7 +23,8 @@ public partial class GameManager : MonoBehaviour
 	}
 
 	#region scene objects
-	[SerializeField] GameReferenceContainer _container;
+	// The battle scene's references (panels, gauges, prefabs), found in the scene.
+	GameReferenceContainer _container;
 	[SerializeField] Rect backIconArea = new Rect(-40f, -40f, 80f, 80f);
 	[SerializeField] Rect frontIconArea = new Rect(-50f, -50f, 100f, 100f);
 
@@ -135,6 +136,7 @@ public partial class GameManager : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		_container = FindObjectOfType<GameReferenceContainer>();
 		battleMode = ed.battleMode;
 		labelMng = new BattleLabelManager(container ? container.panelHudRoot : cachedGameObject.transform);
 		itemMng = new BattleItemManager((type, level) => process.UsePotion(type, level), (type, level, p) => process.GetPotion(type, level, p));

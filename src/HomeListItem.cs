@@ -17,6 +17,8 @@ public class HomeListItem : MonoBehaviour
 	// The entry's background and title; both are greyed while the mode is closed.
 	public UISprite bg;
 	public TextureString textureString;
+	// The entry's panel (its effects draw just above it).
+	public UIPanel panel;
 	[HideInInspector]
 	public int index;
 	[HideInInspector]

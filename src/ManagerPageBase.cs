@@ -35,6 +35,7 @@ public class ManagerPageBase : MonoBehaviour
 	public InputManager im { get { return SingleObject<InputManager>.instance; } }
 	public TutorialManager tm { get { return SingleObject<TutorialManager>.instance; } }
 	public TutorialManager tutorial { get { return SingleObject<TutorialManager>.instance; } }
+	public AudioManager am { get { return SingleObject<AudioManager>.instance; } }
 
 	public ArenaPageManager arenaPageManager { get { return this as ArenaPageManager; } }
 	public BattleResultPageManager battleResultPageManager { get { return this as BattleResultPageManager; } }

@@ -78,15 +78,15 @@ public class MapManager
 		yield return abrm.LoadEnemySetData(enemySetId, d => enemySet = d);
 		if (enemySet == null || enemySet.enemySet.Count == 0)
 			yield break;
-		foreach (WaveInfo.Enemy e in enemySet.enemySet[0].enemies)
+		foreach (WaveInfo.Enemy e in enemySet.enemySet[0].enemyList)
 		{
-			Unit unit = ed.GetUnit(e.unitId);
+			Unit unit = ed.GetUnit(e.charaId);
 			if (unit == null)
 				continue;
 			EnemyEntry entry = new EnemyEntry();
 			entry.unit = unit;
 			entry.level = e.level;
-			entry.bossId = e.isBoss ? (int)e.unitId : 0;
+			entry.bossId = e.bossId;
 			entry.position = GameManager.MapToAreaCenter(Map.ToPosition(new IVector2(e.x, e.y)));
 			enemies.Add(entry);
 		}

@@ -75,7 +75,8 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	[Serializable]
 	public class ResFriendList : CommonData
 	{
-		public List<FriendData> friend_list;
+		// Friends and asked players by player id.
+		public Dictionary<string, FriendData> friend_list;
 		public List<FriendData> support_list;
 	}
 
@@ -399,7 +400,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	}
 
 	// kind 1: fought to the end, 2: gave up.
-	public void Result(string hash, uint kind, uint playerHp, uint enemyHp, Action<CommonData> callback)
+	public void Result(string hash, uint kind, int playerHp, int enemyHp, Action<CommonData> callback)
 	{
 		Send<CommonData>("Result", Args("hash", hash, "kind", kind, "player_hp", playerHp, "enemy_hp", enemyHp), callback);
 	}

@@ -43,6 +43,12 @@ public partial class ResourceManager
 	// The languages the game offers.
 	public List<UILabel.Language> getLanguageList = new List<UILabel.Language>();
 
+	public ExternalData ed { get { return SingleObject<ExternalData>.instance; } }
+
+	// Atlases the stage banners and gimmick symbols are cut from (filled as their images load).
+	public TextureCombiner stageBannerStoryTextureCombiner = new TextureCombiner(512, 128, 2048);
+	public TextureCombiner gimmickSymbolTextureCombiner = new TextureCombiner(64, 64, 512);
+
 	public GashaTicketList gashaTicketList = new GashaTicketList();
 	public GemLimitedList gemLimitedList = new GemLimitedList();
 	public EvoAbilityTree evoAbilityTree = new EvoAbilityTree();
@@ -130,5 +136,16 @@ public partial class ResourceManager
 	public void LoadPvPListData(UnityEngine.Object asset, Action<List<ArenaList>> callback)
 	{
 		callback(LoadPvPListData(asset));
+	}
+
+	// The league's data (cycles, seasons, leagues, titles, rankings) comes with the master data
+	// (master/league.json), so once that is loaded the league screens can open.
+	public IEnumerator LoadLeagueResources(uint cycleId, uint seasonId, Action succeeded, Action failed)
+	{
+		yield return null;
+		if (succeeded != null)
+		{
+			succeeded();
+		}
 	}
 }

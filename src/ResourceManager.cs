@@ -20,6 +20,15 @@ public partial class ResourceManager : SingleObject<ResourceManager>
 	private Dictionary<string, Texture2D> descriptionTextures = new Dictionary<string, Texture2D>();
 	private Dictionary<string, Texture2D> achievementsTextures = new Dictionary<string, Texture2D>();
 
+	// The atlas achievement character icons (256x256) are cut from.
+	public TextureCombiner achievementsCharaIconCombiner = new TextureCombiner(256, 256, 2048);
+
+	// The NGUI effect definitions by asset type, read from the effect data files.
+	public MIROVIA.NGUI.Effect.Asset.List nguiEffects = new MIROVIA.NGUI.Effect.Asset.List();
+
+	// Card picture placement by display and unit id; a unit without an entry is shown untrimmed.
+	public Dictionary<TrimmingCardType, Dictionary<uint, DataCardTrimming>> cardTrimmings = new Dictionary<TrimmingCardType, Dictionary<uint, DataCardTrimming>>();
+
 	public static GameObject CreateObject(GameObject prefab, Transform parent)
 	{
 		GameObject clone = UnityEngine.Object.Instantiate(prefab);
@@ -79,6 +88,17 @@ public partial class ResourceManager : SingleObject<ResourceManager>
 	public Texture2D GetAchievementsTexture(string name) { return Get(achievementsTextures, name); }
 	public bool ContainsAchievementsTexture(string name) { return achievementsTextures.ContainsKey(name); }
 	public void ClearAchievementsTexture() { achievementsTextures.Clear(); }
+
+	public DataCardTrimming GetCardTrimming(uint unitId, TrimmingCardType type)
+	{
+		Dictionary<uint, DataCardTrimming> table;
+		DataCardTrimming trimming;
+		if (cardTrimmings.TryGetValue(type, out table) && table.TryGetValue(unitId, out trimming))
+		{
+			return trimming;
+		}
+		return new DataCardTrimming();
+	}
 
 	private static Texture2D Get(Dictionary<string, Texture2D> table, string name)
 	{

@@ -23,6 +23,17 @@ public class SerializeVector4 : CloneObject<SerializeVector4>, IDiff<SerializeVe
 		return new Vector4(value.x, value.y, value.z, value.w);
 	}
 
+	// A border (left, bottom, right, top, as fractions of the widget) as the uv transform (scale x, y,
+	// offset x, y) that maps the inside of the border onto 0..1; no border gives (1, 1, 0, 0).
+	public Vector4 BorderToTrans()
+	{
+		float width = 1f - x - z;
+		float height = 1f - y - this.w;
+		float sx = width > 0f ? 1f / width : 1f;
+		float sy = height > 0f ? 1f / height : 1f;
+		return new Vector4(sx, sy, -x * sx, -y * sy);
+	}
+
 	public bool Diff(SerializeVector4 diff)
 	{
 		return diff.x != x || diff.y != y || diff.z != z || diff.w != w;

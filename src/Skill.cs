@@ -11,5 +11,7 @@ public class Skill
 	public string langInfoID = string.Empty;
 	public uint circleId;
 	public int turn;
+	// Chakra a secret technique uses (0 for a skill, which waits its turns instead).
+	public uint chakra;
 	public string script = string.Empty;
 }

@@ -2,7 +2,8 @@ using System;
 using JsonFx.Json;
 
 /// <summary>
-/// JSON text of the game's data objects (public fields and properties), through JsonFx.
+/// JSON text of the game's data objects (public fields and properties), through JsonFx, and the
+/// string extensions the game uses.
 /// </summary>
 public static class StringUtil
 {
@@ -44,5 +45,22 @@ public static class StringUtil
 			UnityEngine.Debug.LogWarning("StringUtil.Deserialize<" + typeof(T).Name + ">: " + e.Message);
 			return default(T);
 		}
+	}
+
+	// Saved JSON text as an object (throws on broken text).
+	public static T JsonToObject<T>(this string text)
+	{
+		return Deserialize<T>(text);
+	}
+
+	// "#RRGGBB", "RRGGBB" (with or without alpha) or a colour name; unreadable text gives white.
+	public static UnityEngine.Color ToColor(this string text)
+	{
+		UnityEngine.Color color;
+		if (UnityEngine.ColorUtility.TryParseHtmlString(text, out color) || UnityEngine.ColorUtility.TryParseHtmlString("#" + text, out color))
+		{
+			return color;
+		}
+		return UnityEngine.Color.white;
 	}
 }

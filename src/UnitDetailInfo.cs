@@ -27,11 +27,6 @@ public class UnitDetailInfo : LanguageUtil
 	public UILabel buddySkillLabel;
 	public Transform mixAnchor;
 
-	[NonSerialized]
-	public Net.CharaData charaData;
-	[NonSerialized]
-	public UnitDetailType type;
-
 	private UnitIconBase unitIcon;
 	private GameObject mixObject;
 	private Action iconClickCallback;
@@ -48,8 +43,6 @@ public class UnitDetailInfo : LanguageUtil
 	/// </summary>
 	public void Initialize(Net.CharaData _charaData, GameObject _mixPrefab, UnitDetailType _type)
 	{
-		charaData = _charaData;
-		type = _type;
 		if (unitIcon == null)
 		{
 			unitIcon = ResourceManager.CreateObject<UnitIconBase>(unitIconBasePrefab, unitIconAnchor);

@@ -7,15 +7,11 @@ public class UnitMenuListItem : LanguageUtil
 {
 	public UILabel title;
 
-	[HideInInspector]
-	public int menuId;
-
 	/// <summary>
 	/// The title is a language id; an id with no text shows as written.
 	/// </summary>
 	public void DebugListSetData(int _menuId, string _title)
 	{
-		menuId = _menuId;
 		title.text = ed.GetLanguageData(_title);
 	}
 }

@@ -8,6 +8,8 @@ namespace Net
 	public class AchievementOpenData
 	{
 		public uint achievement_id;
+		// The scene the achievement's jump button opens (empty: no jump).
+		public string scene;
 		public DateTime op_date;
 		public DateTime ed_date;
 	}

@@ -20,5 +20,22 @@ namespace Net
 		public string message_detail;
 		public DateTime create_date;
 		public DateTime expire_date;
+
+		// The item's id within its kind (the ticket for gasha tickets, the gem for limited gems).
+		public uint SeqId
+		{
+			get
+			{
+				switch ((GameConfig.PresentItemType)type)
+				{
+				case GameConfig.PresentItemType.GashaTicket:
+					return g_ticket_id;
+				case GameConfig.PresentItemType.Gem_Limited:
+					return jewel_limited_id;
+				default:
+					return id;
+				}
+			}
+		}
 	}
 }

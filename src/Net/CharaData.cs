@@ -16,9 +16,9 @@ namespace Net
 		public uint luck;
 		public uint grade;
 		public uint exp;
-		public int plus_a;
-		public int plus_d;
-		public int plus_s;
+		public uint plus_a;
+		public uint plus_d;
+		public uint plus_s;
 		public byte favorite_flag;
 
 		public CharaData()
@@ -42,7 +42,7 @@ namespace Net
 			Set(data.chara_id, data.chara_level, data.skill_level, data.ability_count, data.exlimit_count, data.luck, 0, data.plus_a, data.plus_d, data.plus_s);
 		}
 
-		void Set(uint id, uint level, uint skill, uint ability, uint exlimit, uint luck, uint grade, int a, int d, int s)
+		void Set(uint id, uint level, uint skill, uint ability, uint exlimit, uint luck, uint grade, uint a, uint d, uint s)
 		{
 			chara_id = id;
 			chara_level = level;
@@ -71,6 +71,13 @@ namespace Net
 			plus_d = other.plus_d;
 			plus_s = other.plus_s;
 			favorite_flag = other.favorite_flag;
+		}
+
+		// A copy of the whole unit (not written to JSON).
+		[System.Runtime.Serialization.IgnoreDataMember]
+		public CharaData Clone
+		{
+			get { return new CharaData(this); }
 		}
 
 		public CharaData(uint chara_id)

@@ -1,4 +1,5 @@
-// A unit granted by an event (a drop or a draw), with the state it comes in.
+// What an event (a drop, a draw, a clear bonus) grants: a unit with the state it comes in, or an
+// item (boxData).
 using System;
 using System.Collections.Generic;
 
@@ -15,8 +16,19 @@ namespace Net
 		public uint exlimit_count;
 		public uint luck;
 		public uint grade;
-		public int plus_a;
-		public int plus_d;
-		public int plus_s;
+		public uint plus_a;
+		public uint plus_d;
+		public uint plus_s;
+		public BoxData boxData;
+
+		public EventInfoData()
+		{
+		}
+
+		// An item reward: seqNo numbers the rewards in the order they are found.
+		public EventInfoData(uint seqNo, uint num, uint type)
+		{
+			boxData = new BoxData { box_no = seqNo, type = type, num = num };
+		}
 	}
 }

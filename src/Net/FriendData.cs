@@ -18,9 +18,9 @@ namespace Net
 		public uint exlimit_count;
 		public uint luck;
 		public uint add_friend_point;
-		public int plus_a;
-		public int plus_d;
-		public int plus_s;
+		public uint plus_a;
+		public uint plus_d;
+		public uint plus_s;
 		public byte friend_status;
 		public byte favorite_flag;
 		public DateTime last_access_date;
@@ -29,6 +29,8 @@ namespace Net
 		public uint rtpvp2_title_id;
 		public uint rtpvp2_frame_id;
 		public CharaData[] charas;
+		// A partner support run by the game's operators.
+		public bool isManagementSupport;
 
 		public FriendData()
 		{

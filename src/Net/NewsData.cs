@@ -10,6 +10,8 @@ namespace Net
 		public uint news_id;
 		public string title;
 		public string body;
+		// How many times it shows (0: once).
+		public int count;
 		public DateTime op_date;
 		public DateTime ed_date;
 	}

@@ -14,8 +14,8 @@ namespace Net
 		public uint exlimit_count;
 		public uint luck;
 		public uint grade;
-		public int plus_a;
-		public int plus_d;
-		public int plus_s;
+		public uint plus_a;
+		public uint plus_d;
+		public uint plus_s;
 	}
 }

@@ -11,7 +11,10 @@ namespace Net
 		public uint ranking;
 		public uint ranking_pt;
 		public uint title_id;
-		public uint league_badge;
+		public int league_badge;
+		// The player's record of the season as JSON (name, rank, wins, losses, title points, team);
+		// empty when the player did not play it.
+		public string rtpvp2_info = string.Empty;
 		public int listNo;
 	}
 }

@@ -22,6 +22,10 @@ namespace Net
 		public uint chara_max;
 		public uint stone_free;
 		public uint stone_purchase;
+		// Points of the point shops (nekobaa, trial, league).
+		public uint nekobaa_point;
+		public uint trial_point;
+		public uint league_point;
 		public uint stamina_recovery_time;
 		public uint pvp_energy_recovery_time;
 		public DateTime stamina_recovery_date;

@@ -54,9 +54,9 @@ public static partial class GameApi
 		routes["RtPvPRRankingLog"] = req => League(Ranking(Others()));
 		routes["RtPvP2LogPastDetail"] = req => League();
 
-		routes["FriendList"] = req => new JObject { ["friend_list"] = new JArray(Others().Where(p => IsFriend(p) || IsRequested(p)).Select(Friend)) };
+		routes["FriendList"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => IsFriend(p) || IsRequested(p)).Select(Friend)) };
 		routes["SupportList"] = req => new JObject { ["support_list"] = new JArray(Others().Select(Friend)) };
-		routes["Detail"] = req => new JObject { ["friend_list"] = new JArray(Others().Where(p => U(p, "player_id") == U(req, "player_id")).Select(Friend)) };
+		routes["Detail"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => U(p, "player_id") == U(req, "player_id")).Select(Friend)) };
 		routes["Request"] = FriendRequest;
 		routes["Cancel"] = req =>
 		{
@@ -86,6 +86,17 @@ public static partial class GameApi
 	static bool IsRequested(JObject p)
 	{
 		return (account["requests"] ?? new JArray()).Any(x => (uint)(long)x == U(p, "player_id"));
+	}
+
+	// The friend list as the client keeps it: players by player id.
+	static JObject ById(IEnumerable<JObject> players)
+	{
+		var list = new JObject();
+		foreach (JObject p in players)
+		{
+			list[p["player_id"].ToString()] = p;
+		}
+		return list;
 	}
 
 	// A player as the friend lists show him; friend_status as the game's FriendStatus (1 friend, 2 asked).

@@ -100,6 +100,12 @@ public class UIWidget : UIRect
 		}
 	}
 
+	// Forgets the panel the code attached; the widget is drawn by the nearest panel above it again.
+	public void RemoveFromPanel()
+	{
+		mPanel = null;
+	}
+
 	public virtual void SetDimensions(int w, int h)
 	{
 		mWidth = Mathf.Max(w, 2);

@@ -67,6 +67,8 @@ namespace UnityEngine
 		public static string dataPath { get { return Dir("data"); } }
 		public static string streamingAssetsPath { get { return Dir("data/StreamingAssets"); } }
 		public static bool isPlaying { get { return true; } }
+		// The app's version as the build settings give it.
+		public static string version { get { return "1.0.0"; } }
 		public static int targetFrameRate { get; set; } = 30;
 
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
