@@ -9,7 +9,7 @@ public class CharaUnitData
 	public uint chara_id;
 	public uint chara_level;
 
-	public static explicit operator CharaUnitData(Net.CharaData chara)
+	public static implicit operator CharaUnitData(Net.CharaData chara)
 	{
 		return chara == null ? null : new CharaUnitData { chara_id = chara.chara_id, chara_level = chara.chara_level };
 	}

@@ -9,4 +9,12 @@ public class CircleData
 	public uint id;
 	public string langId = string.Empty;
 	public int width;
+	// Where the circle sits from the unit's centre.
+	public float offsetX;
+	public float offsetY;
+
+	public Vector2 OffsetToVector2()
+	{
+		return new Vector2(offsetX, offsetY);
+	}
 }

@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
 
-// List and array helpers the data code uses: Find on arrays, the element with the largest or
+// List and array helpers the data code uses: Find and FindAll on arrays, the element with the largest or
 // smallest key, and the value nearest a target.
 public static class CollectionExtensions
 {
 	public static T Find<T>(this T[] array, Predicate<T> match)
 	{
 		return Array.Find(array, match);
+	}
+
+	public static T[] FindAll<T>(this T[] array, Predicate<T> match)
+	{
+		return Array.FindAll(array, match);
 	}
 
 	public static T FindMax<T, TKey>(this IList<T> list, Func<T, TKey> key) where TKey : IComparable<TKey>

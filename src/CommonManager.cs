@@ -417,9 +417,9 @@ public class CommonManager : SingleObject<CommonManager>
 		OpenFrame(Text(LC.Confirmation), Text("dialog_CharaNextStep_body"), Text("ui_other_0053"), null, (close) => close(), null);
 	}
 
-	public void HeaderStaminaInfoUpdate(int useStamina, Action callback)
+	public void HeaderStaminaInfoUpdate(uint useStamina, Action callback)
 	{
-		pageManager.dataPageCommon.header.staminaInfo.UpdateStamina(useStamina, callback);
+		pageManager.dataPageCommon.header.staminaInfo.UpdateStamina((int)useStamina, callback);
 	}
 
 	private void OpenFrame(string title, string body, string yes, string no, Action<Action> yesCallback, Action<Action> noCallback)

@@ -289,7 +289,8 @@ public partial class ExternalData : SingleObject<ExternalData>
 			case "gashaticketlist": rm.gashaTicketList = Read<GashaTicketList>(asset); break;
 			case "gemlimitedlist": rm.gemLimitedList = Read<GemLimitedList>(asset); break;
 			case "evoabilitytree": rm.evoAbilityTree = Read<EvoAbilityTree>(asset); break;
-			case "achievements": achievementsDataList = Read<List<ShinobiAchievementsData>>(asset); break;
+			case "achievements": SetAchievementsMaster(Read<ShinobiAchievementsAsset>(asset)); break;
+			case "submission": subMissionDataList = Read<List<SubMissionData>>(asset); break;
 			case "descriptiondisplay": descriptionDisplayDataList = Read<List<DescriptionDisplayData>>(asset); break;
 			case "beginnersign":
 				BeginnerSignFile sign = Read<BeginnerSignFile>(asset);
@@ -304,6 +305,9 @@ public partial class ExternalData : SingleObject<ExternalData>
 			case "pvplist": SetPvPListData(asset); break;
 			case "league": SetLeagueMaster(Read<LeagueMaster>(asset)); break;
 			case "schedule": schedule = Read<Schedule>(asset); break;
+			case "stageopen": SetStageOpenData(asset); break;
+			case "news": SetNewsList(asset); break;
+			case "descriptiontext": descriptionTexts = Read<Dictionary<string, string>>(asset); break;
 			default: Debug.LogWarning("ExternalData: unknown master data " + asset.name); break;
 		}
 	}
@@ -341,6 +345,12 @@ public partial class ExternalData : SingleObject<ExternalData>
 		return null;
 	}
 
+	// The league battles use the league's unit values.
+	public Unit GetUnit(uint _unitId, GameConfig.StageCategory category)
+	{
+		return GetUnit(_unitId, category == GameConfig.StageCategory.League || category == GameConfig.StageCategory.RTPvPChamp ? GameConfig.BattleMode.League : GameConfig.BattleMode.Normal);
+	}
+
 	public Skill GetSkill(uint _id)
 	{
 		Skill skill;
@@ -359,7 +369,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 		return buddySkills.TryGetValue(_id, out skill) ? skill : null;
 	}
 
-	public PassiveSkill GetFieldSkill(uint _id)
+	public PassiveSkill GetFieldSkills(uint _id)
 	{
 		PassiveSkill skill;
 		return fieldSkills.TryGetValue(_id, out skill) ? skill : null;
@@ -417,7 +427,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	public string GetFieldSkillInfoText(uint _id)
 	{
-		return PassiveText(this, GetFieldSkill(_id));
+		return PassiveText(this, GetFieldSkills(_id));
 	}
 
 	public string GetBuddySkillInfoText(uint _id)
@@ -426,6 +436,11 @@ public partial class ExternalData : SingleObject<ExternalData>
 	}
 
 	// Shows a unit's cost on its label.
+	public void SetUnitCost(UILabel label, Unit unit, Net.CharaData chara)
+	{
+		SetUnitCost(label, unit, (CharaUnitData)chara);
+	}
+
 	public void SetUnitCost(UILabel label, Unit unit, CharaUnitData chara)
 	{
 		if (label != null && unit != null)
@@ -568,7 +583,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	// The name of an item type ("common_item_<type>"), or of the ticket, limited jewel or unit the
 	// id names.
-	public string GetItemLanguage(uint _type, uint _id)
+	public string GetItemLanguage(uint _type, uint _id = 0)
 	{
 		switch ((GameConfig.PresentItemType)_type)
 		{

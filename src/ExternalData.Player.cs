@@ -96,6 +96,16 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public uint getPlayerAge { get { return (uint)PlayerPrefs.GetInt("PlayerAge", 20); } }
 	public float getSEVolume { get { return PlayerPrefs.GetFloat("SEVolume", 1f); } }
 	public float getBgmVolume { get { return PlayerPrefs.GetFloat("BGMVolume", 1f); } }
+	public float getVoiceVolume { get { return PlayerPrefs.GetFloat("VoiceVolume", 1f); } }
+
+	// The sound settings, kept on the device (sounds take them when played).
+	public void SetVolume(float _bgm, float _se, float _voice)
+	{
+		PlayerPrefs.SetFloat("BGMVolume", _bgm);
+		PlayerPrefs.SetFloat("SEVolume", _se);
+		PlayerPrefs.SetFloat("VoiceVolume", _voice);
+		PlayerPrefs.Save();
+	}
 	public uint getPresentBoxCount { get { return userInfo.boxListData == null || userInfo.boxListData.u_box == null ? 0 : (uint)userInfo.boxListData.u_box.Count; } }
 
 	public bool isTutorialOpen { get { return userInfo.playerData != null && userInfo.playerData.tutorial_end_date == default(DateTime); } }
@@ -153,6 +163,11 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public bool IsExistSelectChara(UnitIconBase _icon)
 	{
 		return _icon != null && selectCharaList.Exists(s => s.chara_no == _icon.charaNo && (s.chara_no != 0 || s.chara_id == _icon.id));
+	}
+
+	public bool IsExistSelectChara(ulong _charaNo)
+	{
+		return _charaNo != 0 && selectCharaList.Exists(s => s.chara_no == _charaNo);
 	}
 
 	public bool IsExistSelectChara(Net.CharaData _chara)

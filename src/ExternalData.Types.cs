@@ -3,36 +3,6 @@ using System.Collections.Generic;
 
 public partial class ExternalData : SingleObject<ExternalData>
 {
-	public enum MissionPlayMode
-	{
-		Solo,
-		MultiHost,
-		MultiGuest,
-		Tower,
-		PvP,
-		League,
-		FriendBattle,
-	}
-
-	public enum FriendListType
-	{
-		List,
-		Request,
-		Accept,
-		MailBox,
-		FriendSelect,
-		ResultFriendRequest,
-		LeagueRecordMatching,
-		LeagueFriendBattleMatcing,
-	}
-
-	public enum TabItemTypeLocation
-	{
-		Parameter,
-		BadySkill,
-		FieldSkill,
-	}
-
 	public enum TabItemTypePvPLocation
 	{
 		Parameter,
@@ -78,43 +48,10 @@ public partial class ExternalData : SingleObject<ExternalData>
 		TowerComepleteClear,
 	}
 
-	public enum BirthdayCondition
-	{
-		None,
-		UnderTwenty,
-		OverTwenty,
-	}
-
-	public enum TowerResultType
-	{
-		None,
-		Clear,
-	}
-
 	public enum ArenaDeckType
 	{
 		Location,
 		Ohter,
-	}
-
-	public class AchievementProgress
-	{
-	}
-
-	public class SubMissionAchievementInfo
-	{
-	}
-
-	public class LimitedMissionInfo
-	{
-	}
-
-	public class MissionResultData
-	{
-	}
-
-	public class TokkouInfoWithDate
-	{
 	}
 
 	public partial class LeagueRecordMatchingInfo

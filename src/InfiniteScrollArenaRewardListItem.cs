@@ -47,7 +47,7 @@ public class InfiniteScrollArenaRewardListItem : InfiniteScrollDataListItem
 		{
 			if (unit != null && unit.unitId > 0u)
 			{
-				AddLine(lines, GameConfig.PresentItemType.Chara, unit.unitId, Math.Max(1u, unit.unitNum));
+				AddLine(lines, GameConfig.PresentItemType.Chara, unit.unitId, Math.Max(1, unit.unitNum));
 			}
 		}
 		AddLine(lines, GameConfig.PresentItemType.GashaTicket, _reward.g_ticket_id, _reward.g_ticket_num);
@@ -63,9 +63,9 @@ public class InfiniteScrollArenaRewardListItem : InfiniteScrollDataListItem
 	}
 
 	// "<name> ×<num>", for a reward given at all.
-	private void AddLine(List<string> _lines, GameConfig.PresentItemType _type, uint _id, uint _num)
+	private void AddLine(List<string> _lines, GameConfig.PresentItemType _type, uint _id, long _num)
 	{
-		if (_num == 0u)
+		if (_num <= 0)
 		{
 			return;
 		}

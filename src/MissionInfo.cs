@@ -14,11 +14,16 @@ public class MissionInfo
 	public List<uint> mapList = new List<uint>();
 	public int mapCount;
 	public uint stamina;
-	public uint charaExp;
+	public int charaExp;
 	public uint coin;
-	public uint clearConditionsId;
+	// Language id of the clear condition text (empty: none).
+	public string clearConditionsId = string.Empty;
 	public List<uint> subMission = new List<uint>();
 	public uint openJewelLimitedTotalCount;
 	public uint nextMissionId;
 	public int difficulty;
+	// Plays a day (0: no limit).
+	public uint limitedCount;
+	// Bits of MissionEnum.Rule.
+	public int ruleFlag;
 }

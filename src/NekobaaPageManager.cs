@@ -202,7 +202,7 @@ public class NekobaaPageManager : ManagerPageBase
 
         private void UpdateCommonExchange()
         {
-            uint point = (uint)((ulong)this.selectProduct.practicalNum * exChangeCount);
+            uint point = (uint)((ulong)this.selectProduct.practicalNum * (ulong)exChangeCount);
             this.dataNekobaaBuyConfirm.needPoint.text = point.ToString();
 
             this.dataNekobaaBuyConfirm.window.buttons[(int)CommonDialogBase.WindowButton.Ok].setting.ChangeGrayOutMode(

@@ -208,13 +208,13 @@ public partial class NetworkManager
 	}
 
 	// Product counts of the limited shops by limited jewel id; key 0 counts them all.
-	public Dictionary<uint, int> GetNekobaaProductLimitedCount()
+	public Dictionary<ushort, int> GetNekobaaProductLimitedCount()
 	{
-		var counts = new Dictionary<uint, int>();
+		var counts = new Dictionary<ushort, int>();
 		counts[0] = GetNekobaaProductLimitedList(0).Count;
 		foreach (NekobaaPageManager.LimitedCoinData coin in GetLimitedCoinDataList())
 		{
-			counts[coin.id] = GetNekobaaProductLimitedList(coin.id).Count;
+			counts[(ushort)coin.id] = GetNekobaaProductLimitedList(coin.id).Count;
 		}
 		return counts;
 	}
@@ -251,9 +251,9 @@ public partial class NetworkManager
 		return !string.IsNullOrEmpty(data.new_withdraw_date) && DateTime.TryParse(data.new_withdraw_date, out until) && TimeUtility.GetNow() < until;
 	}
 
-	public bool IsNewProductsExistAtNekobaaShop(GameConfig.JewelShopType shopType)
+	public bool IsNewProductsExistAtNekobaaShop(uint shopType)
 	{
-		return GetNekobaaProductList((uint)shopType).Any(IsNewNekobaaShopProduct);
+		return GetNekobaaProductList(shopType).Any(IsNewNekobaaShopProduct);
 	}
 
 	public bool IsNotSeenProductsExistAtNekobaaShop(GameConfig.JewelShopType shopType)

@@ -358,7 +358,8 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 			res => callback(res), null, res => TakeDrop(res, false));
 	}
 
-	public void StartSRoad(uint missionId, ulong[] teamCharaNos, Action<CommonData> callback)
+	// teamCharaNos: the tower team's unit numbers as ed.GetTowerTeamAllCharaNos writes them.
+	public void StartSRoad(uint missionId, string teamCharaNos, Action<CommonData> callback)
 	{
 		Send<ResStartSolo>("StartSRoad", Args("mission_id", missionId, "chara_nos", teamCharaNos), res => callback(res), null, TakeStart);
 	}

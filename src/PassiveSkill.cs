@@ -11,6 +11,7 @@ public class PassiveSkill
 	public string infoLangId = string.Empty;
 	public uint circleId;
 	public string script = string.Empty;
-	public string stateParam = string.Empty;
-	public string stateParam2 = string.Empty;
+	// Masks of the attributes and types the skill works on.
+	public int stateParam;
+	public int stateParam2;
 }

@@ -84,8 +84,9 @@ public class PlayerParamInfo
 	public List<MenuListItemData> getShopMenuDataList = new List<MenuListItemData>();
 	public GameConfig.HomeReelButtonTypes homeReelButtonType;
 	public List<GameConfig.HomeReelButtonTypes> useHomeReelButtonTypeList = new List<GameConfig.HomeReelButtonTypes>();
-	public string[] photonRegionsCodes = new string[] { "jp" };
-	public string photonDefaultRegionGlobal = "us";
+	public string[] photonRegionsCodes = new string[] { "jp", "us" };
+	// Index into photonRegionsCodes of the region friend battles use outside Japan.
+	public int photonDefaultRegionGlobal = 1;
 	public List<TrackEvent> trackEvents = new List<TrackEvent>();
 	public League league = new League();
 	public LimitedDialogParam limitedDialogParam = new LimitedDialogParam();

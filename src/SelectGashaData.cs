@@ -23,6 +23,9 @@ public class SelectGashaData
 		Single,
 		DailyFree,
 		Ticket,
+		KimiShugekixSingle,
+		NekoBorderCorridaSingle,
+		NekoBorderCorridaMulti,
 		None = -1,
 	};
 

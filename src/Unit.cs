@@ -17,6 +17,8 @@ public class Unit
 	public uint sameId;
 	public uint albumId;
 	public int cardImageId;
+	// The background of the unit's card on the gasha screens.
+	public int gashaBgImageId;
 	public uint circleNormalId;
 	public uint skillId;
 	public uint sskillId;
@@ -40,10 +42,20 @@ public class Unit
 
 	// The level cap: the base cap, raised by exLimitLevel for each of the given grades
 	// (all grades when none is given).
-	public uint GetMaxLevel(int exLimitCount = -1)
+	public uint GetMaxLevel(uint exLimitCount)
 	{
-		uint count = exLimitCount < 0 ? exLimitMax : (uint)exLimitCount;
-		return maxLevel + exLimitLevel * Math.Min(count, exLimitMax);
+		return maxLevel + exLimitLevel * Math.Min(exLimitCount, exLimitMax);
+	}
+
+	public uint GetMaxLevel()
+	{
+		return GetMaxLevel(exLimitMax);
+	}
+
+	// The cap of the player's character: by the grades it broke.
+	public uint GetMaxLevel(Net.CharaData chara)
+	{
+		return GetMaxLevel(chara == null ? 0 : chara.exlimit_count);
 	}
 
 	public int GetHp(uint level)
@@ -76,8 +88,14 @@ public class Unit
 		return exLimitMax > 0 && exLimitLevel > 0;
 	}
 
-	public bool IsDegMixEnabled()
+	public bool IsDegMixEnabled
 	{
-		return degMix;
+		get { return degMix; }
+	}
+
+	// Units with no attack (material units) do not fight.
+	public bool CanBattle
+	{
+		get { return attack > 0 || attackMax > 0; }
 	}
 }

@@ -57,7 +57,7 @@ public class UnitIconBase : LanguageUtil
 
 	public Unit EditUnitData(RewardCommon.Unit reward)
 	{
-		return EditUnitData(false, false, false, new CharaData(reward.unitId), false, false, InfiniteScrollItemBase.SortType.None, null, null, reward.unitNum);
+		return EditUnitData(false, false, false, new CharaData(reward.unitId), false, false, InfiniteScrollItemBase.SortType.None, null, null, (uint)reward.unitNum);
 	}
 
 	// A present box entry that is a unit.

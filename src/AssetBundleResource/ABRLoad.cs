@@ -50,7 +50,16 @@ namespace AssetBundleResource
 					continue;
 				}
 				TextAsset asset = ABRManager.CreateTextAsset(entry.param.data.asset_name, entry.www.bytes);
-				entry.param.callback(SingleObject<ExternalData>.instance, asset, () => e.finished = true, entry.param.data);
+				try
+				{
+					entry.param.callback(SingleObject<ExternalData>.instance, asset, () => e.finished = true, entry.param.data);
+				}
+				catch (System.Exception ex)
+				{
+					// Broken data must not stall the whole load: that table stays as it was.
+					Debug.LogError("ABRLoad: " + entry.param.data.asset_path + ": " + ex);
+					e.finished = true;
+				}
 			}
 			return done;
 		}

@@ -19,5 +19,11 @@ namespace Net
 			this.achievement_id = achievement_id;
 			this.daily_date = daily_date;
 		}
+
+		// A daily achievement's key names today's entry (yyyyMMdd); any other's has no date.
+		public AchievementKeyData(uint achievement_id, bool isDaily)
+			: this(achievement_id, isDaily ? TimeUtility.GetNow().ToString("yyyyMMdd") : string.Empty)
+		{
+		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Net
 	{
 		public uint background_id;
 		public uint sort_no;
-		public uint crc;
+		public string crc;
 		public string background_img_url;
 		public DateTime op_date;
 		public DateTime ed_date;

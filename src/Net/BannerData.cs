@@ -12,9 +12,9 @@ namespace Net
 		public string banner_img_url;
 		public string popup;
 		public string url;
-		public uint crc;
+		public string crc;
 		public uint sort_no;
-		public uint scene;
+		public string scene;
 		public uint gasha_id;
 		public DateTime op_date;
 		public DateTime ed_date;

@@ -21,6 +21,24 @@ namespace Net
 		public DateTime create_date;
 		public DateTime expire_date;
 
+		public BoxData()
+		{
+		}
+
+		// The item an event reward gives, as a present.
+		public BoxData(EventInfoData info)
+		{
+			if (info.boxData != null)
+			{
+				type = info.boxData.type;
+				id = info.boxData.id;
+				num = info.boxData.num;
+				chara_id = info.boxData.chara_id;
+				g_ticket_id = info.boxData.g_ticket_id;
+				jewel_limited_id = info.boxData.jewel_limited_id;
+			}
+		}
+
 		// The item's id within its kind (the ticket for gasha tickets, the gem for limited gems).
 		public uint SeqId
 		{

@@ -15,7 +15,7 @@ namespace Net
 		public uint exlimit_count;
 		public uint luck;
 		public uint grade;
-		public uint exp;
+		public uint chara_exp;
 		public uint plus_a;
 		public uint plus_d;
 		public uint plus_s;
@@ -66,7 +66,7 @@ namespace Net
 			exlimit_count = other.exlimit_count;
 			luck = other.luck;
 			grade = other.grade;
-			exp = other.exp;
+			chara_exp = other.chara_exp;
 			plus_a = other.plus_a;
 			plus_d = other.plus_d;
 			plus_s = other.plus_s;

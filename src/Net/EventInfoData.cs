@@ -21,6 +21,19 @@ namespace Net
 		public uint plus_s;
 		public BoxData boxData;
 
+		// The item type and count of the reward (0: no item).
+		[System.Runtime.Serialization.IgnoreDataMember]
+		public uint type
+		{
+			get { return boxData == null ? 0 : boxData.type; }
+		}
+
+		[System.Runtime.Serialization.IgnoreDataMember]
+		public uint num
+		{
+			get { return boxData == null ? 0 : boxData.num; }
+		}
+
 		public EventInfoData()
 		{
 		}

@@ -7,12 +7,12 @@ namespace Net
 	[Serializable]
 	public class GashaRareData
 	{
-		public uint gasha_rare_id;
-		public uint gasha_rare_type;
+		public ushort gasha_rare_id;
+		public ushort gasha_rare_type;
 		public uint gasha_g_ticket_id;
 		public uint price;
 		public uint continuity_count;
-		public uint continuity_count_limit;
+		public ushort continuity_count_limit;
 		public uint first_free_count;
 		public uint bonus_count;
 		public uint sort_no;

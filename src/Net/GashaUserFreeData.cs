@@ -8,7 +8,7 @@ namespace Net
 	public class GashaUserFreeData
 	{
 		public ushort gasha_free_id;
-		public uint counter;
+		public ushort counter;
 		public DateTime up_date;
 	}
 }

@@ -8,6 +8,6 @@ namespace Net
 	public class GashaUserStepupData
 	{
 		public ushort gasha_stepup_id;
-		public uint stepup_count;
+		public ushort stepup_count;
 	}
 }

@@ -13,5 +13,11 @@ namespace Net
 		public uint g_ticket_id;
 		public uint[] chara_id;
 		public byte pflag;
+
+		[System.Runtime.Serialization.IgnoreDataMember]
+		public uint Num
+		{
+			get { return num; }
+		}
 	}
 }

@@ -9,6 +9,8 @@ namespace Net
 	{
 		public uint jewel_limited_id;
 		public uint num;
+		// How many the player has got in all (num is what he still holds).
+		public uint total_num;
 		public DateTime expire_date;
 	}
 }

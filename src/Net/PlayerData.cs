@@ -23,6 +23,7 @@ namespace Net
 		public Dictionary<string, ProductRookieData> u_product_rookie;
 		public Dictionary<string, ProductSaleData> u_product_sale;
 		public Dictionary<string, AchievementData> u_achievement;
+		public Dictionary<string, MissionData> u_mission;
 		public PlayerPvPData u_pvp;
 		public DateTime tutorial_end_date;
 

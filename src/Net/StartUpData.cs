@@ -28,9 +28,9 @@ namespace Net
 		public string url_store;
 		public uint friend_list_max_cap;
 
-		public List<GashaTicketOpenData> GetGashaTicketOpenDatas()
+		public GashaTicketOpenData[] GetGashaTicketOpenDatas()
 		{
-			return m_gasha_g_ticket == null ? new List<GashaTicketOpenData>() : m_gasha_g_ticket.Values.ToList();
+			return m_gasha_g_ticket == null ? new GashaTicketOpenData[0] : m_gasha_g_ticket.Values.ToArray();
 		}
 
 		public List<GashaTicketExpireData> GetGashaTicketExpireDatas()

@@ -5,8 +5,24 @@ using UnityEngine;
 namespace UserCaching
 {
 	// The local store of downloaded asset bundles: one file per bundle under the cache folder.
-	public static class AssetBundleCaching
+	public class AssetBundleCaching : SingleObject<AssetBundleCaching>
 	{
+		public enum ErrorCode
+		{
+			None,
+			NoSpace,
+		}
+
+		// Why the last write to the store failed (NoSpace: the device is full).
+		public static ErrorCode errorCode = ErrorCode.None;
+
+		// Bytes the store needs for the bundles still to download; the stand-in downloads on
+		// demand and keeps nothing ahead, so nothing more is needed.
+		public int GetInstallSize()
+		{
+			return 0;
+		}
+
 		// The store is a plain folder, ready as soon as the game runs.
 		public static bool isReady
 		{
@@ -23,9 +39,17 @@ namespace UserCaching
 		public static void SaveInAppGameDataToCache(string fileName, Hash128 hash, uint crc, byte[] bytes)
 		{
 			string path = InAppGamePath(fileName);
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
-			File.WriteAllBytes(path, bytes ?? new byte[0]);
-			File.WriteAllText(path + ".crc", hash.ToString() + "\n" + crc);
+			try
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(path));
+				File.WriteAllBytes(path, bytes ?? new byte[0]);
+				File.WriteAllText(path + ".crc", hash.ToString() + "\n" + crc);
+				errorCode = ErrorCode.None;
+			}
+			catch (IOException)
+			{
+				errorCode = ErrorCode.NoSpace;
+			}
 		}
 	}
 

@@ -30,6 +30,17 @@ public static class Scenes
 		Add("SceneFriend", "FriendPageManager");
 		Add("SceneFriendMenu", "FriendPageManager");
 		Add("SceneOtherMenu", "OtherMenuPageManager");
+		Add("SceneTitle", "TitlePageManager");
+		Add("SceneDownLoader", "DownLoaderPageManager");
+		Add("SceneMission", "MissionPageManager");
+		Add("SceneUnitMenu", "UnitMenuPageManager");
+		Add("SceneUnitDetail", "UnitDetailPageManager");
+		Add("SceneGashaView", "GashaViewPageManager");
+		Add("SceneEvolve", "EvolvePageManager");
+		Add("SceneAchievements", "AchievementsPageManager");
+		Add("SceneLeagueResult", "LeagueResultPageManager");
+		Add("SceneSkillViewer", "SkillViewerPageManager");
+		Add("SceneStoryPlayer", "StoryPlayerPageManager");
 	}
 
 	private static void Add(string name, params string[] typeNames)

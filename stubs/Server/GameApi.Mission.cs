@@ -15,6 +15,7 @@ public static partial class GameApi
 		routes["StartMultiHost"] = StartMultiHost;
 		routes["StartMultiGuest"] = req =>
 		{
+			missionId = U(req, "mission_id");
 			SpendStamina(MissionOf(U(req, "mission_id")));
 			return With("u_status");
 		};
@@ -81,6 +82,7 @@ public static partial class GameApi
 		}
 		missionHash = NewHash();
 		missionDrops = mission;
+		missionId = U(req, "mission_id");
 		JObject answer = With("u_status");
 		answer["hash"] = missionHash;
 		answer["enemy_sets"] = mission["enemy_sets"] != null ? mission["enemy_sets"].DeepClone() : new JArray(1);
@@ -98,7 +100,8 @@ public static partial class GameApi
 		int map = 0;
 		foreach (uint id in Ids(mission["drops"]))
 		{
-			if (random.Next(100) < rate)
+			// A 0 marks a map without a drop.
+			if (id != 0 && random.Next(100) < rate)
 			{
 				drops.Add(new JObject { ["map_index"] = map, ["chara_id"] = id, ["chara_level"] = 1, ["luck"] = 1 });
 			}
@@ -143,16 +146,43 @@ public static partial class GameApi
 		// The team's units get experience too.
 		foreach (var chara in Table("u_chara").Properties().Select(p => (JObject)p.Value).Where(IsInMainTeam))
 		{
-			chara["exp"] = U(chara, "exp") + U(mission, "exp", 10);
-			while (U(chara, "exp") >= U(chara, "chara_level") * 10 && U(chara, "chara_level") < 99)
+			chara["chara_exp"] = U(chara, "chara_exp") + U(mission, "exp", 10);
+			while (U(chara, "chara_exp") >= U(chara, "chara_level") * 10 && U(chara, "chara_level") < 99)
 			{
-				chara["exp"] = U(chara, "exp") - U(chara, "chara_level") * 10;
+				chara["chara_exp"] = U(chara, "chara_exp") - U(chara, "chara_level") * 10;
 				chara["chara_level"] = U(chara, "chara_level") + 1;
 			}
 		}
-		JObject answer = GrantCharas(got.Take(Math.Max(0, (int)U(Status, "chara_max", 100) - Table("u_chara").Count)), With("u_status"));
+		RecordClear(req);
+		JObject answer = GrantCharas(got.Take(Math.Max(0, (int)U(Status, "chara_max", 100) - Table("u_chara").Count)), With("u_status", "u_mission"));
 		answer["get_exp"] = U(mission, "exp", 10);
 		return answer;
+	}
+
+	// The mission being played, and the player's record of missions (u_mission): clears, the
+	// sub-missions achieved, and the plays of the day (for missions with a daily limit).
+	static uint missionId;
+
+	static void RecordClear(JObject req)
+	{
+		if (missionId == 0)
+		{
+			return;
+		}
+		JObject row = Table("u_mission")[missionId.ToString()] as JObject;
+		if (row == null)
+		{
+			row = new JObject { ["mission_id"] = missionId, ["clear_count"] = 0, ["sub_missions"] = new JArray(), ["play_count"] = 0 };
+			Table("u_mission")[missionId.ToString()] = row;
+		}
+		row["clear_count"] = U(row, "clear_count") + 1;
+		bool today = D(row, "play_date", DateTime.MinValue).Date == Now.Date;
+		row["play_count"] = (today ? U(row, "play_count") : 0) + 1;
+		row["play_date"] = Time(Now);
+		var subs = new HashSet<uint>(Ids(row["sub_missions"]));
+		subs.UnionWith(Ids(req["sub_missions"]));
+		row["sub_missions"] = new JArray(subs.OrderBy(i => i));
+		missionId = 0;
 	}
 
 	static bool IsInMainTeam(JObject chara)

@@ -373,10 +373,10 @@ public static partial class GameApi
 				own["num"] = U(own, "num") - used;
 			}
 		}
-		baseChara["exp"] = U(baseChara, "exp") + exp;
-		while (U(baseChara, "exp") >= U(baseChara, "chara_level") * 10 && U(baseChara, "chara_level") < 99)
+		baseChara["chara_exp"] = U(baseChara, "chara_exp") + exp;
+		while (U(baseChara, "chara_exp") >= U(baseChara, "chara_level") * 10 && U(baseChara, "chara_level") < 99)
 		{
-			baseChara["exp"] = U(baseChara, "exp") - U(baseChara, "chara_level") * 10;
+			baseChara["chara_exp"] = U(baseChara, "chara_exp") - U(baseChara, "chara_level") * 10;
 			baseChara["chara_level"] = U(baseChara, "chara_level") + 1;
 		}
 		return With("u_status", "u_chara", "u_chara_material");

@@ -182,7 +182,7 @@ public static partial class GameApi
 		var chara = new JObject
 		{
 			["chara_no"] = no, ["chara_id"] = charaId, ["chara_level"] = level, ["skill_level"] = 1, ["ability_count"] = 0, ["exlimit_count"] = 0,
-			["luck"] = luck, ["grade"] = 0, ["exp"] = 0, ["plus_a"] = 0, ["plus_d"] = 0, ["plus_s"] = 0, ["favorite_flag"] = 0,
+			["luck"] = luck, ["grade"] = 0, ["chara_exp"] = 0, ["plus_a"] = 0, ["plus_d"] = 0, ["plus_s"] = 0, ["favorite_flag"] = 0,
 		};
 		Table("u_chara")[no.ToString()] = chara;
 		return chara;

@@ -54,6 +54,12 @@ namespace UnityEngine
 			return S.floats.TryGetValue(key, out v) ? v : defaultValue;
 		}
 
+		public static void SetFloat(string key, float value)
+		{
+			DeleteKey(key);
+			S.floats[key] = value;
+		}
+
 		public static void Save()
 		{
 			Flush();
@@ -75,6 +81,12 @@ namespace UnityEngine
 		{
 			DeleteKey(key);
 			S.strings[key] = value ?? "";
+		}
+
+		public static bool HasKey(string key)
+		{
+			Store s = S;
+			return s.ints.ContainsKey(key) || s.strings.ContainsKey(key) || s.floats.ContainsKey(key);
 		}
 
 		public static void DeleteKey(string key)

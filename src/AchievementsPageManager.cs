@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// The achievements screens (scene SceneAchievements, opened after the achievement list was
+/// loaded): the category menu, the list of a category (ed.achieveCategory) not yet achieved or
+/// achieved.
+/// </summary>
+public class AchievementsPageManager : ScenePageManagerBase
+{
+	public Transform rootPageTopMenu;
+	public Transform rootPageList;
+
+	protected override SceneList sceneName { get { return SceneList.SceneAchievements; } }
+
+	protected override TransitMode startMode { get { return TransitMode.Achievements_PageTopMenu; } }
+
+	protected override void AddPages()
+	{
+		pages.AddPage(new ModePage(this, rootPageTopMenu, mode => mode == TransitMode.Achievements_PageTopMenu));
+		pages.AddPage(new ModePage(this, rootPageList, mode => mode == TransitMode.Achievements_PageListNotAchieved || mode == TransitMode.Achievements_PageListAchieved));
+	}
+
+	// A category button of the menu: its achievements not yet achieved.
+	public void OnClickCategory(int category)
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		ed.achieveCategory = category;
+		sm.TransitTo(TransitMode.Achievements_PageListNotAchieved);
+	}
+
+	// The list's tabs: achieved or not yet.
+	public void OnClickListTab(bool isAchieved)
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_TAB_CHOICE, ed.getSEVolume);
+		sm.TransitTo(isAchieved ? TransitMode.Achievements_PageListAchieved : TransitMode.Achievements_PageListNotAchieved);
+	}
+
+	// Back goes from a list to the menu, from the menu to the scene before.
+	public override void OnClickBackButton()
+	{
+		if (transitMode != TransitMode.Achievements_PageTopMenu)
+		{
+			sm.TransitTo(TransitMode.Achievements_PageTopMenu);
+			return;
+		}
+		base.OnClickBackButton();
+	}
+}

@@ -1,0 +1,322 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The mission screens (scene SceneMission): the stage list of a category (story, hard, side story,
+/// event, trial), the missions of the chosen stage, the play-mode choice and the stamina recovery.
+/// A stage tap (InfiniteScrollStageListItem) selects the stage and opens its missions; a mission
+/// tap selects the mission (ed.userInfo.missionId, selectMissionData) and opens the play mode,
+/// whose choices (UIManager.OnClickSoloMode ...) go on to the helper list and the team screen.
+/// </summary>
+public class MissionPageManager : ScenePageManagerBase
+{
+	// The stages of the mode's category, each with whether all its missions are cleared.
+	public class PageStageList : PageBase
+	{
+		public PageStageList(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			MissionPageManager mipm = (MissionPageManager)mpb;
+			GameConfig.StageCategory category = GetCategory(mpb.transitMode);
+			Dictionary<int, bool> stages = new Dictionary<int, bool>();
+			foreach (StageData stage in ed.GetStageDatas(category))
+			{
+				stages[stage.id] = ed.IsStageClear(stage);
+			}
+			mipm.stageList.Initialize(mpb, (int)category, stages);
+			bool isStory = category != GameConfig.StageCategory.Event && category != GameConfig.StageCategory.Trial;
+			mipm.missionModeSlider.gameObject.SetActive(isStory);
+			if (isStory)
+			{
+				mipm.missionModeSlider.Init(category == GameConfig.StageCategory.StoryHard || category == GameConfig.StageCategory.SideStoryHard);
+			}
+			if (mipm.stageList.stages == null || mipm.stageList.stages.Count == 0)
+			{
+				// No stage is open in this category: back to the home screen.
+				mipm.storyMissionList.BackHomeCommonDialog();
+			}
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return IsStageMode(transitMode);
+		}
+	}
+
+	// The missions of the selected stage: the story list, or the event list (event and trial).
+	// It stays under the play-mode and stamina windows opened from it.
+	public class PageMissionList : PageBase
+	{
+		private readonly bool isEvent;
+
+		public PageMissionList(ManagerPageBase mpb, Transform root, bool isEvent) : base(mpb, root)
+		{
+			this.isEvent = isEvent;
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			MissionPageManager mipm = (MissionPageManager)mpb;
+			if (IsMissionMode(mpb.transitMode))
+			{
+				mipm.listMode = mpb.transitMode;
+			}
+			GameConfig.StageCategory category = GetCategory(mipm.listMode);
+			Dictionary<int, bool> missions = new Dictionary<int, bool>();
+			if (isEvent)
+			{
+				// Every mission of an event stage; the event list hides the locked ones itself.
+				StageData stage = ed.GetStageData(category, (int)ed.userInfo.selectMissionData.stage_id);
+				if (stage != null)
+				{
+					foreach (uint missionId in stage.missionList)
+					{
+						missions[(int)missionId] = ed.IsMissionClear(missionId);
+					}
+				}
+			}
+			else
+			{
+				// Story missions open one after another.
+				foreach (KeyValuePair<uint, bool> mission in ed.GetSelectStageCategoryProgressList())
+				{
+					missions[(int)mission.Key] = mission.Value;
+				}
+			}
+			InfiniteScrollMissionListBase list = isEvent ? (InfiniteScrollMissionListBase)mipm.eventMissionList : mipm.storyMissionList;
+			list.Initialize(mpb, (int)category, missions, 0);
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			TransitMode listMode = transitMode;
+			if (transitMode == TransitMode.Mission_PlayMode || transitMode == TransitMode.Mission_StaminaRecovery)
+			{
+				listMode = ((MissionPageManager)mpb).listMode;
+			}
+			return IsMissionMode(listMode) && IsEventCategory(GetCategory(listMode)) == isEvent;
+		}
+	}
+
+	// Asks to recover the stamina with a jewel; afterwards (or on no) back to the play mode.
+	public class PageStaminaRecovery : PageBase
+	{
+		public PageStaminaRecovery(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			cm.OpenCustumDialog(CommonManager.CommonDialogType.StaminaRecoveryConfirm, (closeDialog) =>
+			{
+				closeDialog();
+				if (ed.getPlayerJewel < 1)
+				{
+					mpb.um.CheckJewellPurchaseDialog(() => mpb.sm.TransitTo(TransitMode.Mission_PlayMode));
+					return;
+				}
+				mpb.nm.Stamina((res) =>
+				{
+					switch ((StatusCode)res.status_code)
+					{
+					case StatusCode.OK:
+						cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.StaminaRecoveryComplete, (closeDialogOK) =>
+						{
+							closeDialogOK();
+							mpb.sm.TransitTo(TransitMode.Mission_PlayMode);
+						});
+						break;
+					case StatusCode.FullStamina:
+						cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.StaminaRecoveryFull, (closeDialogOK) =>
+						{
+							closeDialogOK();
+							mpb.sm.TransitTo(TransitMode.Mission_PlayMode);
+						});
+						break;
+					case StatusCode.Conflict:
+						cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.GameDataUpdate, (closeDialogOK) =>
+						{
+							closeDialogOK();
+							mpb.sm.LoadScene(SceneList.SceneBoot, TransitMode.Boot_Top);
+						});
+						break;
+					}
+				});
+			}, (closeDialog) =>
+			{
+				closeDialog();
+				mpb.sm.TransitTo(TransitMode.Mission_PlayMode);
+			});
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode == TransitMode.Mission_StaminaRecovery;
+		}
+	}
+
+	public Transform rootPageStageList;
+	public Transform rootPageMissionList;
+	public Transform rootPageEventMissionList;
+	public Transform rootPagePlayMode;
+	public Transform rootPageStaminaRecovery;
+	public InfiniteScrollStageList stageList;
+	public InfiniteScrollMissionList storyMissionList;
+	public InfiniteScrollEventMissionList eventMissionList;
+	// Switches the story stage list between normal and hard.
+	public MissionModeSliderButton missionModeSlider;
+	// The mission list mode the play-mode window was opened from.
+	[HideInInspector]
+	public TransitMode listMode = TransitMode.Transit_NONE;
+
+	protected override SceneList sceneName { get { return SceneList.SceneMission; } }
+
+	protected override TransitMode startMode { get { return TransitMode.Mission_Story_Stage_Normal; } }
+
+	protected override void AddPages()
+	{
+		pages.AddPage(new PageStageList(this, rootPageStageList));
+		pages.AddPage(new PageMissionList(this, rootPageMissionList, false));
+		pages.AddPage(new PageMissionList(this, rootPageEventMissionList, true));
+		pages.AddPage(new ModePage(this, rootPagePlayMode, mode => mode == TransitMode.Mission_PlayMode));
+		pages.AddPage(new PageStaminaRecovery(this, rootPageStaminaRecovery));
+	}
+
+	// Coming back to the scene (after a battle) rebuilds the lists: every page starts again.
+	protected override void OnEnable()
+	{
+		if (pages.list.Count > 0)
+		{
+			TransitPage(TransitMode.Transit_NONE);
+		}
+		base.OnEnable();
+	}
+
+	// Back goes from the play mode to its missions, from the missions to their stages, from the
+	// stages to the scene before.
+	public override void OnClickBackButton()
+	{
+		if (transitMode == TransitMode.Mission_PlayMode || transitMode == TransitMode.Mission_StaminaRecovery)
+		{
+			OnClickPlayModeClose();
+		}
+		else if (IsMissionMode(transitMode))
+		{
+			SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_CANCEL_AUDIO, ed.getSEVolume);
+			sm.TransitTo(GetStageMode(GetCategory(transitMode)));
+		}
+		else
+		{
+			base.OnClickBackButton();
+		}
+	}
+
+	public void OnClickPlayModeClose()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_CANCEL_AUDIO, ed.getSEVolume);
+		sm.TransitTo(listMode);
+	}
+
+	// The normal/hard switch of the story stage list.
+	public void OnClickMissionModeSlider()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_MODE_CHANGE_AUDIO, ed.getSEVolume);
+		missionModeSlider.SetState();
+		missionModeSlider.SetButtonBg();
+		GameConfig.StageCategory category = GetCategory(transitMode);
+		bool isSideStory = category == GameConfig.StageCategory.SideStory || category == GameConfig.StageCategory.SideStoryHard;
+		if (missionModeSlider.IsState)
+		{
+			sm.TransitTo(isSideStory ? TransitMode.Mission_Story_Stage_SideStoryHard : TransitMode.Mission_Story_Stage_Hard);
+		}
+		else
+		{
+			sm.TransitTo(isSideStory ? TransitMode.Mission_Story_Stage_SideStoryNormal : TransitMode.Mission_Story_Stage_Normal);
+		}
+	}
+
+	private static bool IsStageMode(TransitMode mode)
+	{
+		switch (mode)
+		{
+		case TransitMode.Mission_Story_Stage_Normal:
+		case TransitMode.Mission_Story_Stage_Hard:
+		case TransitMode.Mission_Story_Stage_SideStoryNormal:
+		case TransitMode.Mission_Story_Stage_SideStoryHard:
+		case TransitMode.Mission_Event_Stage:
+		case TransitMode.Mission_Event_Stage_Trial:
+			return true;
+		}
+		return false;
+	}
+
+	private static bool IsMissionMode(TransitMode mode)
+	{
+		switch (mode)
+		{
+		case TransitMode.Mission_Story_Mission_Normal:
+		case TransitMode.Mission_Story_Mission_Hard:
+		case TransitMode.Mission_Story_Mission_SideStoryNormal:
+		case TransitMode.Mission_Story_Mission_SideStoryHard:
+		case TransitMode.Mission_Event_Mission:
+		case TransitMode.Mission_Event_Mission_Trial:
+			return true;
+		}
+		return false;
+	}
+
+	private static bool IsEventCategory(GameConfig.StageCategory category)
+	{
+		return category == GameConfig.StageCategory.Event || category == GameConfig.StageCategory.Trial;
+	}
+
+	// The stage category a stage or mission list mode shows.
+	private static GameConfig.StageCategory GetCategory(TransitMode mode)
+	{
+		switch (mode)
+		{
+		case TransitMode.Mission_Story_Stage_Hard:
+		case TransitMode.Mission_Story_Mission_Hard:
+			return GameConfig.StageCategory.StoryHard;
+		case TransitMode.Mission_Story_Stage_SideStoryNormal:
+		case TransitMode.Mission_Story_Mission_SideStoryNormal:
+			return GameConfig.StageCategory.SideStory;
+		case TransitMode.Mission_Story_Stage_SideStoryHard:
+		case TransitMode.Mission_Story_Mission_SideStoryHard:
+			return GameConfig.StageCategory.SideStoryHard;
+		case TransitMode.Mission_Event_Stage:
+		case TransitMode.Mission_Event_Mission:
+			return GameConfig.StageCategory.Event;
+		case TransitMode.Mission_Event_Stage_Trial:
+		case TransitMode.Mission_Event_Mission_Trial:
+			return GameConfig.StageCategory.Trial;
+		default:
+			return GameConfig.StageCategory.Story;
+		}
+	}
+
+	private static TransitMode GetStageMode(GameConfig.StageCategory category)
+	{
+		switch (category)
+		{
+		case GameConfig.StageCategory.StoryHard:
+			return TransitMode.Mission_Story_Stage_Hard;
+		case GameConfig.StageCategory.SideStory:
+			return TransitMode.Mission_Story_Stage_SideStoryNormal;
+		case GameConfig.StageCategory.SideStoryHard:
+			return TransitMode.Mission_Story_Stage_SideStoryHard;
+		case GameConfig.StageCategory.Event:
+			return TransitMode.Mission_Event_Stage;
+		case GameConfig.StageCategory.Trial:
+			return TransitMode.Mission_Event_Stage_Trial;
+		default:
+			return TransitMode.Mission_Story_Stage_Normal;
+		}
+	}
+}

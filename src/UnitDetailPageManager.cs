@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// The unit detail screen (scene SceneUnitDetail): the selected unit (ed.selectCharaData, else the
+/// long-pressed one) with its status and skills; also shown after a mix (UnitDetail_Mix_UXView).
+/// </summary>
+public class UnitDetailPageManager : ScenePageManagerBase
+{
+	public class PageUnitDetail : PageBase
+	{
+		public PageUnitDetail(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			Net.CharaData chara = ed.selectCharaData;
+			if (chara == null && ed.getDetailUnitData != null)
+			{
+				chara = new Net.CharaData(ed.getDetailUnitData.id);
+			}
+			((UnitDetailPageManager)mpb).unitDetailInfo.Initialize(chara, UnitDetailInfo.UnitDetailType.Normal);
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode >= TransitMode.UnitDetail_Status && transitMode <= TransitMode.UnitDetail_Mix_UXView;
+		}
+	}
+
+	public Transform rootPageUnitDetail;
+	public UnitDetailInfo unitDetailInfo;
+
+	protected override SceneList sceneName { get { return SceneList.SceneUnitDetail; } }
+
+	protected override TransitMode startMode { get { return TransitMode.UnitDetail_Status; } }
+
+	protected override void AddPages()
+	{
+		pages.AddPage(new PageUnitDetail(this, rootPageUnitDetail));
+	}
+
+	// Coming back with another unit shows it: the page starts again.
+	protected override void OnEnable()
+	{
+		if (pages.list.Count > 0)
+		{
+			TransitPage(TransitMode.Transit_NONE);
+		}
+		base.OnEnable();
+	}
+}

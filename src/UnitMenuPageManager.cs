@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// The unit menu (scene SceneUnitMenu): team, mix, evolve, sell, unit list...; its buttons call
+/// UIManager.OnClickSelectUnitMenu with the menu's number.
+/// </summary>
+public class UnitMenuPageManager : ScenePageManagerBase
+{
+	public Transform rootPageUnitMenuTop;
+
+	protected override SceneList sceneName { get { return SceneList.SceneUnitMenu; } }
+
+	protected override TransitMode startMode { get { return TransitMode.UnitMenu_Top; } }
+
+	protected override void AddPages()
+	{
+		pages.AddPage(new ModePage(this, rootPageUnitMenuTop, mode => mode == TransitMode.UnitMenu_Top));
+	}
+}
