@@ -28,14 +28,14 @@ namespace TS
 			return sb.ToString();
 		}
 
-		// Empties the dictionary and drops it.
+		// Empties the dictionary (and what still refers to it) and gives the field a fresh one to fill.
 		public static void ClearDictionary<TKey, TValue>(ref Dictionary<TKey, TValue> dictionary)
 		{
 			if (dictionary != null)
 			{
 				dictionary.Clear();
 			}
-			dictionary = null;
+			dictionary = new Dictionary<TKey, TValue>();
 		}
 
 		private static bool Fits(UILabel label)

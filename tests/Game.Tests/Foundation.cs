@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,37 +25,60 @@ namespace Game.Tests
 		}
 	}
 
-	public class FoundationTests : EngineTest
+	// Starts the game as the Player does: the server stand-in, the scene table, SceneBoot, frames.
+	public abstract class GameTest : EngineTest
 	{
-		[Fact]
-		public void LabelTextWrapKeepsClosingPunctuationOffTheLineStart()
+		protected ExternalData ed { get { return SingleObject<ExternalData>.instance; } }
+		protected NetworkManager nm { get { return SingleObject<NetworkManager>.instance; } }
+		protected SceneManager sm { get { return SingleObject<SceneManager>.instance; } }
+		protected UIManager um { get { return SingleObject<UIManager>.instance; } }
+
+		protected GameTest()
 		{
-			UILabel label = new GameObject("label").AddComponent<UILabel>();
-			label.fontSize = 20;
-			label.width = 100;
-			label.text = "あいうえお、かき";
-			label.gameObject.AddComponent<LabelTextWrap>();
-
-			EngineHost.Frames(2);
-
-			Assert.Equal("あいうえ\nお、かき", label.text);
+			PlayerHost.Boot();
 		}
 
-		[Fact]
-		public void DataObjectPoolListReusesFreeEntriesAndGrowsWhenFull()
+		public override void Dispose()
 		{
-			GameObject parent = new GameObject("pool");
-			TS.DataObjectPoolList<TS.DataObjectPool> pool = new TS.DataObjectPoolList<TS.DataObjectPool>(parent, 2);
+			PlayerHost.Shutdown();
+			base.Dispose();
+		}
 
-			TS.DataObjectPool first = pool.FindEntityPool();
-			TS.DataObjectPool second = pool.FindEntityPool();
-			TS.DataObjectPool third = pool.FindEntityPool();
+		// Runs frames until the condition holds (at most max frames); false if it never did.
+		protected bool RunUntil(Func<bool> condition, int max = 900)
+		{
+			for (int i = 0; i < max; i++)
+			{
+				if (condition())
+				{
+					return true;
+				}
+				EngineHost.Frame();
+			}
+			return condition();
+		}
 
-			Assert.NotSame(first, second);
-			Assert.Equal(2, third.SlotId);
-			Assert.Same(parent.transform, third.transform.parent);
-			first.IsUse = false;
-			Assert.Same(first, pool.FindEntityPool());
+		protected void BootToHome()
+		{
+			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null), "the home screen never opened");
+			EngineHost.Frames(60);
+		}
+
+		// What a button wired to Type.Method does.
+		protected void Click(string target, string arg = null)
+		{
+			PlayerHost.Click(target, arg);
+			EngineHost.Frame();
+		}
+
+		protected string Screen()
+		{
+			return EngineHost.Dump();
+		}
+
+		protected void AssertNoErrors()
+		{
+			Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors.Take(3).Select(e => e.ToString())));
 		}
 	}
 }

@@ -36,8 +36,8 @@ namespace UnityEngine
 		// Exceptions that game code threw inside the engine's calls (logged and swallowed, as Unity does).
 		public static readonly List<Exception> Errors = new List<Exception>();
 
-		// Placeholders fill the fields of components that a scene build, a test or a blank prefab adds, not those the game adds at run time.
-		internal static bool FillPlaceholders { get { return !inFrame || building > 0; } }
+		// Placeholders fill the unassigned serialized fields of every component added (DESIGN.md).
+		internal static bool FillPlaceholders { get { return true; } }
 
 		public static IEnumerable<string> SceneNames { get { return sceneOrder; } }
 

@@ -23,12 +23,23 @@ namespace UnityEngine
 		public readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 
-		public bool isDone { get { return done; } }
+		readonly Task task;
+
+		// Frames run faster than the clock: a poll waits for the answer (up to 30 s), so a request
+		// answers within the frame that first asks, whatever the machine's speed.
+		public bool isDone
+		{
+			get
+			{
+				if (!done) task.Wait(TimeSpan.FromSeconds(30));
+				return done;
+			}
+		}
 
 		public WebFetch(string url, string method, byte[] body, Dictionary<string, string> requestHeaders, int timeoutSeconds)
 		{
 			if (timeoutSeconds > 0) cancel.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
-			Task.Run(() => Run(url, method, body, requestHeaders));
+			task = Task.Run(() => Run(url, method, body, requestHeaders));
 		}
 
 		public void Abort()
