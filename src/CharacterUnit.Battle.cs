@@ -140,6 +140,8 @@ public partial class CharacterUnit
 				GameManager.instance.EmitSlipLabel(damage, this);
 		}
 		_buff.TurnUpdate();
+		if (0 < skillWait)
+			skillWait--;
 		if (0 < _ability.heal && isAlive)
 			Heal(_ability.heal, false);
 		foreach (ConnectBuff cb in _connectBuff)

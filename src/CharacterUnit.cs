@@ -30,6 +30,8 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	int _attribute;
 	int changedAttribute;
 	public int chakra;
+	// Turns left before the skill (which costs no chakra) can be used again.
+	public int skillWait;
 
 	public int bossId;
 	public BossBase.Parts bossParts = BossBase.Parts.Invalid;
@@ -117,6 +119,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 			new AttackParamInfo(this, UseAttackType.Skill, 0 < info.skillId ? ed.GetSkill(info.skillId) : null),
 			new AttackParamInfo(this, UseAttackType.Secret, 0 < info.sskillId ? ed.GetSkill(info.sskillId) : null),
 		};
+		skillWait = SkillTurn;
 		RefreshPassive();
 	}
 
@@ -267,7 +270,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		if (buff.GetBuff(BuffType.SkillBind).isActive || gRes.skillBind)
 			return false;
 		AttackParamInfo p = attackParams[(int)type];
-		if (p.skill == null)
+		if (p.skill == null || (type == UseAttackType.Skill && 0 < skillWait))
 			return false;
 		if (bossBoost != null && isPlayer == false && bossBoost.IsNoUseChakra())
 			return true;
@@ -291,11 +294,15 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		return false;
 	}
 
-	// Pays the chakra of the attack about to run.
+	int SkillTurn { get { Skill skill = attackParams[(int)UseAttackType.Skill].skill; return skill != null ? skill.turn : 0; } }
+
+	// Pays the chakra (or the skill's wait) of the attack about to run.
 	public void ConsumeChakra()
 	{
 		if (_attackType == UseAttackType.Attack)
 			return;
+		if (_attackType == UseAttackType.Skill)
+			skillWait = SkillTurn;
 		chakra = Mathf.Max(0, chakra - paramInfo.consume);
 	}
 

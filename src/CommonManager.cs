@@ -411,9 +411,15 @@ public class CommonManager : SingleObject<CommonManager>
 		OpenFrame(Text(LC.Confirmation), Text("map_gimmick_" + gimmickId), Text("ui_other_0053"), null, (close) => close(), null);
 	}
 
-	// After a mix: what the unit can do next.
+	// Back on the mix screen: once the base unit has reached its maximum level, tells what it can
+	// do next (nothing is shown before that).
 	public void CharaNextStepWindow(MixPageManager mixPageManager)
 	{
+		Net.CharaData chara = mixPageManager.ed.selectCharaData;
+		if (chara == null || !mixPageManager.ed.IsLevelMax(chara.chara_no))
+		{
+			return;
+		}
 		OpenFrame(Text(LC.Confirmation), Text("dialog_CharaNextStep_body"), Text("ui_other_0053"), null, (close) => close(), null);
 	}
 

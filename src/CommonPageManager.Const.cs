@@ -464,8 +464,9 @@ public partial class CommonPageManager : ManagerPageBase
 		public override void Update()
 		{
 			base.Update();
-			if(isOnChanged && isOn)
+			if (isOn)
 			{
+				dataPageCommon.header.Refresh(ed);
 			}
 		}
 		public override bool isOnTransitMode(TransitMode transitMode)

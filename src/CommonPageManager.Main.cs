@@ -319,7 +319,18 @@ public partial class CommonPageManager : ManagerPageBase
 	[Serializable]
 	public class DataCommonHeader
 	{
+		public UILabel playerNameLabel;
+		public UILabel playerRankLabel;
 		public HeaderStaminaInfo staminaInfo;
+
+		// The player's name, rank and stamina as the status has them now.
+		public void Refresh(ExternalData ed)
+		{
+			Net.UserStatusData status = ed.userInfo.playerData == null ? null : ed.userInfo.playerData.u_status;
+			playerNameLabel.text = status == null ? string.Empty : status.player_name;
+			playerRankLabel.text = ed.getPlayerRank.ToString();
+			staminaInfo.Show();
+		}
 	}
 
 	[Serializable]

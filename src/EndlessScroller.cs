@@ -6,6 +6,8 @@ using UnityEngine;
 /// (mDeltaScrollY, the last move, is 0 once it rests), and MovePositionPress slides it to a place.
 /// The list keeps only viewCount item objects and re-binds them as the table moves.
 /// </summary>
+// Drags reach the table through its collider, which the lists size to their content.
+[RequireComponent(typeof(BoxCollider))]
 public class EndlessScroller : MonoBehaviour
 {
 	// How many item objects a list keeps (enough to fill the window plus the cells being rebound).

@@ -739,7 +739,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
         // 表示するリミテッドジュエル
         var showGemLimitedIdList = userInfo.playerData.u_jewel_limited.Values.ToArray()
-            .Where(gemLimited => gemLimited.jewel_limited_id != 0).Select(gemId => gemId.jewel_limited_id);
+            .Where(gemLimited => gemLimited.num != 0).Select(gemId => gemId.jewel_limited_id);
 
         // お気に入りリストの並び順を、期限切れ順で並び替える
         Net.JewelLimitedMasterData[] gemLimitedOpenArray = nm.startUpData.m_jewel_limited_open.Values.ToArray();

@@ -387,14 +387,15 @@ public partial class ExternalData : SingleObject<ExternalData>
 		return circleDatas.TryGetValue(_id, out circle) ? circle : null;
 	}
 
-	// The numbers of a script ("type:10,20/30") as format arguments for its text.
+	// The values of a script's commands ("Attack:120%&AtkDown:20%,2" gives 120%, 20%, 2) as format
+	// arguments for its text.
 	public object[] GetScriptParams(string script)
 	{
 		List<object> values = new List<object>();
-		if (!string.IsNullOrEmpty(script))
+		foreach (string command in (script ?? string.Empty).Split(new char[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
 		{
-			string body = script.Contains(":") ? script.Substring(script.IndexOf(':') + 1) : script;
-			foreach (string part in body.Split(new char[] { ',', '/', ';' }, StringSplitOptions.RemoveEmptyEntries))
+			string body = command.Substring(command.IndexOf(':') + 1);
+			foreach (string part in body.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				values.Add(part.Trim());
 			}

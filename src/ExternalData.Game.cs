@@ -17,6 +17,8 @@ public partial class ExternalData : SingleObject<ExternalData>
 		PvP,
 		League,
 		FriendBattle,
+		// No mission chosen (the team screens of the unit menu).
+		None,
 	}
 
 	public enum FriendListType
@@ -519,7 +521,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	public string GetTowerTeamName(int _teamNo)
 	{
-		return GetLanguageData("comnon_name_464") + _teamNo;
+		return _teamNo.ToString();
 	}
 
 	public int GetTowerTeamHP(uint _teamNo)
@@ -673,11 +675,12 @@ public partial class ExternalData : SingleObject<ExternalData>
 	{
 		ClearSelectCharaData();
 		List<Net.CharaData> members = getCurrentTeamCharaDatas;
+		// The five picks stand for team places 1 to 4 and 6 (UIManager.OnClickAddMultiCommit).
 		for (int i = 0; i < members.Count; i++)
 		{
-			if (members[i] != null)
+			if (members[i] != null && i != 4)
 			{
-				selectCharaList.Add(new SelectUICharaData { location_id = i + 1, chara_no = members[i].chara_no, chara_id = members[i].chara_id });
+				selectCharaList.Add(new SelectUICharaData { location_id = i == 5 ? 5 : i + 1, chara_no = members[i].chara_no, chara_id = members[i].chara_id });
 			}
 		}
 	}

@@ -1232,7 +1232,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	public string GetPvPTeamName(uint teamNo)
 	{
-		return GetLanguageData("comnon_name_464") + teamNo;
+		return teamNo.ToString();
 	}
 
 	public ulong[] GetPvPTeamCharaNos(uint teamNo)

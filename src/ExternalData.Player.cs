@@ -26,7 +26,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public ulong helperCharaNo;
 	public int selectDescriptionIndex;
 	public PresentIconType presentIconType = PresentIconType.Normal;
-	MissionPlayMode missionPlayMode = MissionPlayMode.Solo;
+	MissionPlayMode missionPlayMode = MissionPlayMode.None;
 
 	public uint missionId { get { return userInfo.missionId; } set { userInfo.missionId = value; } }
 	public int stageId { get { return userInfo.stageId; } set { userInfo.stageId = value; } }

@@ -675,9 +675,6 @@ public partial class ExternalData : SingleObject<ExternalData> {
         ref bool HitState
     ) {
         for (int i = 0; i < _StateParamIds.Count; i++) {
-            // HitState is reset for each condition, so only the last condition's result remains
-            // when the loop ends.
-            HitState = false;
             if (HitState == false) {
                 for (int n = 0; n < _UnitParamCheckID.Length; n++) {
                     if (_UnitParamCheckID[n] == 0) {

@@ -80,12 +80,29 @@ public class FriendPageManager : ScenePageManagerBase
 		}
 	}
 
+	private static readonly System.Collections.Generic.Dictionary<StatusCode, CommonManager.ConfirmDialogType> friendRefusals = new System.Collections.Generic.Dictionary<StatusCode, CommonManager.ConfirmDialogType>
+	{
+		{ StatusCode.AlreadyFriendRequest, CommonManager.ConfirmDialogType.FriendAlreadyRequest },
+		{ StatusCode.AlreadyFriend, CommonManager.ConfirmDialogType.FriendAlready },
+		{ StatusCode.FullMyFriendList, CommonManager.ConfirmDialogType.FullMyFriendList },
+		{ StatusCode.FullMyFriendRequestList, CommonManager.ConfirmDialogType.FullMyFriendRequestList },
+		{ StatusCode.FullPartnerFriendList, CommonManager.ConfirmDialogType.FullPartnerFriendList },
+		{ StatusCode.FullPartnerFriendAcceptList, CommonManager.ConfirmDialogType.FullPartnerFriendRequestList },
+	};
+
 	// Sends the request; on success shows the notice (if any), then reloads and shows the list.
 	private void SendAndReload(ExternalData.FriendListType listType, TransitMode mode, CommonManager.ConfirmDialogType notice, System.Action<System.Action<Net.CommonData>> send)
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		send((res) =>
 		{
+			// A refused friend request is told with its own notice, as the battle result and league screens do.
+			CommonManager.ConfirmDialogType refusal;
+			if (friendRefusals.TryGetValue((StatusCode)res.status_code, out refusal))
+			{
+				cm.OpenConfirmDialog(refusal, (closeDialog) => closeDialog(), string.Empty);
+				return;
+			}
 			if (!NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
 			{
 				return;

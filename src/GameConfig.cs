@@ -55,11 +55,12 @@ public class GameConfig
 		Continue = 1,
 	}
 
+	// banner_division of m_banner (home banners are division 2: BannerDownloader.GetAllHomeBannerCount).
 	public enum BannerType
 	{
-		Home = 0,
+		Title = 0,
 		HomeBg = 1,
-		Title = 2,
+		Home = 2,
 		EventMission = 3,
 		TowerMission = 4,
 		GashaBanner = 5,
@@ -69,20 +70,21 @@ public class GameConfig
 		RtPvPChamp = 9,
 	}
 
-	// The item kinds of presents, rewards and shop prices.
+	// The item kinds of presents, rewards and shop prices: the type of a package or present entry
+	// (a unit is 1, as the present and point-shop lists read it; 1 to 6 as Net.ItemStatusType).
 	public enum PresentItemType
 	{
 		None = 0,
-		Coin = 1,
-		Jewel = 2,
-		FriendPoint = 3,
-		Charactor = 4,
+		Charactor = 1,
 		Chara = Charactor,
-		Gem = 5,
-		Gem_Rare = 6,
-		Gem_Special = 7,
-		Gem_Limited = 8,
-		GashaTicket = 9,
+		Jewel = 2,
+		Coin = 3,
+		FriendPoint = 4,
+		GashaTicket = 5,
+		Gem_Limited = 6,
+		Gem = 7,
+		Gem_Rare = 8,
+		Gem_Special = 9,
 		LotteryTicket = 10,
 		Gem_initial = 11,
 	}
@@ -92,12 +94,13 @@ public class GameConfig
 		NORMAL = 0,
 	}
 
+	// The shop_type of a point-shop product (UIManager opens the shop of kind 1, 2 or 3).
 	public enum JewelShopType
 	{
-		Nekobaa = 0,
-		Trial = 1,
-		League = 2,
-		Limited = 3,
+		Nekobaa = 1,
+		Trial = 2,
+		League = 3,
+		Limited = 4,
 	}
 
 	public enum LeagueResultType

@@ -138,6 +138,10 @@ public partial class GameManager : MonoBehaviour
 		instance = this;
 		_container = FindObjectOfType<GameReferenceContainer>();
 		battleMode = ed.battleMode;
+		// The battle reads the touches through the input manager; the tower's team carousel shows only in a tower battle.
+		InputManager.Create();
+		if (container && container.battleTowerManager)
+			container.battleTowerManager.gameObject.SetActive(battleMode == GameConfig.BattleMode.Tower);
 		labelMng = new BattleLabelManager(container ? container.panelHudRoot : cachedGameObject.transform);
 		itemMng = new BattleItemManager((type, level) => process.UsePotion(type, level), (type, level, p) => process.GetPotion(type, level, p));
 		mapManager = new MapManager();
@@ -168,9 +172,14 @@ public partial class GameManager : MonoBehaviour
 		failedMng.Initialize(() => bpMng.OpenContinueDialog(() => connecter.SendContinue(), () => connecter.SendGameOver()));
 		connecter.Setup();
 		connecter.SetReceiveCallBack(process.ReceiveInfo, process.Next, ReceiveContinue, ReceiveGameOver, process.ReceiveMarker, process.ReceiveStamp);
-		connecter.SetGiveUpReceiveCallBack(ReceiveGameOver, () => process.GiveUpBattleExit());
+		// A give-up comes from the paused menu: the pause is lifted so that the process can end the battle.
+		connecter.SetGiveUpReceiveCallBack(ReceiveGameOver, () =>
+		{
+			process.GiveUpBattleExit();
+			SetUpdatePause(false);
+		});
 		connecter.ThinkCall(() => process.thinkTime, t => process.thinkTime = t);
-				process.Initialize();
+		process.Initialize();
 		yield return StartCoroutine(process.StartUp());
 		process.LoadEnd();
 		UpdateMapFloorLabel();

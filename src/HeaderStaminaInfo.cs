@@ -40,6 +40,15 @@ public class HeaderStaminaInfo : MonoBehaviour
 		Finish();
 	}
 
+	// The stamina now (unless a count down is showing).
+	public void Show()
+	{
+		if (animation == null)
+		{
+			SetValue((int)ed.getStamina);
+		}
+	}
+
 	// Ends the count at once: the final value shows and the waiting action goes on.
 	public void StopAnimetion()
 	{

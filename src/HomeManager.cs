@@ -131,7 +131,7 @@ public class HomeManager : ManagerPageBase
 		}
 		bannerRollListAdviser.banners.Clear();
 		List<Net.BannerData> list = nm.startUpData.m_banner.Values
-			.Where(b => b.banner_division == 2 && ed.banners.IsCache(b.banner_id))
+			.Where(b => b.banner_division == (int)GameConfig.BannerType.Home && ed.banners.IsCache(b.banner_id))
 			.OrderBy(b => b.sort_no).ToList();
 		for (int i = 0; i < list.Count; i++)
 		{

@@ -149,6 +149,17 @@ public partial class LeaguePageManager
 		isClickMatchingButton = true;
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		um.SetMatching1stTime();
+		StartMatching();
+	}
+
+	// Connects to the season's ranked lobby; the matching page then runs the search (a failed connect has told the player).
+	private void StartMatching()
+	{
+		if (!um.SetupBattleOkLeague(ed.selectedSeasonId))
+		{
+			isClickMatchingButton = false;
+			return;
+		}
 		sm.TransitTo(TransitMode.League_Matching);
 	}
 
@@ -166,11 +177,11 @@ public partial class LeaguePageManager
 		});
 	}
 
-	// Starts the second (wider) search: the matching page starts over.
+	// Starts the second (wider) search: the matching page starts over on a new connection.
 	public void ToMatching2ndTime()
 	{
 		TransitPage(TransitMode.League_Top);
-		sm.TransitTo(TransitMode.League_Matching);
+		StartMatching();
 	}
 
 	public void OnClickFriendBattle()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,11 +7,46 @@ using UnityEngine;
 /// </summary>
 public class LocationPageManager : ScenePageManagerBase
 {
+	// The team's places as icons: a tap on one goes to UIManager.OnClickSelectChara with its
+	// place, which opens the unit list to choose the unit for it.
+	public class PageLocationTop : PageBase
+	{
+		public PageLocationTop(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			((LocationPageManager)mpb).UpdateTeamIcons();
+		}
+
+		public override void Update()
+		{
+			base.Update();
+			if (isOn && ((LocationPageManager)mpb).isIconsDirty)
+			{
+				((LocationPageManager)mpb).UpdateTeamIcons();
+			}
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode >= TransitMode.Location_Top && transitMode <= TransitMode.Location_SubMission_Mission_Guest_mode;
+		}
+	}
+
 	public Transform rootPageLocationTop;
 	public UIButton missionStartButton;
+	public GameObject unitIconPrefab;
 	// The mission team being edited (1-based).
 	[HideInInspector]
 	public uint editTeam = 1;
+	// The places the team screens fill: 1 to 4 and 6 (see UIManager.OnClickAddMultiCommit).
+	private static readonly int[] TeamPlaces = { 1, 2, 3, 4, 6 };
+	[HideInInspector]
+	public List<UnitIconBase> teamIcons = new List<UnitIconBase>();
+	private bool isIconsDirty;
 
 	protected override SceneList sceneName { get { return SceneList.SceneLocation; } }
 
@@ -18,11 +54,49 @@ public class LocationPageManager : ScenePageManagerBase
 
 	protected override void AddPages()
 	{
-		pages.AddPage(new ModePage(this, rootPageLocationTop, mode => mode >= TransitMode.Location_Top && mode <= TransitMode.Location_SubMission_Mission_Guest_mode));
+		pages.AddPage(new PageLocationTop(this, rootPageLocationTop));
+	}
+
+	// Coming back to the cached scene shows the team as it is now.
+	protected override void OnEnable()
+	{
+		isIconsDirty = true;
+		base.OnEnable();
 	}
 
 	public void SetMissionStartButtonActive(bool isActive)
 	{
 		missionStartButton.isEnabled = isActive;
+	}
+
+	// Shows the team; a changed team is sent to the server, which keeps the mission teams.
+	private void UpdateTeamIcons()
+	{
+		isIconsDirty = false;
+		if (ed.isMemberChange)
+		{
+			nm.TeamMission(ed.missionTeams, (res) =>
+			{
+				if (NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
+				{
+					ed.isMemberChange = false;
+				}
+			});
+		}
+		List<Net.CharaData> members = ed.getCurrentTeamCharaDatas;
+		for (int i = 0; i < TeamPlaces.Length; i++)
+		{
+			if (teamIcons.Count == i)
+			{
+				UnitIconBase icon = ResourceManager.CreateObject<UnitIconBase>(unitIconPrefab, rootPageLocationTop);
+				icon.locationId = TeamPlaces[i];
+				teamIcons.Add(icon);
+			}
+			Net.CharaData member = members[TeamPlaces[i] - 1];
+			if (member == null || teamIcons[i].EditUnitData(false, false, false, member) == null)
+			{
+				teamIcons[i].SetEject();
+			}
+		}
 	}
 }

@@ -53,10 +53,11 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		public Dictionary<string, GuestPlayerinfoData> guest_player_info_list;
 	}
 
-	// Answers that carry units granted by a draw or a result.
+	// Answers that carry units granted by a draw or a result (and the present box, when presents were added).
 	[Serializable]
 	public class ResDrop : CommonData
 	{
+		public BoxListData box;
 		public ItemSaveInfoData item_save_info;
 		public Dictionary<string, EventInfoData> drop_event_info;
 		public Dictionary<string, EventInfoData> drop_luck_event_info;
@@ -244,6 +245,10 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	void TakeDrop(ResDrop res, bool isGasha)
 	{
 		dropData = res;
+		if (res.box != null)
+		{
+			ed.userInfo.boxListData = res.box;
+		}
 		if (res.drop_event_info != null)
 		{
 			ed.SetCharaDropResultDatas(res.item_save_info, res.drop_event_info, isGasha, res.drop_luck_event_info);
@@ -649,7 +654,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	// Hands the store's receipt to the server, which grants the jewels.
 	public void AndroidVerify(string originalJson, string signature, Action<CommonData> callback)
 	{
-		Send<CommonData>("AndroidVerify", Args("original_json", originalJson, "signature", signature), callback);
+		Send<ResDrop>("AndroidVerify", Args("original_json", originalJson, "signature", signature), res => callback(res), null, res => TakeDrop(res, false));
 	}
 
 	#endregion
@@ -664,6 +669,12 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	public void Sale(ulong[] charaNos, object materialCharas, uint coin, Action<CommonData> callback)
 	{
 		Send<CommonData>("Sale", Args("chara_nos", charaNos, "material_charas", materialCharas, "coin", coin), callback);
+	}
+
+	// The mission teams as edited on the team screen (the server keeps them, as it does the arena's).
+	public void TeamMission(Dictionary<string, CharaTeamMissionData> teams, Action<CommonData> callback)
+	{
+		Send<CommonData>("TeamMission", Args("teams", teams), callback);
 	}
 
 	#endregion

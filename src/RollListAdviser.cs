@@ -44,7 +44,7 @@ public class RollListAdviser : MonoBehaviour
 		centerOnChild = scrollViewScript.centerOnChild;
 		if (centerOnChild == null)
 		{
-			centerOnChild = scrollView.GetComponentInChildren<UICenterOnChild>(true);
+			centerOnChild = scrollView.GetComponentInChildren<UICenterOnChild>(true) ?? contents.gameObject.AddComponent<UICenterOnChild>();
 			scrollViewScript.centerOnChild = centerOnChild;
 		}
 	}

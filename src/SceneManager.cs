@@ -190,7 +190,13 @@ public class SceneManager : SingleObject<SceneManager>
 			before = null;
 			isInitializeCommon = false;
 		}
-		if (before != null)
+		if (before != null && (before.scene == SceneList.SceneBattleLoader || before.scene == SceneList.SceneBattle))
+		{
+			// A battle's scenes hold that battle's state: the next battle builds them anew.
+			sceneCaches.Remove(before.scene);
+			Destroy(before.transform.root.gameObject);
+		}
+		else if (before != null)
 		{
 			before.transform.root.gameObject.SetActive(false);
 		}
@@ -212,6 +218,11 @@ public class SceneManager : SingleObject<SceneManager>
 				yield return null;
 			}
 			isInitializeCommon = wasInitialized;
+		}
+		// The common header shows or hides with the new scene.
+		if (SingleObject<CommonManager>.isInstance && cm.pageManager != null)
+		{
+			cm.pageManager.TransitPage(cm.pageManager.transitMode);
 		}
 		isTransitBackButton = false;
 		isTransiting = false;

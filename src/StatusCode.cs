@@ -6,7 +6,6 @@ public enum StatusCode
 	NotFound = 404,
 	Conflict = 409,
 	ServiceUnavailable = 503,
-	ShortageStone = 460,
 	FullStamina = 461,
 	ExceedStoneLimit = 462,
 	ExceedPurchaseLimit = 463,

@@ -60,6 +60,25 @@ public class TowerPageManager : ScenePageManagerBase
 		pages.AddPage(new PageTowerBrigadeTeam(this, rootPageTowerBrigadeTeam));
 	}
 
+	// The tower top's start: shows the teams to check before the climb.
+	public void OnClickTowerStartButton()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		sm.TransitTo(TransitMode.Tower_BrigadeTeamTop);
+	}
+
+	// The teams' start: climbs with the tower teams; with no unit in any team, asks for one.
+	public void OnClickBrigadeStartButton()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		if (ed.GetTowerTeamAllCharaDatas().TrueForAll(c => c == null))
+		{
+			cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.LocationMultiNoLeader, (closeDialog) => closeDialog());
+			return;
+		}
+		um.StartTowerBattle();
+	}
+
 	// One BrigadeTeam per tower team of the player, and the carousel cards (made once).
 	private void CreateBrigadeTeams()
 	{

@@ -16,6 +16,11 @@ public class UnitDetailPageManager : ScenePageManagerBase
 		{
 			base.Start();
 			Net.CharaData chara = ed.selectCharaData;
+			// A unit of the player is shown as it is now (grown by a mix).
+			if (chara != null && chara.chara_no != 0)
+			{
+				chara = ed.GetPlayerCharaData(chara.chara_no) ?? chara;
+			}
 			if (chara == null && ed.getDetailUnitData != null)
 			{
 				chara = new Net.CharaData(ed.getDetailUnitData.id);

@@ -179,11 +179,13 @@ public class UnitIconBase : LanguageUtil
 		tokkouIcon.transform.localScale = !both || !showSkill ? Vector3.one : Vector3.zero;
 	}
 
-	// NGUI's tap: the current screen decides what choosing this unit does.
+	// NGUI's tap: the current screen decides what choosing this unit does. The icon of a team
+	// slot stands for the slot's place.
 	private void OnClick()
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
-		selectMark.SetActive(um.OnClickSelectChara(this, locationId));
+		ListItemUnitBase slot = GetComponentInParent<ListItemUnitBase>();
+		selectMark.SetActive(um.OnClickSelectChara(this, slot != null ? slot.index + 1 : locationId));
 	}
 
 	private string GetValueText(Unit unit, CharaData chara, InfiniteScrollItemBase.SortType sortType)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -13,6 +14,102 @@ public class UnitPageManager : ScenePageManagerBase
 		// Set when the list must rebuild its icons on the next opening (after a sale).
 		[HideInInspector]
 		public bool forceInitIcons;
+		public GameObject unitIconPrefab;
+		[HideInInspector]
+		public List<UnitIconBase> icons = new List<UnitIconBase>();
+	}
+
+	// The unit list: an icon for each of the player's units (and material stacks where materials
+	// can be picked), with a "remove" icon first when one team place is being chosen. A tap goes
+	// to UIManager.OnClickSelectChara with the place being chosen.
+	public class PageUnitTop : PageBase
+	{
+		private static readonly TransitMode[] SelectOneModes =
+		{
+			TransitMode.Unit_LocationSelectOne, TransitMode.Unit_LocationSelectOne_Mission_Solo, TransitMode.Unit_LocationSelectOne_Mission_Host,
+			TransitMode.Unit_LocationSelectOne_Mission_Guest, TransitMode.Unit_LocationSelectOne_Mission_Guest_mode, TransitMode.Unit_PvPSelectOne,
+			TransitMode.Unit_TowerSelectOne, TransitMode.Unit_LeagueSelectOne
+		};
+		private TransitMode iconMode;
+
+		public PageUnitTop(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			UpdateIcons();
+		}
+
+		public override void Update()
+		{
+			base.Update();
+			if (isOn && (((UnitPageManager)mpb).dataPageTop.forceInitIcons || iconMode != mpb.transitMode))
+			{
+				UpdateIcons();
+			}
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode >= TransitMode.Unit_Top && transitMode <= TransitMode.Unit_SellRareConfirm;
+		}
+
+		private void UpdateIcons()
+		{
+			DataPageTop data = ((UnitPageManager)mpb).dataPageTop;
+			data.forceInitIcons = false;
+			iconMode = mpb.transitMode;
+			TransitMode mode = iconMode;
+			bool isSelectOne = System.Array.IndexOf(SelectOneModes, mode) >= 0;
+			int locationId = isSelectOne && ed.selectCharaList.Count > 0 ? ed.selectCharaList[0].location_id : 0;
+			int n = 0;
+			if (isSelectOne)
+			{
+				UnitIconBase remove = NextIcon(data, ref n, locationId);
+				remove.SetEject();
+				remove.isDelete = true;
+			}
+			foreach (Net.CharaData chara in ed.userCharas.Values.OrderBy(c => c.chara_no))
+			{
+				ShowIcon(NextIcon(data, ref n, locationId), chara, 1u);
+			}
+			if (mode == TransitMode.Unit_Material || mode == TransitMode.Unit_MixAddMulti || mode == TransitMode.Unit_SellAddMulti)
+			{
+				foreach (Net.CharaMaterialData material in ed.userMaterialCharas.Values.Where(m => m.num > 0).OrderBy(m => m.chara_id))
+				{
+					ShowIcon(NextIcon(data, ref n, locationId), new Net.CharaData(material.chara_id), material.num);
+				}
+			}
+			for (int i = n; i < data.icons.Count; i++)
+			{
+				data.icons[i].gameObject.SetActive(false);
+			}
+		}
+
+		private UnitIconBase NextIcon(DataPageTop data, ref int n, int locationId)
+		{
+			if (n == data.icons.Count)
+			{
+				data.icons.Add(ResourceManager.CreateObject<UnitIconBase>(data.unitIconPrefab, root));
+			}
+			UnitIconBase icon = data.icons[n++];
+			icon.gameObject.SetActive(true);
+			icon.isDelete = false;
+			icon.locationId = locationId;
+			return icon;
+		}
+
+		private void ShowIcon(UnitIconBase icon, Net.CharaData chara, uint num)
+		{
+			if (icon.EditUnitData(false, false, false, chara, _charaNum: num) == null)
+			{
+				icon.gameObject.SetActive(false);
+				return;
+			}
+			icon.selectMark.SetActive(ed.IsExistSelectChara(icon));
+		}
 	}
 
 	// A sale confirmation: on opening, shows the common confirmation window with the characters.
@@ -82,7 +179,7 @@ public class UnitPageManager : ScenePageManagerBase
 
 	protected override void AddPages()
 	{
-		pages.AddPage(new ModePage(this, rootPageUnitTop, mode => mode >= TransitMode.Unit_Top && mode <= TransitMode.Unit_SellRareConfirm));
+		pages.AddPage(new PageUnitTop(this, rootPageUnitTop));
 		pages.AddPage(pageSellConfirm = new PageSellConfirm(this, rootPageSellConfirm, TransitMode.Unit_SellConfirm, false));
 		pages.AddPage(pageSellRareConfirm = new PageSellConfirm(this, rootPageSellRareConfirm, TransitMode.Unit_SellRareConfirm, true));
 		pages.AddPage(new ModePage(this, rootPageTowerConfirm, mode => mode == TransitMode.Unit_TowerConfirmSelectOne || mode == TransitMode.Unit_TowerConfirmAddMulti));
@@ -121,6 +218,13 @@ public class UnitPageManager : ScenePageManagerBase
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_CANCEL_AUDIO, ed.getSEVolume);
 		TransitPage(transitMode == TransitMode.Unit_TowerConfirmSelectOne ? TransitMode.Unit_TowerSelectOne : TransitMode.Unit_TowerAddMulti);
+	}
+
+	// Coming back to the cached scene shows the units as they are now.
+	protected override void OnEnable()
+	{
+		dataPageTop.forceInitIcons = true;
+		base.OnEnable();
 	}
 
 	// Sent by UIManager when the selection of a selection mode changed: the icons are redone.

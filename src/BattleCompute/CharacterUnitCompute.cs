@@ -118,6 +118,7 @@ namespace BattleCompute
 					}
 				}
 				target.buff.AddCurrent(info.buffType, value, turn);
+				result.buffs++;
 			}
 
 			result.heal += status.heal;

@@ -10,14 +10,16 @@ namespace BattleCompute
 		public int hits;
 		public int miss;
 		public int resisted;
+		// Buffs the attack queued on the unit (they land on commit).
+		public int buffs;
 		public bool critical;
 
-		public bool isEmpty { get { return hits == 0 && miss == 0 && heal == 0 && chakra == 0 && resisted == 0; } }
+		public bool isEmpty { get { return hits == 0 && miss == 0 && heal == 0 && chakra == 0 && resisted == 0 && buffs == 0; } }
 
 		public void Reset()
 		{
 			attacker = null;
-			damage = heal = chakra = hits = miss = resisted = 0;
+			damage = heal = chakra = hits = miss = resisted = buffs = 0;
 			critical = false;
 		}
 	}

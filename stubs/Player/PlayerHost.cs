@@ -39,7 +39,7 @@ public static class PlayerHost
 			EngineHost.Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
 			return null;
 		case "scene":
-			UnityEngine.SceneManagement.SceneManager.LoadScene(words[1]);
+			LoadScene(words[1]);
 			EngineHost.Frame();
 			return null;
 		case "dump":
@@ -50,6 +50,19 @@ public static class PlayerHost
 			return null;
 		}
 		return "unknown command: " + words[0];
+	}
+
+	// Once the game runs, a scene opens as the game opens it (its SceneManager: the scene before hides, its first
+	// page opens); before that, straight from the scene table.
+	public static void LoadScene(string name)
+	{
+		SceneList scene;
+		if (SceneManager.isInitializeCommon && Enum.TryParse(name, out scene))
+		{
+			SingleObject<SceneManager>.instance.LoadScene(scene, TransitMode.Transit_NONE);
+			return;
+		}
+		UnityEngine.SceneManagement.SceneManager.LoadScene(name);
 	}
 
 	// What an NGUI button wired to Type.Method does: calls it on the active component of that type.

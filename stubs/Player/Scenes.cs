@@ -13,7 +13,7 @@ public static class Scenes
 	public static void Register()
 	{
 		Add("SceneBoot", "BootManager");
-		Add("SceneHome", "HomeManager");
+		Add("SceneHome", HomeScene, "HomeManager");
 		Add("SceneArena", "ArenaPageManager");
 		Add("SceneBattleLoader", "BattleLoaderPageManager");
 		Add("SceneBattle", "GameReferenceContainer", "GameManager", "BattlePageManager");
@@ -21,12 +21,12 @@ public static class Scenes
 		Add("SceneGacha", "GashaPageManager");
 		Add("SceneGachaResult", "GashaResultPageManager");
 		Add("SceneMix", "MixPageManager");
-		Add("SceneNekobaa", "NekobaaPageManager");
-		Add("SceneShop", "ShopPageManager");
+		Add("SceneNekobaa", NekobaaScene, "NekobaaPageManager");
+		Add("SceneShop", ShopScene, "ShopPageManager");
 		Add("SceneLeague", "LeaguePageManager");
 		Add("SceneUnit", "UnitPageManager");
 		Add("SceneLocation", "LocationPageManager");
-		Add("SceneTower", "TowerPageManager");
+		Add("SceneTower", TowerScene, "TowerPageManager");
 		Add("SceneFriend", "FriendPageManager");
 		Add("SceneFriendMenu", "FriendPageManager");
 		Add("SceneOtherMenu", "OtherMenuPageManager");
@@ -43,7 +43,68 @@ public static class Scenes
 		Add("SceneStoryPlayer", "StoryPlayerPageManager");
 	}
 
+	// The home carousel's five mode entries, in the grid inside its scroll view.
+	private static void HomeScene(GameObject root)
+	{
+		HomeRollListAdviser carousel = root.GetComponent<HomeManager>().rollListAdviser;
+		carousel.contents.SetParent(carousel.scrollView, false);
+		foreach (Type type in new[] { typeof(HomeListItemStory), typeof(HomeListItemTrial), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague) })
+		{
+			GameObject item = new GameObject(type.Name);
+			item.transform.SetParent(carousel.contents, false);
+			item.transform.localPosition = new Vector3(carousel.homeListItems.Count * carousel.itemSize, 0f);
+			carousel.homeListItems.Add((HomeListItem)item.AddComponent(type));
+		}
+		carousel.max = carousel.homeListItems.Count;
+	}
+
+	// The point shop's two content pages (main and sub, swapped on a tab change), each with the point
+	// display of the three shop kinds.
+	private static void NekobaaScene(GameObject root)
+	{
+		NekobaaPageManager nbpm = root.GetComponent<NekobaaPageManager>();
+		nbpm.dataPageNekobaaShopContents = new[] { nbpm.rootPageNekobaaContentsMain, nbpm.rootPageNekobaaContentsSub }.Select(page =>
+		{
+			NekobaaShopContents contents = Child(page, "contents").AddComponent<NekobaaShopContents>();
+			contents.nbpm = nbpm;
+			contents.scrollList.mpb = nbpm;
+			contents.pointInfos = Enumerable.Range(0, 3).Select(i => Child(contents.transform, "pointInfo" + i).AddComponent<PointShopInfo>()).ToArray();
+			return new NekobaaPageManager.DataPageNekobaaShopContents { pageContents = contents, contentsParent = page };
+		}).ToArray();
+	}
+
+	// The tower's team card (prefab) with its six member slots.
+	private static void TowerScene(GameObject root)
+	{
+		GameObject card = root.GetComponent<TowerPageManager>().dataPageTowerBrigadeTeam.brigadeListItemPrefab;
+		BrigadeListItem item = card.AddComponent<BrigadeListItem>();
+		for (int i = 0; i < item.itemUnits.Length; i++)
+		{
+			item.itemUnits[i] = Child(card.transform, "unit" + i).AddComponent<BrigadeListItemUnit>();
+		}
+	}
+
+	// The shop menu row (prefab inside the menu list's row prefab) with its new-item badge.
+	private static void ShopScene(GameObject root)
+	{
+		GameObject row = root.GetComponent<ShopPageManager>().dataPageShopMenu.list.listItemPrefab;
+		GameObject menu = row.GetComponent<InfiniteScrollShopMenuListItem>().menuItemPrefab;
+		menu.GetComponent<ShopMenuListItem>().badge.Add(Child(menu.transform, "badge"));
+	}
+
+	private static GameObject Child(Transform parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent, false);
+		return child;
+	}
+
 	private static void Add(string name, params string[] typeNames)
+	{
+		Add(name, null, typeNames);
+	}
+
+	private static void Add(string name, Action<GameObject> dress, params string[] typeNames)
 	{
 		Assembly game = Assembly.Load("Game");
 		Type[] components = typeNames.Select(n => game.GetType(n)).ToArray();
@@ -57,6 +118,10 @@ public static class Scenes
 			foreach (Type type in components)
 			{
 				root.AddComponent(type);
+			}
+			if (dress != null)
+			{
+				dress(root);
 			}
 		});
 	}

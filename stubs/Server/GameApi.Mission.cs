@@ -66,7 +66,7 @@ public static partial class GameApi
 		Status["stamina"] = U(Status, "stamina") - cost;
 		if (wasFull)
 		{
-			Status["stamina_recovery_date"] = Time(Now);
+			Status["stamina_recovery_date"] = Time(Now.AddSeconds(Rule("stamina_seconds", 180)));
 		}
 	}
 

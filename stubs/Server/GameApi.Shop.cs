@@ -43,6 +43,14 @@ public static partial class GameApi
 		routes["AndroidVerify"] = AndroidVerify;
 		routes["CharaGrowth"] = CharaGrowth;
 		routes["Sale"] = Sale;
+		routes["TeamMission"] = req =>
+		{
+			if (req["teams"] is JObject)
+			{
+				account["u_chara_team_mission"] = req["teams"].DeepClone();
+			}
+			return With("u_chara_team_mission");
+		};
 	}
 
 	static JObject Master(string table, uint id)
@@ -163,7 +171,7 @@ public static partial class GameApi
 		uint used = Math.Max(1, U(req, "used"));
 		if (own == null || U(own, "g_ticket_num") < used)
 		{
-			throw new Refusal(ShortageStone);
+			throw new Refusal(Conflict);
 		}
 		own["g_ticket_num"] = U(own, "g_ticket_num") - used;
 		JObject answer = Draw(gasha, 1);
@@ -216,11 +224,15 @@ public static partial class GameApi
 		return answer;
 	}
 
-	// Item types as the game's ItemStatusType: 1 unit, 2 jewel, 3 coin, 4 friend point, 5 ticket, 6 limited jewel.
+	// Item types as the game's ItemStatusType / PresentItemType: 1 unit, 2 jewel, 3 coin, 4 friend point, 5 ticket,
+	// 6 limited jewel, 7 Nekobaa point, 8 trial point, 9 league point.
+	static readonly string[] PointFields = { "nekobaa_point", "trial_point", "league_point" };
+
 	static void Take(JToken item, uint count)
 	{
 		uint num = U(item, "num") * count;
-		switch (U(item, "type"))
+		uint type = U(item, "type");
+		switch (type)
 		{
 		case 2:
 			PayStone(num);
@@ -231,11 +243,16 @@ public static partial class GameApi
 		case 4:
 			Pay("friend_point", num);
 			break;
+		case 7:
+		case 8:
+		case 9:
+			Pay(PointFields[type - 7], num);
+			break;
 		case 6:
 			JObject own = Table("u_jewel_limited")[U(item, "id").ToString()] as JObject;
 			if (own == null || U(own, "num") < num)
 			{
-				throw new Refusal(ShortageStone);
+				throw new Refusal(Conflict);
 			}
 			own["num"] = U(own, "num") - num;
 			break;
@@ -332,6 +349,7 @@ public static partial class GameApi
 			{
 				AddPresent(present);
 			}
+			answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };
 		}
 		return answer;
 	}
@@ -346,66 +364,113 @@ public static partial class GameApi
 		box[no.ToString()] = copy;
 	}
 
-	// Feeds material units to a unit: each gives experience by its level; the growth costs coin.
+	// Feeds material units (and material stacks) to a unit: each gives experience by its level; the growth costs
+	// 100 coin a material and level of the base. The level stops at the unit's cap (maxLevel, raised by each limit
+	// break). Units in a team can be neither material nor sold.
 	static JObject CharaGrowth(JObject req)
 	{
 		JObject charas = Table("u_chara");
 		JObject baseChara = charas[U(req, "chara_no").ToString()] as JObject;
-		var materials = (req["material_chara_nos"] ?? new JArray()).Select(x => x.ToString()).ToList();
+		var materials = Nos(req["material_chara_nos"]);
 		if (baseChara == null || materials.Any(m => charas[m] == null || m == U(req, "chara_no").ToString()))
 		{
 			throw new Refusal(Conflict);
 		}
-		Pay("coin", U(req, "cost"));
+		var stacks = Stacks(req);
+		uint count = (uint)materials.Count + (uint)stacks.Sum(m => m.Value);
+		if (count == 0)
+		{
+			throw new Refusal(Conflict);
+		}
+		Pay("coin", count * 100 * Math.Max(1, U(baseChara, "chara_level")));
 		uint exp = 0;
 		foreach (string m in materials)
 		{
 			exp += U(charas[m], "chara_level") * 20 + 10;
 			charas.Remove(m);
 		}
-		foreach (var mat in (req["material_charas"] as JObject ?? new JObject()).Properties())
+		foreach (var m in stacks)
 		{
-			JObject own = Table("u_chara_material")[mat.Name] as JObject;
-			if (own != null)
-			{
-				uint used = Math.Min(U(own, "num"), Math.Max(1, U(mat.Value, "num")));
-				exp += used * 100;
-				own["num"] = U(own, "num") - used;
-			}
+			exp += m.Value * 100;
+			m.Key["num"] = U(m.Key, "num") - m.Value;
 		}
+		JObject unit = UnitMaster(U(baseChara, "chara_id"));
+		uint cap = U(unit, "maxLevel", 99) + U(unit, "exLimitLevel") * Math.Min(U(baseChara, "exlimit_count"), U(unit, "exLimitMax"));
 		baseChara["chara_exp"] = U(baseChara, "chara_exp") + exp;
-		while (U(baseChara, "chara_exp") >= U(baseChara, "chara_level") * 10 && U(baseChara, "chara_level") < 99)
+		while (U(baseChara, "chara_exp") >= U(baseChara, "chara_level") * 10 && U(baseChara, "chara_level") < cap)
 		{
 			baseChara["chara_exp"] = U(baseChara, "chara_exp") - U(baseChara, "chara_level") * 10;
 			baseChara["chara_level"] = U(baseChara, "chara_level") + 1;
 		}
+		if (U(baseChara, "chara_level") >= cap)
+		{
+			baseChara["chara_exp"] = 0;
+		}
 		return With("u_status", "u_chara", "u_chara_material");
 	}
 
-	// Sells units (and materials) for coin: 100 a level.
-	static JObject Sale(JObject req)
+	// The unit numbers of a request, each owned and in no team.
+	static List<string> Nos(JToken list)
 	{
-		JObject charas = Table("u_chara");
-		uint coin = 0;
-		foreach (JToken no in req["chara_nos"] ?? new JArray())
+		var nos = (list ?? new JArray()).Select(x => x.ToString()).ToList();
+		var teams = new[] { "u_chara_team_mission", "u_chara_team_pvp" }.SelectMany(t => Table(t).Properties())
+			.SelectMany(team => ((JObject)team.Value).Properties().Where(p => p.Name.StartsWith("member")).Select(p => p.Value.ToString()));
+		if (nos.Intersect(teams).Any() || nos.Distinct().Count() != nos.Count)
 		{
-			JToken chara = charas[no.ToString()];
-			if (chara == null)
-			{
-				throw new Refusal(Conflict);
-			}
-			coin += U(chara, "chara_level") * 100;
-			charas.Remove(no.ToString());
+			throw new Refusal(Conflict);
 		}
+		return nos;
+	}
+
+	// The material stacks of a request (by chara_id) with how many of each are used; more than owned is refused.
+	static List<KeyValuePair<JObject, uint>> Stacks(JObject req)
+	{
+		var stacks = new List<KeyValuePair<JObject, uint>>();
 		foreach (var mat in (req["material_charas"] as JObject ?? new JObject()).Properties())
 		{
 			JObject own = Table("u_chara_material")[mat.Name] as JObject;
-			if (own != null)
+			uint used = Math.Max(1, U(mat.Value, "num"));
+			if (own == null || U(own, "num") < used)
 			{
-				uint sold = Math.Min(U(own, "num"), Math.Max(1, U(mat.Value, "num")));
-				coin += sold * 50;
-				own["num"] = U(own, "num") - sold;
+				throw new Refusal(Conflict);
 			}
+			stacks.Add(new KeyValuePair<JObject, uint>(own, used));
+		}
+		return stacks;
+	}
+
+	static JArray unitMaster;
+
+	static JObject UnitMaster(uint id)
+	{
+		if (unitMaster == null)
+		{
+			string file = System.IO.Path.Combine(dataDir, "dl", "unitdata", "unitlist.json");
+			unitMaster = System.IO.File.Exists(file) ? JArray.Parse(System.IO.File.ReadAllText(file)) : new JArray();
+		}
+		return unitMaster.OfType<JObject>().FirstOrDefault(u => U(u, "id") == id);
+	}
+
+	// Sells units (and materials) for coin: 100 a level, 50 a material.
+	static JObject Sale(JObject req)
+	{
+		JObject charas = Table("u_chara");
+		var nos = Nos(req["chara_nos"]);
+		if (nos.Any(no => charas[no] == null))
+		{
+			throw new Refusal(Conflict);
+		}
+		var stacks = Stacks(req);
+		uint coin = 0;
+		foreach (string no in nos)
+		{
+			coin += U(charas[no], "chara_level") * 100;
+			charas.Remove(no);
+		}
+		foreach (var m in stacks)
+		{
+			coin += m.Value * 50;
+			m.Key["num"] = U(m.Key, "num") - m.Value;
 		}
 		Status["coin"] = U(Status, "coin") + coin;
 		return With("u_status", "u_chara", "u_chara_material");

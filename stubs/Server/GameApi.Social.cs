@@ -150,26 +150,27 @@ public static partial class GameApi
 		return above + 1;
 	}
 
-	// A ranking of the given players and the player himself, keyed by player id.
+	// A ranking of the given players and the player himself, keyed by player id, in order of rank (the lists show
+	// the rows in the order they come).
 	static JObject Ranking(IEnumerable<JObject> others)
 	{
-		var list = new JObject();
+		var rows = new List<JProperty>();
 		foreach (JObject p in others)
 		{
-			list[p["player_id"].ToString()] = new JObject
+			rows.Add(new JProperty(p["player_id"].ToString(), new JObject
 			{
 				["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = p["pvp_point"], ["ranking"] = Rank(p),
 				["win_count"] = p["win_count"] ?? 0, ["lose_count"] = p["lose_count"] ?? 0, ["rtpvp2_frame_id"] = p["rtpvp2_frame_id"] ?? 0,
 				["u_chara"] = Team(p),
-			};
+			}));
 		}
 		JToken pvp = account["u_pvp"];
-		list[Status["player_id"].ToString()] = new JObject
+		rows.Add(new JProperty(Status["player_id"].ToString(), new JObject
 		{
 			["player_name"] = Status["player_name"], ["player_rank"] = Status["player_rank"], ["pvp_point"] = U(pvp, "pvp_point"), ["ranking"] = Rank(null),
 			["win_count"] = U(pvp, "win_count"), ["lose_count"] = U(pvp, "lose_count"), ["u_chara"] = new JObject(),
-		};
-		return new JObject { ["ranking_list"] = list };
+		}));
+		return new JObject { ["ranking_list"] = new JObject(rows.OrderBy(r => U(r.Value, "ranking")).ToArray()) };
 	}
 
 	// An arena battle costs one arena energy.

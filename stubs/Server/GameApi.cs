@@ -11,12 +11,13 @@ using Newtonsoft.Json.Linq;
 public static partial class GameApi
 {
 	// Status codes the game reads (see the game's StatusCode).
-	public const int OK = 200, BadRequest = 400, NotFound = 404, Conflict = 409, ShortageStone = 460, FullStamina = 461,
+	public const int OK = 200, BadRequest = 400, NotFound = 404, Conflict = 409, FullStamina = 461,
 		ExceedStoneLimit = 462, ExceedPurchaseLimit = 463, ClosedJewelShopItem = 464, ClosedPvp = 465, AlreadyFriend = 470,
 		AlreadyFriendRequest = 471, FullMyFriendList = 472, FullMyFriendRequestList = 473;
 
 	static string dataDir;
 	static JObject account, startUp, shop, players, rules;
+	static JArray rankTable;
 	static Random random;
 	static string missionHash;
 	static JObject missionDrops;
@@ -38,6 +39,8 @@ public static partial class GameApi
 		shop = Read("shop.json");
 		players = Read("players.json");
 		rules = Read("rules.json");
+		string paramInfo = Path.Combine(dir, "dl", "master", "playerparaminfo.json");
+		rankTable = File.Exists(paramInfo) ? JObject.Parse(File.ReadAllText(paramInfo))["rankTable"] as JArray ?? new JArray() : new JArray();
 		random = new Random((int?)rules["seed"] ?? 12345);
 		missionHash = null;
 		missionDrops = null;
@@ -65,6 +68,7 @@ public static partial class GameApi
 		try
 		{
 			RecoverStamina();
+			RecoverPvPEnergy();
 			JObject answer = route(request) ?? new JObject();
 			answer["status_code"] = OK;
 			return answer;
@@ -126,30 +130,45 @@ public static partial class GameApi
 	// Stamina comes back one point per stamina_seconds up to the maximum.
 	static void RecoverStamina()
 	{
-		JObject s = Status;
-		if (s == null)
+		if (Status != null)
 		{
-			return;
+			Recover("stamina", Rule("stamina_seconds", 180));
 		}
-		uint seconds = Rule("stamina_seconds", 180);
-		DateTime since = D(s, "stamina_recovery_date", Now);
-		while (U(s, "stamina") < U(s, "stamina_max") && since.AddSeconds(seconds) <= Now)
-		{
-			s["stamina"] = U(s, "stamina") + 1;
-			since = since.AddSeconds(seconds);
-		}
-		s["stamina_recovery_date"] = Time(U(s, "stamina") >= U(s, "stamina_max") ? Now : since);
-		s["stamina_recovery_time"] = U(s, "stamina") >= U(s, "stamina_max") ? 0 : (uint)Math.Max(0, (since.AddSeconds(seconds) - Now).TotalSeconds);
 	}
 
-	// Jewels are paid from the free ones first.
+	// Arena energy comes back one point per pvp_energy_seconds.
+	static void RecoverPvPEnergy()
+	{
+		if (Status != null)
+		{
+			Recover("pvp_energy", Rule("pvp_energy_seconds", 1800));
+		}
+	}
+
+	// field_recovery_date is when the next point comes (now while full).
+	static void Recover(string field, uint seconds)
+	{
+		JObject s = Status;
+		DateTime next = D(s, field + "_recovery_date", Now.AddSeconds(seconds));
+		while (U(s, field) < U(s, field + "_max") && next <= Now)
+		{
+			s[field] = U(s, field) + 1;
+			next = next.AddSeconds(seconds);
+		}
+		bool full = U(s, field) >= U(s, field + "_max");
+		s[field + "_recovery_date"] = Time(full ? Now : next);
+		s[field + "_recovery_time"] = full ? 0 : (uint)Math.Max(0, (next - Now).TotalSeconds);
+	}
+
+	// Jewels are paid from the free ones first. A shortfall answers Conflict: the client checks the price against
+	// its own count first, so its data is out of date (the game reloads from boot).
 	static void PayStone(uint price)
 	{
 		JObject s = Status;
 		uint free = U(s, "stone_free"), paid = U(s, "stone_purchase");
 		if (free + paid < price)
 		{
-			throw new Refusal(ShortageStone);
+			throw new Refusal(Conflict);
 		}
 		uint fromFree = Math.Min(free, price);
 		s["stone_free"] = free - fromFree;
@@ -160,7 +179,7 @@ public static partial class GameApi
 	{
 		if (U(Status, field) < price)
 		{
-			throw new Refusal(field == "coin" ? Conflict : ShortageStone);
+			throw new Refusal(Conflict);
 		}
 		Status[field] = U(Status, field) - price;
 	}
@@ -216,7 +235,9 @@ public static partial class GameApi
 		{
 			s["exp"] = U(s, "exp") - U(s, "player_rank") * step;
 			s["player_rank"] = U(s, "player_rank") + 1;
-			s["stamina_max"] = U(s, "stamina_max") + 1;
+			// The maximum stamina of the new rank, as the master data's rank table (dl/master/playerparaminfo.json) has it.
+			JToken row = rankTable.FirstOrDefault(r => U(r, "rank") == U(s, "player_rank"));
+			s["stamina_max"] = row != null ? U(row, "stamina") : U(s, "stamina_max") + 1;
 			s["stamina"] = Math.Max(U(s, "stamina"), U(s, "stamina_max"));
 		}
 	}
@@ -306,6 +327,12 @@ public static partial class GameApi
 				string url = (string)row[key];
 				if (!string.IsNullOrEmpty(url) && !url.StartsWith("http"))
 				{
+					// The crc the game checks its cached copy against (hex).
+					string file = Path.Combine(dataDir, url);
+					if (File.Exists(file))
+					{
+						row["crc"] = Crc32(File.ReadAllBytes(file)).ToString("x8");
+					}
 					row[key] = "http://127.0.0.1:" + GameServer.port + "/" + url;
 				}
 			}

@@ -71,7 +71,7 @@ namespace SpriteStudioForUnity
 
 		public override string StandInDump()
 		{
-			SSTRPlayer p = GetComponent<SSTRPlayer>();
+			SSTRPlayer p = gameObject.GetComponentNoAdd(typeof(SSTRPlayer)) as SSTRPlayer;
 			return p == null ? "ss" : "ss: " + p.startLabel + "-" + p.endLabel + (p.stop ? " stopped" : " playing");
 		}
 	}

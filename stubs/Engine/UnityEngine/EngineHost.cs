@@ -270,13 +270,29 @@ namespace UnityEngine
 		}
 
 		// Brings a behaviour's Awake/OnEnable/OnDisable up to date with its object's activity and its enabled flag.
-		internal static void UpdateState(MonoBehaviour mb)
+		// wake: it wakes even on an inactive object (a component that stands for one which woke earlier).
+		internal static void UpdateState(MonoBehaviour mb, bool wake = false)
 		{
 			if (suspend > 0 || mb.destroyed || mb.dying || mb.go.dying) return;
 			bool goLive = mb.go.Live();
-			if (goLive && !mb.awoken)
+			if ((goLive || wake) && !mb.awoken)
 			{
 				mb.awoken = true;
+				if (mb.shallow)
+				{
+					// A placeholder made at the depth bound comes into play: its blank fields get their placeholders now.
+					mb.shallow = false;
+					suspend++;
+					try
+					{
+						Placeholders.Fill(mb, mb.go, 1);
+					}
+					finally
+					{
+						suspend--;
+					}
+					foreach (Transform ch in mb.go.transform.children.ToArray()) Refresh(ch.gameObject, false);
+				}
 				Call(mb, mb.messages.awake, null);
 				if (mb.destroyed) return;
 				goLive = mb.go.Live();
@@ -427,13 +443,13 @@ namespace UnityEngine
 		{
 			if (!g.active || g.destroyed) return;
 			sb.Append(' ', depth * 2).Append(g.name);
-			foreach (Component c in g.components)
+			foreach (Component c in g.components.ToArray())
 			{
 				string s = c.StandInDump();
 				if (s != null) sb.Append(" [").Append(s).Append(']');
 			}
 			sb.Append('\n');
-			foreach (Transform t in g.transform.children) Dump(t.gameObject, depth + 1, sb);
+			foreach (Transform t in g.transform.children.ToArray()) Dump(t.gameObject, depth + 1, sb);
 		}
 	}
 }

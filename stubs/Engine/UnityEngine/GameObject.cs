@@ -17,7 +17,8 @@ namespace UnityEngine
 		readonly Transform tr;
 		internal bool active = true;
 		internal bool asset;	// prefab data outside the scene: never runs, never dumped
-		internal bool blank;	// a placeholder prefab or its clone: GetComponent adds what it lacks
+		internal bool blank;	// a placeholder (prefab, clone or scene object): GetComponent adds what it lacks
+		internal bool wokeAtClone;	// a placeholder prefab's clone that was live when it was made
 		internal bool keep;		// DontDestroyOnLoad
 
 		public int layer { get; set; }
@@ -159,7 +160,14 @@ namespace UnityEngine
 			return null;
 		}
 
-		Component AddBlank(Type type) { return blank && Placeholders.Addable(type) ? AddComponentInternal(type, true, 1) : null; }
+		Component AddBlank(Type type)
+		{
+			if (!blank || !Placeholders.Addable(type)) return null;
+			Component c = AddComponentInternal(type, true, 1);
+			// It stands for a component the clone had when it was made: it woke then if the clone was live.
+			if (wokeAtClone && c is MonoBehaviour mb) EngineHost.UpdateState(mb, true);
+			return c;
+		}
 
 		public T GetComponent<T>()
 		{

@@ -9,6 +9,7 @@ namespace UnityEngine
 	{
 		internal EngineHost.Messages messages;
 		internal bool awoken, started, live;
+		internal bool shallow;	// placeholders stopped at the depth bound: its blank fields are filled when it wakes
 		internal List<Coroutine> routines;
 
 		public Coroutine StartCoroutine(IEnumerator routine)

@@ -111,6 +111,7 @@ namespace UnityEngine
 				EngineHost.suspend--;
 			}
 			EngineHost.Refresh(root, true);
+			root.wokeAtClone = root.blank && root.Live();
 			return (Object)map[original];
 		}
 
@@ -128,6 +129,7 @@ namespace UnityEngine
 				if (c is Transform) continue;
 				Component n = g.Attach(c.GetType());
 				if (c is Behaviour b) ((Behaviour)n).enabledFlag = b.enabledFlag;
+				if (c is MonoBehaviour m) ((MonoBehaviour)n).shallow = m.shallow;
 				map[c] = n;
 			}
 			foreach (Transform ch in s.transform.children)
@@ -223,7 +225,10 @@ namespace UnityEngine
 				if (t == typeof(string)) f.SetValue(target, "");
 				else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
 				else if (Serial.IsList(t)) f.SetValue(target, Activator.CreateInstance(t));
-				else if (depth >= MaxDepth) continue;
+				else if (depth >= MaxDepth)
+				{
+					if (target is MonoBehaviour mb) mb.shallow = true;
+				}
 				else if (typeof(Object).IsAssignableFrom(t)) f.SetValue(target, Make(t, f.Name, owner, depth + 1));
 				else if (Serial.IsPlain(t))
 				{
@@ -249,6 +254,8 @@ namespace UnityEngine
 				}
 			}
 			GameObject g = prefab ? GameObject.Asset(name) : new GameObject(name);
+			// A scene placeholder stands for scene data as a prefab's does: asked for a component it lacks, it had one.
+			g.blank = true;
 			if (!prefab) g.transform.SetParentRaw(owner.transform);
 			if (t == typeof(GameObject)) return g;
 			if (t == typeof(Transform)) return g.transform;

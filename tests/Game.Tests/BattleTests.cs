@@ -1,0 +1,112 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// A battle from the mission start to its end: clear (result on the server), defeat and give-up.
+	public class BattleTests : GameTest
+	{
+		// The server stand-in's account as its log-in answer hands it out.
+		static JObject Account()
+		{
+			return GameApi.Call("Login", new JObject());
+		}
+
+		static uint U(JToken t)
+		{
+			return t == null || t.Type == JTokenType.Null ? 0u : (uint)t;
+		}
+
+		// The scene of that page manager is up and no load is under way.
+		bool Shown<T>() where T : Component
+		{
+			return EngineHost.FindActive<T>() != null && !sm.isTransiting;
+		}
+
+		// Solo with the first helper of the support list (no handler of the first commit chooses one), then the start
+		// button of the team screen.
+		void StartSolo()
+		{
+			Click("UIManager.OnClickSoloMode");
+			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneFriend" && !sm.isTransiting && nm.supportListData.Count != 0, 300));
+			ed.userInfo.friendData = nm.supportListData[0];
+			sm.LoadScene(SceneList.SceneLocation, TransitMode.Location_Top_mission_Solo_Setting);
+			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
+			Click("UIManager.OnClickSelectMissionStageSolo");
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started: " + sm.nowScene.scene + " " + sm.nowScene.to + " " + sm.isTransiting + " " + string.Join("\n", EngineHost.Errors.Take(2)));
+		}
+
+		// A give-up or a defeat sent its give-up: the battle's hash no longer gives a result.
+		static void AssertMissionClosed(string hash)
+		{
+			Assert.Equal(409, (int)GameApi.Call("ResultSolo", new JObject { ["hash"] = hash })["status_code"]);
+		}
+
+		[Fact]
+		public void AutoBattleFromTheStoryMissionClearsAndTheServerKeepsDropsAndExp()
+		{
+			BootToHome();
+			(EngineHost.FindActive<HomeListItemStory>() ?? new GameObject("story").AddComponent<HomeListItemStory>()).OnClickStoryMission();
+			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
+			EngineHost.Errors.Clear();
+			Click("InfiniteScrollStageListItem.OnClickSelectStage");
+			Click("InfiniteScrollMissionListItem.OnClickSelectStoryMission");
+			Assert.Equal(100101u, ed.userInfo.missionId);
+			JObject before = Account();
+			StartSolo();
+			Click("BattlePageManager.OnClickAuto");
+
+			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the auto battle never reached the result");
+			EngineHost.Frames(60);
+			Assert.Contains("titleLabel [label: The Road Begins]", Screen());
+			JObject after = Account();
+			Assert.Equal(U(before["u_status"]["exp"]) + 20u, U(after["u_status"]["exp"]));
+			Assert.Equal(1u, U(after["u_mission"]["100101"]["clear_count"]));
+			Assert.True(U(after["u_chara"]["1"]["chara_exp"]) > U(before["u_chara"]["1"]["chara_exp"]) || U(after["u_chara"]["1"]["chara_level"]) > U(before["u_chara"]["1"]["chara_level"]));
+			// Every unit the start answer dropped is the player's now.
+			Assert.NotEmpty(ed.userInfo.dropUnitsData);
+			Assert.Equal(((JObject)before["u_chara"]).Count + ed.userInfo.dropUnitsData.Count, ((JObject)after["u_chara"]).Count);
+			Assert.All(ed.userInfo.dropUnitsData, d => Assert.Contains(((JObject)after["u_chara"]).Properties(), p => U(p.Value["chara_id"]) == d.chara_id && !((JObject)before["u_chara"]).ContainsKey(p.Name)));
+			AssertMissionClosed(ed.userInfo.hash);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void DefeatAndGiveUpEndTheMissionWithoutReward()
+		{
+			BootToHome();
+			EngineHost.Errors.Clear();
+			uint exp = U(Account()["u_status"]["exp"]);
+
+			// A lone level 8 unit against the hard event mission: the enemies win, and the player declines to continue.
+			ed.RemoveAllCurrentTeamCharaNos();
+			ed.SetMissionTeamLocation(2, 1);
+			um.SetSelectMissionData(110102);
+			StartSolo();
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.Battle_ContinueConfirm, 3000), "no defeat");
+			Assert.True(GameManager.IsResultMatch(GameManager.instance.resultCode, GameManager.ResultCode.Defeat));
+			string hash = ed.userInfo.hash;
+			Click("BattlePageManager.OnClickContineConfirmNo");
+			Assert.True(RunUntil(Shown<MissionPageManager>, 300));
+			AssertMissionClosed(hash);
+
+			// The give-up from the battle menu while the battle waits for the player's aim.
+			um.SetSelectMissionData(100101);
+			StartSolo();
+			Assert.True(RunUntil(() => GameManager.instance.IsSetGamePause(), 300));
+			Click("BattlePageManager.OnClickMenuOpen");
+			Click("BattlePageManager.OnClickGiveUpButton");
+			Click("BattlePageManager.OnClickGiveUpYesButton");
+			Assert.True(RunUntil(Shown<MissionPageManager>, 300));
+			AssertMissionClosed(ed.userInfo.hash);
+
+			JObject after = Account();
+			Assert.Equal(exp, U(after["u_status"]["exp"]));
+			Assert.True(after["u_mission"] == null || !after["u_mission"].HasValues);
+			AssertNoErrors();
+		}
+	}
+}

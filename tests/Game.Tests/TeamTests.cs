@@ -1,0 +1,275 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Team editing, unit growth and sale, the Nekobaa shop and the tower start, through the game's screens.
+	public class TeamTests : GameTest
+	{
+		// Runs frames until the scene's page manager is ready in the given mode.
+		void Open<T>(TransitMode mode) where T : ManagerPageBase
+		{
+			Assert.True(RunUntil(() =>
+			{
+				T m = EngineHost.FindActive<T>();
+				return m != null && m.isReady && m.transitMode == mode && !sm.isTransiting;
+			}), typeof(T).Name + " never reached " + mode + "; now " + sm.nowScene.scene + " " + (TransitMode)sm.nowScene.to);
+			EngineHost.Frames(5);
+		}
+
+		// What NGUI does on a tap of the icon.
+		void Tap(UnitIconBase icon)
+		{
+			icon.SendMessage("OnClick");
+			EngineHost.Frame();
+		}
+
+		UnitIconBase UnitIcon(ulong charaNo, uint charaId = 0)
+		{
+			return EngineHost.FindActive<UnitPageManager>().dataPageTop.icons.First(i => i.gameObject.activeSelf && i.charaNo == charaNo && (charaId == 0 || i.id == charaId));
+		}
+
+		// The player's data as the server has kept it.
+		void LogInAgain()
+		{
+			bool done = false;
+			nm.Login(res => done = true);
+			Assert.True(RunUntil(() => done));
+		}
+
+		// The unit menu's mix: the base, then the materials, back on the mix screen.
+		MixPageManager OpenMix(ulong baseNo, params ulong[] materials)
+		{
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Mix);
+			Open<UnitPageManager>(TransitMode.Unit_MixSelect);
+			Tap(UnitIcon(baseNo));
+			Open<MixPageManager>(TransitMode.Mix_Top);
+			EngineHost.FindActive<MixPageManager>().OnClickSelectMaterialCharas();
+			Open<UnitPageManager>(TransitMode.Unit_MixAddMulti);
+			foreach (ulong no in materials)
+			{
+				Tap(UnitIcon(no));
+			}
+			um.OnClickMixAddMultiCommit();
+			Open<MixPageManager>(TransitMode.Mix_Top);
+			return EngineHost.FindActive<MixPageManager>();
+		}
+
+		NekobaaPageManager OpenNekobaa()
+		{
+			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.NekobaaShop);
+			Open<NekobaaPageManager>(TransitMode.Shop_NekobaaTop);
+			return EngineHost.FindActive<NekobaaPageManager>();
+		}
+
+		// Taps the shown product of that price and buys one.
+		void Buy(NekobaaPageManager nbpm, string price)
+		{
+			nbpm.dataNowNekobaaContents.pageContents.GetComponentsInChildren<NekobaaListItem>().First(i => i.priceLabel.text == price).OnClickItem();
+			Open<NekobaaPageManager>(TransitMode.Shop_NekobaaBuyConfirm);
+			Click("NekobaaPageManager.OnClickBuyConfirmOk");
+			EngineHost.Frames(5);
+		}
+
+		[Fact]
+		public void TeamEditPutsThePickedUnitInThePlace()
+		{
+			BootToHome();
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Location);
+			Open<LocationPageManager>(TransitMode.Location_Top);
+
+			Tap(EngineHost.FindActive<LocationPageManager>().teamIcons[1]);
+			Open<UnitPageManager>(TransitMode.Unit_LocationSelectOne);
+			Tap(UnitIcon(6));
+			Open<LocationPageManager>(TransitMode.Location_Top);
+
+			Assert.Equal(new ulong[] { 1, 6, 3, 4, 0, 5 }, ed.missionTeams["1"].GetMembers());
+			Assert.Equal("Lv1", EngineHost.FindActive<LocationPageManager>().teamIcons[1].valueLabel.text);
+			LogInAgain();
+			Assert.Equal(new ulong[] { 1, 6, 3, 4, 0, 5 }, ed.missionTeams["1"].GetMembers());
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void GrowthFeedsTheMaterialsToTheBaseUnitForCoin()
+		{
+			BootToHome();
+			uint coin = ed.getPlayerCoin;
+			MixPageManager mix = OpenMix(1, 6, 7);
+			Assert.Equal(2000u, ed.getMixCost);
+
+			mix.OnClickMixStartButton();
+			Open<UnitDetailPageManager>(TransitMode.UnitDetail_Mix_UXView);
+
+			Assert.Equal(coin - 2000, ed.getPlayerCoin);
+			Assert.Equal("11/50", EngineHost.FindActive<UnitDetailPageManager>().unitDetailInfo.status.levelLabel.text);
+			Assert.Null(ed.GetPlayerCharaData(6));
+			Assert.Null(ed.GetPlayerCharaData(7));
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void SaleTakesTheUnitsAndPaysCoin()
+		{
+			BootToHome();
+			uint coin = ed.getPlayerCoin;
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Sell);
+			Open<UnitPageManager>(TransitMode.Unit_SellAddMulti);
+			Tap(UnitIcon(7));
+			um.OnClickSellAddMultiCommit();
+			Open<UnitPageManager>(TransitMode.Unit_SellConfirm);
+			Click("CommonPageManager.OnClickCharaListConfirmOk");
+			Open<UnitPageManager>(TransitMode.Unit_SellAddMulti);
+
+			Assert.Equal(coin + 300, ed.getPlayerCoin);
+			Assert.Null(ed.GetPlayerCharaData(7));
+			Assert.DoesNotContain(EngineHost.FindActive<UnitPageManager>().dataPageTop.icons, i => i.gameObject.activeSelf && i.charaNo == 7);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void NekobaaPurchaseSpendsThePointsAndGivesTheItem()
+		{
+			BootToHome();
+			int units = ed.userCharas.Count;
+			NekobaaPageManager nbpm = OpenNekobaa();
+			Buy(nbpm, "30");
+			Assert.Contains("[label: Purchase complete]", Screen());
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+
+			Assert.Equal(70u, ed.getPlayerNekobaaPoint);
+			Assert.Equal("70", nbpm.dataNowNekobaaContents.pageContents.activeInfoObject.pointLabel.text);
+			Assert.Equal(units + 1, ed.userCharas.Count);
+			Assert.Equal(1004u, ed.userCharas.Values.OrderBy(c => c.chara_no).Last().chara_id);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void TowerStartsWithItsTeam()
+		{
+			BootToHome();
+			um.OnClickTower();
+			Open<TowerPageManager>(TransitMode.Tower_Top);
+			Click("TowerPageManager.OnClickTowerStartButton");
+			Open<TowerPageManager>(TransitMode.Tower_BrigadeTeamTop);
+			Tap(EngineHost.FindActive<TowerPageManager>().brigadeListItems[0].itemUnits[0].unitIconBase);
+			Open<UnitPageManager>(TransitMode.Unit_TowerSelectOne);
+			Tap(UnitIcon(6));
+			Open<TowerPageManager>(TransitMode.Tower_BrigadeTeamTop);
+			Click("TowerPageManager.OnClickBrigadeStartButton");
+
+			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneBattleLoader"), "no battle: " + sm.nowScene.scene);
+			Assert.StartsWith("6,0,", ed.GetTowerTeamAllCharaNos());
+			Assert.Equal(32u, ed.getStamina);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void TeamCommitNeedsALeaderAndPutsTheFifthPickAtPlaceSix()
+		{
+			BootToHome();
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Location);
+			Open<LocationPageManager>(TransitMode.Location_Top);
+			um.OnClickUnitMemberAllChangeButton();
+			Open<UnitPageManager>(TransitMode.Unit_LocationAddMulti);
+
+			Tap(UnitIcon(1));
+			um.OnClickAddMultiCommit();
+			EngineHost.Frames(5);
+			Assert.Equal(TransitMode.Unit_LocationAddMulti, (TransitMode)sm.nowScene.to);
+			Assert.Equal(new ulong[] { 1, 2, 3, 4, 0, 5 }, ed.missionTeams["1"].GetMembers());
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+
+			Tap(UnitIcon(6));
+			Tap(UnitIcon(5));
+			Tap(UnitIcon(7));
+			um.OnClickAddMultiCommit();
+			Open<LocationPageManager>(TransitMode.Location_Top);
+			Assert.Equal(new ulong[] { 6, 2, 3, 4, 0, 7 }, ed.missionTeams["1"].GetMembers());
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void GrowthAsksFirstForAMaxLevelBaseOrAFavouriteMaterialAndStopsAtTheCap()
+		{
+			BootToHome();
+			uint coin = ed.getPlayerCoin;
+			MixPageManager mix = OpenMix(2, 1);
+			mix.OnClickMixStartButton();
+			Open<MixPageManager>(TransitMode.Mix_FavoriteConfirm);
+			Click("CommonPageManager.OnClickMixFavoriteConfirm");
+			Open<MixPageManager>(TransitMode.Mix_Top);
+			Assert.NotNull(ed.GetPlayerCharaData(1));
+
+			mix = OpenMix(8, 7);
+			mix.OnClickMixStartButton();
+			EngineHost.Frames(5);
+			Click("CommonPageManager.OnClickFrameWindowNo");
+			Open<MixPageManager>(TransitMode.Mix_Top);
+			Assert.Equal(coin, ed.getPlayerCoin);
+			Assert.NotNull(ed.GetPlayerCharaData(7));
+
+			mix.OnClickMixStartButton();
+			EngineHost.Frames(5);
+			Click("CommonPageManager.OnClickFrameWindowYes");
+			Open<UnitDetailPageManager>(TransitMode.UnitDetail_Mix_UXView);
+			Assert.Equal(coin - 3000, ed.getPlayerCoin);
+			Assert.Equal(30u, ed.GetPlayerCharaData(8).chara_level);
+			Assert.Null(ed.GetPlayerCharaData(7));
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void SaleOfRareMaterialsAsksFirstAndATapPastTheStackClearsIt()
+		{
+			BootToHome();
+			uint coin = ed.getPlayerCoin;
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Sell);
+			Open<UnitPageManager>(TransitMode.Unit_SellAddMulti);
+			UnitIconBase stack = UnitIcon(0, 1004);
+			for (int i = 0; i < 4; i++)
+			{
+				Tap(stack);
+			}
+			Assert.Equal(0u, ed.GetSelectMaterialNum(1004));
+			Tap(stack);
+			Tap(stack);
+
+			um.OnClickSellAddMultiCommit();
+			Open<UnitPageManager>(TransitMode.Unit_SellRareConfirm);
+			Click("CommonPageManager.OnClickMixRareConfirmNo");
+			Open<UnitPageManager>(TransitMode.Unit_SellAddMulti);
+			Assert.Equal(3u, ed.userMaterialCharas["1004"].num);
+
+			um.OnClickSellAddMultiCommit();
+			Open<UnitPageManager>(TransitMode.Unit_SellRareConfirm);
+			Click("CommonPageManager.OnClickMixRareConfirmOk");
+			Open<UnitPageManager>(TransitMode.Unit_SellConfirm);
+			Click("CommonPageManager.OnClickCharaListConfirmOk");
+			Open<UnitPageManager>(TransitMode.Unit_SellAddMulti);
+			Assert.Equal(1u, ed.userMaterialCharas["1004"].num);
+			Assert.Equal(coin + 100, ed.getPlayerCoin);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void NekobaaPurchaseIsRefusedWithoutEnoughPoints()
+		{
+			BootToHome();
+			NekobaaPageManager nbpm = OpenNekobaa();
+			for (int i = 0; i < 3; i++)
+			{
+				Buy(nbpm, "30");
+				Click("CommonPageManager.OnClickConfirmDialogWindow");
+			}
+			int units = ed.userCharas.Count;
+			Buy(nbpm, "30");
+
+			Assert.DoesNotContain("[label: Purchase complete]", Screen());
+			Assert.Equal(10u, ed.getPlayerNekobaaPoint);
+			Assert.Equal(units, ed.userCharas.Count);
+			AssertNoErrors();
+		}
+	}
+}
