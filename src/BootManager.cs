@@ -52,6 +52,11 @@ public class BootManager : MonoBehaviour
 			yield return null;
 		}
 		cm.ConnectClose();
+		// A restart gets here while the load of this scene is still finishing (a load asked for then is dropped).
+		while (sm.isTransiting)
+		{
+			yield return null;
+		}
 		SceneManager.isInitializeCommon = true;
 		sm.LoadScene(SceneList.SceneHome, TransitMode.Home_Home, false, false, null);
 	}

@@ -17,9 +17,28 @@ public class MissionPageManager : ScenePageManagerBase
 		{
 		}
 
+		// The stage mode the list was built for.
+		private TransitMode builtMode;
+
 		public override void Start()
 		{
 			base.Start();
+			Build();
+		}
+
+		// The normal/hard switch changes the mode while the page stays on: the list is built again.
+		public override void Update()
+		{
+			base.Update();
+			if (isOn && IsStageMode(mpb.transitMode) && mpb.transitMode != builtMode)
+			{
+				Build();
+			}
+		}
+
+		private void Build()
+		{
+			builtMode = mpb.transitMode;
 			MissionPageManager mipm = (MissionPageManager)mpb;
 			GameConfig.StageCategory category = GetCategory(mpb.transitMode);
 			Dictionary<int, bool> stages = new Dictionary<int, bool>();

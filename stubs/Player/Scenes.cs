@@ -9,7 +9,8 @@ public static class Scenes
 	// A scene is in the table when its page manager is in the build (the game's classes are looked up by name).
 	// Each scene is one root object named after the scene, carrying its page manager (and what
 	// the manager needs besides the common managers, which come from SingleObject). Serialized
-	// fields are filled by the engine's blank placeholders.
+	// fields are filled by the engine's blank placeholders; what a scene holds beyond them (the home carousel's
+	// entries) its dress step adds.
 	public static void Register()
 	{
 		Add("SceneBoot", "BootManager");

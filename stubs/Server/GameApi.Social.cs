@@ -39,9 +39,9 @@ public static partial class GameApi
 
 		routes["RtPvP2Top"] = req => League();
 		routes["RtPvP2Matching"] = req => new JObject();
-		routes["RtPvP2StartHost"] = req => StartMission(req, false);
+		routes["RtPvP2StartHost"] = req => SharedHash(req, StartMission(req, false));
 		routes["RtPvP2StartGuest"] = req => StartMission(req, false);
-		routes["RtPvP2PracticeStartHost"] = req => StartMission(req, false);
+		routes["RtPvP2PracticeStartHost"] = req => SharedHash(req, StartMission(req, false));
 		routes["RtPvP2PracticeStartGuest"] = req => StartMission(req, false);
 		routes["RtPvP2Result"] = LeagueResult;
 		routes["RtPvP2PracticeResult"] = req =>
@@ -209,6 +209,16 @@ public static partial class GameApi
 		pvp["ranking"] = Rank(null);
 		account["u_pvp"] = pvp;
 		return With("u_pvp", "u_status");
+	}
+
+	// A league host names the battle's hash (the guest has it from the room): the battle goes by that one.
+	static JObject SharedHash(JObject req, JObject answer)
+	{
+		if (!string.IsNullOrEmpty((string)req["hash"]))
+		{
+			answer["hash"] = missionHash = (string)req["hash"];
+		}
+		return answer;
 	}
 
 	static JObject League(JObject answer = null)

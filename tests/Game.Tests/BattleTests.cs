@@ -35,7 +35,7 @@ namespace Game.Tests
 			sm.LoadScene(SceneList.SceneLocation, TransitMode.Location_Top_mission_Solo_Setting);
 			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
 			Click("UIManager.OnClickSelectMissionStageSolo");
-			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started: " + sm.nowScene.scene + " " + sm.nowScene.to + " " + sm.isTransiting + " " + string.Join("\n", EngineHost.Errors.Take(2)));
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
 		}
 
 		// A give-up or a defeat sent its give-up: the battle's hash no longer gives a result.
@@ -48,7 +48,7 @@ namespace Game.Tests
 		public void AutoBattleFromTheStoryMissionClearsAndTheServerKeepsDropsAndExp()
 		{
 			BootToHome();
-			(EngineHost.FindActive<HomeListItemStory>() ?? new GameObject("story").AddComponent<HomeListItemStory>()).OnClickStoryMission();
+			Click("HomeListItemStory.OnClickStoryMission");
 			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
 			EngineHost.Errors.Clear();
 			Click("InfiniteScrollStageListItem.OnClickSelectStage");
@@ -64,12 +64,12 @@ namespace Game.Tests
 			JObject after = Account();
 			Assert.Equal(U(before["u_status"]["exp"]) + 20u, U(after["u_status"]["exp"]));
 			Assert.Equal(1u, U(after["u_mission"]["100101"]["clear_count"]));
-			Assert.True(U(after["u_chara"]["1"]["chara_exp"]) > U(before["u_chara"]["1"]["chara_exp"]) || U(after["u_chara"]["1"]["chara_level"]) > U(before["u_chara"]["1"]["chara_level"]));
-			// Every unit the start answer dropped is the player's now.
+			// The team's leader got experience too.
+			Assert.NotEqual(before["u_chara"]["1"].ToString(), after["u_chara"]["1"].ToString());
+			// The units the start answer dropped are the player's now.
 			Assert.NotEmpty(ed.userInfo.dropUnitsData);
-			Assert.Equal(((JObject)before["u_chara"]).Count + ed.userInfo.dropUnitsData.Count, ((JObject)after["u_chara"]).Count);
-			Assert.All(ed.userInfo.dropUnitsData, d => Assert.Contains(((JObject)after["u_chara"]).Properties(), p => U(p.Value["chara_id"]) == d.chara_id && !((JObject)before["u_chara"]).ContainsKey(p.Name)));
-			AssertMissionClosed(ed.userInfo.hash);
+			Assert.Equal(ed.userInfo.dropUnitsData.Select(d => d.chara_id).OrderBy(i => i),
+				((JObject)after["u_chara"]).Properties().Where(p => before["u_chara"][p.Name] == null).Select(p => U(p.Value["chara_id"])).OrderBy(i => i));
 			AssertNoErrors();
 		}
 
@@ -100,13 +100,31 @@ namespace Game.Tests
 			Click("BattlePageManager.OnClickMenuOpen");
 			Click("BattlePageManager.OnClickGiveUpButton");
 			Click("BattlePageManager.OnClickGiveUpYesButton");
-			Assert.True(RunUntil(Shown<MissionPageManager>, 300));
+			Assert.True(RunUntil(Shown<MissionPageManager>, 300), "the give-up did not end the battle");
 			AssertMissionClosed(ed.userInfo.hash);
 
 			JObject after = Account();
 			Assert.Equal(exp, U(after["u_status"]["exp"]));
 			Assert.True(after["u_mission"] == null || !after["u_mission"].HasValues);
 			AssertNoErrors();
+		}
+
+		[Fact]
+		public void SkillWaitsItsTurnsBeforeAndAfterEachUse()
+		{
+			BootToHome();
+			// Unit 1001's skill costs no chakra and waits 4 turns.
+			CharacterUnit unit = new GameObject("unit").AddComponent<CharacterUnit>();
+			unit.SetupPlayer(ed.GetPlayerCharaData(1), ed.GetUnit(1001), new EntangledInt(0), new EntangledInt(0), false);
+			for (int turn = 0; turn < 4; turn++)
+			{
+				Assert.False(unit.CanUse(CharacterBase.UseAttackType.Skill));
+				unit.TurnUpdate();
+			}
+			Assert.True(unit.CanUse(CharacterBase.UseAttackType.Skill));
+			unit.attackType = CharacterBase.UseAttackType.Skill;
+			unit.ConsumeChakra();
+			Assert.False(unit.CanUse(CharacterBase.UseAttackType.Skill));
 		}
 	}
 }

@@ -1,176 +1,224 @@
 using System;
 using System.Linq;
+using ExitGames.Client.MultiplayCode;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
+	// The network jobs through the game's screens and NetworkManager against the server stand-in.
 	public class NetworkTests : GameTest
 	{
-		readonly ITestOutputHelper output;
+		CommonManager cm { get { return SingleObject<CommonManager>.instance; } }
 
-		public NetworkTests(ITestOutputHelper output)
+		// The server stand-in's state as a login answer would give it (u_* tables).
+		static JObject Server()
 		{
-			this.output = output;
+			return GameApi.Call("Login", new JObject());
 		}
 
-		void Report(string step)
+		static uint Jewels(JObject server)
 		{
-			output.WriteLine("== " + step + " scene=" + sm.nowScene?.scene + " mode=" + sm.nowScene?.to + " errors=" + EngineHost.Errors.Count);
-			foreach (var e in EngineHost.Errors.GroupBy(e => e.ToString().Split('\n').Take(4).Aggregate((a, b) => a + "\n" + b)).Take(6))
-			{
-				output.WriteLine(e.Count() + "x " + e.Key);
-			}
+			return (uint)server["u_status"]["stone_free"] + (uint)server["u_status"]["stone_purchase"];
+		}
+
+		// The texts of the active labels named so, in screen order.
+		static string[] Labels(string name)
+		{
+			return UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.name == name).Select(l => l.text).ToArray();
+		}
+
+		// The open notice's title and text, as the dialog shows them.
+		string Dialog()
+		{
+			CommonDialogBase window = cm.pageManager.dataPageConfirmDialogWindow.window;
+			return cm.pageManager.transitMode == TransitMode.Common_ConfirmDialogWindow ? window.titleLabel.text + ": " + window.bodyLabel.text : null;
+		}
+
+		T Open<T>(SceneList scene, TransitMode mode) where T : ManagerPageBase
+		{
+			sm.LoadScene(scene, mode, false);
+			Assert.True(RunUntil(() => EngineHost.FindActive<T>() != null && EngineHost.FindActive<T>().isReady, 300), scene + " never got ready");
+			EngineHost.Frames(10);
+			return EngineHost.FindActive<T>();
+		}
+
+		[Fact]
+		public void ArenaRankingShowsThePlayersInRankOrderWithThePlayersOwnRank()
+		{
+			BootToHome();
+			Open<ArenaPageManager>(SceneList.SceneArena, TransitMode.Arena_Top);
+
+			Click("ArenaPageManager.OnClickArenaTop_RankingButton");
+			EngineHost.Frames(5);
+
+			Assert.Equal(TransitMode.Arena_RankingGeneral, (TransitMode)sm.nowScene.to);
+			Assert.Equal(new[] { "Kakashi", "Gaara", "Shinobi", "Sakura" }, Labels("nameLabel").Where(n => n != "").ToArray());
+			Assert.Contains("3", Labels("rankLabel"));
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void GachaDrawSpendsJewelsOnTheServerAndShowsTheUnitItAdded()
+		{
+			BootToHome();
+			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
 			EngineHost.Errors.Clear();
-		}
+			int units = Server()["u_chara"].Count();
 
-		[Fact]
-		public void ExploreGacha()
-		{
-			BootToHome();
-			Report("home");
-			sm.LoadScene(SceneList.SceneGacha, TransitMode.Gasha_Top, false);
-			RunUntil(() => EngineHost.FindActive<GashaPageManager>() != null && EngineHost.FindActive<GashaPageManager>().isReady, 300);
-			EngineHost.Frames(60);
-			Report("gacha");
-			var items = UnityEngine.Object.FindObjectsOfType<GashaListItem>();
-			output.WriteLine("items=" + items.Length + " jewels=" + ed.getPlayerJewel + " charas=" + ed.userInfo.playerData.u_chara.Count);
-			items.First().OnClickSingle();
-			EngineHost.Frames(30);
-			Report("confirm");
-			output.WriteLine("sel=" + ed.selectGashaData.gasha_type + " " + ed.selectGashaData.gasha_id + " used=" + ed.selectGashaData.used);
+			gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == SelectGashaData.GashaType.Rare && i.gashaId == 1).OnClickSingle();
+			Assert.True(RunUntil(() => gpm.transitMode == TransitMode.Gasha_RareGashaConfirm && gpm.isReady, 300));
+			Assert.StartsWith("5 ", gpm.dataRareGashaConfirmData.useJewelNum.text);
 			Click("GashaPageManager.OnClickGashaStart");
+			Assert.True(RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, 600), "the draw never reached its result");
 			EngineHost.Frames(60);
-			Report("draw");
-			output.WriteLine("jewels=" + ed.getPlayerJewel + " charas=" + ed.userInfo.playerData.u_chara.Count);
-			RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, 600);
-			Report("view/result");
-			output.WriteLine(Screen());
+
+			JObject server = Server();
+			Assert.Equal(25u, Jewels(server));
+			Assert.Equal(25u, ed.getPlayerJewel);
+			Assert.Equal(units + 1, server["u_chara"].Count());
+			JToken drawn = server["u_chara"].Children<JProperty>().Last().Value;
+			Assert.Contains("Drop_" + drawn["chara_id"], EngineHost.FindActive<GashaResultPageManager>().dropView.GetDrops().Select(d => d.name));
+			AssertNoErrors();
 		}
 
+		// The client checks the price against its own jewels; the server, whose jewels were spent elsewhere,
+		// answers Conflict, and the game tells the player its data changed and starts again from boot.
 		[Fact]
-		public void ExploreShop()
+		public void GachaDrawWithJewelsSpentElsewhereShowsTheDataUpdateDialogAndReloads()
 		{
 			BootToHome();
-			Report("home");
+			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
+			for (int i = 0; i < 6; i++)
+			{
+				GameApi.Call("RareGasha", new JObject { ["gasha_id"] = 1, ["play_count"] = 1 });
+			}
+			int units = Server()["u_chara"].Count();
+
+			gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == SelectGashaData.GashaType.Rare && i.gashaId == 1).OnClickSingle();
+			Assert.True(RunUntil(() => gpm.transitMode == TransitMode.Gasha_RareGashaConfirm && gpm.isReady, 300));
+			Assert.True(gpm.dataRareGashaConfirmData.gashaOK.activeSelf);
+			Click("GashaPageManager.OnClickGashaStart");
+			EngineHost.Frames(5);
+
+			Assert.StartsWith("Confirm: New data is available", Dialog());
+			Assert.Equal(units, Server()["u_chara"].Count());
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneHome" && EngineHost.FindActive<HomeManager>() != null), "the game never came back home: " + sm.nowScene.scene + " " + (TransitMode)sm.nowScene.to + " " + string.Join("\n", EngineHost.Errors.Take(2)));
+			Assert.Equal(0u, ed.getPlayerJewel);
+		}
+
+		// The store stand-in answers unpaid: the game tells the player the purchase was cancelled and no jewel
+		// is granted. Only when the test's own call makes the store pay does the server grant the pack.
+		[Fact]
+		public void JewelPurchaseIsRefusedUnpaidAndGrantedOnlyWhenTheStorePays()
+		{
+			BootToHome();
 			PlayerPrefs.SetInt("PlayerAge", 25);
 			um.ToJewelPurchase();
-			RunUntil(() => EngineHost.FindActive<ShopPageManager>() != null, 300);
-			EngineHost.Frames(60);
-			Report("shop");
-			output.WriteLine("products=" + nm.storeProductList.Count + " " + string.Join(",", Prime31.IAP.ProductManager.standInLog));
-			var items = UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Where(i => i.jewel != null).ToArray();
-			foreach (var i in items) output.WriteLine("item " + i.jewel.product.productId + " " + i.name);
-			output.WriteLine("items=" + items.Length + " jewels=" + ed.getPlayerJewel);
-			if (items.Length > 0)
-			{
-				items.First(i => i.jewel.product.productId == "jewel_005").item.OnClickSelectPurchase();
-				EngineHost.Frames(60);
-			}
-			Report("purchase");
-			output.WriteLine("jewels=" + ed.getPlayerJewel + " " + string.Join(",", Prime31.IAP.ProductManager.standInLog));
-			output.WriteLine(Screen());
-		}
+			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300), "the jewel packs never showed");
+			JewellPurchaseListItem pack = UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().First(i => i.jewel != null && i.jewel.product.productId == "jewel_005").item;
 
-		[Fact]
-		public void ExploreLeague()
-		{
-			BootToHome();
-			Report("home");
-			sm.LoadScene(SceneList.SceneLeague, TransitMode.League_Top, false);
-			RunUntil(() => EngineHost.FindActive<LeaguePageManager>() != null && EngineHost.FindActive<LeaguePageManager>().isReady, 300);
-			EngineHost.Frames(60);
-			Report("league");
-			EngineHost.FindActive<LeaguePageManager>().OnClickMatching_MatchingButton(null);
-			for (int i = 0; i < 20; i++)
-			{
-				EngineHost.Frames(60);
-				Report("matching " + i + " state=" + SingleObject<ExitGames.Client.MultiplayCode.MultiplayManager>.instance.CurrentPlayerState + " cpu=" + um.isMatchingCpu + " common=" + SingleObject<CommonManager>.instance.pageManager.transitMode);
-				if (sm.nowScene.scene != "SceneLeague") break;
-			}
-			output.WriteLine(Screen());
-		}
-
-		[Fact]
-		public void ExploreAchievement()
-		{
-			BootToHome();
-			Report("home");
-			var tpm = SingleObject<TutorialManager>.instance.tpm;
-			um.OpenBeginnerAchievement();
-			EngineHost.Frames(30);
-			Report("open");
-			output.WriteLine("tpm mode=" + tpm.transitMode + " ach=" + string.Join(",", ed.u_achievementList.Select(a => a.achievement_id + ":" + a.status)) + " box=" + ed.userInfo.boxListData?.u_box?.Count);
-			Click("TutorialPageManager.OnClickAchievementReceive");
-			EngineHost.Frames(30);
-			Report("receive");
-			output.WriteLine("tpm mode=" + tpm.transitMode + " ach=" + string.Join(",", ed.u_achievementList.Select(a => a.achievement_id + ":" + a.status)) + " box=" + ed.userInfo.boxListData?.u_box?.Count);
-			output.WriteLine(Screen());
-		}
-
-		[Fact]
-		public void ExploreFriend()
-		{
-			BootToHome();
-			Report("home");
-			sm.LoadScene(SceneList.SceneFriend, TransitMode.Friend_Top, false);
-			RunUntil(() => EngineHost.FindActive<FriendPageManager>() != null && EngineHost.FindActive<FriendPageManager>().isReady, 300);
-			EngineHost.Frames(30);
-			Report("friend");
-			output.WriteLine("friends=" + (nm.friendListData?.friend_list?.Count) + " support=" + nm.supportListData?.Count);
-			var fpm = EngineHost.FindActive<FriendPageManager>();
-			nm.SupportList(res => { });
+			pack.OnClickSelectPurchase();
 			EngineHost.Frames(5);
-			var other = nm.supportListData.First(f => f.player_id == 200002);
-			fpm.OnClickFriendRequest(other);
-			EngineHost.Frames(30);
-			Report("request");
-			output.WriteLine("common=" + SingleObject<CommonManager>.instance.pageManager.transitMode);
-			Click("CommonPageManager.OnClickConfirmDialogWindow");
-			EngineHost.Frames(30);
-			output.WriteLine("common=" + SingleObject<CommonManager>.instance.pageManager.transitMode + " friends=" + string.Join(",", nm.friendListData.friend_list.Values.Select(f => f.player_id + ":" + f.friend_status)));
-			fpm.OnClickFriendRequest(other);
-			EngineHost.Frames(30);
-			Report("again");
-			output.WriteLine("common=" + SingleObject<CommonManager>.instance.pageManager.transitMode + " scene=" + sm.nowScene.scene);
-			output.WriteLine(Screen());
+
+			Assert.StartsWith("Purchase Cancelled:", Dialog());
+			Assert.Equal(30u, Jewels(Server()));
+			Assert.Equal(30u, ed.getPlayerJewel);
+
+			Prime31.IAP.ProductManager.standInPaymentSucceeds = true;
+			try
+			{
+				Click("CommonPageManager.OnClickConfirmDialogWindow");
+				Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300));
+				pack.OnClickSelectPurchase();
+				EngineHost.Frames(5);
+			}
+			finally
+			{
+				Prime31.IAP.ProductManager.standInPaymentSucceeds = false;
+			}
+			Assert.Equal(35u, Jewels(Server()));
+			Assert.Equal(35u, ed.getPlayerJewel);
 		}
 
 		[Fact]
-		public void ExploreStamina()
+		public void StaminaRefillFillsStaminaForAJewelAndIsNotOfferedWhenFull()
 		{
 			BootToHome();
-			Report("home");
 			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.RecoverStamina);
-			RunUntil(() => EngineHost.FindActive<ShopPageManager>() != null && EngineHost.FindActive<ShopPageManager>().isReady, 300);
-			EngineHost.Frames(30);
-			Report("shop");
-			output.WriteLine("common=" + SingleObject<CommonManager>.instance.pageManager.transitMode + " stamina=" + ed.getStamina + "/" + ed.getMaxStamina + " jewels=" + ed.getPlayerJewel);
+			Assert.True(RunUntil(() => cm.pageManager.transitMode == TransitMode.Common_FrameWindow, 300), "the refill was never offered");
+
 			Click("CommonPageManager.OnClickFrameWindowYes");
-			EngineHost.Frames(30);
-			Report("yes");
-			output.WriteLine("common=" + SingleObject<CommonManager>.instance.pageManager.transitMode + " stamina=" + ed.getStamina + "/" + ed.getMaxStamina + " jewels=" + ed.getPlayerJewel);
-			output.WriteLine(Screen());
+			EngineHost.Frames(5);
+
+			JObject server = Server();
+			Assert.Equal(44u, (uint)server["u_status"]["stamina"]);
+			Assert.Equal(29u, Jewels(server));
+			Assert.Equal(44u, ed.getStamina);
+			Assert.StartsWith("Restore Stamina: Stamina Recovery", Dialog());
+
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			EngineHost.Frames(5);
+			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.RecoverStamina);
+			Assert.True(RunUntil(() => Dialog() != null, 300));
+			Assert.Equal("Restore Stamina: " + ed.GetLanguageData(LanguageConfig.CommonManager.Stamina_MaxMessage), Dialog());
+			Assert.Equal(29u, Jewels(Server()));
+			AssertNoErrors();
 		}
 
 		[Fact]
-		public void ExploreArena()
+		public void FriendRequestIsSentOnceAndASecondOneIsToldAlreadyAsked()
 		{
 			BootToHome();
-			Report("home");
-			sm.LoadScene(SceneList.SceneArena, TransitMode.Arena_Top, false);
-			RunUntil(() => EngineHost.FindActive<ArenaPageManager>() != null, 300);
-			EngineHost.Frames(60);
-			Report("arena");
-			var apm = EngineHost.FindActive<ArenaPageManager>();
-			var sl = apm.dataPageArenaRankingGeneral.scrollList;
-			output.WriteLine("scrollList=" + (sl == null) + " table=" + (sl?.table == null) + " comps=" + (sl?.table == null ? "" : string.Join(",", sl.table.GetComponents<Component>().Select(c => c.GetType().Name))));
-			Click("ArenaPageManager.OnClickArenaTop_RankingButton");
-			EngineHost.Frames(30);
-			Report("ranking");
-			output.WriteLine("total=" + (nm.rankingTotalData?.ranking_list?.Count));
-			output.WriteLine(Screen());
+			FriendPageManager fpm = Open<FriendPageManager>(SceneList.SceneFriend, TransitMode.Friend_Top);
+			Net.FriendData other = new Net.FriendData { player_id = 200002, player_name = "Sakura" };
+
+			fpm.OnClickFriendRequest(other);
+			EngineHost.Frames(5);
+			Assert.StartsWith("Friend Request Apply:", Dialog());
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			EngineHost.Frames(5);
+			Assert.Equal(2, nm.friendListData.friend_list["200002"].friend_status);
+
+			fpm.OnClickFriendRequest(other);
+			EngineHost.Frames(5);
+			Assert.StartsWith("Friend Already Request:", Dialog());
+			Assert.Equal(SceneList.SceneFriend.ToString(), sm.nowScene.scene);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void AchievementRewardIsTakenOnceAndGoesToThePresentBox()
+		{
+			BootToHome();
+			uint presents = ed.getPresentBoxCount;
+			um.OpenBeginnerAchievement();
+			Assert.True(RunUntil(() => SingleObject<TutorialManager>.instance.tpm.transitMode == TransitMode.Tutorial_BeginnerAchievement, 60));
+
+			Click("TutorialPageManager.OnClickAchievementReceive");
+			EngineHost.Frames(5);
+
+			Assert.Equal(2, (int)Server()["u_achievement"]["1"]["status"]);
+			Assert.Equal(2, ed.u_achievementList.First(a => a.achievement_id == 1).status);
+			Assert.Equal(presents + 1, ed.getPresentBoxCount);
+			AssertNoErrors();
+		}
+
+		// Alone in the lobby, the search runs out and the game's CPU fallback starts the battle.
+		[Fact]
+		public void LeagueMatchingWithNoPeerFallsBackToACpuOpponent()
+		{
+			BootToHome();
+			LeaguePageManager lpm = Open<LeaguePageManager>(SceneList.SceneLeague, TransitMode.League_Top);
+
+			lpm.OnClickMatching_MatchingButton(null);
+			Assert.True(RunUntil(() => sm.nowScene.scene == SceneList.SceneBattle.ToString(), 3000), "the league never started a battle");
+
+			Assert.True(um.isStartMatchingCpu);
+			Assert.Equal(ExternalData.LeagueCpuPlayerId, ed.otherLeagueTeam.playerID);
+			Assert.Equal(GameConfig.BattleMode.League, ed.battleMode);
 		}
 	}
 }

@@ -1,0 +1,148 @@
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The start to the home screen, the page framework, and the lists, carousels and tabs of the screens.
+	public class HomeTests : GameTest
+	{
+		static JObject Login()
+		{
+			return GameApi.Call("Login", new JObject());
+		}
+
+		static JToken Shipped(string path)
+		{
+			return JToken.Parse(File.ReadAllText(Path.Combine(GameServer.DataDir, path)));
+		}
+
+		void Open<T>(TransitMode mode) where T : ManagerPageBase
+		{
+			Assert.True(RunUntil(() =>
+			{
+				T m = EngineHost.FindActive<T>();
+				return m != null && m.isReady && m.transitMode == mode && !sm.isTransiting;
+			}, 300), typeof(T).Name + " never reached " + mode);
+			EngineHost.Frames(5);
+		}
+
+		[Fact]
+		public void BootReachesHomeWithThePlayersStatusTheCarouselAndTheBanners()
+		{
+			BootToHome();
+			JObject login = Login();
+			JObject status = (JObject)login["u_status"];
+			string screen = Screen();
+			Assert.Contains("playerNameLabel [label: " + status["player_name"] + "]", screen);
+			Assert.Contains("playerRankLabel [label: " + status["player_rank"] + "]", screen);
+			Assert.Contains("staminaLabel [label: " + status["stamina"] + "/" + status["stamina_max"] + "]", screen);
+			Assert.Equal((uint)status["pvp_energy"], ed.getPvPStamina);
+
+			HomeRollListAdviser carousel = EngineHost.FindActive<HomeRollListAdviser>();
+			Assert.Equal(new[] { typeof(HomeListItemStory), typeof(HomeListItemTrial), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague) },
+				carousel.homeListItems.Select(i => i.GetType()));
+
+			// One banner per home banner of the start-up data, in its order, each with its downloaded image.
+			var homeBanners = ((JObject)login["start_up"]["m_banner"]).Properties().Select(p => p.Value)
+				.Where(b => (int)b["banner_division"] == (int)GameConfig.BannerType.Home).OrderBy(b => (int)b["sort_no"]).Select(b => (uint)b["banner_id"]);
+			HomeBannerRollListAdviser strip = EngineHost.FindActive<HomeBannerRollListAdviser>();
+			Assert.Equal(homeBanners, strip.banners.Select(b => b.data.banner_id));
+			Assert.All(strip.banners, b => Assert.Equal(b.data.banner_id.ToString(), b.uiTexture.mainTexture.name));
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void TransitPageEndsTheOldPageStartsTheNewAndKeepsThePagesThatStayOn()
+		{
+			BootToHome();
+			HomeManager home = EngineHost.FindActive<HomeManager>();
+			PageBase homePage = home.pages.list[0], storyTop = home.pages.list[1];
+			CommonPageManager common = SingleObject<CommonManager>.instance.pageManager;
+			Assert.True(homePage.isOn && homePage.root.gameObject.activeSelf && common.pageIn.isOn);
+
+			sm.TransitTo(TransitMode.Home_MissionStoryCommonTop);
+			Assert.False(homePage.isOn || homePage.root.gameObject.activeSelf);
+			Assert.True(storyTop.isOn && storyTop.root.gameObject.activeSelf);
+
+			// A common dialog starts over the page; the header stays on for every common mode.
+			SingleObject<CommonManager>.instance.OpenConfirmDialog(CommonManager.ConfirmDialogType.StaminaLow, close => close());
+			EngineHost.Frame();
+			Assert.True(common.pageConfirmDialogWindow.isOn && common.pageIn.isOn && storyTop.isOn);
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			Assert.False(common.pageConfirmDialogWindow.isOn);
+			Assert.True(common.pageIn.isOn);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void StoryMissionListShowsTheClearedMissionsAndTheNextWithTheirLabels()
+		{
+			// Two missions of stage 1 cleared on the server before the game logs in.
+			Assert.Null(ed.userInfo.playerData);
+			foreach (uint id in new uint[] { 100101, 100102 })
+			{
+				GameApi.Call("ResultSolo", new JObject { ["hash"] = GameApi.Call("StartSolo", new JObject { ["mission_id"] = id })["hash"] });
+			}
+			BootToHome();
+			Click("HomeListItemStory.OnClickStoryMission");
+			Open<MissionPageManager>(TransitMode.Mission_Story_Stage_Normal);
+			Click("InfiniteScrollStageListItem.OnClickSelectStage");
+			EngineHost.Frames(10);
+
+			JObject text = (JObject)Shipped("dl/language/language_en.json")["text"];
+			var expected = Shipped("dl/missiondata/missiondatalist.json").Where(m => (int)m["stageId"] == 1)
+				.Select(m => (string)text[(string)m["langMissionTitleId"]] + " " + m["stamina"]).ToArray();
+			var rows = EngineHost.FindActive<MissionPageManager>().storyMissionList.GetComponentsInChildren<MissionListItem>()
+				.Select(r => r.titleLabel.text + " " + r.staminaLabel.text).ToArray();
+			Assert.Equal(expected, rows);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void CarouselCentresTheNearestEntryAfterAScrollAndLoopsAtItsEnds()
+		{
+			BootToHome();
+			HomeRollListAdviser carousel = EngineHost.FindActive<HomeRollListAdviser>();
+			// A drag left by a little more than two entries snaps back onto the third.
+			carousel.scrollView.localPosition = new Vector3(-2.3f * carousel.itemSize, 0f);
+			EngineHost.Frames(60);
+			Assert.Equal(2, carousel.target);
+			Assert.True(carousel.homeListItems[2].isOn);
+			Assert.Equal(-2f * carousel.itemSize, carousel.scrollView.localPosition.x, 1);
+			// A drag right from the first entry comes round to the last; the arrows wrap the same way.
+			carousel.ImageMove(-2);
+			EngineHost.Frames(60);
+			carousel.scrollView.localPosition = new Vector3(0.8f * carousel.itemSize, 0f);
+			EngineHost.Frames(60);
+			Assert.Equal(carousel.max - 1, carousel.target);
+			carousel.ImageMove(1);
+			EngineHost.Frames(60);
+			Assert.True(carousel.homeListItems[0].isOn);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void ModeSliderSwitchesTheStoryStagesToHardAndWithoutHardStagesGoesHome()
+		{
+			BootToHome();
+			Click("HomeListItemStory.OnClickStoryMission");
+			Open<MissionPageManager>(TransitMode.Mission_Story_Stage_Normal);
+			MissionModeSliderButton slider = EngineHost.FindActive<MissionPageManager>().missionModeSlider;
+			Assert.False(slider.IsState);
+			Assert.Equal(ed.GetLanguageData("common_name_375"), slider.buttonLabel.text);
+
+			Click("MissionPageManager.OnClickMissionModeSlider");
+			Assert.True(slider.IsState);
+			Assert.Equal("05_switch_red", slider.Bg.spriteName);
+			Assert.Equal(ed.GetLanguageData("common_name_376"), slider.buttonLabel.text);
+			// The shipped data has no hard stage: a notice, then back home.
+			Assert.True(SingleObject<CommonManager>.instance.pageManager.pageConfirmDialogWindow.isOn);
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneHome" && !sm.isTransiting, 300));
+			AssertNoErrors();
+		}
+	}
+}
