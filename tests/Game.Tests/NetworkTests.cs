@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ExitGames.Client.MultiplayCode;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
