@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +10,8 @@ public class AchievementsPageManager : ScenePageManagerBase
 {
 	public Transform rootPageTopMenu;
 	public Transform rootPageList;
+	public InfiniteScrollList categoryList;
+	public InfiniteScrollList achievementList;
 
 	protected override SceneList sceneName { get { return SceneList.SceneAchievements; } }
 
@@ -18,6 +21,23 @@ public class AchievementsPageManager : ScenePageManagerBase
 	{
 		pages.AddPage(new ModePage(this, rootPageTopMenu, mode => mode == TransitMode.Achievements_PageTopMenu));
 		pages.AddPage(new ModePage(this, rootPageList, mode => mode == TransitMode.Achievements_PageListNotAchieved || mode == TransitMode.Achievements_PageListAchieved));
+		// The categories the player's rank has opened.
+		SetMenuList(categoryList, ed.achievementsCategoryDataList.Where(c => c.openRank <= ed.getPlayerRank), c => c.titleTextId, c => OnClickCategory(c.category));
+	}
+
+	// The achievements of the category shown, achieved or not yet as the tab says; a tap on an achieved
+	// one takes its reward.
+	private void SetAchievementList()
+	{
+		bool isAchieved = transitMode == TransitMode.Achievements_PageListAchieved;
+		SetMenuList(achievementList, ed.achievementsDataList.Where(a => a.category == ed.achieveCategory && IsAchieved(a.id) == isAchieved).OrderBy(a => a.id),
+			a => a.languageTitleId, a => ed.GetClearAchievementReward(a.id, SetAchievementList));
+	}
+
+	private bool IsAchieved(uint id)
+	{
+		Net.AchievementData data = ed.u_achievementList.Find(u => u.achievement_id == id);
+		return data != null && data.status > 0;
 	}
 
 	// A category button of the menu: its achievements not yet achieved.
@@ -26,6 +46,7 @@ public class AchievementsPageManager : ScenePageManagerBase
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		ed.achieveCategory = category;
 		sm.TransitTo(TransitMode.Achievements_PageListNotAchieved);
+		SetAchievementList();
 	}
 
 	// The list's tabs: achieved or not yet.
@@ -33,6 +54,7 @@ public class AchievementsPageManager : ScenePageManagerBase
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_TAB_CHOICE, ed.getSEVolume);
 		sm.TransitTo(isAchieved ? TransitMode.Achievements_PageListAchieved : TransitMode.Achievements_PageListNotAchieved);
+		SetAchievementList();
 	}
 
 	// Back goes from a list to the menu, from the menu to the scene before.

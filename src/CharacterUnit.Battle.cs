@@ -45,6 +45,7 @@ public partial class CharacterUnit
 			Heal(r.heal, false);
 		if (r.chakra != 0)
 			AddChakra(r.chakra);
+		r.damage = _buff.Absorb(r.damage);
 		if (0 < r.damage)
 		{
 			Damage(r.damage);

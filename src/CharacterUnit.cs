@@ -175,10 +175,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	{
 		get
 		{
-			float r = 1f - buff.GetBuff(BuffType.Protect).getFloat;
-			if (bossBoost != null && isBoss)
-				r *= 1f;
-			return Mathf.Clamp01(r);
+			return Mathf.Clamp01(1f - buff.GetBuff(BuffType.Protect).getFloat);
 		}
 	}
 	public float riseRate { get { return 1f; } }
@@ -272,9 +269,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		AttackParamInfo p = attackParams[(int)type];
 		if (p.skill == null || (type == UseAttackType.Skill && 0 < skillWait))
 			return false;
-		if (bossBoost != null && isPlayer == false && bossBoost.IsNoUseChakra())
-			return true;
-		return p.consume <= chakra;
+		return p.consume <= chakra || IsNoUseChakra();
 	}
 
 	// A tap on the selected unit steps Attack -> Skill -> Secret -> Attack, skipping what its
@@ -303,13 +298,23 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 			return;
 		if (_attackType == UseAttackType.Skill)
 			skillWait = SkillTurn;
-		chakra = Mathf.Max(0, chakra - paramInfo.consume);
+		if (!IsNoUseChakra())
+			chakra = Mathf.Max(0, chakra - paramInfo.consume);
+	}
+
+	// The team's boss boost: attacks cost no chakra while it lasts.
+	bool IsNoUseChakra()
+	{
+		return bossBoost != null && bossBoost.IsNoUseChakra();
 	}
 
 	public void AddChakra(int value)
 	{
 		if (0 < value && buff.GetBuff(BuffType.ChakraBind).isActive)
 			return;
+		// The team's boss boost doubles the chakra gained.
+		if (0 < value && bossBoost != null && bossBoost.IsDoubleHealChakra())
+			value *= 2;
 		chakra = Mathf.Clamp(chakra + value, 0, MaxChakra);
 	}
 

@@ -82,6 +82,16 @@ public class FriendListItem : LanguageUtil
 		}
 	}
 
+	// A tap on the card in the support list picks that player as the helper.
+	public void OnClickSelectFriend()
+	{
+		FriendPageManager page = sm.GetNowSceneCache() as FriendPageManager;
+		if (friendData != null && page != null && page.transitMode == TransitMode.Friend_Top_Support)
+		{
+			page.OnClickSelectSupport(friendData);
+		}
+	}
+
 	private void SetCard(Net.FriendData _friendData)
 	{
 		friendData = _friendData;

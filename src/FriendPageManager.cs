@@ -6,8 +6,57 @@ using UnityEngine;
 /// </summary>
 public class FriendPageManager : ScenePageManagerBase
 {
+	// The friend top lists: the support list (a solo mission's helper choice) shows the players of
+	// nm.supportListData; a tap on one (FriendListItem.OnClickSelectFriend) picks the helper.
+	public class PageFriendTop : PageBase
+	{
+		private TransitMode builtMode;
+
+		public PageFriendTop(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			Build();
+		}
+
+		// The page stays on between the lists: a new list mode builds the rows again.
+		public override void Update()
+		{
+			base.Update();
+			if (isOn && mpb.transitMode != builtMode)
+			{
+				Build();
+			}
+		}
+
+		private void Build()
+		{
+			builtMode = mpb.transitMode;
+			NGUITools.DestroyChildren(fpm.friendListGrid.transform);
+			if (builtMode != TransitMode.Friend_Top_Support || mpb.nm.supportListData == null)
+			{
+				return;
+			}
+			foreach (Net.FriendData friend in mpb.nm.supportListData)
+			{
+				ResourceManager.CreateObject<FriendListItem>(fpm.friendListItemPrefab, fpm.friendListGrid.transform).SetDialogFriendState(friend);
+			}
+			fpm.friendListGrid.Reposition();
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode > TransitMode.Friend_Menu_Top && transitMode <= TransitMode.Friend_HelperSetting_Location;
+		}
+	}
+
 	public Transform rootPageFriendMenuTop;
 	public Transform rootPageFriendTop;
+	public UIGrid friendListGrid;
+	public GameObject friendListItemPrefab;
 
 	protected override SceneList sceneName
 	{
@@ -22,7 +71,7 @@ public class FriendPageManager : ScenePageManagerBase
 	protected override void AddPages()
 	{
 		pages.AddPage(new ModePage(this, rootPageFriendMenuTop, mode => mode == TransitMode.Friend_Menu_Top));
-		pages.AddPage(new ModePage(this, rootPageFriendTop, mode => mode > TransitMode.Friend_Menu_Top && mode <= TransitMode.Friend_HelperSetting_Location));
+		pages.AddPage(new PageFriendTop(this, rootPageFriendTop));
 	}
 
 	// Reloads the friend lists from the server, then shows the given list.
@@ -35,6 +84,14 @@ public class FriendPageManager : ScenePageManagerBase
 				TransitPage(mode);
 			}
 		});
+	}
+
+	// A helper picked from the support list: on to the solo mission's team screen.
+	public void OnClickSelectSupport(Net.FriendData friend)
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		ed.userInfo.friendData = friend;
+		sm.LoadScene(SceneList.SceneLocation, TransitMode.Location_Top_mission_Solo_Setting, false);
 	}
 
 	// ---- the friend detail window (the friend is ed.selectPlayerId) ----

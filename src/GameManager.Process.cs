@@ -157,6 +157,7 @@ public partial class GameManager : MonoBehaviour
 				return null;
 			CharacterUnit u = NewUnit(gm.container ? gm.container.mapInCharaRoot : gm.cachedGameObject.transform);
 			u.SetupPlayer(data, info, life, maxLife, false);
+			u.SetBossBoost(gm.friendBossBoost);
 			return u;
 		}
 
@@ -406,9 +407,34 @@ public partial class GameManager : MonoBehaviour
 		{
 			_turn++;
 			gm.friendBossBoost.TurnNext();
+			BossBoostRefresh(false);
 			gm.itemMng.TurnUpdate();
 			gm.UpdateAutoIcon();
 			return true;
+		}
+
+		// The team's boss boosts that act on arrival at a map and at the end of each round. A HealHp
+		// boost heals its boostParam1 % of the life once: on arrival for one granted on an earlier
+		// map, at a round's end for one granted on this map. FullHeal and FullChakra act once; a
+		// Barrier boost gives the units on the field a barrier of boostParam1 for its turns.
+		protected void BossBoostRefresh(bool arrival)
+		{
+			BossBoostData boost = gm.friendBossBoost;
+			int heal = arrival ? boost.GetHealHp(gm.mapIndex) : boost.GetFirstHealHp(gm.mapIndex);
+			if (boost.IsFullHeal())
+				gm.DamageHeal_Full();
+			else if (0 < heal)
+				gm.DamageHeal(Mathf.CeilToInt(gm.currentMaxHP.Value * heal * 0.01f));
+			bool fullChakra = boost.IsFullChakra();
+			int barrier, turn;
+			bool isBarrier = boost.IsBarrier(out barrier, out turn);
+			foreach (CharacterUnit u in gm.GetAllMyUnitPlate())
+			{
+				if (fullChakra)
+					u.AddChakra(CharacterUnit.MaxChakra);
+				if (isBarrier && u.isFieldMount)
+					u.buff.AddBuff(BattleCompute.BuffType.Barrier, barrier, turn);
+			}
 		}
 
 		// Goes to next unless the battle is decided: all enemies down moves to the next map (or
@@ -452,6 +478,7 @@ public partial class GameManager : MonoBehaviour
 			yield return gm.StartCoroutine(LoadMapUnits());
 			gm.NextFloorAbilityUnit();
 			gm.DamageHeal_Map();
+			BossBoostRefresh(true);
 			gm.UpdateMapFloorLabel();
 			loadingFloor = false;
 		}

@@ -49,6 +49,7 @@ public partial class GameManager : MonoBehaviour
 						{
 							b.front = NewUnit(gm.container ? gm.container.mapInCharaRoot : gm.cachedGameObject.transform);
 							b.front.SetupPlayer(data, info, deckHP[d], deckMaxHP[d], false);
+							b.front.SetBossBoost(gm.friendBossBoost);
 							b.front.currentBuddy = b;
 							b.frame = UnitBattleGuageFrame.Create(b, gm.container ? gm.container.panelHudRoot : gm.cachedGameObject.transform);
 						}

@@ -27,6 +27,7 @@ public class OtherMenuPageManager : ScenePageManagerBase
 
 	public Transform rootPageOtherMenuTop;
 	public Transform rootPageOtherMenuSetting;
+	public InfiniteScrollList menuList;
 	[HideInInspector]
 	public PageOtherMenuSetting pageOtherMenuSetting;
 
@@ -38,5 +39,9 @@ public class OtherMenuPageManager : ScenePageManagerBase
 	{
 		pages.AddPage(new ModePage(this, rootPageOtherMenuTop, mode => mode >= TransitMode.OtherMenu_AgreementConfirm && mode <= TransitMode.OtherMenu_Top));
 		pages.AddPage(pageOtherMenuSetting = new PageOtherMenuSetting(this, rootPageOtherMenuSetting));
+		SetMenuList(menuList, new[] { UIManager.OtherMenuType.Setting, UIManager.OtherMenuType.Help_Main, UIManager.OtherMenuType.Support, UIManager.OtherMenuType.ConfirmJewellNum,
+			UIManager.OtherMenuType.ConfirmLogin, UIManager.OtherMenuType.ChangePlayerName, UIManager.OtherMenuType.DataTakeOver, UIManager.OtherMenuType.Agreement_Top,
+			UIManager.OtherMenuType.PrivacyPolicy, UIManager.OtherMenuType.CopyRight, UIManager.OtherMenuType.GoToTitle },
+			menu => "other_menu_" + (int)menu, menu => um.OnClickSelectOtherMenu((int)menu));
 	}
 }

@@ -14,8 +14,9 @@ public class SceneManager : SingleObject<SceneManager>
 {
 	// Common managers exist (set by the boot).
 	public static bool isInitialize;
-	// Common data is loaded and the current scene's common parts are set up; false while a new
-	// scene is being built.
+	// Common data is loaded and the common parts are set up (the boot sets it). It is off while a
+	// new scene wakes (so its managers' OnEnable leaves the set-up to their Start) and on again
+	// before their Start.
 	public static bool isInitializeCommon;
 
 	public TransitParam nowScene;
@@ -196,14 +197,19 @@ public class SceneManager : SingleObject<SceneManager>
 			sceneCaches.Remove(before.scene);
 			Destroy(before.transform.root.gameObject);
 		}
-		else if (before != null)
+		else if (before != null && before.scene != scene)
 		{
 			before.transform.root.gameObject.SetActive(false);
 		}
 		ed.transitParam = param;
 		nowScene = param;
 		ManagerPageBase cached = GetSceneCache(scene);
-		if (cached != null)
+		if (cached != null && cached == before)
+		{
+			// A load of the scene on screen switches its page, as coming back to it does.
+			cm.SceneFadeOut(() => cached.TransitPage((TransitMode)(int)param.to));
+		}
+		else if (cached != null)
 		{
 			cached.transform.root.gameObject.SetActive(true);
 		}
@@ -211,13 +217,19 @@ public class SceneManager : SingleObject<SceneManager>
 		{
 			bool wasInitialized = isInitializeCommon;
 			isInitializeCommon = false;
+			UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> loaded = null;
+			loaded = (loadedScene, mode) =>
+			{
+				EngineSceneManager.sceneLoaded -= loaded;
+				isInitializeCommon = wasInitialized;
+			};
+			EngineSceneManager.sceneLoaded += loaded;
 			EngineSceneManager.LoadScene(param.scene);
 			// The engine builds the scene at the end of the frame; its manager registers in Awake.
 			for (int i = 0; i < 3 && GetSceneCache(scene) == null; i++)
 			{
 				yield return null;
 			}
-			isInitializeCommon = wasInitialized;
 		}
 		// The common header shows or hides with the new scene.
 		if (SingleObject<CommonManager>.isInstance && cm.pageManager != null)

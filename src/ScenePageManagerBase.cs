@@ -37,6 +37,17 @@ public abstract class ScenePageManagerBase : ManagerPageBase
 		}
 	}
 
+	// Fills a menu list: one row per entry, titled by the language text langId gives; a tap calls onSelect with the entry.
+	protected static void SetMenuList<T>(InfiniteScrollList menuList, System.Collections.Generic.IEnumerable<T> entries, System.Func<T, string> langId, System.Action<T> onSelect)
+	{
+		InfiniteScrollDataList list = new InfiniteScrollDataList();
+		foreach (T entry in entries)
+		{
+			list.AddData(langId(entry), MenuListItemData.RomType.All, new EventDelegate(() => onSelect(entry)));
+		}
+		menuList.Initialize(list);
+	}
+
 	private void Enter()
 	{
 		cm.SceneFadeOut(() =>

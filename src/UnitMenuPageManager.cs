@@ -7,6 +7,7 @@ using UnityEngine;
 public class UnitMenuPageManager : ScenePageManagerBase
 {
 	public Transform rootPageUnitMenuTop;
+	public InfiniteScrollList menuList;
 
 	protected override SceneList sceneName { get { return SceneList.SceneUnitMenu; } }
 
@@ -15,5 +16,8 @@ public class UnitMenuPageManager : ScenePageManagerBase
 	protected override void AddPages()
 	{
 		pages.AddPage(new ModePage(this, rootPageUnitMenuTop, mode => mode == TransitMode.UnitMenu_Top));
+		SetMenuList(menuList, new[] { UIManager.UnitMenuType.UnitList, UIManager.UnitMenuType.Location, UIManager.UnitMenuType.Mix, UIManager.UnitMenuType.Evolve,
+			UIManager.UnitMenuType.ExceedLimit, UIManager.UnitMenuType.Sell, UIManager.UnitMenuType.Material, UIManager.UnitMenuType.Album, UIManager.UnitMenuType.TokkouChara },
+			menu => "unit_menu_" + (int)menu, menu => um.OnClickSelectUnitMenu((int)menu));
 	}
 }

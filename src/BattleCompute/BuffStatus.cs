@@ -132,6 +132,19 @@ namespace BattleCompute
 			return r;
 		}
 
+		// A barrier takes the damage of the hits until its value is spent; returns what gets through.
+		public int Absorb(int damage)
+		{
+			Buff b = buffs[(int)BuffType.Barrier];
+			if (!b.isActive || damage <= 0)
+				return damage;
+			int taken = Mathf.Min(damage, Mathf.RoundToInt(b.value));
+			b.value -= taken;
+			if (b.value < 1f)
+				b.turnValue = 0;
+			return damage - taken;
+		}
+
 		public bool isBind()
 		{
 			return buffs[(int)BuffType.Bind].isActive;

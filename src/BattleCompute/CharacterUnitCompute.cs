@@ -111,7 +111,9 @@ namespace BattleCompute
 					float resist = target.buff.GetResist(info.buffType);
 					if (target.passive != null && target.passive.resist != null)
 						resist += target.passive.resist[(int)info.buffType];
-					if (Random.value < resist)
+					// The team's boss boost makes it immune to the debuffs in its mask.
+					BossBoost.ImmuneType immune;
+					if (Random.value < resist || target.bossBoost != null && System.Enum.TryParse(info.buffType.ToString(), out immune) && target.bossBoost.IsImmuneDebuff(immune))
 					{
 						result.resisted++;
 						continue;

@@ -15,10 +15,10 @@ public static class Scenes
 	{
 		Add("SceneBoot", "BootManager");
 		Add("SceneHome", HomeScene, "HomeManager");
-		Add("SceneArena", "ArenaPageManager");
+		Add("SceneArena", ArenaScene, "ArenaPageManager");
 		Add("SceneBattleLoader", "BattleLoaderPageManager");
 		Add("SceneBattle", "GameReferenceContainer", "GameManager", "BattlePageManager");
-		Add("SceneBattleResult", "BattleResultPageManager");
+		Add("SceneBattleResult", BattleResultScene, "BattleResultPageManager");
 		Add("SceneGacha", "GashaPageManager");
 		Add("SceneGachaResult", "GashaResultPageManager");
 		Add("SceneMix", "MixPageManager");
@@ -28,17 +28,17 @@ public static class Scenes
 		Add("SceneUnit", "UnitPageManager");
 		Add("SceneLocation", "LocationPageManager");
 		Add("SceneTower", TowerScene, "TowerPageManager");
-		Add("SceneFriend", "FriendPageManager");
-		Add("SceneFriendMenu", "FriendPageManager");
-		Add("SceneOtherMenu", "OtherMenuPageManager");
+		Add("SceneFriend", FriendScene, "FriendPageManager");
+		Add("SceneFriendMenu", FriendScene, "FriendPageManager");
+		Add("SceneOtherMenu", root => Under(root.GetComponent<OtherMenuPageManager>().rootPageOtherMenuTop, root.GetComponent<OtherMenuPageManager>().menuList), "OtherMenuPageManager");
 		Add("SceneTitle", "TitlePageManager");
 		Add("SceneDownLoader", "DownLoaderPageManager");
 		Add("SceneMission", "MissionPageManager");
-		Add("SceneUnitMenu", "UnitMenuPageManager");
+		Add("SceneUnitMenu", root => Under(root.GetComponent<UnitMenuPageManager>().rootPageUnitMenuTop, root.GetComponent<UnitMenuPageManager>().menuList), "UnitMenuPageManager");
 		Add("SceneUnitDetail", "UnitDetailPageManager");
 		Add("SceneGashaView", "GashaViewPageManager");
 		Add("SceneEvolve", "EvolvePageManager");
-		Add("SceneAchievements", "AchievementsPageManager");
+		Add("SceneAchievements", AchievementsScene, "AchievementsPageManager");
 		Add("SceneLeagueResult", "LeagueResultPageManager");
 		Add("SceneSkillViewer", "SkillViewerPageManager");
 		Add("SceneStoryPlayer", "StoryPlayerPageManager");
@@ -91,6 +91,58 @@ public static class Scenes
 		GameObject row = root.GetComponent<ShopPageManager>().dataPageShopMenu.list.listItemPrefab;
 		GameObject menu = row.GetComponent<InfiniteScrollShopMenuListItem>().menuItemPrefab;
 		menu.GetComponent<ShopMenuListItem>().badge.Add(Child(menu.transform, "badge"));
+	}
+
+	// The arena confirm page's three opponent deck slots.
+	private static void ArenaScene(GameObject root)
+	{
+		ArenaPageManager.DataPageArenaConfirm confirm = root.GetComponent<ArenaPageManager>().dataPageArenaConfirm;
+		confirm.arenaEnemyDeck = Enumerable.Range(0, 3).Select(i => Child(root.transform, "arenaEnemyDeck" + i).AddComponent<ArenaEnemyDeck>()).ToArray();
+	}
+
+	// The category menu on the menu page, the achievement list on the list page.
+	private static void AchievementsScene(GameObject root)
+	{
+		AchievementsPageManager apm = root.GetComponent<AchievementsPageManager>();
+		Under(apm.rootPageTopMenu, apm.categoryList);
+		Under(apm.rootPageList, apm.achievementList);
+	}
+
+	// A page's list sits on the page (it shows and hides with it).
+	private static void Under(Transform page, Component list)
+	{
+		list.transform.SetParent(page, false);
+	}
+
+	// Each result page's widgets (the fields of its dataPage set) sit on the page's root; the campaign labels in
+	// their frames, which the pages show or hide.
+	private static void BattleResultScene(GameObject root)
+	{
+		BattleResultPageManager brpm = root.GetComponent<BattleResultPageManager>();
+		foreach (FieldInfo data in typeof(BattleResultPageManager).GetFields().Where(f => f.Name.StartsWith("dataPage")))
+		{
+			Transform page = (Transform)typeof(BattleResultPageManager).GetField("rootPage" + data.Name.Substring(8)).GetValue(brpm);
+			object widgets = data.GetValue(brpm);
+			foreach (FieldInfo f in data.FieldType.GetFields())
+			{
+				Transform t = f.GetValue(widgets) is Component c ? c.transform : f.GetValue(widgets) is GameObject g ? g.transform : null;
+				if (t != null && t.parent == root.transform)
+				{
+					t.SetParent(page, false);
+				}
+			}
+		}
+		foreach (UILabel label in new[] { brpm.dataPageBattleResultGetCharaExp.campaignLabel, brpm.dataPageBattleResultTowerRareBossReward.trialClearBonusCampaignLabel })
+		{
+			label.transform.SetParent(Child(label.transform.parent, label.name + "Frame").transform, false);
+		}
+	}
+
+	// The friend lists sit on the friend top page.
+	private static void FriendScene(GameObject root)
+	{
+		FriendPageManager fpm = root.GetComponent<FriendPageManager>();
+		Under(fpm.rootPageFriendTop, fpm.friendListGrid);
 	}
 
 	private static GameObject Child(Transform parent, string name)

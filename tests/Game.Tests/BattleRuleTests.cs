@@ -126,10 +126,12 @@ namespace Game.Tests
 		[Fact]
 		public void BossBoostLastsItsTurnsAfterTheTurnItCame()
 		{
-			CharacterUnit user = Player(1);
+			GameManager gm = LoadBattle();
+			CharacterUnit user = gm.GetMyUnits().First();
 			CharacterUnit foe = Enemy(9101);
-			BossBoostData boost = new BossBoostData();
-			user.SetBossBoost(boost);
+			BossBoostData boost = user.bossBoost;	// the team's boost, shared by every unit of the deck
+			Assert.NotNull(boost);
+			Assert.All(gm.GetAllMyUnitPlate(), u => Assert.Same(boost, u.bossBoost));
 			int plain = Hit(user, foe);
 			BossBoost multiply = new BossBoost { boostType = BossBoost.BoostType.MultiplyDamage, boostTurn = 2, boostParam1 = 50 };
 
@@ -151,6 +153,17 @@ namespace Game.Tests
 			boost.SetBoost(new BossBoost { boostType = BossBoost.BoostType.FullHeal }, 0);
 			Assert.True(boost.IsFullHeal());
 			Assert.False(boost.IsFullHeal());	// used up at once
+
+			user.chakra = 0;
+			Assert.False(user.CanUse(AtkType.Secret));
+			boost.SetBoost(new BossBoost { boostType = BossBoost.BoostType.NoUseChakra, boostTurn = 1 }, 0);
+			boost.SetBoost(new BossBoost { boostType = BossBoost.BoostType.DoubleHealChakra, boostTurn = 1 }, 0);
+			boost.SetBoost(new BossBoost { boostType = BossBoost.BoostType.ImmuneDebuff, boostTurn = 1, boostParam1 = BossBoost.GetImmuneMask(BossBoost.ImmuneType.AtkDown) }, 0);
+			Assert.True(user.CanUse(AtkType.Secret));	// the player's secret costs nothing
+			user.AddChakra(2);
+			Assert.Equal(4, user.chakra);
+			Hit(Enemy(9002), user, AtkType.Skill);	// skill: Attack:110%&AtkDown:15%,2
+			Assert.False(user.buff.GetBuff(BuffType.AtkDown).isActive);
 		}
 
 		[Fact]

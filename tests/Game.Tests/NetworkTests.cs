@@ -114,8 +114,11 @@ namespace Game.Tests
 		public void JewelPurchaseIsRefusedUnpaidAndGrantedOnlyWhenTheStorePays()
 		{
 			BootToHome();
-			PlayerPrefs.SetInt("PlayerAge", 25);
 			um.ToJewelPurchase();
+			EnterBirthday("19900101");
+			Click("PurchasePageManager.OnClickAgeReconfirmOk");
+			Assert.True(RunUntil(() => Ppm().rootPageAgeRegistryComplete.activeSelf, 30));
+			Click("PurchasePageManager.OnClickAgeRegistryCompleteOk");
 			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300), "the jewel packs never showed");
 			JewellPurchaseListItem pack = UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().First(i => i.jewel != null && i.jewel.product.productId == "jewel_005").item;
 
@@ -140,6 +143,50 @@ namespace Game.Tests
 			}
 			Assert.Equal(35u, Jewels(Server()));
 			Assert.Equal(35u, ed.getPlayerJewel);
+		}
+
+		static PurchasePageManager Ppm()
+		{
+			return SingleObject<PurchaseManager>.instance.ppm;
+		}
+
+		// Types a birthday into the age entry (once it shows) and presses its OK.
+		void EnterBirthday(string date)
+		{
+			Assert.True(RunUntil(() => Ppm().rootPageAgeConfirm.activeSelf, 300), "the age entry never showed");
+			Ppm().inputBirthday.value = date;
+			Click("PurchasePageManager.OnClickAgeConfirmOk");
+		}
+
+		// No purchase before an age: a date that is no date (or lies ahead) is refused; under twenty the
+		// jewel packs wait for a parent's consent, and the age is kept so the next purchase skips the entry.
+		[Fact]
+		public void AgeEntryRefusesBadDatesAndAsksUnderTwentiesForParentalConsent()
+		{
+			BootToHome();
+			um.ToJewelPurchase();
+			foreach (string bad in new[] { "20010229", "1990011", TimeUtility.GetNow().AddDays(1).ToString("yyyyMMdd") })
+			{
+				EnterBirthday(bad);
+				Assert.True(RunUntil(() => Ppm().rootPageAgeError.activeSelf, 30), bad + " was not refused");
+				Click("PurchasePageManager.OnClickAgeReenter");
+			}
+			Assert.Equal(ExternalData.BirthdayCondition.None, ed.getBirthdayCondition);
+
+			EnterBirthday(TimeUtility.GetNow().AddYears(-20).AddDays(1).ToString("yyyyMMdd"));
+			Assert.True(RunUntil(() => Ppm().rootPageAgeReconfirm.activeSelf, 30));
+			Click("PurchasePageManager.OnClickAgeReconfirmOk");
+			Click("PurchasePageManager.OnClickAgeRegistryCompleteOk");
+			Assert.True(RunUntil(() => Ppm().rootPageParentAgreePaymentConfirm.activeSelf, 30), "no parental consent asked");
+			Assert.Equal(19u, ed.getPlayerAge);
+
+			sm.LoadScene(SceneList.SceneHome, TransitMode.Home_Home);
+			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null, 300));
+			um.ToJewelPurchase();
+			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneShop" && (TransitMode)sm.nowScene.to == TransitMode.Shop_ParentAgreePaymentConfirm, 300), "the kept age was not used");
+			AssertNoErrors();
+			Click("PurchasePageManager.OnClickParentAgreePaymentConfirmOk");
+			Assert.True(RunUntil(() => Ppm().rootPageJewellPurchase.activeSelf, 30));
 		}
 
 		[Fact]

@@ -194,6 +194,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject g in roots.ToArray()) Refresh(g, false);
 			if (op != null) op.done = true;
+			SceneManagement.SceneManager.OnLoaded(activeScene);
 		}
 
 		internal static void Register(MonoBehaviour mb)

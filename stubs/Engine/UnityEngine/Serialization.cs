@@ -219,8 +219,20 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in Serial.Fields(target.GetType()))
 			{
-				if (f.DeclaringType.Assembly == typeof(Object).Assembly || f.IsDefined(typeof(HideInInspector), false)) continue;
-				if (f.GetValue(target) != null) continue;
+				if (f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
+				object v = f.GetValue(target);
+				// A hidden field holds what code gave it; only a plain class Unity still creates (it keeps no null).
+				if (f.IsDefined(typeof(HideInInspector), false))
+				{
+					if (v == null && depth < MaxDepth && Serial.IsPlain(f.FieldType)) f.SetValue(target, Serial.New(f.FieldType));
+					continue;
+				}
+				if (v != null)
+				{
+					// A plain class that the field's initializer made gets the scene data's content all the same.
+					if (depth < MaxDepth && Serial.IsPlain(v.GetType())) Fill(v, owner, depth + 1);
+					continue;
+				}
 				Type t = f.FieldType;
 				if (t == typeof(string)) f.SetValue(target, "");
 				else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));

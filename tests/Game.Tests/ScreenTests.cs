@@ -1,0 +1,80 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The lists of the menu, achievement and arena screens, filled from the server stand-in's data.
+	public class ScreenTests : GameTest
+	{
+		static string[] Rows(InfiniteScrollList list)
+		{
+			return list.table.GetComponentsInChildren<InfiniteScrollListItem>().OrderBy(r => r.listNo).Select(r => r.item.title.text).ToArray();
+		}
+
+		void Open<T>(SceneList scene, TransitMode mode) where T : ManagerPageBase
+		{
+			sm.LoadScene(scene, mode);
+			Assert.True(RunUntil(() => EngineHost.FindActive<T>() != null && EngineHost.FindActive<T>().isReady && !sm.isTransiting, 300), scene + " never opened");
+			EngineHost.Frames(5);
+		}
+
+		[Fact]
+		public void AchievementListsShowTheOpenCategoriesTheirStepsByStateAndTakeAReward()
+		{
+			BootToHome();
+			Open<AchievementsPageManager>(SceneList.SceneAchievements, TransitMode.Achievements_PageTopMenu);
+			AchievementsPageManager apm = EngineHost.FindActive<AchievementsPageManager>();
+			// Rank A (open from a higher rank than the player's) stays closed.
+			Assert.Equal(ed.achievementsCategoryDataList.Where(c => c.openRank <= ed.getPlayerRank).Select(c => ed.GetLanguageData(c.titleTextId)), Rows(apm.categoryList));
+			Assert.DoesNotContain(ed.GetLanguageData("achievement_category_4"), Rows(apm.categoryList));
+
+			// Beginner: step 2 is in progress, step 1 achieved (account.json).
+			apm.categoryList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
+			EngineHost.Frame();
+			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_2") }, Rows(apm.achievementList));
+			Click("AchievementsPageManager.OnClickListTab", "true");
+			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_1") }, Rows(apm.achievementList));
+
+			// A tap on the achieved step takes its reward on the server.
+			apm.achievementList.table.GetComponentInChildren<InfiniteScrollListItem>().OnClickSelectMenu();
+			EngineHost.Frames(5);
+			Assert.Equal(2, (int)GameApi.Call("AchievementList", new JObject())["u_achievement"]["1"]["status"]);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void ArenaRankingShowsOneRowPerRankedPlayerInRankOrder()
+		{
+			BootToHome();
+			Click("HomeListItemPvP.OnClickPvP");
+			Assert.True(RunUntil(() => EngineHost.FindActive<ArenaPageManager>() != null && EngineHost.FindActive<ArenaPageManager>().transitMode == TransitMode.Arena_Top, 300));
+			Click("ArenaPageManager.OnClickArenaTop_RankingButton");
+			EngineHost.Frames(30);
+
+			var expected = ((JObject)GameApi.Call("RankingTotal", new JObject())["ranking_list"]).Properties()
+				.Select(p => "Rank " + p.Value["ranking"] + " " + p.Value["player_name"] + " " + p.Value["pvp_point"]);
+			var rows = Object.FindObjectsOfType<RankingGeneralItem>().Where(r => r.gameObject.activeInHierarchy)
+				.Select(r => r.rankingLabel.text + " " + r.nameLabel.text + " " + r.pointLabel.text);
+			Assert.Equal(expected, rows);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void MenuListsShowTheirEntriesAndARowOpensItsScreen()
+		{
+			BootToHome();
+			Open<UnitMenuPageManager>(SceneList.SceneUnitMenu, TransitMode.UnitMenu_Top);
+			InfiniteScrollList menu = EngineHost.FindActive<UnitMenuPageManager>().menuList;
+			Assert.Equal(ed.GetLanguageData("unit_menu_" + (int)UIManager.UnitMenuType.UnitList), Rows(menu)[0]);
+			Assert.Equal(9, Rows(menu).Length);
+			menu.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
+			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneUnit" && !sm.isTransiting, 300));
+
+			Open<OtherMenuPageManager>(SceneList.SceneOtherMenu, TransitMode.OtherMenu_Top);
+			Assert.Equal(ed.GetLanguageData("other_menu_" + (int)UIManager.OtherMenuType.Setting), Rows(EngineHost.FindActive<OtherMenuPageManager>().menuList)[0]);
+			AssertNoErrors();
+		}
+	}
+}
