@@ -464,9 +464,8 @@ public partial class CommonPageManager : ManagerPageBase
 		public override void Update()
 		{
 			base.Update();
-			if (isOn)
+			if(isOnChanged && isOn)
 			{
-				dataPageCommon.header.Refresh(ed);
 			}
 		}
 		public override bool isOnTransitMode(TransitMode transitMode)

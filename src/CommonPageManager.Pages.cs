@@ -417,9 +417,11 @@ public partial class CommonPageManager : ManagerPageBase
 			get { return cpm.dataPageLeagueMatching; }
 		}
 
+		// The matching shows over the league screen only: the battle it starts loads without it (the
+		// league top closes the mode when the player comes back).
 		public override bool isOnTransitMode(TransitMode transitMode)
 		{
-			return transitMode == TransitMode.Common_LeagueMatching;
+			return transitMode == TransitMode.Common_LeagueMatching && mpb.sm.GetNowSceneCache() is LeaguePageManager;
 		}
 
 		// The cancel button shows only when the caller can cancel.

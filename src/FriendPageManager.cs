@@ -54,13 +54,14 @@ public class FriendPageManager : ScenePageManagerBase
 	}
 
 	public Transform rootPageFriendMenuTop;
+	public InfiniteScrollList menuList;
 	public Transform rootPageFriendTop;
 	public UIGrid friendListGrid;
 	public GameObject friendListItemPrefab;
 
 	protected override SceneList sceneName
 	{
-		get { return ed.transitParam != null && ed.transitParam.to == (uint)TransitMode.Friend_Menu_Top ? SceneList.SceneFriendMenu : SceneList.SceneFriend; }
+		get { return ed.transitParam != null && ed.transitParam.scene == SceneList.SceneFriendMenu.ToStringFromEnum() ? SceneList.SceneFriendMenu : SceneList.SceneFriend; }
 	}
 
 	protected override TransitMode startMode
@@ -71,6 +72,8 @@ public class FriendPageManager : ScenePageManagerBase
 	protected override void AddPages()
 	{
 		pages.AddPage(new ModePage(this, rootPageFriendMenuTop, mode => mode == TransitMode.Friend_Menu_Top));
+		SetMenuList(menuList, new[] { UIManager.FriendMenuType.FriendList, UIManager.FriendMenuType.SerchFriend, UIManager.FriendMenuType.AcceptList, UIManager.FriendMenuType.RequestList,
+			UIManager.FriendMenuType.MailBox, UIManager.FriendMenuType.HelperSetting }, menu => "friend_menu_" + (int)menu, menu => um.OnClickSelectFriendMenu((int)menu));
 		pages.AddPage(new PageFriendTop(this, rootPageFriendTop));
 	}
 

@@ -41,6 +41,12 @@ public class HeaderStaminaInfo : MonoBehaviour
 	}
 
 	// The stamina now (unless a count down is showing).
+	// Stamina recovers with time: the label follows it while no count-down runs.
+	private void Update()
+	{
+		Show();
+	}
+
 	public void Show()
 	{
 		if (animation == null)

@@ -197,15 +197,22 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		if (ed.userInfo.playerData == null)
 		{
 			ed.userInfo.playerData = answer;
-			return;
 		}
-		foreach (FieldInfo field in typeof(PlayerData).GetFields())
+		else
 		{
-			object value = field.GetValue(answer);
-			if (value != null && !(value is DateTime && (DateTime)value == default(DateTime)))
+			foreach (FieldInfo field in typeof(PlayerData).GetFields())
 			{
-				field.SetValue(ed.userInfo.playerData, value);
+				object value = field.GetValue(answer);
+				if (value != null && !(value is DateTime && (DateTime)value == default(DateTime)))
+				{
+					field.SetValue(ed.userInfo.playerData, value);
+				}
 			}
+		}
+		// The header shows the player's status as the server last sent it.
+		if (answer.u_status != null && SingleObject<CommonManager>.isInstance && SingleObject<CommonManager>.instance.pageManager != null)
+		{
+			SingleObject<CommonManager>.instance.pageManager.dataPageCommon.header.Refresh(ed);
 		}
 	}
 

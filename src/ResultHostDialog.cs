@@ -1,7 +1,7 @@
 using UnityEngine;
 
-// The host's reward dialog of a multiplayer result: it is shown while its page runs and plays
-// its opening when the player opens it.
+// The reward dialog of a result page: it is shown while its page runs and plays its opening when
+// it is opened (the result opens it just before its page starts).
 public class ResultHostDialog : MonoBehaviour
 {
 	public GameObject window;
@@ -10,11 +10,11 @@ public class ResultHostDialog : MonoBehaviour
 	public void PageStart()
 	{
 		gameObject.SetActive(true);
-		window.SetActive(false);
 	}
 
 	public void PageEnd()
 	{
+		window.SetActive(false);
 		gameObject.SetActive(false);
 	}
 

@@ -138,11 +138,12 @@ public static class Scenes
 		}
 	}
 
-	// The friend lists sit on the friend top page.
+	// The friend lists sit on the friend top page, the friend menu on the menu page.
 	private static void FriendScene(GameObject root)
 	{
 		FriendPageManager fpm = root.GetComponent<FriendPageManager>();
 		Under(fpm.rootPageFriendTop, fpm.friendListGrid);
+		Under(fpm.rootPageFriendMenuTop, fpm.menuList);
 	}
 
 	private static GameObject Child(Transform parent, string name)
