@@ -1,0 +1,143 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// A battle from the mission start to its end: clear (result on the server), defeat and give-up.
+	public class BattleTests : GameTest
+	{
+		// The server stand-in's account as its log-in answer hands it out.
+		static JObject Account()
+		{
+			return GameApi.Call("Login", new JObject());
+		}
+
+		static uint U(JToken t)
+		{
+			return t == null || t.Type == JTokenType.Null ? 0u : (uint)t;
+		}
+
+		// The scene of that page manager is up and no load is under way.
+		bool Shown<T>() where T : Component
+		{
+			return EngineHost.FindActive<T>() != null && !sm.isTransiting;
+		}
+
+		// Solo with the first helper of the support list, then the start button of the team screen.
+		void StartSolo()
+		{
+			Click("UIManager.OnClickSoloMode");
+			Assert.True(RunUntil(Shown<FriendListItem>, 300), "no support list");
+			Click("FriendListItem.OnClickSelectFriend");
+			Assert.Equal(nm.supportListData[0].player_id, ed.userInfo.friendData.player_id);
+			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
+			Click("UIManager.OnClickSelectMissionStageSolo");
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
+		}
+
+		// A give-up or a defeat sent its give-up: the battle's hash no longer gives a result.
+		static void AssertMissionClosed(string hash)
+		{
+			Assert.Equal(409, (int)GameApi.Call("ResultSolo", new JObject { ["hash"] = hash })["status_code"]);
+		}
+
+		[Fact]
+		public void AutoBattleFromTheStoryMissionClearsAndTheServerKeepsDropsAndExp()
+		{
+			BootToHome();
+			Click("HomeListItemStory.OnClickStoryMission");
+			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
+			EngineHost.Errors.Clear();
+			Click("InfiniteScrollStageListItem.OnClickSelectStage");
+			Click("InfiniteScrollMissionListItem.OnClickSelectStoryMission");
+			Assert.Equal(100101u, ed.userInfo.missionId);
+			JObject before = Account();
+			StartSolo();
+			Click("BattlePageManager.OnClickAuto");
+
+			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the auto battle never reached the result");
+			EngineHost.Frames(60);
+			Assert.Contains("titleLabel [label: The Road Begins]", Screen());
+			JObject after = Account();
+			Assert.Equal(U(before["u_status"]["exp"]) + 20u, U(after["u_status"]["exp"]));
+			Assert.Equal(1u, U(after["u_mission"]["100101"]["clear_count"]));
+			// The team's leader got experience too.
+			Assert.NotEqual(before["u_chara"]["1"].ToString(), after["u_chara"]["1"].ToString());
+			// The units the start answer dropped are the player's now.
+			Assert.NotEmpty(ed.userInfo.dropUnitsData);
+			Assert.Equal(ed.userInfo.dropUnitsData.Select(d => d.chara_id).OrderBy(i => i),
+				((JObject)after["u_chara"]).Properties().Where(p => before["u_chara"][p.Name] == null).Select(p => U(p.Value["chara_id"])).OrderBy(i => i));
+
+			// The result's taps: the reward, the units' experience, the drops, then back to the stage's missions.
+			Click("BattleResultPageManager.OnClickPageBattleResult_MainReward");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_GetCharaExp, 300));
+			Click("BattleResultPageManager.OnClickPageBattleResultGetCharaExp");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_GuestReward, 300));
+			EngineHost.Frames(30);
+			Assert.All(ed.userInfo.dropUnitsData, d => Assert.Contains("Drop_" + d.chara_id, Screen()));
+			Click("BattleResultPageManager.OnClickPageBattleResultGuestReward");
+			// The first result asks for a store review; declined, the result goes on.
+			Assert.True(RunUntil(() => Screen().Contains("[label: Application Review Confirm]"), 300));
+			Click("CommonPageManager.OnClickFrameWindowNo");
+			Assert.True(RunUntil(Shown<MissionPageManager>, 300), "the result did not go back to the missions");
+			Assert.Equal(TransitMode.Mission_Story_Mission_Normal, (TransitMode)sm.nowScene.to);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void DefeatAndGiveUpEndTheMissionWithoutReward()
+		{
+			BootToHome();
+			EngineHost.Errors.Clear();
+			uint exp = U(Account()["u_status"]["exp"]);
+
+			// A lone level 8 unit against the hard event mission: the enemies win, and the player declines to continue.
+			ed.RemoveAllCurrentTeamCharaNos();
+			ed.SetMissionTeamLocation(2, 1);
+			um.SetSelectMissionData(110102);
+			StartSolo();
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.Battle_ContinueConfirm, 3000), "no defeat");
+			Assert.True(GameManager.IsResultMatch(GameManager.instance.resultCode, GameManager.ResultCode.Defeat));
+			string hash = ed.userInfo.hash;
+			Click("BattlePageManager.OnClickContineConfirmNo");
+			Assert.True(RunUntil(Shown<MissionPageManager>, 300));
+			AssertMissionClosed(hash);
+
+			// The give-up from the battle menu while the battle waits for the player's aim.
+			um.SetSelectMissionData(100101);
+			StartSolo();
+			Assert.True(RunUntil(() => GameManager.instance.IsSetGamePause(), 300));
+			Click("BattlePageManager.OnClickMenuOpen");
+			Click("BattlePageManager.OnClickGiveUpButton");
+			Click("BattlePageManager.OnClickGiveUpYesButton");
+			Assert.True(RunUntil(Shown<MissionPageManager>, 300), "the give-up did not end the battle");
+			AssertMissionClosed(ed.userInfo.hash);
+
+			JObject after = Account();
+			Assert.Equal(exp, U(after["u_status"]["exp"]));
+			Assert.True(after["u_mission"] == null || !after["u_mission"].HasValues);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void SkillWaitsItsTurnsBeforeAndAfterEachUse()
+		{
+			BootToHome();
+			// Unit 1001's skill costs no chakra and waits 4 turns.
+			CharacterUnit unit = new GameObject("unit").AddComponent<CharacterUnit>();
+			unit.SetupPlayer(ed.GetPlayerCharaData(1), ed.GetUnit(1001), new EntangledInt(0), new EntangledInt(0), false);
+			for (int turn = 0; turn < 4; turn++)
+			{
+				Assert.False(unit.CanUse(CharacterBase.UseAttackType.Skill));
+				unit.TurnUpdate();
+			}
+			Assert.True(unit.CanUse(CharacterBase.UseAttackType.Skill));
+			unit.attackType = CharacterBase.UseAttackType.Skill;
+			unit.ConsumeChakra();
+			Assert.False(unit.CanUse(CharacterBase.UseAttackType.Skill));
+		}
+	}
+}
