@@ -82,13 +82,21 @@ public class FriendListItem : LanguageUtil
 		}
 	}
 
-	// A tap on the card in the support list picks that player as the helper.
+	// A tap on the card: in the support list it picks that player as the helper, in the other friend lists it opens his detail.
 	public void OnClickSelectFriend()
 	{
 		FriendPageManager page = sm.GetNowSceneCache() as FriendPageManager;
-		if (friendData != null && page != null && page.transitMode == TransitMode.Friend_Top_Support)
+		if (friendData == null || page == null)
+		{
+			return;
+		}
+		if (page.transitMode == TransitMode.Friend_Top_Support)
 		{
 			page.OnClickSelectSupport(friendData);
+		}
+		else
+		{
+			page.OnClickSelectFriend(friendData);
 		}
 	}
 

@@ -7,10 +7,13 @@ using UnityEngine;
 public class FriendPageManager : ScenePageManagerBase
 {
 	// The friend top lists: the support list (a solo mission's helper choice) shows the players of
-	// nm.supportListData; a tap on one (FriendListItem.OnClickSelectFriend) picks the helper.
+	// nm.supportListData, a tap on one (FriendListItem.OnClickSelectFriend) picks the helper; the friend,
+	// request and accept lists show the players of nm.friendListData (reloaded when the page opens) that
+	// ed.friendListType asks for, a tap on one opens his detail.
 	public class PageFriendTop : PageBase
 	{
-		private TransitMode builtMode;
+		private object builtFrom;
+		private ExternalData.FriendListType builtType;
 
 		public PageFriendTop(ManagerPageBase mpb, Transform root) : base(mpb, root)
 		{
@@ -20,27 +23,47 @@ public class FriendPageManager : ScenePageManagerBase
 		{
 			base.Start();
 			Build();
+			if (mpb.transitMode != TransitMode.Friend_Top_Support)
+			{
+				mpb.nm.FriendList((res) => { });
+			}
 		}
 
-		// The page stays on between the lists: a new list mode builds the rows again.
+		// The page stays on between the lists: new list data or another list builds the rows again.
 		public override void Update()
 		{
 			base.Update();
-			if (isOn && mpb.transitMode != builtMode)
+			if (isOn && (Source() != builtFrom || ed.friendListType != builtType))
 			{
 				Build();
 			}
 		}
 
+		private object Source()
+		{
+			return mpb.transitMode == TransitMode.Friend_Top_Support ? (object)mpb.nm.supportListData : mpb.nm.friendListData;
+		}
+
 		private void Build()
 		{
-			builtMode = mpb.transitMode;
+			builtFrom = Source();
+			builtType = ed.friendListType;
 			NGUITools.DestroyChildren(fpm.friendListGrid.transform);
-			if (builtMode != TransitMode.Friend_Top_Support || mpb.nm.supportListData == null)
+			System.Collections.Generic.IEnumerable<Net.FriendData> friends = mpb.nm.supportListData;
+			if (mpb.transitMode != TransitMode.Friend_Top_Support)
+			{
+				Net.FriendStatus status;
+				if (mpb.nm.friendListData == null || mpb.nm.friendListData.friend_list == null || !listStatus.TryGetValue(builtType, out status))
+				{
+					return;
+				}
+				friends = System.Linq.Enumerable.Where(mpb.nm.friendListData.friend_list.Values, f => f.friend_status == (byte)status);
+			}
+			if (friends == null)
 			{
 				return;
 			}
-			foreach (Net.FriendData friend in mpb.nm.supportListData)
+			foreach (Net.FriendData friend in friends)
 			{
 				ResourceManager.CreateObject<FriendListItem>(fpm.friendListItemPrefab, fpm.friendListGrid.transform).SetDialogFriendState(friend);
 			}
@@ -53,11 +76,42 @@ public class FriendPageManager : ScenePageManagerBase
 		}
 	}
 
+	// The friend_status of the players each list shows: friends, the players asked, the players asking (none from our side).
+	private static readonly System.Collections.Generic.Dictionary<ExternalData.FriendListType, Net.FriendStatus> listStatus = new System.Collections.Generic.Dictionary<ExternalData.FriendListType, Net.FriendStatus>
+	{
+		{ ExternalData.FriendListType.List, Net.FriendStatus.Friend },
+		{ ExternalData.FriendListType.Request, Net.FriendStatus.Accept_Friend },
+		{ ExternalData.FriendListType.Accept, Net.FriendStatus.None },
+	};
+
+	// The detail window of the player ed.selectPlayerId, with the buttons of the list he was picked from.
+	public class PageFriendDetail : PageBase
+	{
+		public PageFriendDetail(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			LeagueFriendDetail.Caller caller = ed.friendListType == ExternalData.FriendListType.Accept ? LeagueFriendDetail.Caller.AcceptList
+				: ed.friendListType == ExternalData.FriendListType.Request ? LeagueFriendDetail.Caller.RequestList : LeagueFriendDetail.Caller.FriendList;
+			fpm.friendDetail.fpm = fpm;
+			fpm.friendDetail.SetFriendDetail(ed.GetFriendData(ed.selectPlayerId), caller);
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode == TransitMode.Friend_Detail;
+		}
+	}
+
 	public Transform rootPageFriendMenuTop;
 	public InfiniteScrollList menuList;
 	public Transform rootPageFriendTop;
 	public UIGrid friendListGrid;
 	public GameObject friendListItemPrefab;
+	public LeagueFriendDetail friendDetail;
 
 	protected override SceneList sceneName
 	{
@@ -75,6 +129,7 @@ public class FriendPageManager : ScenePageManagerBase
 		SetMenuList(menuList, new[] { UIManager.FriendMenuType.FriendList, UIManager.FriendMenuType.SerchFriend, UIManager.FriendMenuType.AcceptList, UIManager.FriendMenuType.RequestList,
 			UIManager.FriendMenuType.MailBox, UIManager.FriendMenuType.HelperSetting }, menu => "friend_menu_" + (int)menu, menu => um.OnClickSelectFriendMenu((int)menu));
 		pages.AddPage(new PageFriendTop(this, rootPageFriendTop));
+		pages.AddPage(new PageFriendDetail(this, friendDetail.transform));
 	}
 
 	// Reloads the friend lists from the server, then shows the given list.
@@ -95,6 +150,14 @@ public class FriendPageManager : ScenePageManagerBase
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		ed.userInfo.friendData = friend;
 		sm.LoadScene(SceneList.SceneLocation, TransitMode.Location_Top_mission_Solo_Setting, false);
+	}
+
+	// A player picked from the friend, request or accept list: his detail window.
+	public void OnClickSelectFriend(Net.FriendData friend)
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		ed.selectPlayerId = friend.player_id;
+		TransitPage(TransitMode.Friend_Detail);
 	}
 
 	// ---- the friend detail window (the friend is ed.selectPlayerId) ----

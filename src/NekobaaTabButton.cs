@@ -21,9 +21,23 @@ public class NekobaaTabButton : MonoBehaviour
 
 	public void OnClick()
 	{
-		if (onClickCallBack != null)
+		if (onClickCallBack == null)
 		{
-			onClickCallBack();
+			return;
+		}
+		onClickCallBack();
+		// The header stays on through the switch; its set-up runs again for the new shop: it marks
+		// this tab and keeps the new shop's pages for the buy confirmation and the way back.
+		NekobaaPageManager nbpm = SingleObject<SceneManager>.instance.GetNowSceneCache() as NekobaaPageManager;
+		if (nbpm != null)
+		{
+			foreach (PageBase page in nbpm.pages.list)
+			{
+				if (page is NekobaaPageManager.PageNekobaaHeader && page.isOn)
+				{
+					page.Start();
+				}
+			}
 		}
 	}
 }

@@ -5,13 +5,12 @@ using UnityEngine;
 public class PurchaseManager : SingleObject<PurchaseManager>
 {
 	public Prime31.IAP.ProductManager productManager = new Prime31.IAP.ProductManager();
+	[System.NonSerialized]
 	public PurchasePageManager ppm;
 
+	// The purchase pages are a prefab, as the common layer is.
 	void Awake()
 	{
-		if (ppm == null)
-		{
-			ppm = gameObject.AddComponent<PurchasePageManager>();
-		}
+		ppm = Instantiate(Resources.Load<PurchasePageManager>("Prefabs/Purchase/PurchasePageManager"), transform);
 	}
 }

@@ -1,4 +1,4 @@
-// The table of scenes (stands in for Unity's scene files): scene name -> the root objects and components it holds.
+// The table of scenes and prefab data (stands in for Unity's scene and prefab files): scene name -> the root objects and components it holds.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -42,6 +42,16 @@ public static class Scenes
 		Add("SceneLeagueResult", "LeagueResultPageManager");
 		Add("SceneSkillViewer", "SkillViewerPageManager");
 		Add("SceneStoryPlayer", "StoryPlayerPageManager");
+		EngineHost.RegisterPrefab("Prefabs/Purchase/PurchasePageManager", PurchasePages);
+	}
+
+	// The purchase pages (prefab): the jewel pack's bonus text colours, for one present and for several.
+	private static void PurchasePages(GameObject prefab)
+	{
+		GameObject row = prefab.GetComponent<PurchasePageManager>().dataPageJewellPurchase.listItemPrefab;
+		JewellPurchaseListItem item = row.GetComponent<InfiniteScrollJewellPurchaseListItem>().prefab.GetComponent<JewellPurchaseListItem>();
+		item.bonusDetailLabelColorTop = new[] { Color.white, Color.yellow };
+		item.bonusDetailLabelColorBottom = new[] { new Color(0.8f, 0.8f, 0.8f), new Color(1f, 0.6f, 0f) };
 	}
 
 	// The home carousel's five mode entries, in the grid inside its scroll view.
@@ -69,9 +79,33 @@ public static class Scenes
 			NekobaaShopContents contents = Child(page, "contents").AddComponent<NekobaaShopContents>();
 			contents.nbpm = nbpm;
 			contents.scrollList.mpb = nbpm;
+			// A row makes its product widget in Awake from its product prefab, and the list sets itself in (SetItem): no placeholders for them.
+			InfiniteScrollNekobaaListItem row = contents.scrollList.listItemPrefab.AddComponent<InfiniteScrollNekobaaListItem>();
+			UnityEngine.Object.Destroy(row.item.gameObject);
+			UnityEngine.Object.Destroy(row.scrollList.gameObject);
 			contents.pointInfos = Enumerable.Range(0, 3).Select(i => Child(contents.transform, "pointInfo" + i).AddComponent<PointShopInfo>()).ToArray();
 			return new NekobaaPageManager.DataPageNekobaaShopContents { pageContents = contents, contentsParent = page };
 		}).ToArray();
+		// Each header's and the buy confirmation's widgets sit on their page; the tabs are made in the
+		// tab anchor, which is the grid that lays them out.
+		OnPage(nbpm.rootPageNekobaaHeader, nbpm.dataPageNekobaaHeader);
+		OnPage(nbpm.rootPageNekobaaHeaderLimited, nbpm.dataPageNekobaaHeaderLimited);
+		OnPage(nbpm.rootPageNekobaaBuyConfirm, nbpm.dataPageNekobaaBuyConfirm);
+		UnityEngine.Object.Destroy(nbpm.dataPageNekobaaHeader.tabGrid.gameObject);
+		nbpm.dataPageNekobaaHeader.tabGrid = nbpm.dataPageNekobaaHeader.tabAnchor.gameObject.AddComponent<UIGrid>();
+	}
+
+	// Moves the widgets of a page's data set that sit on the scene's root onto the page.
+	private static void OnPage(Transform page, object widgets)
+	{
+		foreach (FieldInfo f in widgets.GetType().GetFields())
+		{
+			Transform t = f.GetValue(widgets) is Component c ? c.transform : f.GetValue(widgets) is GameObject g ? g.transform : null;
+			if (t != null && t.parent == page.parent)
+			{
+				t.SetParent(page, false);
+			}
+		}
 	}
 
 	// The tower's team card (prefab) with its six member slots.

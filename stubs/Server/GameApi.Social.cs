@@ -54,16 +54,21 @@ public static partial class GameApi
 		routes["RtPvPRRankingLog"] = req => League(Ranking(Others()));
 		routes["RtPvP2LogPastDetail"] = req => League();
 
-		routes["FriendList"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => IsFriend(p) || IsRequested(p)).Select(Friend)) };
+		routes["FriendList"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => IsFriend(p) || IsRequested(p) || In("accepts", p)).Select(Friend)) };
 		routes["SupportList"] = req => new JObject { ["support_list"] = new JArray(Others().Select(Friend)) };
 		routes["Detail"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => U(p, "player_id") == U(req, "player_id")).Select(Friend)) };
 		routes["Request"] = FriendRequest;
 		routes["Cancel"] = req =>
 		{
+			// type: the game's NetOption.CancelTypeBit (1 own request, 2 friend, 4 a request to the player refused).
 			var ids = new HashSet<string>((req["player_ids"] ?? new JArray()).Select(x => x.ToString()));
-			foreach (string list in new[] { "requests", "friends" })
+			string[] lists = { "requests", "friends", "accepts" };
+			for (int i = 0; i < lists.Length; i++)
 			{
-				account[list] = new JArray((account[list] ?? new JArray()).Where(x => !ids.Contains(x.ToString())));
+				if ((U(req, "type") & (1u << i)) != 0)
+				{
+					account[lists[i]] = new JArray((account[lists[i]] ?? new JArray()).Where(x => !ids.Contains(x.ToString())));
+				}
 			}
 			return new JObject();
 		};
@@ -80,12 +85,18 @@ public static partial class GameApi
 
 	static bool IsFriend(JObject p)
 	{
-		return (account["friends"] ?? new JArray()).Any(x => (uint)(long)x == U(p, "player_id"));
+		return In("friends", p);
 	}
 
 	static bool IsRequested(JObject p)
 	{
-		return (account["requests"] ?? new JArray()).Any(x => (uint)(long)x == U(p, "player_id"));
+		return In("requests", p);
+	}
+
+	// Whether the player is in one of the account's lists: friends, requests (asked by the player), accepts (asking him).
+	static bool In(string list, JObject p)
+	{
+		return (account[list] ?? new JArray()).Any(x => (uint)(long)x == U(p, "player_id"));
 	}
 
 	// The friend list as the client keeps it: players by player id.
@@ -99,7 +110,7 @@ public static partial class GameApi
 		return list;
 	}
 
-	// A player as the friend lists show him; friend_status as the game's FriendStatus (1 friend, 2 asked).
+	// A player as the friend lists show him; friend_status as the game's FriendStatus (1 friend, 2 asked; 0 none, or asking the player).
 	static JObject Friend(JObject p)
 	{
 		var f = new JObject();
@@ -263,6 +274,14 @@ public static partial class GameApi
 		if (friends.Count >= U(Status, "friend_max", 20))
 		{
 			throw new Refusal(FullMyFriendList);
+		}
+		// Asking back one who asked accepts him.
+		if (In("accepts", other))
+		{
+			account["accepts"] = new JArray(account["accepts"].Where(x => (uint)(long)x != id));
+			friends.Add(id);
+			account["friends"] = friends;
+			return new JObject();
 		}
 		JArray requests = account["requests"] as JArray ?? new JArray();
 		if (requests.Count >= Rule("friend_request_max", 10))

@@ -121,6 +121,7 @@ namespace Game.Tests
 			Click("PurchasePageManager.OnClickAgeRegistryCompleteOk");
 			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300), "the jewel packs never showed");
 			JewellPurchaseListItem pack = UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().First(i => i.jewel != null && i.jewel.product.productId == "jewel_005").item;
+			AssertNoErrors();
 
 			pack.OnClickSelectPurchase();
 			EngineHost.Frames(5);
@@ -187,6 +188,8 @@ namespace Game.Tests
 			AssertNoErrors();
 			Click("PurchasePageManager.OnClickParentAgreePaymentConfirmOk");
 			Assert.True(RunUntil(() => Ppm().rootPageJewellPurchase.activeSelf, 30));
+			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300), "the jewel packs never showed");
+			AssertNoErrors();
 		}
 
 		[Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The lists of the menu, achievement and arena screens, filled from the server stand-in's data.
+	// The lists of the menu, achievement, arena and Nekobaa shop screens, filled from the server stand-in's data.
 	public class ScreenTests : GameTest
 	{
 		static string[] Rows(InfiniteScrollList list)
@@ -74,6 +74,28 @@ namespace Game.Tests
 
 			Open<OtherMenuPageManager>(SceneList.SceneOtherMenu, TransitMode.OtherMenu_Top);
 			Assert.Equal(ed.GetLanguageData("other_menu_" + (int)UIManager.OtherMenuType.Setting), Rows(EngineHost.FindActive<OtherMenuPageManager>().menuList)[0]);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void NekobaaShowsOneRowPerProductAndATabSwitchesShopAndHighlight()
+		{
+			BootToHome();
+			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.NekobaaShop);
+			Assert.True(RunUntil(() => EngineHost.FindActive<NekobaaPageManager>() != null && EngineHost.FindActive<NekobaaPageManager>().isReady && !sm.isTransiting, 300));
+			EngineHost.Frames(5);
+			NekobaaPageManager nbpm = EngineHost.FindActive<NekobaaPageManager>();
+			System.Func<string[]> rows = () => nbpm.dataNowNekobaaContents.pageContents.scrollList.table.GetComponentsInChildren<InfiniteScrollNekobaaListItem>()
+				.OrderBy(r => r.listNo).Select(r => r.item.nameLabel.text + " " + r.item.priceLabel.text).ToArray();
+			System.Func<bool[]> selected = () => nbpm.dataPageNekobaaHeader.tabButtons.Select(t => t.buttonSetting.buttonType == CommonButtonSetting.ButtonType.Special03).ToArray();
+			// shop.json: the gem shop sells products 1 and 2, the trial coin shop product 3.
+			Assert.Equal(new[] { ed.GetLanguageData(ed.GetUnit(1004).langId) + " 30", ed.GetItemLanguage((uint)GameConfig.PresentItemType.GashaTicket, 1u) + " 5000" }, rows());
+			Assert.Equal(new[] { true, false, false }, selected());
+
+			nbpm.dataPageNekobaaHeader.tabButtons[1].SendMessage("OnClick");
+			EngineHost.Frames(10);
+			Assert.Equal(new[] { ed.GetLanguageData(ed.GetUnit(1005).langId) + " 20" }, rows());
+			Assert.Equal(new[] { false, true, false }, selected());
 			AssertNoErrors();
 		}
 	}

@@ -23,6 +23,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
+		static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
 		static string pendingScene;
 		static AsyncOperation pendingOp;
 		internal static Scene activeScene;
@@ -45,6 +46,18 @@ namespace UnityEngine
 		{
 			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
 			scenes[name] = build;
+		}
+
+		// A prefab's saved data beyond the blank placeholders: dress runs on the blank prefab Resources.Load makes for path.
+		public static void RegisterPrefab(string path, Action<GameObject> dress)
+		{
+			prefabs[path] = dress;
+		}
+
+		internal static void DressPrefab(string path, GameObject prefab)
+		{
+			Action<GameObject> dress;
+			if (prefabs.TryGetValue(path, out dress)) dress(prefab);
 		}
 
 		internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "#" + index; }

@@ -100,7 +100,8 @@ namespace UnityEngine
 	}
 
 	// Resources hands out blank assets named after the path (the stand-in has no asset files): a GameObject is a
-	// placeholder prefab, outside the scene, whose clones add the components that callers ask them for.
+	// placeholder prefab, outside the scene, whose clones add the components that callers ask them for; the host
+	// may dress it (EngineHost.RegisterPrefab).
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -120,6 +121,7 @@ namespace UnityEngine
 			{
 				GameObject g = GameObject.Asset(name);
 				o = t == typeof(GameObject) ? (Object)g : t == typeof(Transform) ? g.transform : Placeholders.Addable(t) ? g.AddComponentInternal(t, true, 0) : null;
+				EngineHost.DressPrefab(path, g);
 			}
 			else
 			{
