@@ -40,12 +40,8 @@ public class DownLoaderPageManager : ScenePageManagerBase
 		pages.AddPage(new PageDownLoader(this, rootPageDownLoader));
 	}
 
-	protected override void OnEnable()
+	protected override bool isRestartOnEnter
 	{
-		if (pages.list.Count > 0)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
-		base.OnEnable();
+		get { return true; }
 	}
 }

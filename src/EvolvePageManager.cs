@@ -40,13 +40,9 @@ public class EvolvePageManager : ScenePageManagerBase
 			|| mode == TransitMode.RevertEvolve_RareConfirm || mode == TransitMode.BlazingEvolve_RareConfirm));
 	}
 
-	protected override void OnEnable()
+	protected override bool isRestartOnEnter
 	{
-		if (pages.list.Count > 0)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
-		base.OnEnable();
+		get { return true; }
 	}
 
 	private static bool IsEvolveMode(TransitMode mode)

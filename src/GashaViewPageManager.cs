@@ -50,13 +50,9 @@ public class GashaViewPageManager : ScenePageManagerBase
 		pages.AddPage(new PageGashaView(this, rootPageGashaView));
 	}
 
-	protected override void OnEnable()
+	protected override bool isRestartOnEnter
 	{
-		if (pages.list.Count > 0)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
-		base.OnEnable();
+		get { return true; }
 	}
 
 	// Skips the rest of the presentation.

@@ -52,13 +52,9 @@ public class LeagueResultPageManager : ScenePageManagerBase
 		pages.AddPage(new PageLeagueResult(this, rootPageLeagueResult));
 	}
 
-	protected override void OnEnable()
+	protected override bool isRestartOnEnter
 	{
-		if (pages.list.Count > 0)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
-		base.OnEnable();
+		get { return true; }
 	}
 
 	public void OnClickNext()

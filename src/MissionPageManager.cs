@@ -208,13 +208,9 @@ public class MissionPageManager : ScenePageManagerBase
 	}
 
 	// Coming back to the scene (after a battle) rebuilds the lists: every page starts again.
-	protected override void OnEnable()
+	protected override bool isRestartOnEnter
 	{
-		if (pages.list.Count > 0)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
-		base.OnEnable();
+		get { return true; }
 	}
 
 	// Back goes from the play mode to its missions, from the missions to their stages, from the

@@ -29,8 +29,18 @@ public abstract class ScenePageManagerBase : ManagerPageBase
 		Enter();
 	}
 
+	// True where the pages build their rows on start: coming back to the scene starts them all again.
+	protected virtual bool isRestartOnEnter
+	{
+		get { return false; }
+	}
+
 	protected virtual void OnEnable()
 	{
+		if (pages.list.Count > 0 && isRestartOnEnter)
+		{
+			TransitPage(TransitMode.Transit_NONE);
+		}
 		if (SceneManager.isInitializeCommon && pages.list.Count > 0)
 		{
 			Enter();

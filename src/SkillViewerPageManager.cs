@@ -49,12 +49,8 @@ public class SkillViewerPageManager : ScenePageManagerBase
 		pages.AddPage(new PageSkillView(this, rootPageSSkillView, TransitMode.SkillViewer_PageSSkillView));
 	}
 
-	protected override void OnEnable()
+	protected override bool isRestartOnEnter
 	{
-		if (pages.list.Count > 0)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
-		base.OnEnable();
+		get { return true; }
 	}
 }

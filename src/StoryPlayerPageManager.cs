@@ -41,13 +41,9 @@ public class StoryPlayerPageManager : ScenePageManagerBase
 		pages.AddPage(new PageStoryPlayer(this, rootPageStoryPlayer));
 	}
 
-	protected override void OnEnable()
+	protected override bool isRestartOnEnter
 	{
-		if (pages.list.Count > 0)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
-		base.OnEnable();
+		get { return true; }
 	}
 
 	public void OnClickNext()

@@ -31,10 +31,10 @@ public static class TimeUtility
 		return string.Format("{0}{1}{2}{3} {4:HH:mm}{5}", local.Month, monthText, local.Day, dayText, local, timeText);
 	}
 
-	// Time left until date, in the largest unit that is not zero ("3 days", "5 hours"...).
+	// The time between now and date (either way: a last play time is past), in the largest unit that is not zero ("3 days", "5 hours"...).
 	public static string GetDifferenceDate(DateTime date, string daysText, string hoursText, string minutesText, string secondsText)
 	{
-		TimeSpan left = date - GetNow();
+		TimeSpan left = (date - GetNow()).Duration();
 		if (left.TotalDays >= 1d)
 		{
 			return string.Format(daysText, (int)left.TotalDays);

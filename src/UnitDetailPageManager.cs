@@ -47,12 +47,8 @@ public class UnitDetailPageManager : ScenePageManagerBase
 	}
 
 	// Coming back with another unit shows it: the page starts again.
-	protected override void OnEnable()
+	protected override bool isRestartOnEnter
 	{
-		if (pages.list.Count > 0)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
-		base.OnEnable();
+		get { return true; }
 	}
 }

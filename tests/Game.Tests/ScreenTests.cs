@@ -61,6 +61,34 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// The rows of the open friend list: name and rank.
+		string[] FriendRows()
+		{
+			FriendPageManager fpm = sm.GetNowSceneCache() as FriendPageManager;
+			return fpm == null ? new string[0] : fpm.friendListGrid.GetComponentsInChildren<FriendListItem>().Select(r => r.nameLabel.text + " " + r.rankLabel.text).ToArray();
+		}
+
+		[Fact]
+		public void FriendListsShowTheServersPlayersByListAndAnAcceptedRequestBecomesAFriend()
+		{
+			BootToHome();
+			Open<FriendPageManager>(SceneList.SceneFriendMenu, TransitMode.Friend_Menu_Top);
+			EngineHost.FindActive<FriendPageManager>().menuList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
+			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneFriend" && !sm.isTransiting && FriendRows().Length > 0, 300));
+			var server = ((JObject)GameApi.Call("FriendList", new JObject())["friend_list"]).Properties().Select(p => p.Value).ToArray();
+			Assert.Equal(server.Where(f => (int)f["friend_status"] == 1).Select(f => f["player_name"] + " " + f["player_rank"]), FriendRows());
+
+			// Gaara asks to be a friend (account.json): the accept list shows him; accepting him in his detail makes him a friend.
+			um.OnClickSelectFriendMenu((int)UIManager.FriendMenuType.AcceptList);
+			Assert.True(RunUntil(() => FriendRows().SequenceEqual(new[] { "Gaara 25" }), 300));
+			Click("FriendListItem.OnClickSelectFriend");
+			Click("LeagueFriendDetail.OnClickFriendAcceptOk");
+			EngineHost.Frames(5);
+			Assert.Equal(1, (int)GameApi.Call("FriendList", new JObject())["friend_list"]["200003"]["friend_status"]);
+			Assert.Empty(FriendRows());
+			AssertNoErrors();
+		}
+
 		[Fact]
 		public void MenuListsShowTheirEntriesAndARowOpensItsScreen()
 		{
