@@ -53,6 +53,24 @@ public partial class CommonPageManager : ManagerPageBase
 		}
 	}
 
+	// A page over the screen: the system collider blocks what is under it while it is on.
+	public abstract class PageSystemCollider : PageBase
+	{
+		public PageSystemCollider(ManagerPageBase mpb, Transform root) : base(mpb, root) { }
+
+		public override void Start()
+		{
+			base.Start();
+			cpm.dataPageCommon.SystemColliderEnable(true);
+		}
+
+		public override void End()
+		{
+			base.End();
+			cpm.dataPageCommon.SystemColliderEnable(false);
+		}
+	}
+
 	// --------------------------------------------------------------------------------
 	// 汎用ダイアログ: the yes/no dialog (FrameWindow) and the one-button notice (ConfirmDialog).
 	// --------------------------------------------------------------------------------
@@ -104,7 +122,7 @@ public partial class CommonPageManager : ManagerPageBase
 		}
 	}
 
-	public class PageConfirmDialogWindow : PageBase
+	public class PageConfirmDialogWindow : PageSystemCollider
 	{
 		public PageConfirmDialogWindow(ManagerPageBase mpb, Transform root) : base(mpb, root) { }
 
@@ -121,13 +139,6 @@ public partial class CommonPageManager : ManagerPageBase
 				dataWindow.CreateWindow(cpm.rootPageConfirmDialogWindow, cpm.OnClickConfirmDialogWindow);
 			}
 			dataWindow.UpdateUI();
-			cpm.dataPageCommon.SystemColliderEnable(true);
-		}
-
-		public override void End()
-		{
-			base.End();
-			cpm.dataPageCommon.SystemColliderEnable(false);
 		}
 
 		public override void Update()
@@ -230,25 +241,13 @@ public partial class CommonPageManager : ManagerPageBase
 		}
 	}
 
-	public class PageCharaListConfirm : PageBase
+	public class PageCharaListConfirm : PageSystemCollider
 	{
 		public PageCharaListConfirm(ManagerPageBase mpb, Transform root) : base(mpb, root) { }
 
 		private DataPageCharaListConfirm dataConfirm
 		{
 			get { return cpm.dataPageCharaListConfirm; }
-		}
-
-		public override void Start()
-		{
-			base.Start();
-			cpm.dataPageCommon.SystemColliderEnable(true);
-		}
-
-		public override void End()
-		{
-			base.End();
-			cpm.dataPageCommon.SystemColliderEnable(false);
 		}
 
 		public override bool isOnTransitMode(TransitMode transitMode)
@@ -290,30 +289,45 @@ public partial class CommonPageManager : ManagerPageBase
 	// 特攻キャラ: the stages where a unit gets its bonus, and one bonus's details.
 	// --------------------------------------------------------------------------------
 
+	// Closes (also by the back key) to the page it was opened from when that is one of backModes,
+	// else as the bonus list closes.
+	public abstract class PageTokkouBase : PageSystemCollider
+	{
+		protected TransitMode returnMode;
+		private readonly TransitMode[] backModes;
+
+		protected PageTokkouBase(ManagerPageBase mpb, Transform root, params TransitMode[] backModes) : base(mpb, root)
+		{
+			this.backModes = backModes;
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			mpb.sm.SetBackKeyCallback(Close);
+		}
+
+		public void Close()
+		{
+			if (Array.IndexOf(backModes, returnMode) >= 0)
+			{
+				mpb.TransitPage(returnMode);
+				return;
+			}
+			cpm.pageGashaTokkouCharaList.Close();
+		}
+	}
+
 	[Serializable]
 	public class DataPageTokkouCharaStage
 	{
 		public InfScrlTCharaStage stageList;
 	}
 
-	public class PageTokkouCharaStage : PageBase
+	// Back to the bonus list it was opened from, else as the list closes.
+	public class PageTokkouCharaStage : PageTokkouBase
 	{
-		private TransitMode returnMode;
-
-		public PageTokkouCharaStage(ManagerPageBase mpb, Transform root) : base(mpb, root) { }
-
-		public override void Start()
-		{
-			base.Start();
-			cpm.dataPageCommon.SystemColliderEnable(true);
-			mpb.sm.SetBackKeyCallback(Close);
-		}
-
-		public override void End()
-		{
-			base.End();
-			cpm.dataPageCommon.SystemColliderEnable(false);
-		}
+		public PageTokkouCharaStage(ManagerPageBase mpb, Transform root) : base(mpb, root, TransitMode.Common_TokkouGashaCharaListWithStage) { }
 
 		public override bool isOnTransitMode(TransitMode transitMode)
 		{
@@ -327,17 +341,6 @@ public partial class CommonPageManager : ManagerPageBase
 			cpm.dataPageTokkouCharaStage.stageList.Initialize(tokkouChara.stages);
 			mpb.TransitPage(isNews ? TransitMode.Common_NewsTokkouCharaStage : TransitMode.Common_TokkouCharaStage);
 		}
-
-		// Back to the bonus list it was opened from, else as the list closes.
-		public void Close()
-		{
-			if (returnMode == TransitMode.Common_TokkouGashaCharaListWithStage)
-			{
-				mpb.TransitPage(returnMode);
-				return;
-			}
-			cpm.pageGashaTokkouCharaList.Close();
-		}
 	}
 
 	[Serializable]
@@ -346,24 +349,10 @@ public partial class CommonPageManager : ManagerPageBase
 		public InfScrlTChara detailList;
 	}
 
-	public class PageTokkouCharaDetail : PageBase
+	// Back to the bonus list or the stage page it was opened from, else as the list closes.
+	public class PageTokkouCharaDetail : PageTokkouBase
 	{
-		private TransitMode returnMode;
-
-		public PageTokkouCharaDetail(ManagerPageBase mpb, Transform root) : base(mpb, root) { }
-
-		public override void Start()
-		{
-			base.Start();
-			cpm.dataPageCommon.SystemColliderEnable(true);
-			mpb.sm.SetBackKeyCallback(Close);
-		}
-
-		public override void End()
-		{
-			base.End();
-			cpm.dataPageCommon.SystemColliderEnable(false);
-		}
+		public PageTokkouCharaDetail(ManagerPageBase mpb, Transform root) : base(mpb, root, TransitMode.Common_TokkouGashaCharaListWithStage, TransitMode.Common_TokkouCharaStage) { }
 
 		public override bool isOnTransitMode(TransitMode transitMode)
 		{
@@ -376,16 +365,6 @@ public partial class CommonPageManager : ManagerPageBase
 			returnMode = mpb.transitMode;
 			cpm.dataPageTokkouCharaDetail.detailList.Initialize(new List<ExternalData.TokkouInfoWithDate> { tokkouInfo }, listNo);
 			mpb.TransitPage(returnMode == TransitMode.Common_NewsTokkouCharaStage ? TransitMode.Common_NewsTokkouCharaDetail : TransitMode.Common_TokkouCharaDetail);
-		}
-
-		public void Close()
-		{
-			if (returnMode == TransitMode.Common_TokkouGashaCharaListWithStage || returnMode == TransitMode.Common_TokkouCharaStage)
-			{
-				mpb.TransitPage(returnMode);
-				return;
-			}
-			cpm.pageGashaTokkouCharaList.Close();
 		}
 	}
 

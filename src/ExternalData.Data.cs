@@ -353,38 +353,32 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	public Skill GetSkill(uint _id)
 	{
-		Skill skill;
-		return skills.TryGetValue(_id, out skill) ? skill : null;
+		return skills.GetValueOrDefault(_id);
 	}
 
 	public PassiveSkill GetPassiveSkill(uint _id)
 	{
-		PassiveSkill skill;
-		return passiveSkills.TryGetValue(_id, out skill) ? skill : null;
+		return passiveSkills.GetValueOrDefault(_id);
 	}
 
 	public PassiveSkill GetBuddySkills(uint _id)
 	{
-		PassiveSkill skill;
-		return buddySkills.TryGetValue(_id, out skill) ? skill : null;
+		return buddySkills.GetValueOrDefault(_id);
 	}
 
 	public PassiveSkill GetFieldSkills(uint _id)
 	{
-		PassiveSkill skill;
-		return fieldSkills.TryGetValue(_id, out skill) ? skill : null;
+		return fieldSkills.GetValueOrDefault(_id);
 	}
 
 	public PassiveSkill GetAbility(uint _id)
 	{
-		PassiveSkill skill;
-		return abilities.TryGetValue(_id, out skill) ? skill : null;
+		return abilities.GetValueOrDefault(_id);
 	}
 
 	public CircleData GetCircleData(uint _id)
 	{
-		CircleData circle;
-		return circleDatas.TryGetValue(_id, out circle) ? circle : null;
+		return circleDatas.GetValueOrDefault(_id);
 	}
 
 	// The values of a script's commands ("Attack:120%&AtkDown:20%,2" gives 120%, 20%, 2) as format

@@ -625,16 +625,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 	// Picks the current tower team's members, for editing the whole team at once.
 	public void SelectTowerTeamAllCharacterDatas()
 	{
-		ClearSelectCharaData();
-		ulong[] members = GetTowerTeam(currentTowerTeamNo).GetMembers();
-		for (int i = 0; i < members.Length; i++)
-		{
-			Net.CharaData chara = members[i] == 0 ? null : GetPlayerCharaData(members[i]);
-			if (chara != null)
-			{
-				selectCharaList.Add(new SelectUICharaData { location_id = i + 1, chara_no = chara.chara_no, chara_id = chara.chara_id });
-			}
-		}
+		SelectTeamMembers(GetTowerTeam(currentTowerTeamNo).GetMembers());
 	}
 
 	// The battle records the teams sent out and those defeated, for the result.

@@ -718,16 +718,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public void SetLeagueTeamLocation(ulong charaNo, int locationId)
 	{
 		CharaTeamMissionData team = GetLeagueTeam(currentLeagueTeamNo);
-		ulong[] members = team.GetMembers();
-		for (int i = 0; i < members.Length; i++)
-		{
-			if (members[i] == charaNo)
-			{
-				members[i] = 0;
-			}
-		}
-		members[Mathf.Clamp(locationId - 1, 0, members.Length - 1)] = charaNo;
-		team.SetMembers(members);
+		team.SetMembers(PlaceTeamMember(team.GetMembers(), charaNo, locationId));
 		userInfo.Save();
 	}
 
@@ -743,34 +734,14 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public void DeleteLeagueTeamLocation()
 	{
 		CharaTeamMissionData team = GetLeagueTeam(currentLeagueTeamNo);
-		ulong[] members = team.GetMembers();
-		foreach (SelectUICharaData s in selectCharaList)
-		{
-			for (int i = 0; i < members.Length; i++)
-			{
-				if (members[i] == s.chara_no)
-				{
-					members[i] = 0;
-				}
-			}
-		}
-		team.SetMembers(members);
+		team.SetMembers(RemoveTeamMembers(team.GetMembers(), selectCharaNoList));
 		userInfo.Save();
 	}
 
 	// Selects the current league team's members (for editing the whole team at once).
 	public void SelectLeagueTeamAllCharacterDatas()
 	{
-		ClearSelectCharaData();
-		ulong[] members = GetLeagueTeam(currentLeagueTeamNo).GetMembers();
-		for (int i = 0; i < members.Length; i++)
-		{
-			Net.CharaData chara = members[i] == 0 ? null : GetPlayerCharaData(members[i]);
-			if (chara != null)
-			{
-				selectCharaList.Add(new SelectUICharaData { location_id = i + 1, chara_no = chara.chara_no, chara_id = chara.chara_id });
-			}
-		}
+		SelectTeamMembers(GetLeagueTeam(currentLeagueTeamNo).GetMembers());
 	}
 
 	// The player's league team as the opponent sees it.
@@ -1264,16 +1235,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public void SetPvPTeamLocation(ulong charaNo, int index)
 	{
 		Net.CharaTeamPvPData team = GetPvPTeam((uint)currentPvPTeamNo);
-		ulong[] members = team.GetMembers();
-		for (int i = 0; i < members.Length; i++)
-		{
-			if (members[i] == charaNo)
-			{
-				members[i] = 0;
-			}
-		}
-		members[Mathf.Clamp(index - 1, 0, members.Length - 1)] = charaNo;
-		team.SetMembers(members);
+		team.SetMembers(PlaceTeamMember(team.GetMembers(), charaNo, index));
 	}
 
 	// Puts the picked unit into the current arena team at its place.
@@ -1288,33 +1250,13 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public void DeletePvPTeamLocation()
 	{
 		Net.CharaTeamPvPData team = GetPvPTeam((uint)currentPvPTeamNo);
-		ulong[] members = team.GetMembers();
-		foreach (SelectUICharaData s in selectCharaList)
-		{
-			for (int i = 0; i < members.Length; i++)
-			{
-				if (members[i] == s.chara_no)
-				{
-					members[i] = 0;
-				}
-			}
-		}
-		team.SetMembers(members);
+		team.SetMembers(RemoveTeamMembers(team.GetMembers(), selectCharaNoList));
 	}
 
 	// Selects the current arena team's members (for editing the whole team at once).
 	public void SetUnitPvPAddMultiDeckMembers()
 	{
-		ClearSelectCharaData();
-		ulong[] members = GetPvPTeamCharaNos((uint)currentPvPTeamNo);
-		for (int i = 0; i < members.Length; i++)
-		{
-			Net.CharaData chara = members[i] == 0 ? null : GetPlayerCharaData(members[i]);
-			if (chara != null)
-			{
-				selectCharaList.Add(new SelectUICharaData { location_id = i + 1, chara_no = chara.chara_no, chara_id = chara.chara_id });
-			}
-		}
+		SelectTeamMembers(GetPvPTeamCharaNos((uint)currentPvPTeamNo));
 	}
 
 	// The teams were saved on the server before a battle: keeps the team that fights and the

@@ -355,16 +355,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	public void SetMissionTeamLocation(ulong _charaNo, int _location)
 	{
-		ulong[] members = currentMissionTeam.GetMembers();
-		for (int i = 0; i < members.Length; i++)
-		{
-			if (members[i] == _charaNo)
-			{
-				members[i] = 0;
-			}
-		}
-		members[Mathf.Clamp(_location - 1, 0, members.Length - 1)] = _charaNo;
-		currentMissionTeam.SetMembers(members);
+		currentMissionTeam.SetMembers(PlaceTeamMember(currentMissionTeam.GetMembers(), _charaNo, _location));
 	}
 
 	// Puts the picked units (selectCharaList) into the team at their places.
@@ -378,18 +369,43 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	public void DeleteMissionTeamLocation()
 	{
-		ulong[] members = currentMissionTeam.GetMembers();
-		foreach (SelectUICharaData s in selectCharaList)
+		currentMissionTeam.SetMembers(RemoveTeamMembers(currentMissionTeam.GetMembers(), selectCharaNoList));
+	}
+
+	// The members of a team (mission, tower, league, arena) with the unit moved to a place (1 to
+	// the team's size).
+	static ulong[] PlaceTeamMember(ulong[] members, ulong charaNo, int location)
+	{
+		RemoveTeamMembers(members, new[] { charaNo });
+		members[Mathf.Clamp(location - 1, 0, members.Length - 1)] = charaNo;
+		return members;
+	}
+
+	// The members of a team with the places of the given units emptied.
+	static ulong[] RemoveTeamMembers(ulong[] members, ICollection<ulong> charaNos)
+	{
+		for (int i = 0; i < members.Length; i++)
 		{
-			for (int i = 0; i < members.Length; i++)
+			if (charaNos.Contains(members[i]))
 			{
-				if (members[i] == s.chara_no)
-				{
-					members[i] = 0;
-				}
+				members[i] = 0;
 			}
 		}
-		currentMissionTeam.SetMembers(members);
+		return members;
+	}
+
+	// Picks a team's members in place order, for editing the whole team at once.
+	void SelectTeamMembers(ulong[] members)
+	{
+		ClearSelectCharaData();
+		for (int i = 0; i < members.Length; i++)
+		{
+			Net.CharaData chara = members[i] == 0 ? null : GetPlayerCharaData(members[i]);
+			if (chara != null)
+			{
+				selectCharaList.Add(new SelectUICharaData { location_id = i + 1, chara_no = chara.chara_no, chara_id = chara.chara_id });
+			}
+		}
 	}
 
 	// The team's strength used to match rooms: the sum of the members' levels.

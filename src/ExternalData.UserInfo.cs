@@ -179,8 +179,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 		public int GetPlayDescriptionCount(int id)
 		{
-			int count;
-			return playDescriptionCounts.TryGetValue(id, out count) ? count : 0;
+			return playDescriptionCounts.GetValueOrDefault(id);
 		}
 
 		// A description limited to once per dayLimit days (or to a weekday when dayofweek is set)
@@ -210,14 +209,12 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 		public int GetPlayNewsCount(uint newsId)
 		{
-			int count;
-			return playNewsCounts.TryGetValue(newsId, out count) ? count : 0;
+			return playNewsCounts.GetValueOrDefault(newsId);
 		}
 
 		public int GetUnlockMissionCount(uint stageId, int defaultCount)
 		{
-			int count;
-			return unlockMissionCounts.TryGetValue(stageId, out count) ? count : defaultCount;
+			return unlockMissionCounts.GetValueOrDefault(stageId, defaultCount);
 		}
 
 		public void SetUnlockMissionCount(uint stageId, int count)
@@ -239,8 +236,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 		public uint GetTowerNekobaaPoint(uint missionId, uint mapId)
 		{
-			uint point;
-			return towerNekobaaPoints.TryGetValue(TowerKey(missionId, mapId), out point) ? point : 0;
+			return towerNekobaaPoints.GetValueOrDefault(TowerKey(missionId, mapId));
 		}
 
 		public bool IsGetTowerNekobaaPoint(uint missionId, uint mapId)
@@ -331,8 +327,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 		public DateTime GetGashaEndTokkouNotice(string id, DateTime defaultTime)
 		{
-			DateTime time;
-			return gashaEndTokkouNotices.TryGetValue(id, out time) ? time : defaultTime;
+			return gashaEndTokkouNotices.GetValueOrDefault(id, defaultTime);
 		}
 
 		public void SetGashaEndTokkouNotice(string id, DateTime time)
@@ -343,8 +338,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 		public DateTime GetAlertGemLimitedDate(uint id, DateTime defaultTime)
 		{
-			DateTime time;
-			return alertGemLimitedDates.TryGetValue(id, out time) ? time : defaultTime;
+			return alertGemLimitedDates.GetValueOrDefault(id, defaultTime);
 		}
 
 		public void SetAlertGemLimitedDate(uint id, DateTime time)
@@ -355,8 +349,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 		public DateTime GetAlertGashaTicketDate(uint id, DateTime defaultTime)
 		{
-			DateTime time;
-			return alertGashaTicketDates.TryGetValue(id, out time) ? time : defaultTime;
+			return alertGashaTicketDates.GetValueOrDefault(id, defaultTime);
 		}
 
 		public void SetAlertGashaTicketDate(uint id, DateTime time)

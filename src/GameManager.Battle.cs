@@ -166,6 +166,12 @@ public partial class GameManager : MonoBehaviour
 	{
 		while (!SceneManager.isInitializeCommon)
 			yield return null;
+		// A battle is a mission's: with none selected the field stays empty.
+		if (ed.GetMissionInfo(ed.missionId) == null)
+		{
+			Debug.LogWarning("GameManager: no mission selected");
+			yield break;
+		}
 		clearMng.Initialize();
 		changeMng.Initialize();
 		// After the defeat effect the player chooses: continue, or end the battle.

@@ -8,17 +8,7 @@ public static class GameObjectExtension
 	// A clone of prefab under parent (local position zero, scale one, parent's layer), as its T.
 	public static T Instantiate<T>(this GameObject prefab, Transform parent) where T : Component
 	{
-		GameObject clone = Object.Instantiate(prefab);
-		clone.SetActive(true);
-		clone.transform.SetParent(parent, false);
-		clone.transform.localPosition = Vector3.zero;
-		clone.transform.localScale = Vector3.one;
-		if (parent != null)
-		{
-			clone.SetLayerRecursively(parent.gameObject.layer);
-		}
-		T component = clone.GetComponent<T>();
-		return component != null ? component : clone.AddComponent<T>();
+		return ResourceManager.CreateObject<T>(prefab, parent);
 	}
 
 	public static void SetLayerRecursively(this GameObject gameObject, int layer)

@@ -62,15 +62,7 @@ public class InfiniteScrollLeagueMatchingRecordListItem : InfiniteScrollDataList
 
 		public Net.FriendData ToFriendData()
 		{
-			Net.FriendData friend = new Net.FriendData(playerName, charas.Length > 0 ? charas[0] : new Net.CharaData());
-			friend.player_id = playerId;
-			friend.player_rank = playerRank;
-			friend.rtpvp2_ranking = rank;
-			friend.rtpvp2_ranking_pt = rankPoint;
-			friend.rtpvp2_title_id = titleId;
-			friend.rtpvp2_frame_id = rankFrame;
-			friend.charas = charas;
-			return friend;
+			return InfiniteScrollLeagueRankingListItem.LeagueRanking.ToFriendData(playerId, playerName, playerRank, rank, rankPoint, titleId, rankFrame, charas);
 		}
 
 		/// <summary>

@@ -78,6 +78,12 @@ public class InfiniteScrollLeagueRankingListItem : InfiniteScrollDataListItem
 
 		public Net.FriendData ToFriendData()
 		{
+			return ToFriendData(playerId, playerName, playerRank, rank, rankPoint, titleId, frameId, charas);
+		}
+
+		// A league player as a friend card (also a match record's opponent).
+		public static Net.FriendData ToFriendData(ulong playerId, string playerName, uint playerRank, uint rank, uint rankPoint, uint titleId, uint frameId, Net.CharaData[] charas)
+		{
 			Net.FriendData friend = new Net.FriendData(playerName, charas.Length > 0 ? charas[0] : new Net.CharaData());
 			friend.player_id = playerId;
 			friend.player_rank = playerRank;

@@ -71,29 +71,10 @@ public class InfiniteScrollStageListItem : InfiniteScrollItemBase
 	public void OnClickSelectStage()
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
-		TransitMode next = GetMissionTransit((GameConfig.StageCategory)stage.stageData.category);
+		TransitMode next = MissionPageManager.GetMissionMode((GameConfig.StageCategory)stage.stageData.category);
 		um.SetSelectStageData(stage.listNo, stage.stageData, () =>
 		{
 			scrollList.mpb.sm.TransitTo(next);
 		});
-	}
-
-	private static TransitMode GetMissionTransit(GameConfig.StageCategory _category)
-	{
-		switch (_category)
-		{
-		case GameConfig.StageCategory.StoryHard:
-			return TransitMode.Mission_Story_Mission_Hard;
-		case GameConfig.StageCategory.SideStory:
-			return TransitMode.Mission_Story_Mission_SideStoryNormal;
-		case GameConfig.StageCategory.SideStoryHard:
-			return TransitMode.Mission_Story_Mission_SideStoryHard;
-		case GameConfig.StageCategory.Event:
-			return TransitMode.Mission_Event_Mission;
-		case GameConfig.StageCategory.Trial:
-			return TransitMode.Mission_Event_Mission_Trial;
-		default:
-			return TransitMode.Mission_Story_Mission_Normal;
-		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -256,34 +257,25 @@ public class MissionPageManager : ScenePageManagerBase
 		}
 	}
 
+	// Each stage category's stage list mode and mission list mode; other categories go as the story.
+	private static readonly Dictionary<GameConfig.StageCategory, TransitMode[]> categoryModes = new Dictionary<GameConfig.StageCategory, TransitMode[]>
+	{
+		{ GameConfig.StageCategory.Story, new[] { TransitMode.Mission_Story_Stage_Normal, TransitMode.Mission_Story_Mission_Normal } },
+		{ GameConfig.StageCategory.StoryHard, new[] { TransitMode.Mission_Story_Stage_Hard, TransitMode.Mission_Story_Mission_Hard } },
+		{ GameConfig.StageCategory.SideStory, new[] { TransitMode.Mission_Story_Stage_SideStoryNormal, TransitMode.Mission_Story_Mission_SideStoryNormal } },
+		{ GameConfig.StageCategory.SideStoryHard, new[] { TransitMode.Mission_Story_Stage_SideStoryHard, TransitMode.Mission_Story_Mission_SideStoryHard } },
+		{ GameConfig.StageCategory.Event, new[] { TransitMode.Mission_Event_Stage, TransitMode.Mission_Event_Mission } },
+		{ GameConfig.StageCategory.Trial, new[] { TransitMode.Mission_Event_Stage_Trial, TransitMode.Mission_Event_Mission_Trial } },
+	};
+
 	private static bool IsStageMode(TransitMode mode)
 	{
-		switch (mode)
-		{
-		case TransitMode.Mission_Story_Stage_Normal:
-		case TransitMode.Mission_Story_Stage_Hard:
-		case TransitMode.Mission_Story_Stage_SideStoryNormal:
-		case TransitMode.Mission_Story_Stage_SideStoryHard:
-		case TransitMode.Mission_Event_Stage:
-		case TransitMode.Mission_Event_Stage_Trial:
-			return true;
-		}
-		return false;
+		return categoryModes.Values.Any(modes => modes[0] == mode);
 	}
 
 	private static bool IsMissionMode(TransitMode mode)
 	{
-		switch (mode)
-		{
-		case TransitMode.Mission_Story_Mission_Normal:
-		case TransitMode.Mission_Story_Mission_Hard:
-		case TransitMode.Mission_Story_Mission_SideStoryNormal:
-		case TransitMode.Mission_Story_Mission_SideStoryHard:
-		case TransitMode.Mission_Event_Mission:
-		case TransitMode.Mission_Event_Mission_Trial:
-			return true;
-		}
-		return false;
+		return categoryModes.Values.Any(modes => modes[1] == mode);
 	}
 
 	private static bool IsEventCategory(GameConfig.StageCategory category)
@@ -291,47 +283,26 @@ public class MissionPageManager : ScenePageManagerBase
 		return category == GameConfig.StageCategory.Event || category == GameConfig.StageCategory.Trial;
 	}
 
-	// The stage category a stage or mission list mode shows.
+	// The stage category a stage or mission list mode shows (none found: the default key, Story).
 	private static GameConfig.StageCategory GetCategory(TransitMode mode)
 	{
-		switch (mode)
-		{
-		case TransitMode.Mission_Story_Stage_Hard:
-		case TransitMode.Mission_Story_Mission_Hard:
-			return GameConfig.StageCategory.StoryHard;
-		case TransitMode.Mission_Story_Stage_SideStoryNormal:
-		case TransitMode.Mission_Story_Mission_SideStoryNormal:
-			return GameConfig.StageCategory.SideStory;
-		case TransitMode.Mission_Story_Stage_SideStoryHard:
-		case TransitMode.Mission_Story_Mission_SideStoryHard:
-			return GameConfig.StageCategory.SideStoryHard;
-		case TransitMode.Mission_Event_Stage:
-		case TransitMode.Mission_Event_Mission:
-			return GameConfig.StageCategory.Event;
-		case TransitMode.Mission_Event_Stage_Trial:
-		case TransitMode.Mission_Event_Mission_Trial:
-			return GameConfig.StageCategory.Trial;
-		default:
-			return GameConfig.StageCategory.Story;
-		}
+		return categoryModes.FirstOrDefault(pair => pair.Value.Contains(mode)).Key;
 	}
 
 	private static TransitMode GetStageMode(GameConfig.StageCategory category)
 	{
-		switch (category)
-		{
-		case GameConfig.StageCategory.StoryHard:
-			return TransitMode.Mission_Story_Stage_Hard;
-		case GameConfig.StageCategory.SideStory:
-			return TransitMode.Mission_Story_Stage_SideStoryNormal;
-		case GameConfig.StageCategory.SideStoryHard:
-			return TransitMode.Mission_Story_Stage_SideStoryHard;
-		case GameConfig.StageCategory.Event:
-			return TransitMode.Mission_Event_Stage;
-		case GameConfig.StageCategory.Trial:
-			return TransitMode.Mission_Event_Stage_Trial;
-		default:
-			return TransitMode.Mission_Story_Stage_Normal;
-		}
+		return GetModes(category)[0];
+	}
+
+	// The mission list a stage of the category opens.
+	public static TransitMode GetMissionMode(GameConfig.StageCategory category)
+	{
+		return GetModes(category)[1];
+	}
+
+	private static TransitMode[] GetModes(GameConfig.StageCategory category)
+	{
+		TransitMode[] modes;
+		return categoryModes.TryGetValue(category, out modes) ? modes : categoryModes[GameConfig.StageCategory.Story];
 	}
 }

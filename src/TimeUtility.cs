@@ -31,22 +31,22 @@ public static class TimeUtility
 		return string.Format("{0}{1}{2}{3} {4:HH:mm}{5}", local.Month, monthText, local.Day, dayText, local, timeText);
 	}
 
-	// The time between now and date (either way: a last play time is past), in the largest unit that is not zero ("3 days", "5 hours"...).
-	public static string GetDifferenceDate(DateTime date, string daysText, string hoursText, string minutesText, string secondsText)
+	// How long ago the date was: a week or more, whole days, whole hours, else minutes (at least one).
+	public static string GetDifferenceDate(DateTime date, string dayMoreBeforeText, string pastDayText, string pastTimeText, string minuteText)
 	{
-		TimeSpan left = (date - GetNow()).Duration();
-		if (left.TotalDays >= 1d)
+		TimeSpan past = (GetNow() - date).Duration();
+		if (past.TotalDays >= 7d)
 		{
-			return string.Format(daysText, (int)left.TotalDays);
+			return string.Format(dayMoreBeforeText, 7);
 		}
-		if (left.TotalHours >= 1d)
+		if (past.TotalDays >= 1d)
 		{
-			return string.Format(hoursText, (int)left.TotalHours);
+			return string.Format(pastDayText, (int)past.TotalDays);
 		}
-		if (left.TotalMinutes >= 1d)
+		if (past.TotalHours >= 1d)
 		{
-			return string.Format(minutesText, (int)left.TotalMinutes);
+			return string.Format(pastTimeText, (int)past.TotalHours);
 		}
-		return string.Format(secondsText, Math.Max(0, (int)left.TotalSeconds));
+		return string.Format(minuteText, Math.Max(1, (int)past.TotalMinutes));
 	}
 }

@@ -7,23 +7,18 @@ public static class NGUITools
 {
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab);
-		if (go != null && parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
+		return AttachChild(parent, Object.Instantiate(prefab));
 	}
 
 	public static GameObject AddChild(GameObject parent)
 	{
-		GameObject go = new GameObject();
-		if (parent != null)
+		return AttachChild(parent, new GameObject());
+	}
+
+	// Puts go under parent at the origin, unrotated and unscaled, on the parent's layer.
+	static GameObject AttachChild(GameObject parent, GameObject go)
+	{
+		if (go != null && parent != null)
 		{
 			Transform t = go.transform;
 			t.parent = parent.transform;

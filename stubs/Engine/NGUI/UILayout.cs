@@ -1,4 +1,4 @@
-// Stand-in for NGUI's layout and scrolling (UIGrid, UITable, UIScrollView, UIDragScrollView, SpringPanel, UICenterOnChild).
+// Stand-in for NGUI's layout and scrolling (UIGrid, UIScrollView, UIDragScrollView, SpringPanel, UICenterOnChild).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -82,64 +82,6 @@ public class UIGrid : MonoBehaviour
 			for (int i = 0; i < pos.Length; ++i) { pos[i].x -= fx; pos[i].y -= fy; }
 		}
 		for (int i = 0; i < list.Count; ++i) list[i].localPosition = pos[i];
-		if (onReposition != null) onReposition();
-	}
-}
-
-public class UITable : MonoBehaviour
-{
-	public delegate void OnReposition();
-	public enum Direction { Down, Up }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
-
-	public int columns;
-	public Direction direction = Direction.Down;
-	public Sorting sorting = Sorting.None;
-	public bool hideInactive = true;
-	public Vector2 padding = Vector2.zero;
-	public OnReposition onReposition;
-	protected bool mReposition;
-
-	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
-
-	public List<Transform> GetChildList()
-	{
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < transform.childCount; ++i)
-		{
-			Transform t = transform.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-		}
-		if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		return list;
-	}
-
-	protected virtual void Start() { Reposition(); enabled = false; }
-
-	protected virtual void Update()
-	{
-		if (mReposition) Reposition();
-		enabled = false;
-	}
-
-	// Stacks the children by their widget bounds, columns to a row, top-left first.
-	public virtual void Reposition()
-	{
-		mReposition = false;
-		List<Transform> list = GetChildList();
-		float y = 0f, rowHeight = 0f, x = 0f;
-		int col = 0;
-		foreach (Transform t in list)
-		{
-			Bounds b = NGUIMath.CalculateRelativeWidgetBounds(t);
-			Vector3 pos = t.localPosition;
-			pos.x = x - b.min.x + padding.x;
-			pos.y = direction == Direction.Down ? y - b.max.y - padding.y : y - b.min.y + padding.y;
-			t.localPosition = pos;
-			x += b.size.x + padding.x * 2f;
-			rowHeight = Mathf.Max(rowHeight, b.size.y + padding.y * 2f);
-			if (columns > 0 && ++col >= columns) { col = 0; x = 0f; y += direction == Direction.Down ? -rowHeight : rowHeight; rowHeight = 0f; }
-		}
 		if (onReposition != null) onReposition();
 	}
 }
