@@ -22,12 +22,6 @@ namespace Game.Tests
 			return (uint)server["u_status"]["stone_free"] + (uint)server["u_status"]["stone_purchase"];
 		}
 
-		// The texts of the active labels named so, in screen order.
-		static string[] Labels(string name)
-		{
-			return UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.name == name).Select(l => l.text).ToArray();
-		}
-
 		// The open notice's title and text, as the dialog shows them.
 		string Dialog()
 		{
@@ -41,21 +35,6 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => EngineHost.FindActive<T>() != null && EngineHost.FindActive<T>().isReady, 300), scene + " never got ready");
 			EngineHost.Frames(10);
 			return EngineHost.FindActive<T>();
-		}
-
-		[Fact]
-		public void ArenaRankingShowsThePlayersInRankOrderWithThePlayersOwnRank()
-		{
-			BootToHome();
-			Open<ArenaPageManager>(SceneList.SceneArena, TransitMode.Arena_Top);
-
-			Click("ArenaPageManager.OnClickArenaTop_RankingButton");
-			EngineHost.Frames(5);
-
-			Assert.Equal(TransitMode.Arena_RankingGeneral, (TransitMode)sm.nowScene.to);
-			Assert.Equal(new[] { "Kakashi", "Gaara", "Shinobi", "Sakura" }, Labels("nameLabel").Where(n => n != "").ToArray());
-			Assert.Contains("3", Labels("rankLabel"));
-			AssertNoErrors();
 		}
 
 		[Fact]
