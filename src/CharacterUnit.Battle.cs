@@ -66,6 +66,16 @@ public partial class CharacterUnit
 	{
 		if (life == null)
 			return;
+		// An arena battle's result tells the damage each side dealt.
+		GameManager gm = GameManager.instance;
+		if (gm && gm.battleMode == GameConfig.BattleMode.PvP)
+		{
+			ExternalData ed = SingleObject<ExternalData>.instance;
+			if (isPlayer)
+				ed.damageFrom = Mathf.Min(damage, life.Value);
+			else
+				ed.damageTo = Mathf.Min(damage, life.Value);
+		}
 		life.Value = Mathf.Max(0, life.Value - damage);
 		if (hpBar)
 			hpBar.SetValue(life.Value, maxLife.Value);

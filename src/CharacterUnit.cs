@@ -85,6 +85,14 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		chakra = Mathf.Clamp(_ability.startUpChakra + _ability.startUpChakra_solo, 0, MaxChakra);
 	}
 
+	// An arena opponent's unit: stats as its owner has it, life the opponent team's shared pool.
+	public void SetupRival(Net.CharaData data, Unit info, EntangledInt teamLife, EntangledInt teamMaxLife)
+	{
+		SetupPlayer(data, info, teamLife, teamMaxLife, false);
+		_isPlayer = false;
+		name = "Enemy_" + info.id;
+	}
+
 	// An enemy (or boss part) of the given level with its own life.
 	public void SetupEnemy(Unit info, int enemyLevel, int bossId, BossBase.Parts parts)
 	{

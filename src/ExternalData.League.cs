@@ -1184,6 +1184,12 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public int getPvPTeamCount { get { return Math.Max(1, pvpTeams.Count); } }
 	public int getCurrentPvPTeamNo { get { return currentPvPTeamNo; } }
 
+	// The current arena team's units by place (null where a place is empty).
+	public List<Net.CharaData> getCurrentPvPTeamCharaDatas
+	{
+		get { return GetPvPTeamCharaNos((uint)currentPvPTeamNo).Select(no => no == 0 ? null : GetPlayerCharaData(no)).ToList(); }
+	}
+
 	// The roll list gives the team's index (0 = the first team).
 	public void SetCurrentPvPTeam(int index)
 	{
@@ -1263,7 +1269,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 	// points it starts from.
 	public void CacheCharaTeamPvPData()
 	{
-		pvpBattleTeam = GetPvPTeamCharaNos((uint)currentPvPTeamNo).Select(no => no == 0 ? null : GetPlayerCharaData(no)).ToList();
+		pvpBattleTeam = getCurrentPvPTeamCharaDatas;
 		pvpPointBeforeBattle = getPlayerPvPPoint;
 	}
 

@@ -115,6 +115,8 @@ public partial class GameManager : MonoBehaviour
 	CharacterUnit actionUnit;
 	int maxDamage;
 
+	// An arena battle is fought on the open arena's mission (its start sets the mission id to 1).
+	uint battleMissionId { get { return battleMode == GameConfig.BattleMode.PvP ? ed.getPvPMissionId : ed.missionId; } }
 	public int mapIndex { get { return mapManager != null ? mapManager.mapIndex : 0; } }
 	public GameConfig.BattleMode battleMode { get; private set; }
 	public int getMaxCombo { get { return process != null ? process.maxCombo : 0; } }
@@ -167,7 +169,7 @@ public partial class GameManager : MonoBehaviour
 		while (!SceneManager.isInitializeCommon)
 			yield return null;
 		// A battle is a mission's: with none selected the field stays empty.
-		if (ed.GetMissionInfo(ed.missionId) == null)
+		if (ed.GetMissionInfo(battleMissionId) == null)
 		{
 			Debug.LogWarning("GameManager: no mission selected");
 			yield break;
@@ -175,7 +177,11 @@ public partial class GameManager : MonoBehaviour
 		clearMng.Initialize();
 		changeMng.Initialize();
 		// After the defeat effect the player chooses: continue, or end the battle.
-		failedMng.Initialize(() => bpMng.OpenContinueDialog(() => connecter.SendContinue(), () => connecter.SendGameOver()));
+		// The arena has no continue: the battle page's continue sends its game over.
+		if (battleMode == GameConfig.BattleMode.PvP)
+			failedMng.Initialize(ContinueBattle);
+		else
+			failedMng.Initialize(() => bpMng.OpenContinueDialog(() => connecter.SendContinue(), () => connecter.SendGameOver()));
 		connecter.Setup();
 		connecter.SetReceiveCallBack(process.ReceiveInfo, process.Next, ReceiveContinue, ReceiveGameOver, process.ReceiveMarker, process.ReceiveStamp);
 		// A give-up comes from the paused menu: the pause is lifted so that the process can end the battle.

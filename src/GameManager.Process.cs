@@ -43,6 +43,9 @@ public partial class GameManager : MonoBehaviour
 		protected BuddyUnit[] _deck = new BuddyUnit[0];
 		protected readonly List<CharacterUnit> _enemies = new List<CharacterUnit>();
 		protected BuddyUnit currentBuddy;
+		// The arena opponent team's shared life.
+		readonly EntangledInt rivalHP = new EntangledInt(0);
+		readonly EntangledInt rivalMaxHP = new EntangledInt(0);
 		protected int index = -1;
 		protected BattleInfoConnecter.ConnectInfo? receiveInfo;
 		protected int _deadBossId;
@@ -111,7 +114,8 @@ public partial class GameManager : MonoBehaviour
 		// Builds the player's deck (front units 0-2, their back partners 3-5) and the first map.
 		public virtual IEnumerator StartUp()
 		{
-			List<Net.CharaData> team = ed.getCurrentTeamCharaDatas.ToList();
+			bool arena = gm.battleMode == GameConfig.BattleMode.PvP;
+			List<Net.CharaData> team = arena ? ed.getCurrentPvPTeamCharaDatas : ed.getCurrentTeamCharaDatas.ToList();
 			var buddies = new List<BuddyUnit>();
 			for (int i = 0; i < 3; ++i)
 			{
@@ -144,7 +148,12 @@ public partial class GameManager : MonoBehaviour
 				u.SetConnectBuffs(all);
 			}
 			gm.currentHP.Value = gm.currentMaxHP.Value;
-			yield return gm.StartCoroutine(gm.mapManager.StartUp(ed.GetMissionInfo(ed.missionId)));
+			if (arena)
+			{
+				gm.SetPvPParamLife(gm.currentHP, gm.currentMaxHP);
+				ed.DamageReset();
+			}
+			yield return gm.StartCoroutine(gm.mapManager.StartUp(ed.GetMissionInfo(gm.battleMissionId)));
 			yield return gm.StartCoroutine(LoadMapUnits());
 		}
 
@@ -196,21 +205,46 @@ public partial class GameManager : MonoBehaviour
 					UnityEngine.Object.Destroy(e.gameObject);
 			}
 			_enemies.Clear();
-			foreach (MapManager.EnemyEntry entry in gm.mapManager.enemies)
+			// In the arena the opponent's team takes the places of the map's enemies.
+			List<Net.CharaData> rivals = gm.battleMode == GameConfig.BattleMode.PvP ? RivalTeam() : null;
+			for (int i = 0; i < gm.mapManager.enemies.Count; ++i)
 			{
+				MapManager.EnemyEntry entry = gm.mapManager.enemies[i];
+				Unit rivalInfo = rivals != null && i < rivals.Count ? ed.GetUnit(rivals[i].chara_id) : null;
+				if (rivals != null && rivalInfo == null)
+					continue;
 				CharacterUnit e = NewUnit(gm.container ? gm.container.mapInCharaRoot : gm.cachedGameObject.transform);
-				e.SetupEnemy(entry.unit, entry.level, entry.bossId, entry.bossId != 0 ? BossBase.Parts.Body : BossBase.Parts.Invalid);
+				if (rivalInfo != null)
+					e.SetupRival(rivals[i], rivalInfo, rivalHP, rivalMaxHP);
+				else
+					e.SetupEnemy(entry.unit, entry.level, entry.bossId, entry.bossId != 0 ? BossBase.Parts.Body : BossBase.Parts.Invalid);
 				e.mapPosition = entry.position;
 				e.dir = Vector2.left;
 				e.hpBar = CreateHpBar();
-				e.hpBar.SetValue(e.hp, e.maxHp);
 				e.MountController();
 				if (e.isBoss && SingleObject<BossBattleManager>.instance.IsValidBoss(e))
 					SingleObject<BossBattleManager>.instance.CreateBoss(BossBase.Camp.Foe, e, false);
 				_enemies.Add(e);
 			}
+			if (rivals != null)
+				gm.SetPvPParamLife(rivalHP, rivalMaxHP);
+			foreach (CharacterUnit e in _enemies)
+			{
+				e.hpBar.SetValue(e.hp, e.maxHp);
+			}
 			gm.friendBossBoost.MaxTurnFormat();
 			yield break;
+		}
+
+		// The arena opponent's team by its places (his leader alone when the list had no team).
+		List<Net.CharaData> RivalTeam()
+		{
+			Net.PvPOopponentData o = ed.PvPOopponentData;
+			if (o == null)
+				return new List<Net.CharaData>();
+			if (o.u_chara == null || o.u_chara.Count == 0)
+				return new List<Net.CharaData> { new Net.CharaData(o) };
+			return o.u_chara.OrderBy(p => int.Parse(p.Key)).Select(p => new Net.CharaData(p.Value)).ToList();
 		}
 
 		public void SetMapGimmick() { }

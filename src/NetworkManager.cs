@@ -517,7 +517,26 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	public void RtPvP2Result(string hash, uint type, uint giveup, uint turn, uint combo, object resultInfo, Action<CommonData> callback)
 	{
 		Send<ResRtPvP2>("RtPvP2Result", Args("hash", hash, "type", type, "giveup", giveup, "turn", turn, "combo", combo, "result_info", resultInfo),
-			res => callback(res), null, res => rtPvP2Data = res);
+			res => callback(res), null, TakeLeagueResult);
+	}
+
+	// The new standing; the result page shows the rank after the battle and the experience it gave
+	// (across rank-ups: each passed rank's need, as the rank table has it).
+	void TakeLeagueResult(ResRtPvP2 res)
+	{
+		rtPvP2Data = res;
+		ExternalData.LeagueResultData r = ed.leagueResultData;
+		UserStatusData status = ed.userInfo.playerData == null ? null : ed.userInfo.playerData.u_status;
+		if (r == null || status == null)
+		{
+			return;
+		}
+		long exp = (long)status.exp - r.preTotalExp;
+		for (uint rank = r.preRank; rank < ed.getPlayerRank; rank++)
+		{
+			exp += ed.GetRankTable((int)rank).exp;
+		}
+		r.SetUserData(r.preRank, ed.getPlayerRank, (uint)Math.Max(0, exp), r.preTotalExp);
 	}
 
 	public void RtPvP2PracticeStartHost(uint cycleId, ulong guestPlayerId, string hash, Action<CommonData> callback, Action failed)

@@ -25,11 +25,13 @@ public class ResultTowerUnitIconItem : MonoBehaviour
 
 	public void SetItem(CharaData before, CharaData after, float scale)
 	{
-		this.before = before;
+		// An empty team slot comes as null or as a blank unit (no unit number): it shows nothing.
+		this.before = before != null && before.chara_no != 0 ? before : null;
 		this.after = after ?? before;
 		transform.localScale = Vector3.one * scale;
-		icon.gameObject.SetActive(before != null);
-		if (before == null)
+		icon.gameObject.SetActive(this.before != null);
+		levelLabel.gameObject.SetActive(this.before != null);
+		if (this.before == null)
 			return;
 		icon.spriteName = "unit_icon_" + before.chara_id;
 		ShowLevel(before.chara_level);

@@ -191,9 +191,11 @@ public class SceneManager : SingleObject<SceneManager>
 			before = null;
 			isInitializeCommon = false;
 		}
-		if (before != null && (before.scene == SceneList.SceneBattleLoader || before.scene == SceneList.SceneBattle))
+		bool isBattle = scene == SceneList.SceneBattleLoader || scene == SceneList.SceneBattle;
+		if (before != null && (isBattle || before.scene == SceneList.SceneBattleLoader || before.scene == SceneList.SceneBattle))
 		{
-			// A battle's scenes hold that battle's state: the next battle builds them anew.
+			// A battle's scenes hold that battle's state: the next battle builds them anew. The scene
+			// a battle starts from is built anew after it too (its pages set up from the outcome).
 			sceneCaches.Remove(before.scene);
 			Destroy(before.transform.root.gameObject);
 		}

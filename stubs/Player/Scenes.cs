@@ -170,6 +170,28 @@ public static class Scenes
 		{
 			label.transform.SetParent(Child(label.transform.parent, label.name + "Frame").transform, false);
 		}
+		// The reward dialogs start closed, their reward labels in the window.
+		foreach (ResultHostDialog dialog in new[] { brpm.dataPageBattleResultMainReward.resultHostDialog, brpm.dataPageBattleResultFirstMeeting.resultHostDialog })
+		{
+			foreach (UILabel label in new[] { dialog.coinLabel, dialog.expLabel, dialog.dropLabel })
+			{
+				label.transform.SetParent(dialog.window.transform, false);
+			}
+			dialog.gameObject.SetActive(false);
+		}
+		// The units' icons are laid out by the grid; the end buttons sit in their grid with their captions; the
+		// daily-limit count in its frame, hidden unless the mission has a limit.
+		BattleResultPageManager.DataPageBattleResultGetCharaExp exp = brpm.dataPageBattleResultGetCharaExp;
+		UnityEngine.Object.Destroy(exp.unitGridAnchor.gameObject);
+		exp.unitGridAnchor = exp.unitGrid.transform;
+		BattleResultPageManager.DataPageBattleResultGuestReward reward = brpm.dataPageBattleResultGuestReward;
+		foreach ((Transform button, string caption) in new[] { (reward.rematchButton.transform, "Retry"), (reward.nextMissionButton.transform, "Next Mission") })
+		{
+			button.SetParent(reward.buttonsGrid.transform, false);
+			Child(button, "label").AddComponent<UILabel>().text = caption;
+		}
+		reward.remainCount.transform.SetParent(reward.limitedTimes.transform, false);
+		reward.limitedTimes.SetActive(false);
 	}
 
 	// The friend lists sit on the friend top page, the friend menu on the menu page.

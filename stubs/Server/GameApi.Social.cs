@@ -208,12 +208,12 @@ public static partial class GameApi
 		return answer;
 	}
 
-	// kind 1: fought to the end (won when it dealt more damage than it took), 2: gave up (lost).
+	// kind 1: the battle was won (the client sends it from its clear), 2: lost.
 	static JObject PvPResult(JObject req)
 	{
 		CheckHash(req);
 		missionHash = null;
-		bool won = U(req, "kind") == 1 && (long)req["player_hp"] > (long)req["enemy_hp"];
+		bool won = U(req, "kind") == 1;
 		JObject pvp = account["u_pvp"] as JObject ?? new JObject();
 		pvp["pvp_point"] = won ? U(pvp, "pvp_point") + 20 : Math.Max(0, (int)U(pvp, "pvp_point") - 10);
 		pvp[won ? "win_count" : "lose_count"] = U(pvp, won ? "win_count" : "lose_count") + 1;

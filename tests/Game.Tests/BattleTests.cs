@@ -62,6 +62,8 @@ namespace Game.Tests
 			Assert.Contains("titleLabel [label: The Road Begins]", Screen());
 			JObject after = Account();
 			Assert.Equal(U(before["u_status"]["exp"]) + 20u, U(after["u_status"]["exp"]));
+			// The reward dialog shows the coins the server granted and the experience.
+			Assert.Contains($"coinLabel [label: {U(after["u_status"]["coin"]) - U(before["u_status"]["coin"])}]\n        expLabel [label: 20]", Screen());
 			Assert.Equal(1u, U(after["u_mission"]["100101"]["clear_count"]));
 			// The team's leader got experience too.
 			Assert.NotEqual(before["u_chara"]["1"].ToString(), after["u_chara"]["1"].ToString());
@@ -73,10 +75,13 @@ namespace Game.Tests
 			// The result's taps: the reward, the units' experience, the drops, then back to the stage's missions.
 			Click("BattleResultPageManager.OnClickPageBattleResult_MainReward");
 			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_GetCharaExp, 300));
+			// The empty team slot shows no unit.
+			Assert.True(RunUntil(() => Screen().Contains("levelLabel [label: Lv.10]"), 30) && !Screen().Contains("Lv.0"));
 			Click("BattleResultPageManager.OnClickPageBattleResultGetCharaExp");
 			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_GuestReward, 300));
 			EngineHost.Frames(30);
 			Assert.All(ed.userInfo.dropUnitsData, d => Assert.Contains("Drop_" + d.chara_id, Screen()));
+			Assert.Contains("nextMissionButton [sprite: btn_orange]", Screen());
 			Click("BattleResultPageManager.OnClickPageBattleResultGuestReward");
 			// The first result asks for a store review; declined, the result goes on.
 			Assert.True(RunUntil(() => Screen().Contains("[label: Application Review Confirm]"), 300));
@@ -119,6 +124,42 @@ namespace Game.Tests
 			JObject after = Account();
 			Assert.Equal(exp, U(after["u_status"]["exp"]));
 			Assert.True(after["u_mission"] == null || !after["u_mission"].HasValues);
+			AssertNoErrors();
+		}
+
+		ArenaPageManager Arena()
+		{
+			return EngineHost.FindActive<ArenaPageManager>();
+		}
+
+		[Fact]
+		public void ArenaBattleAgainstAnOpponentsTeamEndsInTheArenaResultWithTheServersPointsAndEnergy()
+		{
+			BootToHome();
+			JObject before = Account();
+			Click("HomeListItemPvP.OnClickPvP");
+			Assert.True(RunUntil(() => Arena() != null && Arena().transitMode == TransitMode.Arena_Top, 300));
+			Click("ArenaPageManager.OnClickArenaTop_ConfirmButton");
+			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Confirm, 300));
+			// The start button of Sakura's deck (the list's order is shuffled).
+			Object.FindObjectsOfType<ArenaEnemyDeck>().First(d => d.nameLabel.text == "Sakura").OnClickArenaConfirm_StartBattleButton();
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the arena battle never started");
+			// Her team stands on the field, by its places.
+			var team = ((JObject)GameApi.Call("OpponentList", new JObject())["opponent_list"].First(o => (string)o["player_name"] == "Sakura")["u_chara"]).Properties();
+			Assert.Equal(team.Select(p => U(p.Value["chara_id"])), GameManager.instance.GetEmUnits().Select(u => u.unitInfo.id));
+			Assert.Equal(U(before["u_status"]["pvp_energy"]) - 1, U(Account()["u_status"]["pvp_energy"]));
+			Click("BattlePageManager.OnClickAuto");
+
+			Assert.True(RunUntil(() => Shown<ArenaPageManager>() && Arena().transitMode == TransitMode.Arena_Result, 3000), "no arena result");
+			JObject after = Account();
+			uint points = U(before["u_pvp"]["pvp_point"]);
+			Assert.Equal(points + 20, U(after["u_pvp"]["pvp_point"]));
+			Assert.Equal(U(before["u_pvp"]["win_count"]) + 1, U(after["u_pvp"]["win_count"]));
+			Assert.Contains("resultTexture [texture: pvp_result_victory_txt]", Screen());
+			// The points count up to the server's, then the arena top shows them.
+			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Top, 600));
+			Assert.Contains("totalFloorPointLabel [label: " + (points + 20) + "]", Screen());
+			Assert.Contains("arenaPointValueLabel [label: " + (points + 20) + "]", Screen());
 			AssertNoErrors();
 		}
 

@@ -239,7 +239,11 @@ namespace Game.Tests
 		public void LeagueMatchingWithNoPeerFallsBackToACpuOpponent()
 		{
 			BootToHome();
-			LeaguePageManager lpm = Open<LeaguePageManager>(SceneList.SceneLeague, TransitMode.League_Top);
+			Click("HomeListItemLeague.OnClickLeague");
+			Assert.True(RunUntil(() => EngineHost.FindActive<LeaguePageManager>() != null && EngineHost.FindActive<LeaguePageManager>().isReady, 600), "no league top");
+			EngineHost.Frames(10);
+			LeaguePageManager lpm = EngineHost.FindActive<LeaguePageManager>();
+			System.IO.File.WriteAllText("/tmp/rleague_top0.txt", Screen() + "\n" + (nm.rtPvP2Data == null ? "null" : Newtonsoft.Json.JsonConvert.SerializeObject(nm.rtPvP2Data.u_rtpvp2)));
 
 			lpm.OnClickMatching_MatchingButton(null);
 			Assert.True(RunUntil(() => sm.nowScene.scene == SceneList.SceneBattle.ToString(), 3000), "the league never started a battle");
@@ -247,6 +251,24 @@ namespace Game.Tests
 			Assert.True(um.isStartMatchingCpu);
 			Assert.Equal(ExternalData.LeagueCpuPlayerId, ed.otherLeagueTeam.playerID);
 			Assert.Equal(GameConfig.BattleMode.League, ed.battleMode);
+
+			// Played on with auto to its end, the result goes to the server and the result pages lead back to the league top.
+			JToken before = Server()["u_rtpvp2"];
+			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null && !sm.isTransiting, 600));
+			System.IO.File.WriteAllText("/tmp/rleague_mid.txt", Screen());
+			Click("BattlePageManager.OnClickAuto");
+			int n = 0, turn = 0;
+			Assert.True(RunUntil(() => { n++; if (GameManager.instance != null) turn = GameManager.instance.getTurn; return EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting; }, 6000), "the league battle never reached its result");
+			System.IO.File.WriteAllText("/tmp/rleague_frames.txt", n + " frames, turn " + turn + " " + GameManager.instance);
+			EngineHost.Frames(30);
+			System.IO.File.WriteAllText("/tmp/rleague_screen.txt", Screen());
+			JToken after = Server()["u_rtpvp2"];
+			System.IO.File.AppendAllText("/tmp/rleague_screen.txt", before + " -> " + after);
+			Click("LeagueResultPageManager.OnClickNext");
+			Assert.True(RunUntil(() => EngineHost.FindActive<LeaguePageManager>() != null && EngineHost.FindActive<LeaguePageManager>().isReady, 600), "no way back to the league top");
+			EngineHost.Frames(30);
+			System.IO.File.WriteAllText("/tmp/rleague_top.txt", Screen() + "\n" + (nm.rtPvP2Data == null ? "null" : Newtonsoft.Json.JsonConvert.SerializeObject(nm.rtPvP2Data.u_rtpvp2)) + " cycle " + ed.selectedCycleId + " season " + ed.selectedSeasonType);
+			AssertNoErrors();
 		}
 	}
 }
