@@ -115,7 +115,8 @@ public partial class GameManager : MonoBehaviour
 		public virtual IEnumerator StartUp()
 		{
 			bool arena = gm.battleMode == GameConfig.BattleMode.PvP;
-			List<Net.CharaData> team = arena ? ed.getCurrentPvPTeamCharaDatas : ed.getCurrentTeamCharaDatas.ToList();
+			List<Net.CharaData> team = arena ? ed.getCurrentPvPTeamCharaDatas
+				: gm.battleMode == GameConfig.BattleMode.League ? ed.myLeagueTeam.teamCharacters.ToList() : ed.getCurrentTeamCharaDatas.ToList();
 			var buddies = new List<BuddyUnit>();
 			for (int i = 0; i < 3; ++i)
 			{
@@ -205,12 +206,13 @@ public partial class GameManager : MonoBehaviour
 					UnityEngine.Object.Destroy(e.gameObject);
 			}
 			_enemies.Clear();
-			// In the arena the opponent's team takes the places of the map's enemies.
-			List<Net.CharaData> rivals = gm.battleMode == GameConfig.BattleMode.PvP ? RivalTeam() : null;
+			// In the arena and the league the opponent's team (the league's CPU too) takes the places of the map's enemies.
+			List<Net.CharaData> rivals = gm.battleMode == GameConfig.BattleMode.PvP ? RivalTeam()
+				: gm.battleMode == GameConfig.BattleMode.League ? ed.otherLeagueTeam.teamCharacters.ToList() : null;
 			for (int i = 0; i < gm.mapManager.enemies.Count; ++i)
 			{
 				MapManager.EnemyEntry entry = gm.mapManager.enemies[i];
-				Unit rivalInfo = rivals != null && i < rivals.Count ? ed.GetUnit(rivals[i].chara_id) : null;
+				Unit rivalInfo = rivals != null && i < rivals.Count && rivals[i] != null ? ed.GetUnit(rivals[i].chara_id) : null;
 				if (rivals != null && rivalInfo == null)
 					continue;
 				CharacterUnit e = NewUnit(gm.container ? gm.container.mapInCharaRoot : gm.cachedGameObject.transform);
@@ -226,7 +228,7 @@ public partial class GameManager : MonoBehaviour
 					SingleObject<BossBattleManager>.instance.CreateBoss(BossBase.Camp.Foe, e, false);
 				_enemies.Add(e);
 			}
-			if (rivals != null)
+			if (gm.battleMode == GameConfig.BattleMode.PvP)
 				gm.SetPvPParamLife(rivalHP, rivalMaxHP);
 			foreach (CharacterUnit e in _enemies)
 			{

@@ -234,40 +234,45 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
-		// Alone in the lobby, the search runs out and the game's CPU fallback starts the battle.
+		bool LeagueTopShown()
+		{
+			return EngineHost.FindActive<LeaguePageManager>() != null && EngineHost.FindActive<LeaguePageManager>().isReady && !sm.isTransiting;
+		}
+
+		// Alone in the lobby, the search runs out and the game's CPU fallback starts the battle against the player's own
+		// league team; played with auto to its end, the result reaches the server, and the result page leads back to
+		// the league top, which shows the new points.
 		[Fact]
-		public void LeagueMatchingWithNoPeerFallsBackToACpuOpponent()
+		public void LeagueBattleAgainstTheCpuFallbackEndsWithItsResultOnTheServer()
 		{
 			BootToHome();
 			Click("HomeListItemLeague.OnClickLeague");
-			Assert.True(RunUntil(() => EngineHost.FindActive<LeaguePageManager>() != null && EngineHost.FindActive<LeaguePageManager>().isReady, 600), "no league top");
+			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
 			EngineHost.Frames(10);
-			LeaguePageManager lpm = EngineHost.FindActive<LeaguePageManager>();
-			System.IO.File.WriteAllText("/tmp/rleague_top0.txt", Screen() + "\n" + (nm.rtPvP2Data == null ? "null" : Newtonsoft.Json.JsonConvert.SerializeObject(nm.rtPvP2Data.u_rtpvp2)));
+			Assert.Contains("currentPoint [label: 40 pt]", Screen());
+			JToken before = Server()["u_rtpvp2"];
 
-			lpm.OnClickMatching_MatchingButton(null);
-			Assert.True(RunUntil(() => sm.nowScene.scene == SceneList.SceneBattle.ToString(), 3000), "the league never started a battle");
-
+			EngineHost.FindActive<LeaguePageManager>().OnClickMatching_MatchingButton(null);
+			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null && !sm.isTransiting, 3000), "the league never started a battle");
 			Assert.True(um.isStartMatchingCpu);
 			Assert.Equal(ExternalData.LeagueCpuPlayerId, ed.otherLeagueTeam.playerID);
 			Assert.Equal(GameConfig.BattleMode.League, ed.battleMode);
+			string[] field = Screen().Split('\n').Select(l => l.Trim()).ToArray();
+			Assert.All(ed.otherLeagueTeam.teamCharacters.Take(3), c => Assert.Contains("Enemy_" + c.chara_id, field));
 
-			// Played on with auto to its end, the result goes to the server and the result pages lead back to the league top.
-			JToken before = Server()["u_rtpvp2"];
-			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null && !sm.isTransiting, 600));
-			System.IO.File.WriteAllText("/tmp/rleague_mid.txt", Screen());
 			Click("BattlePageManager.OnClickAuto");
-			int n = 0, turn = 0;
-			Assert.True(RunUntil(() => { n++; if (GameManager.instance != null) turn = GameManager.instance.getTurn; return EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting; }, 6000), "the league battle never reached its result");
-			System.IO.File.WriteAllText("/tmp/rleague_frames.txt", n + " frames, turn " + turn + " " + GameManager.instance);
+			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting, 3000), "the league battle never reached its result");
 			EngineHost.Frames(30);
-			System.IO.File.WriteAllText("/tmp/rleague_screen.txt", Screen());
 			JToken after = Server()["u_rtpvp2"];
-			System.IO.File.AppendAllText("/tmp/rleague_screen.txt", before + " -> " + after);
+			Assert.Equal((uint)before["ranking_pt"] + 30, (uint)after["ranking_pt"]);
+			Assert.Equal((uint)before["win_count"] + 1, (uint)after["win_count"]);
+			Assert.Contains("issueLine [sprite: 08_winfude]", Screen());
+			Assert.Contains("getExpLabel [label: +20]", Screen());
+
 			Click("LeagueResultPageManager.OnClickNext");
-			Assert.True(RunUntil(() => EngineHost.FindActive<LeaguePageManager>() != null && EngineHost.FindActive<LeaguePageManager>().isReady, 600), "no way back to the league top");
-			EngineHost.Frames(30);
-			System.IO.File.WriteAllText("/tmp/rleague_top.txt", Screen() + "\n" + (nm.rtPvP2Data == null ? "null" : Newtonsoft.Json.JsonConvert.SerializeObject(nm.rtPvP2Data.u_rtpvp2)) + " cycle " + ed.selectedCycleId + " season " + ed.selectedSeasonType);
+			Assert.True(RunUntil(LeagueTopShown, 600), "no way back to the league top");
+			EngineHost.Frames(10);
+			Assert.Contains("currentPoint [label: 50 pt]", Screen());
 			AssertNoErrors();
 		}
 	}
