@@ -51,7 +51,20 @@ public class GashaListItem : LanguageUtil
 	{
 		stepupData = _data;
 		Net.GashaRareData g = _data.gashaRareData;
-		SetCommon(_gpm, _index, SelectGashaData.GashaType.Stepup, g.gasha_rare_id, g.sort_no, g.price, g.continuity_count, g.confirm_message, g.op_date, g.ed_date);
+		SetCommon(_gpm, _index, SelectGashaData.GashaType.Stepup, g.gasha_rare_id, g.sort_no, StepPrice(_data), g.continuity_count, g.confirm_message, g.op_date, g.ed_date);
+	}
+
+	// The price of the step the player has reached; after the last step they start again.
+	private uint StepPrice(Net.StepupRareGashaData _data)
+	{
+		var steps = ed.userInfo.playerData.u_gasha_stepup;
+		Net.GashaUserStepupData user;
+		if (_data.step_prices == null || _data.step_prices.Length == 0)
+		{
+			return _data.gashaRareData.price;
+		}
+		uint count = steps != null && steps.TryGetValue(_data.gasha_stepup_id.ToString(), out user) ? user.stepup_count : 0u;
+		return _data.step_prices[count % _data.step_prices.Length];
 	}
 
 	public void Initialize(GashaPageManager _gpm, Net.FreeRareGashaData _data, int _index)
@@ -168,7 +181,8 @@ public class GashaListItem : LanguageUtil
 
 	public void OnClickSingle()
 	{
-		Select(1u, price);
+		// A step-up's price is read at the tap: the list is kept while the scene is, and the step moves on.
+		Select(1u, stepupData != null ? StepPrice(stepupData) : price);
 	}
 
 	public void OnClickMulti()

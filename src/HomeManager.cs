@@ -34,6 +34,7 @@ public class HomeManager : ManagerPageBase
 			base.Start();
 			HomeManager hm = (HomeManager)mpb;
 			hm.SetupCarousel();
+			hm.UpdateHomePresentBoxButton();
 			hm.um.POPUP_StartQueues();
 		}
 
@@ -164,6 +165,13 @@ public class HomeManager : ManagerPageBase
 	public void UpdateAchievementButton()
 	{
 		achievementBadge.gameObject.SetActive(nm.achievement_badge_count > 0u);
+	}
+
+	// The present button: the present box.
+	public void OnClickPresentBox()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		sm.LoadScene(SceneList.ScenePresentBox, TransitMode.PresentBox_Top, false);
 	}
 
 	public void UpdateHomePresentBoxButton()

@@ -756,6 +756,12 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		Send<ResDrop>("AchievementGet", Args("keys", keys), res => callback(res), null, res => TakeDrop(res, false));
 	}
 
+	// Receives the present box gifts of these box numbers; the answer carries what they added and the box as it is now.
+	public void BoxGet(List<ulong> boxNos, Action<CommonData> callback)
+	{
+		Send<ResDrop>("BoxGet", Args("box_nos", boxNos), res => callback(res), null, res => TakeDrop(res, false));
+	}
+
 	public void LotteryWinConfirm(uint lotteryId, Action<CommonData> callback)
 	{
 		Send<CommonData>("LotteryWinConfirm", Args("lottery_id", lotteryId), callback);

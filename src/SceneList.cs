@@ -32,4 +32,5 @@ public enum SceneList
 	SceneLeagueResult,
 	SceneSkillViewer,
 	SceneStoryPlayer,
+	ScenePresentBox,
 }

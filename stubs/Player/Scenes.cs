@@ -42,6 +42,7 @@ public static class Scenes
 		Add("SceneLeagueResult", "LeagueResultPageManager");
 		Add("SceneSkillViewer", "SkillViewerPageManager");
 		Add("SceneStoryPlayer", "StoryPlayerPageManager");
+		Add("ScenePresentBox", "PresentBoxPageManager");
 		EngineHost.RegisterPrefab("Prefabs/Purchase/PurchasePageManager", PurchasePages);
 	}
 

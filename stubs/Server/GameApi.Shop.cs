@@ -96,12 +96,7 @@ public static partial class GameApi
 	{
 		JObject gasha = Master("m_gasha_rare", gashaId);
 		uint count = Math.Max(1, U(req, "play_count"));
-		JObject counters = Table("u_gasha_rare_counter_each");
-		JObject counter = counters[gashaId.ToString()] as JObject ?? new JObject { ["gasha_rare_id"] = gashaId, ["counter_daily"] = 0, ["counter_all"] = 0 };
-		if (D(counter, "up_date", DateTime.MinValue).Date != Now.Date)
-		{
-			counter["counter_daily"] = 0;
-		}
+		JObject counter = RareCounter(gashaId);
 		uint limit = U(gasha, "counter_daily_limit");
 		if (limit > 0 && U(counter, "counter_daily") + count > limit)
 		{
@@ -113,13 +108,31 @@ public static partial class GameApi
 			PayStone(U(gasha, "price", 5) * count);
 		}
 		JObject answer = Draw(gasha, count);
-		counter["counter_daily"] = U(counter, "counter_daily") + 1;
-		counter["counter_all"] = U(counter, "counter_all") + 1;
-		counter["up_date"] = Time(Now);
-		counters[gashaId.ToString()] = counter;
-		answer["u_gasha_rare_counter_each"] = counters.DeepClone();
+		CountRare(answer, gashaId, counter);
 		answer["u_status"] = Status.DeepClone();
 		return answer;
+	}
+
+	// The player's counter of a rare gasha; the daily count of an earlier day reads 0.
+	static JObject RareCounter(uint gashaId)
+	{
+		JObject counter = Table("u_gasha_rare_counter_each")[gashaId.ToString()] as JObject ?? new JObject { ["gasha_rare_id"] = gashaId, ["counter_daily"] = 0, ["counter_all"] = 0 };
+		if (D(counter, "up_date", DateTime.MinValue).Date != Now.Date)
+		{
+			counter["counter_daily"] = 0;
+		}
+		return counter;
+	}
+
+	// Counts one play; up_date is the day, as the client compares it with today's date.
+	static void CountRare(JObject answer, uint gashaId, JObject counter)
+	{
+		JObject counters = Table("u_gasha_rare_counter_each");
+		counter["counter_daily"] = U(counter, "counter_daily") + 1;
+		counter["counter_all"] = U(counter, "counter_all") + 1;
+		counter["up_date"] = Time(Now.Date);
+		counters[gashaId.ToString()] = counter;
+		answer["u_gasha_rare_counter_each"] = counters.DeepClone();
 	}
 
 	// Each step of a step-up gasha has its own price; after the last step it starts again.
@@ -131,15 +144,17 @@ public static partial class GameApi
 		JObject user = steps[stepupId.ToString()] as JObject ?? new JObject { ["gasha_stepup_id"] = stepupId, ["stepup_count"] = 0 };
 		var prices = Ids(step["step_prices"]).ToList();
 		int at = prices.Count == 0 ? 0 : (int)(U(user, "stepup_count") % prices.Count);
-		PayStone(prices.Count == 0 ? U(req, "used") : prices[at]);
-		JObject answer = Draw(Master("m_gasha_rare", U(step, "gasha_rare_id")), Math.Max(1, U(req, "play_count")));
+		JObject gasha = Master("m_gasha_rare", U(step, "gasha_rare_id"));
+		PayStone(prices.Count == 0 ? U(gasha, "price", 5) : prices[at]);
+		JObject answer = Draw(gasha, Math.Max(1, U(req, "play_count")));
 		user["stepup_count"] = U(user, "stepup_count") + 1;
 		steps[stepupId.ToString()] = user;
 		answer["u_gasha_stepup"] = steps.DeepClone();
 		return answer;
 	}
 
-	// A daily free gasha: counter_limit free draws a day.
+	// A daily free gasha: counter_limit free draws a day, counted also on the rare gasha it plays (the home
+	// screen's hint reads that counter).
 	static JObject FreeGasha(JObject req)
 	{
 		uint freeId = U(req, "gasha_free_id");
@@ -154,7 +169,9 @@ public static partial class GameApi
 		{
 			throw new Refusal(Conflict);
 		}
-		JObject answer = Draw(Master("m_gasha_rare", U(data, "base_gasha_rare_id")), 1);
+		uint gashaId = U(data, "base_gasha_rare_id");
+		JObject answer = Draw(Master("m_gasha_rare", gashaId), 1);
+		CountRare(answer, gashaId, RareCounter(gashaId));
 		user["counter"] = U(user, "counter") + 1;
 		user["up_date"] = Time(Now);
 		table[freeId.ToString()] = user;

@@ -49,6 +49,7 @@ public static partial class GameApi
 			AddMissionRoutes();
 			AddShopRoutes();
 			AddSocialRoutes();
+			AddBoxRoutes();
 		}
 	}
 

@@ -1,11 +1,15 @@
+using System.Collections.Generic;
 using System.Linq;
+using ExitGames.Client.MultiplayCode;
+using ExitGames.Client.Photon.LoadBalancing;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	// A battle from the mission start to its end: clear (result on the server), defeat and give-up.
+	// A battle from the mission start to its end: clear (result on the server), defeat and give-up; a multi host's battle.
 	public class BattleTests : GameTest
 	{
 		// The server stand-in's account as its log-in answer hands it out.
@@ -124,6 +128,70 @@ namespace Game.Tests
 			JObject after = Account();
 			Assert.Equal(exp, U(after["u_status"]["exp"]));
 			Assert.True(after["u_mission"] == null || !after["u_mission"].HasValues);
+			AssertNoErrors();
+		}
+
+		// The test's second Photon client: joins the first room it sees, answers the host's ready sync, keeps what it got.
+		static bool Serve(MultiplayClient guest, List<Hashtable> got)
+		{
+			guest.Service();
+			if (guest.State == ClientState.JoinedLobby && guest.RoomInfoList.Count > 0)
+			{
+				guest.OpJoinRoom(guest.RoomInfoList.Keys.First());
+			}
+			while (guest.received.Count > 0)
+			{
+				var content = (Hashtable)guest.received.Dequeue().Value;
+				got.Add(content);
+				if ((string)content["type"] == "ready")
+				{
+					guest.OpRaiseEvent(MultiplayClient.BattleEvent, new Hashtable { ["type"] = "readyok", ["user"] = guest.UserId }, true, RaiseEventOptions.Default);
+				}
+			}
+			return true;
+		}
+
+		[Fact]
+		public void MultiHostRoomWaitsAloneThenAGuestJoinsAndTheHostsBattleClearsWithItsResultOnTheServer()
+		{
+			BootToHome();
+			Click("HomeListItemStory.OnClickStoryMission");
+			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
+			EngineHost.Errors.Clear();
+			Click("InfiniteScrollStageListItem.OnClickSelectStage");
+			Click("InfiniteScrollMissionListItem.OnClickSelectStoryMission");
+			JObject before = Account();
+			Click("UIManager.OnClickMultiMode");
+			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
+			Assert.True(um.SetupBattleOkMulti());
+			MultiplayManager mm = SingleObject<MultiplayManager>.instance;
+			Assert.True(RunUntil(() => mm.CurrentPlayerState == MultiplayPlayer.ActionStateCode.Entered, 300), "the host's room was never made");
+
+			// Alone, the start asks for members; the room shows again and waits on (no time-out, no solo battle).
+			Click("UIManager.OnClickSelectMissionStageMultiHost");
+			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: Not enough members to set out.]"), 60));
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			EngineHost.Frames(900);
+			Assert.True(mm.CurrentRoom.IsVisible && mm.CurrentPlayerState == MultiplayPlayer.ActionStateCode.Entered && GameManager.instance == null);
+
+			var guest = new MultiplayClient { UserId = "900001" };
+			guest.LocalPlayer.SetCustomProperties(new Hashtable { [MultiplayPlayer.ParamsKey] = "{\"player_id\":900001,\"player_name\":\"Guest\"}" });
+			guest.Connect();
+			var got = new List<Hashtable>();
+			Assert.True(RunUntil(() => Serve(guest, got) && ed.multi_player_list.multi_guest.ContainsKey("900001"), 300), "the host never saw the guest");
+			Click("UIManager.OnClickSelectMissionStageMultiHost");
+			Assert.True(RunUntil(() => Serve(guest, got) && GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
+			Assert.Equal(GameConfig.BattleMode.Multi, GameManager.instance.battleMode);
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(() => Serve(guest, got) && Shown<BattleResultPageManager>(), 3000), "the auto battle never reached the result");
+
+			// The guest got its start data under its id, then the host's actions.
+			string guestInfo = (string)got.First(c => (int?)c["kind"] == (int)MultiplayManager.JsonDataKind.GuestInfoList)["json"];
+			Assert.Equal(nm.startMultiHostData.hash, (string)JObject.Parse(guestInfo)["900001"]["hash"]);
+			Assert.Contains(got, c => (string)c["type"] == "info");
+			JObject after = Account();
+			Assert.Equal(U(before["u_status"]["exp"]) + 20u, U(after["u_status"]["exp"]));
+			Assert.Equal(1u, U(after["u_mission"]["100101"]["clear_count"]));
 			AssertNoErrors();
 		}
 

@@ -87,6 +87,59 @@ namespace Game.Tests
 			Assert.Equal(0u, ed.getPlayerJewel);
 		}
 
+		// Chooses the gasha of that kind on the top list, opens its confirmation and starts it with the page's button.
+		void Draw(SelectGashaData.GashaType type, TransitMode confirm, string start, string price, bool isDrawn = true)
+		{
+			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
+			gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == type).OnClickSingle();
+			Assert.True(RunUntil(() => gpm.transitMode == confirm && gpm.isReady, 300));
+			Assert.Contains("useJewelNum [label: " + price + " ", Screen());
+			Click("GashaPageManager." + start);
+			Assert.Equal(isDrawn, RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, isDrawn ? 600 : 30));
+			EngineHost.Frames(isDrawn ? 60 : 1);
+		}
+
+		// The daily free draw costs nothing; a second one the same day is refused with Conflict, which the game answers
+		// with its data-update dialog and a reload, after which the list no longer offers it.
+		[Fact]
+		public void DailyFreeDrawIsFreeOnceADay()
+		{
+			BootToHome();
+			int units = Server()["u_chara"].Count();
+			Draw(SelectGashaData.GashaType.DailyFree, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "0");
+			Assert.Equal(30u, Jewels(Server()));
+			Assert.Equal(units + 1, Server()["u_chara"].Count());
+			Assert.False(ed.isPlayFreeGasha(3));
+			AssertNoErrors();
+
+			Draw(SelectGashaData.GashaType.DailyFree, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "0", false);
+			Assert.StartsWith("Confirm: New data is available", Dialog());
+			Assert.Equal(units + 1, Server()["u_chara"].Count());
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			BootToHome();
+			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
+			Assert.DoesNotContain(gpm.dataPageGashaTop.gashaListItem, i => i.gashaRareType == SelectGashaData.GashaType.DailyFree);
+		}
+
+		// Friend draws spend friend points, ticket draws a ticket, a step-up draw its step's price; none spends jewels
+		// but the step-up.
+		[Fact]
+		public void FriendTicketAndStepUpDrawsSpendTheirOwnCurrency()
+		{
+			BootToHome();
+			Draw(SelectGashaData.GashaType.Friend, TransitMode.Gasha_FriendGashaConfirm, "OnClickFriendGashaStart", "200");
+			Assert.Equal(1000u, (uint)Server()["u_status"]["friend_point"]);
+			Assert.Equal(1000u, ed.getFriendPoint);
+			Draw(SelectGashaData.GashaType.Ticket, TransitMode.Gasha_TicketGashaConfirm, "OnClickTicketGashaStart", "1");
+			Assert.Equal(1u, (uint)Server()["u_g_ticket"]["1"]["g_ticket_num"]);
+			Assert.Equal(30u, Jewels(Server()));
+			Draw(SelectGashaData.GashaType.Stepup, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "3");
+			Draw(SelectGashaData.GashaType.Stepup, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "5");
+			Assert.Equal(22u, Jewels(Server()));
+			Assert.Equal(22u, ed.getPlayerJewel);
+			AssertNoErrors();
+		}
+
 		// The store stand-in answers unpaid: the game tells the player the purchase was cancelled and no jewel
 		// is granted. Only when the test's own call makes the store pay does the server grant the pack.
 		[Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The lists of the menu, achievement, arena and Nekobaa shop screens, filled from the server stand-in's data.
+	// The lists of the menu, achievement, arena, Nekobaa shop and present box screens, filled from the server stand-in's data.
 	public class ScreenTests : GameTest
 	{
 		static string[] Rows(InfiniteScrollList list)
@@ -124,6 +124,32 @@ namespace Game.Tests
 			EngineHost.Frames(10);
 			Assert.Equal(new[] { ed.GetLanguageData(ed.GetUnit(1005).langId) + " 20" }, rows());
 			Assert.Equal(new[] { false, true, false }, selected());
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void PresentBoxShowsTheServersGiftsAndReceiveAllMovesThemToTheAccountButWhatTheCapsRefuse()
+		{
+			BootToHome();
+			JObject before = GameApi.Call("Login", new JObject());
+			Click("HomeManager.OnClickPresentBox");
+			Assert.True(RunUntil(() => EngineHost.FindActive<PresentBoxPageManager>() != null && EngineHost.FindActive<PresentBoxPageManager>().isReady && !sm.isTransiting, 300));
+			EngineHost.Frames(5);
+			PresentBoxPageManager pbm = EngineHost.FindActive<PresentBoxPageManager>();
+			System.Func<string[]> rows = () => pbm.scrollList.table.GetComponentsInChildren<InfiniteScrollPresentBoxListItem>().OrderBy(r => r.listNo).Select(r => r.messageLabel.text).ToArray();
+			// account.json: jewels, coins, a unit, tickets and friend points, newest first.
+			Assert.Equal(((JObject)before["box"]["u_box"]).Properties().Select(p => p.Value).OrderByDescending(b => (System.DateTime)b["create_date"]).ThenBy(b => (int)b["box_no"]).Select(b => (string)b["message"]), rows());
+
+			// 99000 friend points would pass the cap of 99999 (the player holds 1200): that gift alone stays.
+			Click("PresentBoxPageManager.OnClickReceiveAll");
+			EngineHost.Frames(5);
+			JObject after = GameApi.Call("Login", new JObject());
+			System.Func<JObject, string, int> at = (o, path) => (int)o.SelectToken(path);
+			Assert.Equal(new[] { 5, 500, 3, 0 }, new[] { "u_status.stone_free", "u_status.coin", "u_g_ticket.1.g_ticket_num", "u_status.friend_point" }.Select(k => at(after, k) - at(before, k)));
+			Assert.Equal(1, ((JObject)after["u_chara"]).Properties().Count(p => (int)p.Value["chara_id"] == 1003) - ((JObject)before["u_chara"]).Properties().Count(p => (int)p.Value["chara_id"] == 1003));
+			Assert.Equal(new[] { "5" }, ((JObject)after["box"]["u_box"]).Properties().Select(p => p.Name));
+			Assert.Equal(new[] { "campaign" }, rows());
+			Assert.Contains(string.Format(ed.GetLanguageData("system_276"), ed.GetItemLanguage((uint)GameConfig.PresentItemType.FriendPoint)), pbm.errorLabel.text);
 			AssertNoErrors();
 		}
 	}

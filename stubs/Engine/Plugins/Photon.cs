@@ -485,7 +485,7 @@ namespace ExitGames.Client.Photon.LoadBalancing
 			}
 		}
 
-		// Not a Photon member: empties the shared in-process lobby (tests).
+		// Not a Photon member: empties the shared in-process lobby (a fresh engine world).
 		public static void StandInResetLobby()
 		{
 			LobbyServer.Reset();

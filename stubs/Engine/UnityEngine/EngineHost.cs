@@ -91,6 +91,7 @@ namespace UnityEngine
 			suspend = building = 0;
 			Resources.Clear();
 			Time.Reset();
+			ExitGames.Client.Photon.LoadBalancing.LoadBalancingClient.StandInResetLobby();
 			Errors.Clear();
 		}
 
