@@ -678,7 +678,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	Net.MultiJoinPlayerData myJoinData
 	{
-		get { return new Net.MultiJoinPlayerData { player_id = getPlayerId, player_name = status == null ? string.Empty : status.player_name, player_rank = getPlayerRank }; }
+		get { return new Net.MultiJoinPlayerData { player_id = getPlayerId, player_name = status == null ? string.Empty : status.player_name, player_rank = getPlayerRank, team = getCurrentTeamCharaDatas }; }
 	}
 
 	// What a guest tells the room about itself.
@@ -718,6 +718,21 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public MultiPlayerList DeserializeMultiPlayerList(string _json)
 	{
 		return StringUtil.Deserialize<MultiPlayerList>(_json) ?? new MultiPlayerList();
+	}
+
+	// The team a player of the room brings to the multiplay battle (its own team for this player).
+	public List<Net.CharaData> GetMultiPlayerTeam(string _playerId)
+	{
+		if (_playerId == getPlayerId.ToString())
+		{
+			return getCurrentTeamCharaDatas;
+		}
+		Net.MultiJoinPlayerData player;
+		if (!multi_player_list.multi_guest.TryGetValue(_playerId, out player) && multi_player_list.multi_host != null && multi_player_list.multi_host.player_id.ToString() == _playerId)
+		{
+			player = multi_player_list.multi_host;
+		}
+		return player == null || player.team == null ? new List<Net.CharaData>() : player.team;
 	}
 
 	// The units the player brings to the multiplay battle: the mission team's members.

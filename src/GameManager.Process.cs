@@ -48,6 +48,10 @@ public partial class GameManager : MonoBehaviour
 		readonly EntangledInt rivalMaxHP = new EntangledInt(0);
 		protected int index = -1;
 		protected BattleInfoConnecter.ConnectInfo? receiveInfo;
+		// In a multi battle: the user id that plays each buddy of the deck, and an aim that came before
+		// its player's buddy was up (the latest per player), kept for that player's next buddy.
+		protected string[] owners;
+		readonly Dictionary<string, BattleInfoConnecter.ConnectInfo> earlyInfo = new Dictionary<string, BattleInfoConnecter.ConnectInfo>();
 		protected int _deadBossId;
 		protected bool isInterruptedSetUp;
 		protected bool isEvent;
@@ -117,7 +121,9 @@ public partial class GameManager : MonoBehaviour
 			bool arena = gm.battleMode == GameConfig.BattleMode.PvP;
 			List<Net.CharaData> team = arena ? ed.getCurrentPvPTeamCharaDatas
 				: gm.battleMode == GameConfig.BattleMode.League ? ed.myLeagueTeam.teamCharacters.ToList() : ed.getCurrentTeamCharaDatas.ToList();
+			string[] placeOwners = gm.battleMode == GameConfig.BattleMode.Multi ? MultiTeam(team) : null;
 			var buddies = new List<BuddyUnit>();
+			var buddyOwners = new List<string>();
 			for (int i = 0; i < 3; ++i)
 			{
 				BuddyUnit b = new BuddyUnit();
@@ -141,8 +147,11 @@ public partial class GameManager : MonoBehaviour
 					b.back.cacheTrans.localPosition = b.backIconP;
 				}
 				buddies.Add(b);
+				if (placeOwners != null)
+					buddyOwners.Add(placeOwners[i]);
 			}
 			_deck = buddies.ToArray();
+			owners = placeOwners != null ? buddyOwners.ToArray() : null;
 			List<CharacterUnit> all = gm.GetAllMyUnitPlate().ToList();
 			foreach (CharacterUnit u in all)
 			{
@@ -156,6 +165,32 @@ public partial class GameManager : MonoBehaviour
 			}
 			yield return gm.StartCoroutine(gm.mapManager.StartUp(ed.GetMissionInfo(gm.battleMissionId)));
 			yield return gm.StartCoroutine(LoadMapUnits());
+		}
+
+		// The three places of a multi battle belong to the room's players as the battle's slots say (an empty
+		// slot to the host); a player's n-th place takes the n-th front unit of its team and its back partner.
+		// Fills team by places (fronts 0-2, backs 3-5) and gives each place's user id.
+		string[] MultiTeam(List<Net.CharaData> team)
+		{
+			ExitGames.Client.MultiplayCode.MultiplayManager mpm = SingleObject<ExitGames.Client.MultiplayCode.MultiplayManager>.instance;
+			string[] places = new string[3];
+			var taken = new Dictionary<string, int>();
+			team.Clear();
+			team.AddRange(new Net.CharaData[6]);
+			for (int i = 0; i < 3; ++i)
+			{
+				string id = mpm.MultiList == null ? ed.getPlayerId.ToString() : mpm.MultiList[i];
+				if (id == "0" && mpm.MasterPlayer != null)
+					id = mpm.MasterPlayer.UserId;
+				List<Net.CharaData> own = ed.GetMultiPlayerTeam(id);
+				int n;
+				taken.TryGetValue(id, out n);
+				taken[id] = n + 1;
+				team[i] = n < own.Count ? own[n] : null;
+				team[i + 3] = n + 3 < own.Count ? own[n + 3] : null;
+				places[i] = id;
+			}
+			return places;
 		}
 
 		CharacterUnit CreatePlayerUnit(Net.CharaData data, EntangledInt life, EntangledInt maxLife)
@@ -256,7 +291,12 @@ public partial class GameManager : MonoBehaviour
 		public bool DisconnectCheck() { return false; }
 		public void ReceiveMarker(int index, Vector2 point) { }
 		public void ReceiveStamp(int index, int stampId) { }
-		public virtual void Update() { }
+		// A multi battle takes the aims the other players sent.
+		public virtual void Update()
+		{
+			if (gm.battleMode == GameConfig.BattleMode.Multi)
+				gm.connecter.MultiUpdate(true);
+		}
 		public virtual void PrevFixedUpdate(bool battleUpdate) { }
 		public abstract void FixedUpdate(bool battleUpdate);
 		public void IsWaveTurn() { }
@@ -325,6 +365,12 @@ public partial class GameManager : MonoBehaviour
 				playerOrder.RemoveAt(0);
 			index = Array.IndexOf(_deck, currentBuddy);
 			receiveInfo = null;
+			BattleInfoConnecter.ConnectInfo early;
+			if (owners != null && currentBuddy != null && earlyInfo.TryGetValue(owners[index], out early))
+			{
+				earlyInfo.Remove(owners[index]);
+				receiveInfo = early;
+			}
 			touchWait = 0f;
 			gm.touchMng.Reset();
 			return true;
@@ -335,6 +381,9 @@ public partial class GameManager : MonoBehaviour
 		{
 			if (receiveInfo.HasValue)
 				return true;
+			// Another player's buddy waits for that player's aim.
+			if (owners != null && owners[index] != ed.getPlayerId.ToString())
+				return false;
 			CharacterUnit unit = currentBuddy.front;
 			Vector2 point;
 			if (gm.updateAuto)
@@ -360,7 +409,10 @@ public partial class GameManager : MonoBehaviour
 
 		public void ReceiveInfo(BattleInfoConnecter.ConnectInfo info)
 		{
-			receiveInfo = info;
+			if (owners == null || phase == Phase.Touch && owners[index] == info.userId && !receiveInfo.HasValue)
+				receiveInfo = info;
+			else if (info.userId != null)
+				earlyInfo[info.userId] = info;
 		}
 
 		public void Next() { }

@@ -254,7 +254,7 @@ namespace Game.Tests
 		{
 			BootToHome();
 			FriendPageManager fpm = Open<FriendPageManager>(SceneList.SceneFriend, TransitMode.Friend_Top);
-			Net.FriendData other = new Net.FriendData { player_id = 200002, player_name = "Sakura" };
+			Net.FriendData other = new Net.FriendData { player_id = 200002, player_name = "Sayaka" };
 
 			fpm.OnClickFriendRequest(other);
 			EngineHost.Frames(5);

@@ -78,9 +78,9 @@ namespace Game.Tests
 			var server = ((JObject)GameApi.Call("FriendList", new JObject())["friend_list"]).Properties().Select(p => p.Value).ToArray();
 			Assert.Equal(server.Where(f => (int)f["friend_status"] == 1).Select(f => f["player_name"] + " " + f["player_rank"]), FriendRows());
 
-			// Gaara asks to be a friend (account.json): the accept list shows him; accepting him in his detail makes him a friend.
+			// Garan asks to be a friend (account.json): the accept list shows him; accepting him in his detail makes him a friend.
 			um.OnClickSelectFriendMenu((int)UIManager.FriendMenuType.AcceptList);
-			Assert.True(RunUntil(() => FriendRows().SequenceEqual(new[] { "Gaara 25" }), 300));
+			Assert.True(RunUntil(() => FriendRows().SequenceEqual(new[] { "Garan 25" }), 300));
 			Click("FriendListItem.OnClickSelectFriend");
 			Click("LeagueFriendDetail.OnClickFriendAcceptOk");
 			EngineHost.Frames(5);
