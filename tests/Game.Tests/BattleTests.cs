@@ -41,6 +41,17 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
 		}
 
+		// From home: the story, its first stage and its first mission.
+		void PickFirstStoryMission()
+		{
+			BootToHome();
+			Click("HomeListItemStory.OnClickStoryMission");
+			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
+			EngineHost.Errors.Clear();
+			Click("InfiniteScrollStageListItem.OnClickSelectStage");
+			Click("InfiniteScrollMissionListItem.OnClickSelectStoryMission");
+		}
+
 		// A give-up or a defeat sent its give-up: the battle's hash no longer gives a result.
 		static void AssertMissionClosed(string hash)
 		{
@@ -50,12 +61,7 @@ namespace Game.Tests
 		[Fact]
 		public void AutoBattleFromTheStoryMissionClearsAndTheServerKeepsDropsAndExp()
 		{
-			BootToHome();
-			Click("HomeListItemStory.OnClickStoryMission");
-			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
-			EngineHost.Errors.Clear();
-			Click("InfiniteScrollStageListItem.OnClickSelectStage");
-			Click("InfiniteScrollMissionListItem.OnClickSelectStoryMission");
+			PickFirstStoryMission();
 			Assert.Equal(100101u, ed.userInfo.missionId);
 			JObject before = Account();
 			StartSolo();
@@ -165,12 +171,7 @@ namespace Game.Tests
 		[Fact]
 		public void MultiHostRoomWaitsAloneThenAGuestJoinsAndTheHostsBattleClearsWithItsResultOnTheServer()
 		{
-			BootToHome();
-			Click("HomeListItemStory.OnClickStoryMission");
-			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
-			EngineHost.Errors.Clear();
-			Click("InfiniteScrollStageListItem.OnClickSelectStage");
-			Click("InfiniteScrollMissionListItem.OnClickSelectStoryMission");
+			PickFirstStoryMission();
 			JObject before = Account();
 			Click("UIManager.OnClickMultiMode");
 			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
@@ -213,12 +214,7 @@ namespace Game.Tests
 		[Fact]
 		public void MultiGuestJoinsTheTestsRoomPlaysWithTheHostsAimsAndSendsItsResult()
 		{
-			BootToHome();
-			Click("HomeListItemStory.OnClickStoryMission");
-			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
-			EngineHost.Errors.Clear();
-			Click("InfiniteScrollStageListItem.OnClickSelectStage");
-			Click("InfiniteScrollMissionListItem.OnClickSelectStoryMission");
+			PickFirstStoryMission();
 			string room = "_id=r1|_st=" + ed.stageId + "|_mi=" + ed.missionId;
 			JObject before = Account();
 			Click("UIManager.OnClickMultiGuestMode");
