@@ -369,24 +369,20 @@ public partial class CommonPageManager : ManagerPageBase
 	}
 
 	// --------------------------------------------------------------------------------
-	// リーグマッチング: the teams shown while a league match is searched and found.
+	// リーグマッチング: the own team's intro while a league match is searched, then the VS intro of
+	// both players when it is found.
 	// --------------------------------------------------------------------------------
 
 	[Serializable]
 	public class DataPageLeagueMatching
 	{
-		public GameObject myTeamObject;
-		public GameObject opponentTeamObject;
+		public LeagueMatchingPlayer matchingPlayer;
+		public LeagueMatchingVS matchingVS;
 		public GameObject cancelButton;
-		// Lengths of the own team's entrance and of the opponent's reveal.
-		public float myTeamEffectTime = 1f;
-		public float opponentEffectTime = 1.5f;
 	}
 
 	public class PageLeagueMatching : PageBase
 	{
-		public bool isInitializing;
-		public bool isMyTeamFinished;
 		private Action cancelCallback;
 
 		public PageLeagueMatching(ManagerPageBase mpb, Transform root) : base(mpb, root) { }
@@ -394,6 +390,17 @@ public partial class CommonPageManager : ManagerPageBase
 		private DataPageLeagueMatching dataMatching
 		{
 			get { return cpm.dataPageLeagueMatching; }
+		}
+
+		// The own team's intro is waiting for its card (the search can't be cancelled yet).
+		public bool isInitializing
+		{
+			get { return dataMatching.matchingPlayer.IsInitializing(); }
+		}
+
+		public bool isMyTeamFinished
+		{
+			get { return dataMatching.matchingPlayer.IsFinished(); }
 		}
 
 		// The matching shows over the league screen only: the battle it starts loads without it (the
@@ -407,39 +414,38 @@ public partial class CommonPageManager : ManagerPageBase
 		public void Open(Action _cancelCallback)
 		{
 			cancelCallback = _cancelCallback;
-			isInitializing = true;
-			isMyTeamFinished = false;
-			dataMatching.myTeamObject.SetActive(true);
-			dataMatching.opponentTeamObject.SetActive(false);
+			dataMatching.matchingVS.gameObject.SetActive(false);
 			dataMatching.cancelButton.SetActive(cancelCallback != null);
 			mpb.TransitPage(TransitMode.Common_LeagueMatching);
-			cpm.StartCoroutine(MyTeamEffect());
+			dataMatching.matchingPlayer.Initialize(ed.myLeagueTeam);
 		}
 
-		private IEnumerator MyTeamEffect()
-		{
-			// The team display is built in the first frame.
-			yield return null;
-			isInitializing = false;
-			yield return new WaitForSeconds(dataMatching.myTeamEffectTime);
-			isMyTeamFinished = true;
-		}
-
-		// The opponent's reveal, then finished (the battle start).
+		// Once the own team's intro is over: both players, the VS, then finished (the battle start).
 		public void StartEffect(Action finished)
 		{
 			dataMatching.cancelButton.SetActive(false);
-			cpm.StartCoroutine(OpponentEffect(finished));
+			cpm.StartCoroutine(VsEffect(finished));
 		}
 
-		private IEnumerator OpponentEffect(Action finished)
+		private IEnumerator VsEffect(Action finished)
 		{
 			while (!isMyTeamFinished)
 			{
 				yield return null;
 			}
-			dataMatching.opponentTeamObject.SetActive(true);
-			yield return new WaitForSeconds(dataMatching.opponentEffectTime);
+			LeagueMatchingVS vs = dataMatching.matchingVS;
+			vs.gameObject.SetActive(true);
+			vs.Initialize(ed.myLeagueTeam);
+			vs.SetOtherPlayer(ed.otherLeagueTeam);
+			while (!vs.IsReady())
+			{
+				yield return null;
+			}
+			vs.PlayVs();
+			while (!vs.IsFinished())
+			{
+				yield return null;
+			}
 			if (finished != null)
 			{
 				finished();

@@ -44,6 +44,18 @@ public static class Scenes
 		Add("SceneStoryPlayer", "StoryPlayerPageManager");
 		Add("ScenePresentBox", "PresentBoxPageManager");
 		EngineHost.RegisterPrefab("Prefabs/Purchase/PurchasePageManager", PurchasePages);
+		EngineHost.RegisterPrefab("Prefabs/Common/CommonPageManager", CommonPages);
+	}
+
+	// The league matching page (common pages prefab): the own team's intro with its six unit anchors, and the VS
+	// intro, on the page.
+	private static void CommonPages(GameObject prefab)
+	{
+		CommonPageManager cpm = prefab.GetComponent<CommonPageManager>();
+		LeagueMatchingPlayer player = cpm.dataPageLeagueMatching.matchingPlayer;
+		player.unitAnchors = Enumerable.Range(0, 6).Select(i => Child(player.unitAnchor, "unit" + i).transform).ToArray();
+		Under(cpm.rootPageLeagueMatching, player);
+		Under(cpm.rootPageLeagueMatching, cpm.dataPageLeagueMatching.matchingVS);
 	}
 
 	// The purchase pages (prefab): the jewel pack's bonus text colours, for one present and for several.

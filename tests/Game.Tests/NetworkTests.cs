@@ -306,6 +306,12 @@ namespace Game.Tests
 			JToken before = Server()["u_rtpvp2"];
 
 			EngineHost.FindActive<LeaguePageManager>().OnClickMatching_MatchingButton(null);
+			// The matching page plays the own team's intro, then both players and the VS before the battle.
+			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueMatchingPlayer>() != null && EngineHost.FindActive<LeagueMatchingPlayer>().IsFinished(), 300), "no own team intro");
+			LeagueMatchingVS vs = null;
+			Assert.True(RunUntil(() => (vs = EngineHost.FindActive<LeagueMatchingVS>()) != null && vs.vsAnchor.gameObject.activeSelf, 3000), "no VS intro");
+			Assert.Equal(new[] { ed.myLeagueTeam.playerName, "CPU" }, new[] { vs.myPlayer.playerNameLabel.text, vs.otherPlayer.playerNameLabel.text });
+			Assert.Null(EngineHost.FindActive<BattlePageManager>());
 			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null && !sm.isTransiting, 3000), "the league never started a battle");
 			Assert.True(um.isStartMatchingCpu);
 			Assert.Equal(ExternalData.LeagueCpuPlayerId, ed.otherLeagueTeam.playerID);
