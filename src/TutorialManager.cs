@@ -11,7 +11,7 @@ public class TutorialManager : SingleObject<TutorialManager>
 {
 	// The steps of the local tutorial (empty: no tutorial to play).
 	public TutorialDataAsset tutorialDataAsset;
-	[HideInInspector]
+	[System.NonSerialized]
 	public TutorialData nowPlayTutorialData;
 	// Overlay settings that the page manager sets before SetMask/SetFocus/SetCursor.
 	[HideInInspector]

@@ -5,14 +5,17 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace JsonFx.Json
 {
 	public class JsonReader
 	{
-		// As JsonFx: public fields and properties; enums by name or number; untyped values become Dictionary<string, object> / object[].
+		// As JsonFx: public fields and properties; enums by name or number; untyped values become Dictionary<string, object> / object[];
+		// a null read into a value type leaves its default.
 		internal static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
 		{
+			ContractResolver = new NullToDefaultResolver(),
 			ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
 			Converters = { new StringEnumConverter(), new PlainObjectConverter() },
 		};
@@ -51,6 +54,19 @@ namespace JsonFx.Json
 				return type.IsValueType ? Activator.CreateInstance(type) : null;
 			}
 			return JsonConvert.DeserializeObject(value, type, Settings);
+		}
+
+		class NullToDefaultResolver : DefaultContractResolver
+		{
+			protected override JsonProperty CreateProperty(System.Reflection.MemberInfo member, MemberSerialization memberSerialization)
+			{
+				JsonProperty property = base.CreateProperty(member, memberSerialization);
+				if (property.PropertyType.IsValueType && Nullable.GetUnderlyingType(property.PropertyType) == null)
+				{
+					property.NullValueHandling = NullValueHandling.Ignore;
+				}
+				return property;
+			}
 		}
 
 		class PlainObjectConverter : JsonConverter
