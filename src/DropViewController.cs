@@ -38,6 +38,9 @@ public class DropViewController : MonoBehaviour
 	float wait;
 	int opened;
 
+	// The drop the player tapped last (its index in the result list).
+	public int tappedIndex { get; private set; }
+
 	public Transform cachedChildTransform { get { return grid.transform; } }
 
 	public void SetDropPivot(DropPivot pivot) { this.pivot = pivot; }
@@ -126,9 +129,10 @@ public class DropViewController : MonoBehaviour
 	}
 
 	// Tapping the list opens the touched drop's detail (when the list is not locked).
-	public void OnClickDrop()
+	public void OnClickDrop(GameObject drop)
 	{
-		if (!listLock && unitDetail != null)
+		tappedIndex = drops.IndexOf(drop);
+		if (!listLock && unitDetail != null && 0 <= tappedIndex)
 			unitDetail();
 	}
 

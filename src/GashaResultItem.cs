@@ -17,4 +17,9 @@ public class GashaResultItem : MonoBehaviour
 		unitIconBase = ResourceManager.CreateObject<UnitIconBase>(unitIconBasePrefab, base.transform);
 		unitIconBase.iconTexture = ResourceManager.CreateObject<UITexture>(unitIconTextrueBasePrefab, unitIconBase.transform);
 	}
+
+	public void SetItem(ExternalData.DropResultData data)
+	{
+		unitIconBase.SetUnitDetail(data.charaData);
+	}
 }

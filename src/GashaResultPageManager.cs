@@ -14,6 +14,11 @@ public class GashaResultPageManager : ManagerPageBase
 	public class DataPageGashaResult
 	{
 		public GameObject GashaTapLabel;
+
+		// Each drawn unit's row in the list, and the detail a tapped one opens.
+		public GameObject gashaResultItemPrefab;
+
+		public GashaCharaDetail gashaCharaDetail;
 	}
 
 	public DataPageGashaResult dataPageGashaResult;
@@ -67,6 +72,12 @@ public class GashaResultPageManager : ManagerPageBase
 		base.Update();
 	}
 
+	// Tapping the open unit detail closes it.
+	public void OnClickGashaCharaDetail()
+	{
+		dataPageGashaResult.gashaCharaDetail.gameObject.SetActive(false);
+	}
+
 	public class PageGashaResult : PageBase
 	{
 		private DropViewController dvc = null;
@@ -84,6 +95,18 @@ public class GashaResultPageManager : ManagerPageBase
 			dvc.SetExitCallback(() => {
 				mpb.um.ExitGashaEvent();
 				dvc.Close();
+			});
+			_pageGashaResult.gashaCharaDetail.gameObject.SetActive(false);
+			dvc.SetInitializedCallback(() => {
+				for (int i = 0; i < mpb.ed.dropResultDataList.Count; i++)
+				{
+					ResourceManager.CreateObject<GashaResultItem>(_pageGashaResult.gashaResultItemPrefab, dvc.GetDrops()[i].transform).SetItem(mpb.ed.dropResultDataList[i]);
+				}
+			});
+			dvc.SetUnitDetailCallback(() => {
+				Unit unit = mpb.ed.dropResultDataList[dvc.tappedIndex].unit;
+				_pageGashaResult.gashaCharaDetail.gameObject.SetActive(true);
+				_pageGashaResult.gashaCharaDetail.Initialize(unit, mpb.rm.GetCardTrimming(unit.id, TrimmingCardType.CharaDetail), mpb.ed.selectGashaData.gasha_type);
 			});
 		}
 

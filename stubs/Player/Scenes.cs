@@ -20,7 +20,7 @@ public static class Scenes
 		Add("SceneBattle", "GameReferenceContainer", "GameManager", "BattlePageManager");
 		Add("SceneBattleResult", BattleResultScene, "BattleResultPageManager");
 		Add("SceneGacha", "GashaPageManager");
-		Add("SceneGachaResult", "GashaResultPageManager");
+		Add("SceneGachaResult", GashaResultScene, "GashaResultPageManager");
 		Add("SceneMix", "MixPageManager");
 		Add("SceneNekobaa", NekobaaScene, "NekobaaPageManager");
 		Add("SceneShop", ShopScene, "ShopPageManager");
@@ -205,6 +205,17 @@ public static class Scenes
 		}
 		reward.remainCount.transform.SetParent(reward.limitedTimes.transform, false);
 		reward.limitedTimes.SetActive(false);
+	}
+
+	// The drawn unit's detail: its rarity stars; its bonus text's fade restarts when it ends.
+	private static void GashaResultScene(GameObject root)
+	{
+		GashaCharaDetail detail = root.GetComponent<GashaResultPageManager>().dataPageGashaResult.gashaCharaDetail;
+		for (int i = 0; i < 6; i++)
+		{
+			detail.rares.Add(Child(detail.transform, "rare" + i).AddComponent<UISprite>());
+		}
+		EventDelegate.Add(detail.tokkouTweenAlpha.onFinished, detail.TweenAlphaOnFinished);
 	}
 
 	// The friend lists sit on the friend top page, the friend menu on the menu page.

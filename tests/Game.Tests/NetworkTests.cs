@@ -44,8 +44,15 @@ namespace Game.Tests
 			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
 			EngineHost.Errors.Clear();
 			int units = Server()["u_chara"].Count();
+			GashaListItem gasha = gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == SelectGashaData.GashaType.Rare && i.gashaId == 1);
 
-			gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == SelectGashaData.GashaType.Rare && i.gashaId == 1).OnClickSingle();
+			// The draw's bonus button lists its boosted unit.
+			gasha.tokkouButton.ClickTokkouButton();
+			EngineHost.Frames(5);
+			Assert.Equal(new uint[] { 1003 }, ed.gashaTokkouCharas.Select(c => c.unit.id));
+			Assert.Contains("nameLabel [label: " + ed.GetLanguageData(ed.GetUnit(1003).langId) + "]", Screen());
+
+			gasha.OnClickSingle();
 			Assert.True(RunUntil(() => gpm.transitMode == TransitMode.Gasha_RareGashaConfirm && gpm.isReady, 300));
 			Assert.StartsWith("5 ", gpm.dataRareGashaConfirmData.useJewelNum.text);
 			Click("GashaPageManager.OnClickGashaStart");
@@ -58,6 +65,14 @@ namespace Game.Tests
 			Assert.Equal(units + 1, server["u_chara"].Count());
 			JToken drawn = server["u_chara"].Children<JProperty>().Last().Value;
 			Assert.Contains("Drop_" + drawn["chara_id"], EngineHost.FindActive<GashaResultPageManager>().dropView.GetDrops().Select(d => d.name));
+
+			// Tapping the drawn unit opens its detail with its skill.
+			Click("DropViewController.OnClickDrop", "Drop_" + drawn["chara_id"]);
+			Unit unit = ed.GetUnit((uint)drawn["chara_id"]);
+			GashaCharaDetail detail = EngineHost.FindActive<GashaCharaDetail>();
+			Assert.Equal(ed.GetLanguageData(unit.langId), detail.charaName.text);
+			Assert.Equal(ed.GetLanguageData(ed.GetSkill(unit.skillId).langNameID), detail.gashaCharaSkillDetail.skillName.text);
+			Assert.Equal(ed.GetSkillInfoText(unit.skillId), detail.gashaCharaSkillDetail.skillInfo.text);
 			AssertNoErrors();
 		}
 
