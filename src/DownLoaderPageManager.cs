@@ -39,9 +39,4 @@ public class DownLoaderPageManager : ScenePageManagerBase
 	{
 		pages.AddPage(new PageDownLoader(this, rootPageDownLoader));
 	}
-
-	protected override bool isRestartOnEnter
-	{
-		get { return true; }
-	}
 }

@@ -40,11 +40,6 @@ public class EvolvePageManager : ScenePageManagerBase
 			|| mode == TransitMode.RevertEvolve_RareConfirm || mode == TransitMode.BlazingEvolve_RareConfirm));
 	}
 
-	protected override bool isRestartOnEnter
-	{
-		get { return true; }
-	}
-
 	private static bool IsEvolveMode(TransitMode mode)
 	{
 		return mode == TransitMode.Evolve_Top || mode == TransitMode.Evolve_RareConfirm || (mode >= TransitMode.ExceedLimit_Top && mode <= TransitMode.BlazingEvolve_RareConfirm);

@@ -50,11 +50,6 @@ public class GashaViewPageManager : ScenePageManagerBase
 		pages.AddPage(new PageGashaView(this, rootPageGashaView));
 	}
 
-	protected override bool isRestartOnEnter
-	{
-		get { return true; }
-	}
-
 	// Skips the rest of the presentation.
 	public void OnClickSkip()
 	{

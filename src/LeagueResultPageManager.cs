@@ -52,11 +52,6 @@ public class LeagueResultPageManager : ScenePageManagerBase
 		pages.AddPage(new PageLeagueResult(this, rootPageLeagueResult));
 	}
 
-	protected override bool isRestartOnEnter
-	{
-		get { return true; }
-	}
-
 	public void OnClickNext()
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);

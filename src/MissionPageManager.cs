@@ -208,12 +208,6 @@ public class MissionPageManager : ScenePageManagerBase
 		pages.AddPage(new PageStaminaRecovery(this, rootPageStaminaRecovery));
 	}
 
-	// Coming back to the scene (after a battle) rebuilds the lists: every page starts again.
-	protected override bool isRestartOnEnter
-	{
-		get { return true; }
-	}
-
 	// Back goes from the play mode to its missions, from the missions to their stages, from the
 	// stages to the scene before.
 	public override void OnClickBackButton()

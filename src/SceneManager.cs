@@ -7,8 +7,8 @@ using EngineSceneManager = UnityEngine.SceneManagement.SceneManager;
 
 /// <summary>
 /// Loads the game's scenes and keeps each loaded scene's root (with its page manager) for later:
-/// leaving a scene hides its root, coming back shows it again, so the page manager's OnEnable
-/// re-enters its start page. Transit parameters of each load go to ed.transitParam.
+/// leaving a scene ends its pages and hides its root, coming back shows it again on the page
+/// the load names. Transit parameters of each load go to ed.transitParam.
 /// </summary>
 public class SceneManager : SingleObject<SceneManager>
 {
@@ -201,19 +201,18 @@ public class SceneManager : SingleObject<SceneManager>
 		}
 		else if (before != null && before.scene != scene)
 		{
+			// The scene left ends its pages, so that coming back starts them again.
+			before.TransitPage(TransitMode.Transit_NONE);
 			before.transform.root.gameObject.SetActive(false);
 		}
 		ed.transitParam = param;
 		nowScene = param;
 		ManagerPageBase cached = GetSceneCache(scene);
-		if (cached != null && cached == before)
+		if (cached != null)
 		{
-			// A load of the scene on screen switches its page, as coming back to it does.
-			cm.SceneFadeOut(() => cached.TransitPage((TransitMode)(int)param.to));
-		}
-		else if (cached != null)
-		{
+			// A kept scene (or the one on screen) shows the page the load names (none named: the one it is on).
 			cached.transform.root.gameObject.SetActive(true);
+			cm.SceneFadeOut(() => cached.TransitPage(cached.CheckStartTransitMode(cached.transitMode, param)));
 		}
 		else
 		{

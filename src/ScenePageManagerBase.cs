@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The start of a scene's page manager: registers with SceneManager, waits for the common
 /// managers, adds its pages, fades the scene in and switches to the transit mode the scene was
-/// loaded with (else startMode). Coming back to the cached scene does the same again.
+/// loaded with (else startMode). Coming back to the cached scene does the same again (SceneManager
+/// ended its pages when the scene was left).
 /// </summary>
 public abstract class ScenePageManagerBase : ManagerPageBase
 {
@@ -29,18 +30,8 @@ public abstract class ScenePageManagerBase : ManagerPageBase
 		Enter();
 	}
 
-	// True where the pages build their rows on start: coming back to the scene starts them all again.
-	protected virtual bool isRestartOnEnter
-	{
-		get { return false; }
-	}
-
 	protected virtual void OnEnable()
 	{
-		if (pages.list.Count > 0 && isRestartOnEnter)
-		{
-			TransitPage(TransitMode.Transit_NONE);
-		}
 		if (SceneManager.isInitializeCommon && pages.list.Count > 0)
 		{
 			Enter();

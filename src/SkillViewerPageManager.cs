@@ -48,9 +48,4 @@ public class SkillViewerPageManager : ScenePageManagerBase
 		pages.AddPage(new PageSkillView(this, rootPageSkillView, TransitMode.SkillViewer_PageSkillView));
 		pages.AddPage(new PageSkillView(this, rootPageSSkillView, TransitMode.SkillViewer_PageSSkillView));
 	}
-
-	protected override bool isRestartOnEnter
-	{
-		get { return true; }
-	}
 }

@@ -41,11 +41,6 @@ public class StoryPlayerPageManager : ScenePageManagerBase
 		pages.AddPage(new PageStoryPlayer(this, rootPageStoryPlayer));
 	}
 
-	protected override bool isRestartOnEnter
-	{
-		get { return true; }
-	}
-
 	public void OnClickNext()
 	{
 		if (isEnd)

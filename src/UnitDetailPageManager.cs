@@ -45,10 +45,4 @@ public class UnitDetailPageManager : ScenePageManagerBase
 	{
 		pages.AddPage(new PageUnitDetail(this, rootPageUnitDetail));
 	}
-
-	// Coming back with another unit shows it: the page starts again.
-	protected override bool isRestartOnEnter
-	{
-		get { return true; }
-	}
 }

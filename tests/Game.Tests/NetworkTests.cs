@@ -73,6 +73,12 @@ namespace Game.Tests
 			Assert.Equal(ed.GetLanguageData(unit.langId), detail.charaName.text);
 			Assert.Equal(ed.GetLanguageData(ed.GetSkill(unit.skillId).langNameID), detail.gashaCharaSkillDetail.skillName.text);
 			Assert.Equal(ed.GetSkillInfoText(unit.skillId), detail.gashaCharaSkillDetail.skillInfo.text);
+
+			// A second draw in the same run: the confirm shows the new balance, the result its own unit.
+			Draw(SelectGashaData.GashaType.Rare, TransitMode.Gasha_RareGashaConfirm, "OnClickGashaStart", "5", balance: "25");
+			Assert.Equal(units + 2, Server()["u_chara"].Count());
+			drawn = Server()["u_chara"].Children<JProperty>().Last().Value;
+			Assert.Equal(new[] { "Drop_" + drawn["chara_id"] }, EngineHost.FindActive<GashaResultPageManager>().dropView.GetDrops().Where(d => d != null).Select(d => d.name));
 			AssertNoErrors();
 		}
 
@@ -103,12 +109,13 @@ namespace Game.Tests
 		}
 
 		// Chooses the gasha of that kind on the top list, opens its confirmation and starts it with the page's button.
-		void Draw(SelectGashaData.GashaType type, TransitMode confirm, string start, string price, bool isDrawn = true)
+		void Draw(SelectGashaData.GashaType type, TransitMode confirm, string start, string price, bool isDrawn = true, string balance = null)
 		{
 			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
 			gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == type).OnClickSingle();
 			Assert.True(RunUntil(() => gpm.transitMode == confirm && gpm.isReady, 300));
 			Assert.Contains("useJewelNum [label: " + price + " ", Screen());
+			Assert.Contains("totalJewelNum [label: " + balance, Screen());
 			Click("GashaPageManager." + start);
 			Assert.Equal(isDrawn, RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, isDrawn ? 600 : 30));
 			EngineHost.Frames(isDrawn ? 60 : 1);
