@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using GameBattle;
 
@@ -39,6 +40,8 @@ public class BattleItemManager
 	readonly Action<PotionType, GameUtility.ItemLevelType> useCall;
 	readonly Action<PotionType, GameUtility.ItemLevelType, Vector2> getCall;
 	int drops;
+	BattleItemRoulette roulette;
+	UITexture rouletteView;
 
 	public BattleItemManager(Action<PotionType, GameUtility.ItemLevelType> useCall, Action<PotionType, GameUtility.ItemLevelType, Vector2> getCall)
 	{
@@ -63,6 +66,23 @@ public class BattleItemManager
 		potion.SetResultCallback((s, level, p) => getCall(s.potionType, level, p));
 		potion.SetStatus(status, unit.mapPosition);
 		items.Add(potion);
+		Roulette(status.potionType);
+	}
+
+	// The draw spins the roulette over the potion kinds; it stops on the one drawn and shows while it turns.
+	void Roulette(PotionType drawn)
+	{
+		GameManager gm = GameManager.instance;
+		if (!roulette)
+		{
+			roulette = BattleItemRoulette.Create(gm.uiCamera, 240, 60, UnityEngine.Object.Instantiate(gm.container.commonLabelPrefab));
+			rouletteView = new GameObject("itemRoulette").AddComponent<UITexture>();
+			rouletteView.cachedTransform.SetParent(gm.container.panelHudRoot, false);
+			roulette.SetUITexture(rouletteView);
+		}
+		ExternalData ed = SingleObject<ExternalData>.instance;
+		string[] labels = Enum.GetNames(typeof(PotionType)).Select(n => ed.GetLanguageData("battle_potion_" + n.ToLower())).ToArray();
+		roulette.RouletteStart(labels, (int)drawn);
 	}
 
 	static SpriteEffectController Effect(string name)
@@ -94,6 +114,12 @@ public class BattleItemManager
 
 	public void Update()
 	{
+		if (roulette)
+		{
+			roulette.BattleUpdate();
+			roulette.gameObject.SetActive(roulette.isMotion);
+			rouletteView.gameObject.SetActive(roulette.isMotion);
+		}
 		for (int i = items.Count - 1; 0 <= i; --i)
 		{
 			BattleItemTypedPotion item = items[i];

@@ -162,6 +162,7 @@ public partial class GameManager : MonoBehaviour
 		clearMng.SetExitCallBack(ClearBattleExit);
 		changeMng.SetInEffectCreateCall(() => CreateEffect("BuddyIn"));
 		changeMng.SetEndMountCall((unit, last) => { AddPushUnit(unit); unit.AnimIdle(); });
+		CreatePieces();
 	}
 
 	IEnumerator Start()
@@ -194,6 +195,7 @@ public partial class GameManager : MonoBehaviour
 		process.Initialize();
 		yield return StartCoroutine(process.StartUp());
 		process.LoadEnd();
+		process.SetMapGimmick();
 		UpdateMapFloorLabel();
 		UpdateAutoIcon();
 		UpdateSpeedIcon();
@@ -208,6 +210,7 @@ public partial class GameManager : MonoBehaviour
 			process.Destroy();
 		changeMng.Destroy();
 		clearMng.Destroy();
+		DestroyPieces();
 		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
@@ -231,6 +234,7 @@ public partial class GameManager : MonoBehaviour
 		RunLoadQueue();
 		labelMng.Update();
 		itemMng.Update();
+		UpdatePieces();
 		foreach (ILostData lost in lostData.ToArray())
 		{
 			lost.UpdateReset();
@@ -483,6 +487,7 @@ public partial class GameManager : MonoBehaviour
 		if (r.hits == 0)
 			return;
 		EmitHitLabel(attacker, target);
+		EmitHitCountBonus(attacker);
 		if (0 < r.damage)
 		{
 			BattleLabelManager.DamageParams dp = new BattleLabelManager.DamageParams();

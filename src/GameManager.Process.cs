@@ -284,7 +284,11 @@ public partial class GameManager : MonoBehaviour
 			return o.u_chara.OrderBy(p => int.Parse(p.Key)).Select(p => new Net.CharaData(p.Value)).ToList();
 		}
 
-		public void SetMapGimmick() { }
+		// The mission's gimmicks show as symbols on the battle screen.
+		public void SetMapGimmick()
+		{
+			gm.gimmickSymbol.InitGimmickData(gm.battleMissionId);
+		}
 		public virtual void LoadEnd() { }
 		public void NextLoadMap() { }
 		public void NextLoadEnd() { }
@@ -316,7 +320,7 @@ public partial class GameManager : MonoBehaviour
 			AddComboChakra(module);
 			CharacterUnit u = module as CharacterUnit;
 			if (u)
-				u.AddChakra(2);
+				gm.EmitComboSphere(u, 2, position);
 		}
 
 		public virtual bool BeatOffEnemy(CharacterUnit unit)
@@ -355,6 +359,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			playerOrder.Clear();
 			playerOrder.AddRange(_deck.Where(b => b.isFront && b.front.isAlive && b.front.isFieldMount).OrderByDescending(b => b.front.speed));
+			gm.OpenSpeedViewer(playerOrder);
 			return true;
 		}
 
@@ -433,6 +438,7 @@ public partial class GameManager : MonoBehaviour
 				attack = AttackInfo.Create(unit);
 				attack.Setup(unit, point, gm.GetMyUnits(), gm.GetEmUnits());
 				gm.SetActionUnit(unit);
+				gm.SetFieldSpot(attack.targetList.FirstOrDefault());
 			}
 			if (!attack.Update())
 				return false;
@@ -443,6 +449,7 @@ public partial class GameManager : MonoBehaviour
 		void EndAttack()
 		{
 			gm.SetActionUnit(null);
+			gm.SetFieldSpot(null);
 			maxCombo = Mathf.Max(maxCombo, gm.hitCount);
 			attack = null;
 		}
@@ -450,7 +457,10 @@ public partial class GameManager : MonoBehaviour
 		protected bool StepTurnUpdate()
 		{
 			if (currentBuddy != null && currentBuddy.isFront)
+			{
 				currentBuddy.front.TurnUpdate();
+				gm.RemoveSpeedIcon(currentBuddy.front);
+			}
 			return true;
 		}
 
@@ -577,6 +587,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				stepStarted = true;
 				_resultCode |= ResultCode.Victory;
+				gm.CloseSpeedViewer();
 				gm.clearMng.GameClear();
 				gm.UpdateAutoIcon();
 			}
@@ -589,6 +600,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				stepStarted = true;
 				_resultCode |= ResultCode.Defeat;
+				gm.CloseSpeedViewer();
 				gm.timeMng.SetTime_Failed(true);
 				gm.failedMng.GameOver();
 			}

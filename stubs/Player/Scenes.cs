@@ -17,7 +17,7 @@ public static class Scenes
 		Add("SceneHome", HomeScene, "HomeManager");
 		Add("SceneArena", ArenaScene, "ArenaPageManager");
 		Add("SceneBattleLoader", "BattleLoaderPageManager");
-		Add("SceneBattle", "GameReferenceContainer", "GameManager", "BattlePageManager");
+		Add("SceneBattle", BattleScene, "GameReferenceContainer", "GameManager", "BattlePageManager");
 		Add("SceneBattleResult", BattleResultScene, "BattleResultPageManager");
 		Add("SceneGacha", "GashaPageManager");
 		Add("SceneGachaResult", GashaResultScene, "GashaResultPageManager");
@@ -45,6 +45,7 @@ public static class Scenes
 		Add("ScenePresentBox", "PresentBoxPageManager");
 		EngineHost.RegisterPrefab("Prefabs/Purchase/PurchasePageManager", PurchasePages);
 		EngineHost.RegisterPrefab("Prefabs/Common/CommonPageManager", CommonPages);
+		EngineHost.RegisterPrefab("HitCountBonusData/HitCountBonus", HitCountBonusTable);
 	}
 
 	// The league matching page (common pages prefab): the own team's intro with its six unit anchors, and the VS
@@ -56,6 +57,23 @@ public static class Scenes
 		player.unitAnchors = Enumerable.Range(0, 6).Select(i => Child(player.unitAnchor, "unit" + i).transform).ToArray();
 		Under(cpm.rootPageLeagueMatching, player);
 		Under(cpm.rootPageLeagueMatching, cpm.dataPageLeagueMatching.matchingVS);
+	}
+
+	// The battle's HUD camera, under the camera root.
+	private static void BattleScene(GameObject root)
+	{
+		GameObject camera = Child(root.GetComponent<GameReferenceContainer>().CameraRoot.transform, "UICamera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<UICamera>();
+	}
+
+	// The gems that a combo earns when it reaches a hit count (prefab data).
+	private static void HitCountBonusTable(GameObject prefab)
+	{
+		HitCountBonus table = prefab.GetComponent<HitCountBonus>();
+		table.hitCountBonusData.Add(new HitCountBonusData { hit_count = 5, nor_gem = 1 });
+		table.hitCountBonusData.Add(new HitCountBonusData { hit_count = 10, nor_gem = 1, rare_gem = 1 });
+		table.hitCountBonusData.Add(new HitCountBonusData { hit_count = 20, rare_gem = 1, sp_gem = 1 });
 	}
 
 	// The purchase pages (prefab): the jewel pack's bonus text colours, for one present and for several.

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Renderer, MeshRenderer, MeshFilter, Collider, BoxCollider, Rigidbody and ParticleSystem (UnityEngine): state only, no rendering or physics.
+// Stand-in for Unity's Renderer, MeshRenderer, MeshFilter, Collider, BoxCollider, Rigidbody and ParticleSystem (UnityEngine): state only, no rendering or physics
+// (an enabled renderer shows in the screen dump with its material).
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -37,6 +38,11 @@ namespace UnityEngine
 				m_Material = value;
 				m_Instanced = true;
 			}
+		}
+
+		public override string StandInDump()
+		{
+			return enabled ? "renderer: " + (m_Material != null ? m_Material.name : "") : null;
 		}
 	}
 
