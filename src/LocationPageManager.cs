@@ -64,6 +64,13 @@ public class LocationPageManager : ScenePageManagerBase
 		base.OnEnable();
 	}
 
+	// The OK of the co-op setting: connects as the mission's host or guest, as the solo start
+	// (UIManager.OnClickSelectMissionStageSolo) starts the solo mission.
+	public void OnClickStandbyOk()
+	{
+		um.SetupBattleOkMulti();
+	}
+
 	public void SetMissionStartButtonActive(bool isActive)
 	{
 		missionStartButton.isEnabled = isActive;

@@ -1,8 +1,14 @@
 // Does Unity's part for the Player and the tests: starts the server stand-in, loads scenes, runs frames, clicks handlers.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using ExitGames.Client.MultiplayCode;
+using ExitGames.Client.Photon.LoadBalancing;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public static class PlayerHost
 {
@@ -25,7 +31,8 @@ public static class PlayerHost
 		GameServer.Stop();
 	}
 
-	// Runs one typed command: frames N, click Type.Method [arg], scene Name, dump.
+	// Runs one typed command: frames N, click Type.Method [arg], scene Name, dump, server stop|start,
+	// device join|host.
 	public static string Execute(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -48,8 +55,57 @@ public static class PlayerHost
 			Click(words[1], words.Length > 2 ? words[2] : null);
 			EngineHost.Frame();
 			return null;
+		case "server":
+			if (words[1] == "stop")
+			{
+				GameServer.Stop();
+				return null;
+			}
+			if (words[1] == "start")
+			{
+				GameServer.Listen(serverPort);
+				return null;
+			}
+			break;
+		case "device":
+			SecondDevice(words[1] == "host");
+			return null;
 		}
 		return "unknown command: " + words[0];
+	}
+
+	// The second device (the Photon stand-in's), played as the first of the server's other players with their team. As a
+	// guest it joins the game's open room; as a host it opens a room for the game's mission as the game's host does and,
+	// once the game joined, sends the players and the start data that the server gives it for the game. In a battle it
+	// aims its place at the first living enemy.
+	public static StandInDevice SecondDevice(bool host)
+	{
+		ExternalData ed = SingleObject<ExternalData>.instance;
+		JObject other = GameApi.Others().First();
+		string id = (string)other["player_id"];
+		JObject player = new JObject { ["player_id"] = other["player_id"], ["player_name"] = other["player_name"], ["team"] = other["team"] };
+		Hashtable properties = new Hashtable { [MultiplayPlayer.ParamsKey] = player.ToString(Formatting.None) };
+		StandInDevice device = !host ? new StandInDevice(id, properties)
+			: new StandInDevice(id, properties, "_id=" + id + "_" + Environment.TickCount + "|_st=" + ed.stageId + "|_mi=" + ed.missionId,
+				new RoomOptions { MaxPlayers = 3, CustomRoomProperties = new Hashtable { ["cp"] = id } });
+		device.aim = () =>
+		{
+			CharacterUnit foe = GameManager.instance == null ? null : GameManager.instance.GetEmUnits().FirstOrDefault();
+			return foe == null ? null : StringUtil.Serialize(new BattleInfoConnecter.ConnectInfo { userId = id, px = foe.mapPosition.x, py = foe.mapPosition.y });
+		};
+		if (host)
+		{
+			device.joined = actor =>
+			{
+				string guest = device.CurrentRoom.GetPlayer(actor).UserId;
+				JObject start = GameApi.Call("StartMultiHost", new JObject { ["mission_id"] = ed.missionId, ["guest_player_ids"] = new JArray(ulong.Parse(guest)) });
+				JObject players = new JObject { ["multi_host"] = player, ["multi_guest"] = new JObject { [guest] = new JObject { ["player_id"] = ulong.Parse(guest) } } };
+				JObject info = new JObject { [guest] = new JObject { ["hash"] = start["hash"], ["enemy_sets"] = start["enemy_sets"], ["drop_units"] = new JArray(), ["drop_gems"] = new JArray() } };
+				device.Send(StandInDevice.DataEvent, new Hashtable { ["kind"] = (int)MultiplayManager.JsonDataKind.MultiPlayerList, ["json"] = players.ToString() });
+				device.Send(StandInDevice.DataEvent, new Hashtable { ["kind"] = (int)MultiplayManager.JsonDataKind.GuestInfoList, ["json"] = info.ToString(), ["seed"] = (uint)Environment.TickCount });
+			};
+		}
+		return device;
 	}
 
 	// Once the game runs, a scene opens as the game opens it (its SceneManager: the scene before hides, its first
@@ -65,12 +121,22 @@ public static class PlayerHost
 		UnityEngine.SceneManagement.SceneManager.LoadScene(name);
 	}
 
-	// What an NGUI button wired to Type.Method does: calls it on the active component of that type.
+	// What an NGUI button wired to Type.Method does: calls it on the active component of that type. Type[N].Method picks
+	// the Nth (from 0, in the order of the dump) of them, Type[name].Method the one on the object of that name or path.
 	public static void Click(string target, string arg = null)
 	{
 		int dot = target.LastIndexOf('.');
 		string typeName = target.Substring(0, dot);
 		string methodName = target.Substring(dot + 1);
+		string pick = null;
+		int open = target.IndexOf('[');
+		if (open >= 0)
+		{
+			int close = target.LastIndexOf(']');
+			pick = target.Substring(open + 1, close - open - 1);
+			typeName = target.Substring(0, open);
+			methodName = target.Substring(target.IndexOf('.', close) + 1);
+		}
 		Type type = AppDomain.CurrentDomain.GetAssemblies()
 			.Select(a => a.GetType(typeName, false))
 			.FirstOrDefault(t => t != null);
@@ -78,10 +144,10 @@ public static class PlayerHost
 		{
 			throw new ArgumentException("no type " + typeName);
 		}
-		Component component = EngineHost.FindActive(type);
+		Component component = pick == null ? EngineHost.FindActive(type) : Pick(EngineHost.FindAllActive(type).ToList(), pick);
 		if (component == null)
 		{
-			throw new ArgumentException("no active " + typeName);
+			throw new ArgumentException("no active " + typeName + (pick == null ? "" : "[" + pick + "]"));
 		}
 		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 			.Where(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1))
@@ -92,6 +158,21 @@ public static class PlayerHost
 		}
 		object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
 		method.Invoke(component, args);
+	}
+
+	static Component Pick(List<Component> found, string pick)
+	{
+		int index;
+		if (int.TryParse(pick, out index))
+		{
+			return index >= 0 && index < found.Count ? found[index] : null;
+		}
+		return found.FirstOrDefault(c => c.name == pick || Path(c.transform) == pick || Path(c.transform).EndsWith("/" + pick));
+	}
+
+	static string Path(Transform t)
+	{
+		return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 	}
 
 	static object Convert(string text, Type type)

@@ -48,8 +48,9 @@ public static class Scenes
 		EngineHost.RegisterPrefab("HitCountBonusData/HitCountBonus", HitCountBonusTable);
 	}
 
-	// The league matching page (common pages prefab): the own team's intro with its six unit anchors, and the VS
-	// intro, on the page.
+	// The common pages (prefab): the league matching page's own team intro with its six unit anchors, and the VS
+	// intro, on the page; the footer's six buttons, named by their UIManager.FooterType ("0".."5"), each sending
+	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to.
 	private static void CommonPages(GameObject prefab)
 	{
 		CommonPageManager cpm = prefab.GetComponent<CommonPageManager>();
@@ -57,6 +58,19 @@ public static class Scenes
 		player.unitAnchors = Enumerable.Range(0, 6).Select(i => Child(player.unitAnchor, "unit" + i).transform).ToArray();
 		Under(cpm.rootPageLeagueMatching, player);
 		Under(cpm.rootPageLeagueMatching, cpm.dataPageLeagueMatching.matchingVS);
+		Transform footer = Child(cpm.rootPageIn, "footer").transform;
+		SceneList[] scenes = { SceneList.SceneHome, SceneList.SceneUnitMenu, SceneList.SceneGacha, SceneList.SceneShop, SceneList.SceneFriendMenu, SceneList.SceneOtherMenu };
+		cpm.dataPageCommon.footer.icons = scenes.Select((scene, i) =>
+		{
+			GameObject button = Child(footer, i.ToString());
+			UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+			message.target = SingleObject<UIManager>.instance.gameObject;
+			message.functionName = "OnClickFooter";
+			CommonFooterObject item = button.AddComponent<CommonFooterObject>();
+			item.scene = new[] { scene };
+			item.SetFlashOff();
+			return Child(button.transform, ((UIManager.FooterType)i).ToString()).AddComponent<UISprite>();
+		}).ToArray();
 	}
 
 	// The battle's HUD camera, under the camera root.
@@ -85,12 +99,12 @@ public static class Scenes
 		item.bonusDetailLabelColorBottom = new[] { new Color(0.8f, 0.8f, 0.8f), new Color(1f, 0.6f, 0f) };
 	}
 
-	// The home carousel's five mode entries, in the grid inside its scroll view.
+	// The home carousel's five mode entries, in the grid inside its scroll view, at their GameConfig.HomeReelButtonTypes index.
 	private static void HomeScene(GameObject root)
 	{
 		HomeRollListAdviser carousel = root.GetComponent<HomeManager>().rollListAdviser;
 		carousel.contents.SetParent(carousel.scrollView, false);
-		foreach (Type type in new[] { typeof(HomeListItemStory), typeof(HomeListItemTrial), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague) })
+		foreach (Type type in new[] { typeof(HomeListItemStory), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague), typeof(HomeListItemTrial) })
 		{
 			GameObject item = new GameObject(type.Name);
 			item.transform.SetParent(carousel.contents, false);

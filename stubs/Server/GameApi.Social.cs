@@ -78,7 +78,8 @@ public static partial class GameApi
 		routes["LotteryWinConfirm"] = req => new JObject();
 	}
 
-	static IEnumerable<JObject> Others()
+	// The other players (the Player's second device plays the first).
+	public static IEnumerable<JObject> Others()
 	{
 		return (players["players"] as JArray ?? new JArray()).Cast<JObject>();
 	}

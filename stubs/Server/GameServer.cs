@@ -56,6 +56,13 @@ public static class GameServer
 			probe.Stop();
 		}
 		GameApi.Load(DataDir);
+		return Listen(port);
+	}
+
+	// Listens on 127.0.0.1:port with the state the server has (after a Stop: the same port, the same state).
+	public static int Listen(int port)
+	{
+		Stop();
 		GameServer.port = port;
 		listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");

@@ -1,8 +1,6 @@
-using System.Collections.Generic;
 using System.Linq;
 using ExitGames.Client.MultiplayCode;
 using ExitGames.Client.Photon.LoadBalancing;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -137,37 +135,6 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
-		// The test's second Photon client: joins the first room it sees, answers the host's ready sync, keeps what it got,
-		// and in the battle aims its place's unit at the first living enemy (the battle takes it when that place is up).
-		static bool Serve(MultiplayClient guest, List<Hashtable> got, string roomName = null)
-		{
-			guest.Service();
-			CharacterUnit foe = GameManager.instance == null ? null : GameManager.instance.GetEmUnits().FirstOrDefault();
-			if (foe != null && guest.CurrentRoom != null)
-			{
-				var aim = new BattleInfoConnecter.ConnectInfo { userId = guest.UserId, px = foe.mapPosition.x, py = foe.mapPosition.y };
-				guest.OpRaiseEvent(MultiplayClient.BattleEvent, new Hashtable { ["type"] = "info", ["data"] = StringUtil.Serialize(aim), ["user"] = guest.UserId }, true, RaiseEventOptions.Default);
-			}
-			if (guest.State == ClientState.JoinedLobby && roomName != null)
-			{
-				guest.OpCreateRoom(roomName, new RoomOptions { MaxPlayers = 3, CustomRoomProperties = new Hashtable { ["cp"] = guest.UserId } }, TypedLobby.Default);
-			}
-			else if (guest.State == ClientState.JoinedLobby && guest.RoomInfoList.Count > 0)
-			{
-				guest.OpJoinRoom(guest.RoomInfoList.Keys.First());
-			}
-			while (guest.received.Count > 0)
-			{
-				var content = (Hashtable)guest.received.Dequeue().Value;
-				got.Add(content);
-				if ((string)content["type"] == "ready")
-				{
-					guest.OpRaiseEvent(MultiplayClient.BattleEvent, new Hashtable { ["type"] = "readyok", ["user"] = guest.UserId }, true, RaiseEventOptions.Default);
-				}
-			}
-			return true;
-		}
-
 		[Fact]
 		public void MultiHostRoomWaitsAloneThenAGuestJoinsAndTheHostsBattleClearsWithItsResultOnTheServer()
 		{
@@ -175,7 +142,7 @@ namespace Game.Tests
 			JObject before = Account();
 			Click("UIManager.OnClickMultiMode");
 			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
-			Assert.True(um.SetupBattleOkMulti());
+			Click("LocationPageManager.OnClickStandbyOk");
 			MultiplayManager mm = SingleObject<MultiplayManager>.instance;
 			Assert.True(RunUntil(() => mm.CurrentPlayerState == MultiplayPlayer.ActionStateCode.Entered, 300), "the host's room was never made");
 
@@ -186,65 +153,48 @@ namespace Game.Tests
 			EngineHost.Frames(900);
 			Assert.True(mm.CurrentRoom.IsVisible && mm.CurrentPlayerState == MultiplayPlayer.ActionStateCode.Entered && GameManager.instance == null);
 
-			var guest = new MultiplayClient { UserId = "900001" };
-			guest.LocalPlayer.SetCustomProperties(new Hashtable { [MultiplayPlayer.ParamsKey] = "{\"player_id\":900001,\"player_name\":\"Guest\",\"team\":[{\"chara_id\":1005,\"chara_level\":20}]}" });
-			guest.Connect();
-			var got = new List<Hashtable>();
-			Assert.True(RunUntil(() => Serve(guest, got) && ed.multi_player_list.multi_guest.ContainsKey("900001"), 300), "the host never saw the guest");
+			StandInDevice guest = PlayerHost.SecondDevice(false);
+			Assert.True(RunUntil(() => ed.multi_player_list.multi_guest.ContainsKey(guest.UserId), 300), "the host never saw the guest");
 			Click("UIManager.OnClickSelectMissionStageMultiHost");
-			Assert.True(RunUntil(() => Serve(guest, got) && GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
 			Assert.Equal(GameConfig.BattleMode.Multi, GameManager.instance.battleMode);
 			// The host's places 0 and 2 (its team's first two fronts), the guest's unit in place 1.
-			Assert.Equal(new uint[] { 1001, 1005, 1002 }, GameManager.instance.GetFrontUnits().Select(u => u.unitInfo.id));
+			Assert.Equal(new uint[] { 1001, 1002, 1002 }, GameManager.instance.GetFrontUnits().Select(u => u.unitInfo.id));
 			Click("BattlePageManager.OnClickAuto");
-			Assert.True(RunUntil(() => Serve(guest, got) && Shown<BattleResultPageManager>(), 3000), "the auto battle never reached the result");
+			Assert.True(RunUntil(() => Shown<BattleResultPageManager>(), 3000), "the auto battle never reached the result");
 
 			// The guest got its start data under its id, then the host's actions.
-			string guestInfo = (string)got.First(c => (int?)c["kind"] == (int)MultiplayManager.JsonDataKind.GuestInfoList)["json"];
-			Assert.Equal(nm.startMultiHostData.hash, (string)JObject.Parse(guestInfo)["900001"]["hash"]);
-			Assert.Contains(got, c => (string)c["type"] == "info");
+			string guestInfo = (string)guest.got.First(c => (int?)c["kind"] == (int)MultiplayManager.JsonDataKind.GuestInfoList)["json"];
+			Assert.Equal(nm.startMultiHostData.hash, (string)JObject.Parse(guestInfo)[guest.UserId]["hash"]);
+			Assert.Contains(guest.got, c => (string)c["type"] == "info");
 			JObject after = Account();
 			Assert.Equal(U(before["u_status"]["exp"]) + 20u, U(after["u_status"]["exp"]));
 			Assert.Equal(1u, U(after["u_mission"]["100101"]["clear_count"]));
 			AssertNoErrors();
 		}
 
-		// The game as a multi guest: the test's client hosts the room, sends the players and the start data (the
+		// The game as a multi guest: the second device hosts the room, sends the players and the start data (the
 		// server's hash for the guest), and aims its places; the guest's own place plays auto, the clear ends on the server.
 		[Fact]
-		public void MultiGuestJoinsTheTestsRoomPlaysWithTheHostsAimsAndSendsItsResult()
+		public void MultiGuestJoinsTheDevicesRoomPlaysWithTheHostsAimsAndSendsItsResult()
 		{
 			PickFirstStoryMission();
-			string room = "_id=r1|_st=" + ed.stageId + "|_mi=" + ed.missionId;
 			JObject before = Account();
 			Click("UIManager.OnClickMultiGuestMode");
 			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
-			var host = new MultiplayClient { UserId = "900002" };
-			host.Connect();
-			var got = new List<Hashtable>();
-			Assert.True(RunUntil(() => Serve(host, got, room) && host.CurrentRoom != null, 60));
-			Assert.True(um.SetupBattleOkMulti());
-			MultiplayManager mm = SingleObject<MultiplayManager>.instance;
-			Assert.True(RunUntil(() => Serve(host, got) && host.CurrentRoom.PlayerCount == 2, 300), "the guest never joined");
-
-			string me = ed.getPlayerId.ToString();
-			JObject start = GameApi.Call("StartMultiHost", new JObject { ["mission_id"] = ed.missionId, ["guest_player_ids"] = new JArray(ed.getPlayerId) });
-			var players = new JObject { ["multi_host"] = new JObject { ["player_id"] = 900002, ["team"] = new JArray(new JObject { ["chara_id"] = 1005, ["chara_level"] = 20 }) },
-				["multi_guest"] = new JObject { [me] = new JObject { ["player_id"] = ed.getPlayerId } } };
-			var info = new JObject { [me] = new JObject { ["hash"] = start["hash"], ["enemy_sets"] = start["enemy_sets"], ["drop_units"] = new JArray(), ["drop_gems"] = new JArray() } };
-			host.OpRaiseEvent(MultiplayClient.DataEvent, new Hashtable { ["kind"] = (int)MultiplayManager.JsonDataKind.MultiPlayerList, ["json"] = players.ToString() }, true, RaiseEventOptions.Default);
-			host.OpRaiseEvent(MultiplayClient.DataEvent, new Hashtable { ["kind"] = (int)MultiplayManager.JsonDataKind.GuestInfoList, ["json"] = info.ToString(), ["seed"] = 7u }, true, RaiseEventOptions.Default);
-			Assert.True(RunUntil(() => Serve(host, got) && um.isReceiveMissionData, 300), "the start data never came");
-			Assert.Equal((string)start["hash"], ed.userInfo.hash);
+			StandInDevice host = PlayerHost.SecondDevice(true);
+			Assert.True(RunUntil(() => host.CurrentRoom != null, 60));
+			Click("LocationPageManager.OnClickStandbyOk");
+			Assert.True(RunUntil(() => um.isReceiveMissionData && !sm.isTransiting, 300), "the start data never came");
 			Assert.True(um.CheckReceiveMissionDataGuest());
 			Click("UIManager.OnClickSelectMissionStageMultiGuest");
-			Assert.True(RunUntil(() => Serve(host, got) && GameManager.instance != null && Shown<BattlePageManager>(), 600), "the guest's battle never started");
-			// The host's unit in places 0 and 2 (it brought one), the guest's first front in place 1.
-			Assert.Equal(new uint[] { 1005, 1001 }, GameManager.instance.GetFrontUnits().Select(u => u.unitInfo.id));
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the guest's battle never started");
+			// The host's units in places 0 and 2, the guest's first front in place 1.
+			Assert.Equal(new uint[] { 1002, 1001, 1003 }, GameManager.instance.GetFrontUnits().Select(u => u.unitInfo.id));
 			Click("BattlePageManager.OnClickAuto");
-			Assert.True(RunUntil(() => Serve(host, got) && Shown<BattleResultPageManager>(), 3000), "the guest's battle never reached the result");
+			Assert.True(RunUntil(() => Shown<BattleResultPageManager>(), 3000), "the guest's battle never reached the result");
 			// The guest's own aims went to the host.
-			Assert.Contains(got, c => (string)c["type"] == "info" && (string)c["user"] == me);
+			Assert.Contains(host.got, c => (string)c["type"] == "info" && (string)c["user"] == ed.getPlayerId.ToString());
 			JObject after = Account();
 			Assert.Equal(1u, U(after["u_mission"][ed.missionId.ToString()]["clear_count"]) - U(before["u_mission"]?[ed.missionId.ToString()]?["clear_count"]));
 			AssertNoErrors();

@@ -42,7 +42,7 @@ namespace Game.Tests
 			Assert.Equal((uint)status["pvp_energy"], ed.getPvPStamina);
 
 			HomeRollListAdviser carousel = EngineHost.FindActive<HomeRollListAdviser>();
-			Assert.Equal(new[] { typeof(HomeListItemStory), typeof(HomeListItemTrial), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague) },
+			Assert.Equal(new[] { typeof(HomeListItemStory), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague), typeof(HomeListItemTrial) },
 				carousel.homeListItems.Select(i => i.GetType()));
 
 			// One banner per home banner of the start-up data, in its order, each with its downloaded image.

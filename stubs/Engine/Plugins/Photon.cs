@@ -552,9 +552,87 @@ namespace ExitGames.Client.Photon.LoadBalancing
 		}
 	}
 
+	// Not a Photon member: a second device (another player's phone running the game) on the in-process lobby, played
+	// each frame by the engine. As a guest it joins the first room it sees, as a host it opens the room named; it answers
+	// the host's ready sync and keeps the game's messages it got (event 2 data, event 3 battle: "type", "data", "user").
+	// In a battle it sends the aim of its place that aim gives (the data of an "info" message) each frame; the battle
+	// takes it when that place is up. joined hears of each player who joins its room.
+	public class StandInDevice : LoadBalancingClient
+	{
+		public const byte DataEvent = 2, BattleEvent = 3;
+		public readonly List<Hashtable> got = new List<Hashtable>();
+		public Func<string> aim;
+		public Action<int> joined;
+		readonly string roomName;
+		readonly RoomOptions roomOptions;
+
+		public StandInDevice(string userId, Hashtable playerProperties, string roomName = null, RoomOptions roomOptions = null)
+		{
+			UserId = userId;
+			LocalPlayer.SetCustomProperties(playerProperties);
+			this.roomName = roomName;
+			this.roomOptions = roomOptions;
+			LobbyServer.devices.Add(this);
+			Connect();
+		}
+
+		internal void Play()
+		{
+			Service();
+			string data = aim == null || CurrentRoom == null ? null : aim();
+			if (data != null)
+			{
+				Send(BattleEvent, new Hashtable { ["type"] = "info", ["data"] = data });
+			}
+			if (State == ClientState.JoinedLobby && roomName != null)
+			{
+				OpCreateRoom(roomName, roomOptions, CurrentLobby);
+			}
+			else if (State == ClientState.JoinedLobby && RoomInfoList.Count > 0)
+			{
+				OpJoinRoom(RoomInfoList.Keys.First());
+			}
+		}
+
+		public void Send(byte code, Hashtable content)
+		{
+			content["user"] = UserId;
+			OpRaiseEvent(code, content, true, RaiseEventOptions.Default);
+		}
+
+		public override void OnEvent(EventData e)
+		{
+			if (e.Code == DataEvent || e.Code == BattleEvent)
+			{
+				var content = (Hashtable)e[ParameterCode.CustomEventContent];
+				got.Add(content);
+				if ((string)content["type"] == "ready")
+				{
+					Send(BattleEvent, new Hashtable { ["type"] = "readyok" });
+				}
+			}
+			if (e.Code == EventCode.Join && (int)e[ParameterCode.ActorNr] != LocalPlayer.ID && joined != null)
+			{
+				joined((int)e[ParameterCode.ActorNr]);
+			}
+			base.OnEvent(e);
+		}
+
+		// Plays every device (the engine calls it at the start of each frame).
+		public static void PlayAll()
+		{
+			foreach (StandInDevice d in LobbyServer.devices.ToArray())
+			{
+				d.Play();
+			}
+		}
+	}
+
 	// The one in-process "server": lobbies, rooms and who is in them, shared by every client of the process.
 	internal static class LobbyServer
 	{
+		internal static readonly List<StandInDevice> devices = new List<StandInDevice>();
+
 		internal class ServerActor
 		{
 			public LoadBalancingClient Client;
@@ -604,6 +682,7 @@ namespace ExitGames.Client.Photon.LoadBalancing
 				rooms.Clear();
 				inLobby.Clear();
 				connected.Clear();
+				devices.Clear();
 			}
 		}
 

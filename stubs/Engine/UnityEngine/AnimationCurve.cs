@@ -31,6 +31,10 @@ namespace UnityEngine
 	{
 		List<Keyframe> m_Keys = new List<Keyframe>();
 
+		public AnimationCurve()
+		{
+		}
+
 		public AnimationCurve(params Keyframe[] keys)
 		{
 			this.keys = keys;

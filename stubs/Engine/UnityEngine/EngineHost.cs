@@ -106,6 +106,7 @@ namespace UnityEngine
 			inFrame = true;
 			try
 			{
+				ExitGames.Client.Photon.LoadBalancing.StandInDevice.PlayAll();
 				Time.Step();
 				Pass(3);
 				Resume(2);
@@ -434,14 +435,20 @@ namespace UnityEngine
 		// The first component of that type on an active object (and enabled, if a Behaviour).
 		public static Component FindActive(Type type)
 		{
+			foreach (Component c in FindAllActive(type)) return c;
+			return null;
+		}
+
+		// Every such component, in the order of the screen dump.
+		public static IEnumerable<Component> FindAllActive(Type type)
+		{
 			foreach (GameObject g in LiveObjects())
 			{
-				foreach (Component c in g.components)
+				foreach (Component c in g.components.ToArray())
 				{
-					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) return c;
+					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) yield return c;
 				}
 			}
-			return null;
 		}
 
 		public static T FindActive<T>() where T : Component { return (T)FindActive(typeof(T)); }
