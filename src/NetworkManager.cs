@@ -143,13 +143,30 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	// done runs (ok first when given and the status is 200, else failed).
 	void Send<T>(string api, Dictionary<string, object> body, Action<T> done, Action<T> failed = null, Action<T> ok = null) where T : CommonData, new()
 	{
-		StartCoroutine(SendCoroutine(api, body, done, failed, ok));
+		StartCoroutine(SendCoroutine(api, body, done, failed, ok, false));
 	}
 
-	IEnumerator SendCoroutine<T>(string api, Dictionary<string, object> body, Action<T> done, Action<T> failed, Action<T> ok) where T : CommonData, new()
+	IEnumerator SendCoroutine<T>(string api, Dictionary<string, object> body, Action<T> done, Action<T> failed, Action<T> ok, bool isRetry) where T : CommonData, new()
 	{
 		string text = null;
-		yield return hc.HttpPost(serverUrl + "/api/" + api, StringUtil.Serialize(body ?? new Dictionary<string, object>()), t => text = t, e => Debug.LogWarning("NetworkManager " + api + ": " + e));
+		bool isNoAnswer = false;
+		yield return hc.HttpPost(serverUrl + "/api/" + api, StringUtil.Serialize(body ?? new Dictionary<string, object>()), t => text = t, e =>
+		{
+			Debug.LogWarning("NetworkManager " + api + ": " + e);
+			isNoAnswer = true;
+		});
+		if (isNoAnswer)
+		{
+			// No answer: the network-error page offers a retry that sends the same request again.
+			IsFailed = true;
+			SingleObject<CommonManager>.instance.pageManager.pageNetworkError.Open(() => StartCoroutine(SendCoroutine(api, body, done, failed, ok, true)));
+			yield break;
+		}
+		if (isRetry)
+		{
+			// The answer to a retry ends the connecting mode the retry put the common layer in.
+			SingleObject<CommonManager>.instance.CloseDialog();
+		}
 		T res = null;
 		if (text != null)
 		{

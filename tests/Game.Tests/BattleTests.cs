@@ -27,16 +27,28 @@ namespace Game.Tests
 			return EngineHost.FindActive<T>() != null && !sm.isTransiting;
 		}
 
-		// Solo with the first helper of the support list, then the start button of the team screen.
-		void StartSolo()
+		// Solo with the first helper of the support list, then the start button of the team screen (with the server
+		// down: the network-error dialog, the server back, its retry).
+		void StartSolo(bool isServerDown = false)
 		{
 			Click("UIManager.OnClickSoloMode");
 			Assert.True(RunUntil(Shown<FriendListItem>, 300), "no support list");
 			Click("FriendListItem.OnClickSelectFriend");
 			Assert.Equal(nm.supportListData[0].player_id, ed.userInfo.friendData.player_id);
 			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
+			if (isServerDown)
+			{
+				GameServer.Stop();
+			}
 			Click("UIManager.OnClickSelectMissionStageSolo");
+			if (isServerDown)
+			{
+				Assert.True(RunUntil(() => Screen().Contains("[label: Could not connect to the server."), 300), "no network-error dialog");
+				GameServer.Start(PlayerHost.serverPort);
+				Click("CommonPageManager.OnClickErrorWindow");
+			}
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
+			Assert.False(SingleObject<CommonManager>.instance.pageManager.pageConnecting.isOn);
 		}
 
 		// From home: the story, its first stage and its first mission.
@@ -62,7 +74,7 @@ namespace Game.Tests
 			PickFirstStoryMission();
 			Assert.Equal(100101u, ed.userInfo.missionId);
 			JObject before = Account();
-			StartSolo();
+			StartSolo(true);
 			Click("BattlePageManager.OnClickAuto");
 
 			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the auto battle never reached the result");
