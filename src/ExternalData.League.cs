@@ -641,8 +641,39 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public Net.RtPvP2LogPastData rtPvP2LogPrelimPastDetailData { get { return GetPastDetailData(false); } }
 	public Net.RtPvP2LogPastData rtPvP2LogFinalPastDetailData { get { return GetPastDetailData(true); } }
 
+	// The past cycles (before the open one) whose world ranking can be looked up, the newest first.
+	public List<LeagueRankingWorldRecordInfo> GetLeagueRankingWorldRecordInfos()
+	{
+		uint openCycleId = getOpenLeagueCycleId;
+		return leagueMaster.cycles.Where(c => c.cycleId != openCycleId).OrderByDescending(c => c.cycleNo)
+			.Select(c => new LeagueRankingWorldRecordInfo { seasonId = c.seasonId_f, title = GetLanguageData("common_name_819", c.cycleNo % 100u) }).ToList();
+	}
+
+	// The ranking brackets' rewards by ranking id, named by the places they cover (the region's ranges; the row
+	// shows them as a rank).
+	public Dictionary<uint, LeagueRewardInfo> GetLeagueRankingRewardInfos()
+	{
+		Dictionary<uint, LeagueRewardInfo> rewards = new Dictionary<uint, LeagueRewardInfo>();
+		foreach (RTPvPChampRankingData ranking in leagueMaster.rankings)
+		{
+			uint start = isJPResion ? ranking.rankingStart : ranking.rankingStartGlobal;
+			uint end = isJPResion ? ranking.rankingEnd : ranking.rankingEndGlobal;
+			string name = start == end ? start.ToString() : start + " - " + end;
+			RTPvPChampReward reward = ranking.rewards.Count > 0 ? ranking.rewards[0] : new RTPvPChampReward();
+			rewards[ranking.rankingId] = new LeagueRewardInfo(LeagueRewardInfo.RewardType.Ranking, name, reward, 0, isJPResion ? ranking.frameId : ranking.frameIdGlobal);
+		}
+		return rewards;
+	}
+
+	// The rewards of the league's titles, from the lowest.
+	public List<LeagueRewardInfo> GetLeagueTitleRewardInfos(uint leagueId)
+	{
+		return sortedLeagueTitles.Where(t => t.leagueId == leagueId)
+			.Select(t => new LeagueRewardInfo(LeagueRewardInfo.RewardType.Title, GetLanguageData(t.nameLangId), t.reward, t.titlePoint, t.frameId)).ToList();
+	}
+
 	// Opponents of league battles and of friend battles, the newest first.
-	List<LeagueRecordMatchingInfo> leagueRecordMatchingInfos = new List<LeagueRecordMatchingInfo>();
+	public List<LeagueRecordMatchingInfo> leagueRecordMatchingInfos = new List<LeagueRecordMatchingInfo>();
 	public List<LeagueFriendBattleRecordMatchingInfo> leagueFriendBattleRecordMatchingInfos = new List<LeagueFriendBattleRecordMatchingInfo>();
 	const int LeagueRecordMax = 30;
 

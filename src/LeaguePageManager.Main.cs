@@ -109,6 +109,7 @@ public partial class LeaguePageManager
 		pages.AddPage(pageLeagueMatching = new PageLeagueMatching(this, rootPageLeagueMatching));
 		pages.AddPage(new PageLeagueMatchingFriendBattle(this, rootPageLeagueMatchingFriendBattle));
 		pages.AddPage(new PageLeagueMask(this, rootPageLeagueMask));
+		AddMenuPages();
 		Enter();
 	}
 

@@ -24,7 +24,7 @@ public static class Scenes
 		Add("SceneMix", "MixPageManager");
 		Add("SceneNekobaa", NekobaaScene, "NekobaaPageManager");
 		Add("SceneShop", ShopScene, "ShopPageManager");
-		Add("SceneLeague", "LeaguePageManager");
+		Add("SceneLeague", LeagueScene, "LeaguePageManager");
 		Add("SceneUnit", "UnitPageManager");
 		Add("SceneLocation", "LocationPageManager");
 		Add("SceneTower", TowerScene, "TowerPageManager");
@@ -172,6 +172,22 @@ public static class Scenes
 		menu.GetComponent<ShopMenuListItem>().badge.Add(Child(menu.transform, "badge"));
 	}
 
+	// The league pages' widgets on their pages; the reward rows (prefabs) with the five item slots of their reward
+	// display.
+	private static void LeagueScene(GameObject root)
+	{
+		LeaguePageManager lgpm = root.GetComponent<LeaguePageManager>();
+		DataOnPages(lgpm);
+		foreach (InfiniteScrollLeagueRewardListItemBase row in new InfiniteScrollLeagueRewardListItemBase[] {
+			lgpm.dataPageLeagueRewardRanking.scrollList.listItemPrefab.AddComponent<InfiniteScrollLeagueRankingRewardListItem>(),
+			lgpm.dataPageLeagueRewardTitle.scrollList.listItemPrefab.AddComponent<InfiniteScrollLeagueTitleRewardListItem>() })
+		{
+			LeagueRewardItem item = row.leagueRewardItemPrefab.AddComponent<LeagueRewardItem>();
+			item.rewardItemLabels = Enumerable.Range(0, 5).Select(i => Child(item.rewardLabelAnchor, "rewardItem" + i)).ToArray();
+			item.rewardItemName = item.rewardItemLabels.Select(l => Child(l.transform, "name").AddComponent<UILabel>()).ToArray();
+		}
+	}
+
 	// The arena confirm page's three opponent deck slots.
 	private static void ArenaScene(GameObject root)
 	{
@@ -193,24 +209,34 @@ public static class Scenes
 		list.transform.SetParent(page, false);
 	}
 
-	// Each result page's widgets (the fields of its dataPage set) sit on the page's root; the campaign labels in
-	// their frames, which the pages show or hide.
-	private static void BattleResultScene(GameObject root)
+	// Each page's widgets (the fields of its dataPage set) sit on the page's root.
+	private static void DataOnPages(Component manager)
 	{
-		BattleResultPageManager brpm = root.GetComponent<BattleResultPageManager>();
-		foreach (FieldInfo data in typeof(BattleResultPageManager).GetFields().Where(f => f.Name.StartsWith("dataPage")))
+		foreach (FieldInfo data in manager.GetType().GetFields().Where(f => f.Name.StartsWith("dataPage")))
 		{
-			Transform page = (Transform)typeof(BattleResultPageManager).GetField("rootPage" + data.Name.Substring(8)).GetValue(brpm);
-			object widgets = data.GetValue(brpm);
+			FieldInfo page = manager.GetType().GetField("rootPage" + data.Name.Substring(8));
+			if (page == null)
+			{
+				continue;
+			}
+			object widgets = data.GetValue(manager);
 			foreach (FieldInfo f in data.FieldType.GetFields())
 			{
 				Transform t = f.GetValue(widgets) is Component c ? c.transform : f.GetValue(widgets) is GameObject g ? g.transform : null;
-				if (t != null && t.parent == root.transform)
+				if (t != null && t.parent == manager.transform)
 				{
-					t.SetParent(page, false);
+					t.SetParent((Transform)page.GetValue(manager), false);
 				}
 			}
 		}
+	}
+
+	// Each result page's widgets sit on the page's root; the campaign labels in their frames, which the pages show
+	// or hide.
+	private static void BattleResultScene(GameObject root)
+	{
+		BattleResultPageManager brpm = root.GetComponent<BattleResultPageManager>();
+		DataOnPages(brpm);
 		foreach (UILabel label in new[] { brpm.dataPageBattleResultGetCharaExp.campaignLabel, brpm.dataPageBattleResultTowerRareBossReward.trialClearBonusCampaignLabel })
 		{
 			label.transform.SetParent(Child(label.transform.parent, label.name + "Frame").transform, false);

@@ -33,12 +33,12 @@ public static partial class GameApi
 		routes["RankingTotal"] = req => Ranking(Others());
 		routes["RankingFriend"] = req => Ranking(Others().Where(IsFriend));
 		routes["RankingAround"] = req => Ranking(Others().OrderBy(p => Math.Abs((long)U(p, "pvp_point") - U(account["u_pvp"], "pvp_point"))).Take(5));
-		routes["RankingLog"] = req => Ranking(Others());
+		routes["RankingLog"] = RankingLog;
 		routes["RankingSelf"] = req => With("u_pvp");
 		routes["RankingLogList"] = req => new JObject { ["m_pvp"] = rules["m_pvp"] == null ? new JObject() : rules["m_pvp"].DeepClone() };
 
-		routes["RtPvP2Top"] = req => League();
-		routes["RtPvP2Matching"] = req => new JObject();
+		routes["RtPvP2Top"] = req => League(null, (bool?)req["is_log"] == true);
+		routes["RtPvP2Matching"] = LeagueMatching;
 		routes["RtPvP2StartHost"] = req => SharedHash(req, StartMission(req, false));
 		routes["RtPvP2StartGuest"] = req => StartMission(req, false);
 		routes["RtPvP2PracticeStartHost"] = req => SharedHash(req, StartMission(req, false));
@@ -49,10 +49,10 @@ public static partial class GameApi
 			missionHash = null;
 			return new JObject();
 		};
-		routes["RtPvP2TRankingTotal"] = req => League(Ranking(Others()));
-		routes["RtPvP2RRankingLog"] = req => League(Ranking(Others()));
-		routes["RtPvPRRankingLog"] = req => League(Ranking(Others()));
-		routes["RtPvP2LogPastDetail"] = req => League();
+		routes["RtPvP2TRankingTotal"] = LeagueRanking;
+		routes["RtPvP2RRankingLog"] = LeagueRankingLog;
+		routes["RtPvPRRankingLog"] = LeagueRankingLog;
+		routes["RtPvP2LogPastDetail"] = req => League(new JObject { ["log_past"] = new JObject(PastLog().Where(l => U(l.Value, "rtpvp2_id") == U(req, "season_id"))) });
 
 		routes["FriendList"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => IsFriend(p) || IsRequested(p) || In("accepts", p)).Select(Friend)) };
 		routes["SupportList"] = req => new JObject { ["support_list"] = new JArray(Others().Select(Friend)) };
@@ -153,36 +153,79 @@ public static partial class GameApi
 	// The place of a player (or of the player, p null) among all by arena points.
 	static uint Rank(JObject p)
 	{
-		uint points = p == null ? U(account["u_pvp"], "pvp_point") : U(p, "pvp_point");
-		uint above = (uint)Others().Count(o => U(o, "pvp_point") > points);
-		if (p != null && U(account["u_pvp"], "pvp_point") > points)
+		return Place(o => U(o, "pvp_point"), U(account["u_pvp"], "pvp_point"), p);
+	}
+
+	// The place of a player (or of the player, p null, with his points) among all by the points.
+	static uint Place(Func<JObject, uint> points, uint own, JObject p)
+	{
+		uint mine = p == null ? own : points(p);
+		uint above = (uint)Others().Count(o => points(o) > mine);
+		if (p != null && own > mine)
 		{
 			above++;
 		}
 		return above + 1;
 	}
 
-	// A ranking of the given players and the player himself, keyed by player id, in order of rank (the lists show
-	// the rows in the order they come).
+	// An arena ranking of the given players and the player himself.
 	static JObject Ranking(IEnumerable<JObject> others)
+	{
+		JToken pvp = account["u_pvp"];
+		return Ranking(others, o => U(o, "pvp_point"), Own(U(pvp, "pvp_point"), U(pvp, "win_count"), U(pvp, "lose_count")));
+	}
+
+	// A ranking of the given players and of the player (own: his row with his points, or null when he isn't in it),
+	// keyed by player id, placed among all by the points, in order of place (the lists show the rows in the order
+	// they come).
+	static JObject Ranking(IEnumerable<JObject> others, Func<JObject, uint> points, JObject own)
 	{
 		var rows = new List<JProperty>();
 		foreach (JObject p in others)
 		{
 			rows.Add(new JProperty(p["player_id"].ToString(), new JObject
 			{
-				["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = p["pvp_point"], ["ranking"] = Rank(p),
+				["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = points(p),
+				["ranking"] = Place(points, own == null ? 0 : U(own, "pvp_point"), p),
 				["win_count"] = p["win_count"] ?? 0, ["lose_count"] = p["lose_count"] ?? 0, ["rtpvp2_frame_id"] = p["rtpvp2_frame_id"] ?? 0,
 				["u_chara"] = Team(p),
 			}));
 		}
-		JToken pvp = account["u_pvp"];
-		rows.Add(new JProperty(Status["player_id"].ToString(), new JObject
+		if (own != null)
 		{
-			["player_name"] = Status["player_name"], ["player_rank"] = Status["player_rank"], ["pvp_point"] = U(pvp, "pvp_point"), ["ranking"] = Rank(null),
-			["win_count"] = U(pvp, "win_count"), ["lose_count"] = U(pvp, "lose_count"), ["u_chara"] = new JObject(),
-		}));
+			own["ranking"] = Place(points, U(own, "pvp_point"), null);
+			rows.Add(new JProperty(Status["player_id"].ToString(), own));
+		}
 		return new JObject { ["ranking_list"] = new JObject(rows.OrderBy(r => U(r.Value, "ranking")).ToArray()) };
+	}
+
+	// The player's own ranking row: his points, wins and losses, his leader (of his first arena team).
+	static JObject Own(uint points, uint wins, uint losses)
+	{
+		var leader = new JObject();
+		JToken team = Table("u_chara_team_pvp").Properties().Select(p => p.Value).FirstOrDefault();
+		JToken chara = team == null ? null : Table("u_chara")[((uint)team["member1_chara_no"]).ToString()];
+		if (chara != null)
+		{
+			leader["1"] = chara.DeepClone();
+		}
+		return new JObject
+		{
+			["player_name"] = Status["player_name"], ["player_rank"] = Status["player_rank"], ["pvp_point"] = points,
+			["win_count"] = wins, ["lose_count"] = losses, ["u_chara"] = leader,
+		};
+	}
+
+	// The ranking of an arena of the list (the player is in it when he plays that arena); none for another id.
+	static JObject RankingLog(JObject req)
+	{
+		uint id = U(req, "pvp_id");
+		if (rules["m_pvp"] == null || rules["m_pvp"][id.ToString()] == null)
+		{
+			return new JObject { ["ranking_list"] = new JObject() };
+		}
+		JToken pvp = account["u_pvp"];
+		return Ranking(Others(), o => U(o, "pvp_point"), U(pvp, "pvp_id") == id ? Own(U(pvp, "pvp_point"), U(pvp, "win_count"), U(pvp, "lose_count")) : null);
 	}
 
 	// An arena battle costs one arena energy.
@@ -233,17 +276,55 @@ public static partial class GameApi
 		return answer;
 	}
 
-	static JObject League(JObject answer = null)
+	// The league standing; with the log, the player's past cycles (one entry a cycle, its last season's, by cycle id).
+	static JObject League(JObject answer = null, bool isLog = false)
 	{
 		answer = answer ?? new JObject();
 		answer["u_rtpvp2"] = account["u_rtpvp2"] == null ? new JObject() : account["u_rtpvp2"].DeepClone();
-		answer["log_past"] = account["rtpvp2_log_past"] == null ? new JObject() : account["rtpvp2_log_past"].DeepClone();
+		if (isLog)
+		{
+			answer["log_past"] = new JObject(PastLog().GroupBy(l => U(l.Value, "rtpvp2_id")).Select(g => new JProperty(g.Key.ToString(), g.Last().Value.DeepClone())));
+		}
 		return answer;
+	}
+
+	// The player's records of past seasons, by season id, in order of season.
+	static IEnumerable<JProperty> PastLog()
+	{
+		return Table("rtpvp2_log_past").Properties().OrderBy(l => uint.Parse(l.Name)).Select(l => new JProperty(l.Name, l.Value.DeepClone()));
+	}
+
+	// The season's league ranking of all players by league points (of a title when one is asked).
+	static JObject LeagueRanking(JObject req)
+	{
+		JToken league = account["u_rtpvp2"];
+		uint title = U(req, "title_id");
+		IEnumerable<JObject> others = Others().Where(p => title == 0 || U(p, "rtpvp2_title_id") == title);
+		return League(Ranking(others, o => U(o, "rtpvp2_ranking_pt"), title == 0 || U(league, "title_id") == title ? Own(U(league, "ranking_pt"), U(league, "win_count"), U(league, "lose_count")) : null));
+	}
+
+	// A past season's league ranking: the player is in it with his record of that season.
+	static JObject LeagueRankingLog(JObject req)
+	{
+		JToken log = Table("rtpvp2_log_past")[U(req, "season_id").ToString()];
+		JObject record = log == null ? null : JObject.Parse((string)log["rtpvp2_info"] ?? "{}");
+		return League(Ranking(Others(), o => U(o, "rtpvp2_ranking_pt"), log == null ? null : Own(U(log, "ranking_pt"), U(record, "win"), U(record, "lose"))));
+	}
+
+	// status (the game's RtPvP2MatchingStatus): searching, cancelled or failed; the search is kept with the season.
+	static JObject LeagueMatching(JObject req)
+	{
+		JObject league = account["u_rtpvp2"] as JObject ?? new JObject();
+		league["matching_status"] = U(req, "status");
+		league["matching_season_id"] = U(req, "season_id");
+		account["u_rtpvp2"] = league;
+		return League();
 	}
 
 	// type 1: won; the league points rise by 30 on a win and fall by 15 on a loss.
 	static JObject LeagueResult(JObject req)
 	{
+		CheckHash(req);
 		missionHash = null;
 		JObject league = account["u_rtpvp2"] as JObject ?? new JObject();
 		bool won = U(req, "type") == 1 && U(req, "giveup") == 0;

@@ -356,5 +356,29 @@ namespace Game.Tests
 			Assert.Contains("currentPoint [label: 50 pt]", Screen());
 			AssertNoErrors();
 		}
+
+		// The record menu's season list shows the server's log of the player's past cycles; the world ranking lists
+		// the server's players and the player by league points, the player's row with his leader.
+		[Fact]
+		public void LeagueSeasonRecordsAndWorldRankingListTheServersRows()
+		{
+			BootToHome();
+			Click("HomeListItemLeague.OnClickLeague");
+			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
+			LeaguePageManager lgpm = EngineHost.FindActive<LeaguePageManager>();
+
+			Click("LeaguePageManager.OnClickMenuRecord");
+			Click("LeaguePageManager.OnClickRecordSeason");
+			EngineHost.Frames(5);
+			Assert.Equal(new[] { "Season 1" }, lgpm.dataPageLeagueRecordSeason.scrollList.GetComponentsInChildren<LeagueSeasonRecordItem>().Select(r => r.nameValueLabel.text));
+
+			Click("LeaguePageManager.OnClickMenuRanking");
+			Click("LeaguePageManager.OnClickSelectRanking_World");
+			EngineHost.Frames(5);
+			LeagueRankingItem[] rows = lgpm.dataPageLeagueRanking.scrollList.GetComponentsInChildren<LeagueRankingItem>().OrderBy(r => r.rankLabel.text).ToArray();
+			Assert.Equal(new[] { "Kaito 1800", "Garan 1600", "Shinobi 1500", "Sayaka 1300" }, rows.Select(r => r.nameLabel.text + " " + r.playerRankPointLabel.text));
+			Assert.Contains("card_1001", rows[2].GetComponentsInChildren<UITexture>().Where(t => t.mainTexture != null).Select(t => t.mainTexture.name));
+			AssertNoErrors();
+		}
 	}
 }
