@@ -68,6 +68,8 @@ public class JewellPurchaseListItem : LanguageUtil {
 
 	public GameObject RookieProductObjectPrefab;
 
+	public GameObject RookieProductTimerPrefab;
+
 	/// <summary>
 	/// Hides both bonus icons and the bonus message together.
 	/// </summary>
@@ -310,18 +312,25 @@ public class JewellPurchaseListItem : LanguageUtil {
 				saleCmpaign.SetActive(false);
 			}
 
+			// When the starter offer ends, the shop starts again from its menu.
+			System.Action closeRookieProduct = ()=>
+			{
+				cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.CloseRookieProduct,(closeDialog)=>
+				{
+					closeDialog();
+					sm.LoadScene(SceneList.SceneShop,TransitMode.Shop_MenuTop,false,false);
+				});
+			};
 			if(_productRookieCount > 0 && _isRookieIdx == jewel.listNo)
 			{
 				// Added on every SetData call for the starter row.
 				RookieProductObject rookieProduct = ResourceManager.CreateObject<RookieProductObject>(RookieProductObjectPrefab,transform);
-				rookieProduct.Initialize(_productRookieCount,()=>
-				{
-					cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.CloseRookieProduct,(closeDialog)=>
-					{
-						closeDialog();
-						sm.LoadScene(SceneList.SceneShop,TransitMode.Shop_MenuTop,false,false);
-					});
-				});
+				rookieProduct.Initialize(_productRookieCount,closeRookieProduct);
+			}
+			else if(_productRookieCount > 0 && productData != null && productData.rookie_flag != 0)
+			{
+				// The other starter rows carry their own countdown.
+				ResourceManager.CreateObject<RookieProductTimer>(RookieProductTimerPrefab,transform).Initialize(_productRookieCount,closeRookieProduct);
 			}
 
 			SetLayer();

@@ -48,8 +48,7 @@ public partial class NetworkManager
 		}
 		if (data.rookie_flag != 0)
 		{
-			var rookie = ed.userInfo.playerData == null ? null : ed.userInfo.playerData.u_product_rookie;
-			return isRookieProductRelease && rookie != null && rookie.ContainsKey(productId.ToString());
+			return ed.IsRookieProductRelease(data);
 		}
 		return data.sale_parent_product_id == 0 || IsOpenSaleProductData(productId);
 	}

@@ -1,4 +1,4 @@
-// A starter pack the player may still buy, and until when (u_product_rookie row).
+// A starter pack the player has bought (u_product_rookie row), and until when it was offered.
 using System;
 using System.Collections.Generic;
 

@@ -310,6 +310,21 @@ public static partial class GameApi
 		return products == null ? null : products.Children<JProperty>().Select(p => (JObject)p.Value).FirstOrDefault(p => (string)p["platform_product_id"] == platformId);
 	}
 
+	// A starter pack is offered for rookie_product_days after the tutorial's end (none before it ended).
+	static DateTime RookieProductEnd()
+	{
+		DateTime end = D(account, "tutorial_end_date", DateTime.MinValue);
+		return end == DateTime.MinValue ? end : end.AddDays(Rule("rookie_product_days", 3));
+	}
+
+	// Within those days, while an open starter pack is not yet bought.
+	static bool RookieProductRelease()
+	{
+		JObject bought = Table("u_product_rookie");
+		return Now < RookieProductEnd() && startUp["m_product"].Children<JProperty>().Select(p => (JObject)p.Value)
+			.Any(p => U(p, "rookie_flag") != 0 && IsOpen(p) && bought[U(p, "product_id").ToString()] == null);
+	}
+
 	static readonly Dictionary<string, string> purchaseTokens = new Dictionary<string, string>();
 
 	// Checks that a pack may be bought (open; the age's monthly limit) and hands out the purchase's token.
@@ -357,8 +372,10 @@ public static partial class GameApi
 		JObject product = Product(productId);
 		Status["stone_purchase"] = U(Status, "stone_purchase") + U(product, "num");
 		account["purchased_this_month"] = U(account, "purchased_this_month") + U(product, "price");
-		JObject rookie = Table("u_product_rookie");
-		rookie.Remove(U(product, "product_id").ToString());
+		if (U(product, "rookie_flag") != 0)
+		{
+			Table("u_product_rookie")[U(product, "product_id").ToString()] = new JObject { ["product_id"] = U(product, "product_id"), ["limit_date"] = Time(RookieProductEnd()) };
+		}
 		JObject answer = With("u_status", "u_product_rookie");
 		if (product["bonus"] is JArray)
 		{

@@ -341,7 +341,7 @@ public static partial class GameApi
 		answer["start_up"] = start;
 		answer["asset_bundle_list"] = AssetBundleList();
 		answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };
-		answer["rookie_product_release"] = account["tutorial_end_date"] != null;
+		answer["rookie_product_release"] = RookieProductRelease();
 		return answer;
 	}
 

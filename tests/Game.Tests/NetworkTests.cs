@@ -167,6 +167,7 @@ namespace Game.Tests
 		[Fact]
 		public void JewelPurchaseIsRefusedUnpaidAndGrantedOnlyWhenTheStorePays()
 		{
+			GameApi.Call("FirstPlay", new JObject());
 			BootToHome();
 			um.ToJewelPurchase();
 			EnterBirthday("19900101");
@@ -175,6 +176,10 @@ namespace Game.Tests
 			Click("PurchasePageManager.OnClickAgeRegistryCompleteOk");
 			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300), "the jewel packs never showed");
 			JewellPurchaseListItem pack = UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().First(i => i.jewel != null && i.jewel.product.productId == "jewel_005").item;
+			// The tutorial just ended: both starter packs are offered, counting down the three days.
+			Assert.Equal(new[] { "jewel_rookie", "jewel_rookie2" }, Packs().Where(p => p.StartsWith("jewel_rookie")));
+			Assert.Equal("2d 23h left", EngineHost.FindActive<RookieProductObject>().timerLabel.text);
+			Assert.Equal("2d 23h left", EngineHost.FindActive<RookieProductTimer>().timerLabel.text);
 			AssertNoErrors();
 
 			pack.OnClickSelectPurchase();
@@ -191,13 +196,26 @@ namespace Game.Tests
 				Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300));
 				pack.OnClickSelectPurchase();
 				EngineHost.Frames(5);
+				Assert.Equal(35u, Jewels(Server()));
+				Click("CommonPageManager.OnClickConfirmDialogWindow");
+				UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().First(i => i.jewel != null && i.jewel.product.productId == "jewel_rookie").item.OnClickSelectPurchase();
+				EngineHost.Frames(5);
+				Click("CommonPageManager.OnClickConfirmDialogWindow");
 			}
 			finally
 			{
 				Prime31.IAP.ProductManager.standInPaymentSucceeds = false;
 			}
-			Assert.Equal(35u, Jewels(Server()));
-			Assert.Equal(35u, ed.getPlayerJewel);
+			Assert.Equal(65u, Jewels(Server()));
+			Assert.Equal(65u, ed.getPlayerJewel);
+			// The bought starter pack is gone; the other is still offered.
+			Assert.True(RunUntil(() => !Packs().Contains("jewel_rookie"), 300), "the bought starter pack is still offered");
+			Assert.Contains("jewel_rookie2", Packs());
+		}
+
+		static string[] Packs()
+		{
+			return UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Where(i => i.jewel != null).Select(i => i.jewel.product.productId).ToArray();
 		}
 
 		static PurchasePageManager Ppm()
