@@ -58,6 +58,13 @@ public class BootManager : MonoBehaviour
 			yield return null;
 		}
 		SceneManager.isInitializeCommon = true;
+		// A story battle left midway goes on from its save (cleared at its result or give-up).
+		if (Net.BattleInterruptedData.CheckVersion())
+		{
+			ed.battleMode = GameConfig.BattleMode.Normal;
+			sm.LoadScene(SceneList.SceneBattle, TransitMode.Battle_Main, false, false, null);
+			yield break;
+		}
 		sm.LoadScene(SceneList.SceneHome, TransitMode.Home_Home, false, false, null);
 	}
 }

@@ -200,6 +200,15 @@ public partial class CharacterUnit
 		bpMng.OpenCharaDetail(charaData, this, attackParams[1].skill, attackParams[2].skill);
 	}
 
+	// Widens the circles of the unit's attacks (a range potion).
+	public void SetRangeRate(float rate)
+	{
+		foreach (AttackParamInfo p in attackParams)
+		{
+			p.rangeRate = rate;
+		}
+	}
+
 	public void AttachHealEffectFakeTrans(SpriteEffectController ef)
 	{
 		if (!ef)

@@ -26,6 +26,8 @@ public partial class CharacterUnit
 		public readonly CharacterUnitCompute compute;
 		public readonly int consume;
 		public readonly string exCounterLabel;
+		// A range potion's widening of the circle.
+		public float rangeRate = 1f;
 
 		public AttackParamInfo(CharacterUnit owner, UseAttackType atkType, Skill skill)
 		{
@@ -49,7 +51,7 @@ public partial class CharacterUnit
 		// Reach of the attack on the map.
 		public float range
 		{
-			get { return circle != null && 0f < circle.width ? circle.width : CharacterUnit.NormalRange; }
+			get { return (circle != null && 0f < circle.width ? circle.width : CharacterUnit.NormalRange) * rangeRate; }
 		}
 	}
 

@@ -161,7 +161,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	public uint[] charaTypes { get { return unitInfo != null ? unitInfo.charaTypes : new uint[0]; } }
 	public uint fieldSkillId { get { return unitInfo != null ? unitInfo.fieldSkillId : 0; } }
 	public int attribute { get { return changedAttribute != 0 && buff.GetBuff(BuffType.ChangeAttribute).isActive ? changedAttribute : _attribute; } }
-	public int attribute2 { get { return 0; } }
+	public int attribute2 { get { return unitInfo != null ? unitInfo.attr2 : 0; } }
 	public bool isAttacker { get { return GameManager.instance && GameManager.instance.IsActionUnit(this); } }
 	public bool isDefender { get { return !computeResult.isEmpty; } }
 	public bool isFront { get { return currentBuddy != null && currentBuddy.front == this; } }

@@ -86,7 +86,8 @@ public partial class GameManager : MonoBehaviour
 	readonly BetterList<CharacterUnit.UnitActionData> unitAction = new BetterList<CharacterUnit.UnitActionData>();
 	readonly List<CharacterUnit> tempUnitUpdate = new List<CharacterUnit>();
 	readonly BossBoostData friendBossBoost = new BossBoostData();
-	Net.BattleInterruptedData interruptedData = new Net.BattleInterruptedData();
+	// The saved battle: one left midway is resumed from it (useInterruption, set at boot).
+	Net.BattleInterruptedData interruptedData = Net.BattleInterruptedData.Load();
 
 	EntangledInt currentHP = new EntangledInt(0);
 	EntangledInt currentMaxHP = new EntangledInt(0);
@@ -192,6 +193,7 @@ public partial class GameManager : MonoBehaviour
 			SetUpdatePause(false);
 		});
 		connecter.ThinkCall(() => process.thinkTime, t => process.thinkTime = t);
+		process.InterruptedSetUp();
 		process.Initialize();
 		yield return StartCoroutine(process.StartUp());
 		process.LoadEnd();

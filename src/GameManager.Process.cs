@@ -120,7 +120,8 @@ public partial class GameManager : MonoBehaviour
 		{
 			bool arena = gm.battleMode == GameConfig.BattleMode.PvP;
 			List<Net.CharaData> team = arena ? ed.getCurrentPvPTeamCharaDatas
-				: gm.battleMode == GameConfig.BattleMode.League ? ed.myLeagueTeam.teamCharacters.ToList() : ed.getCurrentTeamCharaDatas.ToList();
+				: gm.battleMode == GameConfig.BattleMode.League ? ed.myLeagueTeam.teamCharacters.ToList()
+				: isInterruptedSetUp ? gm.interruptedData.startUnits.ToList() : ed.getCurrentTeamCharaDatas.ToList();
 			string[] placeOwners = gm.battleMode == GameConfig.BattleMode.Multi ? MultiTeam(team) : null;
 			var buddies = new List<BuddyUnit>();
 			var buddyOwners = new List<string>();
@@ -164,7 +165,67 @@ public partial class GameManager : MonoBehaviour
 				ed.DamageReset();
 			}
 			yield return gm.StartCoroutine(gm.mapManager.StartUp(ed.GetMissionInfo(gm.battleMissionId)));
+			if (isInterruptedSetUp && 0 < gm.interruptedData.waveCount)
+				yield return gm.StartCoroutine(gm.mapManager.LoadMap(gm.interruptedData.waveCount));
 			yield return gm.StartCoroutine(LoadMapUnits());
+			if (gm.battleMode != GameConfig.BattleMode.Normal)
+				yield break;
+			if (isInterruptedSetUp)
+				ReflectInterrupted();
+			else
+				gm.interruptedData.startUnits = team.ToArray();
+			SaveInterrupted();
+		}
+
+		// A story battle is saved after each action and round (its units, life and chakra, its map, turn and
+		// enemies), so that a restart goes on from there.
+		protected void SaveInterrupted()
+		{
+			Net.BattleInterruptedData data = gm.interruptedData;
+			data.useInterruption = false;
+			data.version = SingleObject<ProjectManager>.instance.versionInfo.Version;
+			data.map.missionId = gm.battleMissionId;
+			data.waveCount = gm.mapIndex;
+			data.turn = _turn;
+			data.maxCombo = maxCombo;
+			data.enemies = _enemies.Select(e =>
+			{
+				CharacterUnit.InterruptedUnit u = new CharacterUnit.InterruptedUnit();
+				u.Record(e, e.mapPosition);
+				return u;
+			}).ToArray();
+			gm.process.InterruptedInternal(data);
+			data.Save();
+		}
+
+		// The saved battle's state back on the units: the team's life, each unit's chakra and place, the
+		// enemies' life (the beaten ones leave the field).
+		void ReflectInterrupted()
+		{
+			Net.BattleInterruptedData data = gm.interruptedData;
+			_turn = data.turn;
+			maxCombo = data.maxCombo;
+			for (int i = 0; i < _deck.Length && i < data.deck.Length; ++i)
+			{
+				data.deck[i].front.Reflect(_deck[i].front);
+				gm.currentHP.Value = data.deck[i].front.life;
+				if (_deck[i].isBack)
+				{
+					data.deck[i].back.Reflect(_deck[i].back);
+					_deck[i].back.mapPosition = GameUtility.BackPosition;
+				}
+			}
+			for (int i = 0; i < _enemies.Count && i < data.enemies.Length; ++i)
+			{
+				CharacterUnit e = _enemies[i];
+				data.enemies[i].Reflect(e);
+				e.hpBar.SetValue(e.hp, e.maxHp);
+				if (!e.isAlive)
+				{
+					e.hpBar.SetActive(false);
+					e.UnMountController();
+				}
+			}
 		}
 
 		// The three places of a multi battle belong to the room's players as the battle's slots say (an empty
@@ -304,7 +365,14 @@ public partial class GameManager : MonoBehaviour
 		public virtual void PrevFixedUpdate(bool battleUpdate) { }
 		public abstract void FixedUpdate(bool battleUpdate);
 		public void IsWaveTurn() { }
-		public void HealHPBarEffect() { }
+		// The life gauge's heal sparkle, over the bar.
+		public void HealHPBarEffect()
+		{
+			SpriteEffectController ef = gm.CreateEffect("HealHPBar");
+			ef.cachedTransform.position = gm.container.lifeGauge.GetGlobalBarCenterPoint();
+			ef.SetPlayEndDestroy(true);
+			ef.PlayEffect();
+		}
 		public void FadeInWhiteBoard() { }
 		public void FadeOutWhiteBoard() { }
 		public void NextBossSetting(CharacterUnit unit) { }
@@ -461,6 +529,8 @@ public partial class GameManager : MonoBehaviour
 				currentBuddy.front.TurnUpdate();
 				gm.RemoveSpeedIcon(currentBuddy.front);
 			}
+			if (gm.battleMode == GameConfig.BattleMode.Normal)
+				SaveInterrupted();
 			return true;
 		}
 
@@ -508,6 +578,8 @@ public partial class GameManager : MonoBehaviour
 			BossBoostRefresh(false);
 			gm.itemMng.TurnUpdate();
 			gm.UpdateAutoIcon();
+			if (gm.battleMode == GameConfig.BattleMode.Normal)
+				SaveInterrupted();
 			return true;
 		}
 
@@ -679,8 +751,19 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 
-		protected void GetPotion_Range(GameUtility.ItemLevelType level) { }
-		protected void GetPotion_RangeEffect(GameUtility.ItemLevelType level, Vector2 position) { }
+		// Range potions widen the attack circles of every unit of the team by 20 / 40 / 60 % by rank.
+		protected void GetPotion_Range(GameUtility.ItemLevelType level)
+		{
+			foreach (CharacterUnit u in gm.GetAllMyUnitPlate())
+			{
+				u.SetRangeRate(1f + 0.2f * ((int)level + 1));
+			}
+		}
+
+		protected void GetPotion_RangeEffect(GameUtility.ItemLevelType level, Vector2 position)
+		{
+			PlayMyUnitsEffect("RangeUp");
+		}
 
 		protected void GetPotion_Dispel(GameUtility.ItemLevelType level)
 		{
@@ -690,7 +773,22 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 
-		protected void GetPotion_DispelEffect(GameUtility.ItemLevelType level, Vector2 position) { }
+		protected void GetPotion_DispelEffect(GameUtility.ItemLevelType level, Vector2 position)
+		{
+			PlayMyUnitsEffect("Dispel");
+		}
+
+		// An effect over each unit on the field that plays once.
+		void PlayMyUnitsEffect(string effectName)
+		{
+			foreach (CharacterUnit u in gm.GetMyUnits())
+			{
+				SpriteEffectController ef = gm.CreateEffect(effectName);
+				u.AttachHealEffectFakeTrans(ef);
+				ef.SetPlayEndDestroy(true);
+				ef.PlayEffect();
+			}
+		}
 
 		public virtual void InterruptedInternal(Net.BattleInterruptedData data)
 		{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The app's version ("1.2.3"), from the bundled "version" text asset, else Application.version.
+/// The app's version ("1.2.3"), from the bundled "version" text asset, else (none, or blank) Application.version.
 /// </summary>
 public class VersionInfo
 {
@@ -11,7 +11,7 @@ public class VersionInfo
 	{
 		TextAsset asset = Resources.Load<TextAsset>("version");
 		VersionInfo info = new VersionInfo();
-		info.Version = asset != null ? asset.text.Trim() : Application.version;
+		info.Version = asset != null && asset.text.Trim().Length != 0 ? asset.text.Trim() : Application.version;
 		return info;
 	}
 }

@@ -229,6 +229,7 @@ namespace Net
 			if(null != data && !String.IsNullOrEmpty(data.version) && data.version == ProjectManager.instance.versionInfo.Version)
 			{
 				data.useInterruption = true;
+				data.Save();
 				return true;
 			}
 			return false;

@@ -44,6 +44,9 @@ public static partial class GameApi
 		random = new Random((int?)rules["seed"] ?? 12345);
 		missionHash = null;
 		missionDrops = null;
+		startDrops = null;
+		missionId = 0;
+		LoadState();
 		if (routes.Count == 0)
 		{
 			AddMissionRoutes();
@@ -59,6 +62,49 @@ public static partial class GameApi
 		return File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
 	}
 
+	// The state as it stands (the player's account, shop, other players and the mission under way) is kept in a
+	// file of the data folder ($GAME_DATA_DIR, as the game's), so that it outlives the run as a real server's does;
+	// a folder without one starts from data/.
+	static string StateFile
+	{
+		get
+		{
+			string root = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+			if (string.IsNullOrEmpty(root))
+			{
+				root = Path.Combine(Path.GetTempPath(), "game-standin");
+			}
+			return Path.Combine(root, "server", "state.json");
+		}
+	}
+
+	static void LoadState()
+	{
+		if (!File.Exists(StateFile))
+		{
+			return;
+		}
+		JObject state = JObject.Parse(File.ReadAllText(StateFile));
+		account = (JObject)state["account"];
+		shop = (JObject)state["shop"];
+		players = (JObject)state["players"];
+		missionHash = (string)state["mission_hash"];
+		missionDrops = state["mission_drops"] as JObject;
+		startDrops = state["start_drops"] as JArray;
+		missionId = U(state, "mission_id");
+	}
+
+	static void SaveState()
+	{
+		var state = new JObject
+		{
+			["account"] = account, ["shop"] = shop, ["players"] = players, ["mission_hash"] = missionHash,
+			["mission_drops"] = missionDrops, ["start_drops"] = startDrops, ["mission_id"] = missionId,
+		};
+		Directory.CreateDirectory(Path.GetDirectoryName(StateFile));
+		File.WriteAllText(StateFile, state.ToString(Newtonsoft.Json.Formatting.None));
+	}
+
 	public static JObject Call(string api, JObject request)
 	{
 		Func<JObject, JObject> route;
@@ -71,6 +117,7 @@ public static partial class GameApi
 			RecoverStamina();
 			RecoverPvPEnergy();
 			JObject answer = route(request) ?? new JObject();
+			SaveState();
 			answer["status_code"] = OK;
 			return answer;
 		}

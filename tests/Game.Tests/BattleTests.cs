@@ -148,6 +148,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AStoryBattleQuitMidwayGoesOnFromItsSaveAfterARestartAndItsResultIsAccepted()
+		{
+			PickFirstStoryMission();
+			StartSolo();
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(() => GameManager.instance.getTurn == 2, 1500), "the battle never reached its third round");
+			int map = GameManager.instance.mapIndex;
+			string life = Screen().Split('\n').First(l => l.Contains("lifeLabel"));
+			int enemies = GameManager.instance.GetEmUnits().Count();
+
+			// The app is closed midway and started again with the same data folder: the battle goes on from its save.
+			PlayerHost.Shutdown();
+			PlayerHost.Boot();
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.IsSetGamePause(), 900), "the saved battle was not resumed");
+			Assert.Equal(2, GameManager.instance.getTurn);
+			Assert.Equal(map, GameManager.instance.mapIndex);
+			Assert.Contains(life, Screen());
+			Assert.Equal(enemies, GameManager.instance.GetEmUnits().Count());
+
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the resumed battle never reached the result");
+			Assert.Equal(1u, U(Account()["u_mission"]["100101"]["clear_count"]));
+			// The result clears the save: the next start opens the home screen.
+			PlayerHost.Shutdown();
+			PlayerHost.Boot();
+			BootToHome();
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void MultiHostRoomWaitsAloneThenAGuestJoinsAndTheHostsBattleClearsWithItsResultOnTheServer()
 		{
 			PickFirstStoryMission();
@@ -245,6 +275,23 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Top, 600));
 			Assert.Contains("totalFloorPointLabel [label: " + (points + 20) + "]", Screen());
 			Assert.Contains("arenaPointValueLabel [label: " + (points + 20) + "]", Screen());
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void ARangePotionWidensTheTeamsAttackCirclesAndShowsItsEffect()
+		{
+			PickFirstStoryMission();
+			StartSolo();
+			Assert.True(RunUntil(() => GameManager.instance.IsSetGamePause(), 300));
+			CharacterUnit unit = GameManager.instance.GetMyUnits().First();
+			float range = unit.GetParamInfo(CharacterBase.UseAttackType.Skill).range;
+			// A rare range potion taken: its use commits the change, its result plays the effect (the item manager's calls).
+			object process = typeof(GameManager).GetField("process", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameManager.instance);
+			process.GetType().GetMethod("UsePotion").Invoke(process, new object[] { BattleItemManager.PotionType.ChangeRange, GameBattle.GameUtility.ItemLevelType.Rare });
+			process.GetType().GetMethod("GetPotion").Invoke(process, new object[] { BattleItemManager.PotionType.ChangeRange, GameBattle.GameUtility.ItemLevelType.Rare, unit.mapPosition });
+			Assert.Equal(range * 1.4f, unit.GetParamInfo(CharacterBase.UseAttackType.Skill).range, 3);
+			Assert.Contains("RangeUp", Screen());
 			AssertNoErrors();
 		}
 
