@@ -94,6 +94,8 @@ public static partial class GameApi
 		missionId = U(state, "mission_id");
 	}
 
+	static readonly object stateFile = new object();
+
 	static void SaveState()
 	{
 		var state = new JObject
@@ -101,8 +103,12 @@ public static partial class GameApi
 			["account"] = account, ["shop"] = shop, ["players"] = players, ["mission_hash"] = missionHash,
 			["mission_drops"] = missionDrops, ["start_drops"] = startDrops, ["mission_id"] = missionId,
 		};
-		Directory.CreateDirectory(Path.GetDirectoryName(StateFile));
-		File.WriteAllText(StateFile, state.ToString(Newtonsoft.Json.Formatting.None));
+		// A test's own call may come while a request of the game is answered.
+		lock (stateFile)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(StateFile));
+			File.WriteAllText(StateFile, state.ToString(Newtonsoft.Json.Formatting.None));
+		}
 	}
 
 	public static JObject Call(string api, JObject request)
