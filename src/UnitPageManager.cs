@@ -15,13 +15,22 @@ public class UnitPageManager : ScenePageManagerBase
 		[HideInInspector]
 		public bool forceInitIcons;
 		public GameObject unitIconPrefab;
+		// The remove icon and the material stacks; the units are the rows of unitList.
 		[HideInInspector]
 		public List<UnitIconBase> icons = new List<UnitIconBase>();
+		public InfiniteScrollCommonUnitList unitList;
+		// The rows' order (ascending or descending by the sort type) and the attribute filter.
+		public SortOrderManager sortOrderManager;
+		public GameObject attributeFilterPrefab;
+		[HideInInspector]
+		public List<SortFilterIcon> attributeFilters = new List<SortFilterIcon>();
+		public InfiniteScrollItemBase.SFState sortFilter = new InfiniteScrollItemBase.SFState();
 	}
 
-	// The unit list: an icon for each of the player's units (and material stacks where materials
-	// can be picked), with a "remove" icon first when one team place is being chosen. A tap goes
-	// to UIManager.OnClickSelectChara with the place being chosen.
+	// The unit list: a row for each of the player's units that the filter lets through, in the
+	// sort's order (and material stacks where materials can be picked), with a "remove" icon first
+	// when one team place is being chosen. A tap on an icon goes to UIManager.OnClickSelectChara
+	// with the place being chosen.
 	public class PageUnitTop : PageBase
 	{
 		private static readonly TransitMode[] SelectOneModes =
@@ -39,6 +48,18 @@ public class UnitPageManager : ScenePageManagerBase
 		public override void Start()
 		{
 			base.Start();
+			DataPageTop data = ((UnitPageManager)mpb).dataPageTop;
+			if (data.attributeFilters.Count == 0)
+			{
+				data.sortOrderManager.Initialize();
+				for (int i = 0; i < GameConfig.UNIT_ATTRIBUTE_MAX; i++)
+				{
+					SortFilterIcon filter = ResourceManager.CreateObject<SortFilterIconAttribute>(data.attributeFilterPrefab, data.sortOrderManager.transform);
+					filter.name = "attributeFilter" + (i + 1);
+					filter.SetEvent(i, mpb.gameObject, "OnClickFilterAttribute");
+					data.attributeFilters.Add(filter);
+				}
+			}
 			UpdateIcons();
 		}
 
@@ -71,9 +92,22 @@ public class UnitPageManager : ScenePageManagerBase
 				remove.SetEject();
 				remove.isDelete = true;
 			}
-			foreach (Net.CharaData chara in ed.userCharas.Values.OrderBy(c => c.chara_no))
+			InfiniteScrollItemBase.SFState.Data sf = data.sortFilter.data;
+			data.sortOrderManager.SetSelect(sf.sortOrder == (int)InfiniteScrollItemBase.SortOrder.down);
+			for (int i = 0; i < data.attributeFilters.Count; i++)
 			{
-				ShowIcon(NextIcon(data, ref n, locationId), chara, 1u);
+				if (sf.filterAttrs[i]) data.attributeFilters[i].Select(); else data.attributeFilters[i].UnSelect();
+			}
+			IEnumerable<Net.CharaData> charas = ed.userCharas.Values.Where(c => ed.units.ContainsKey(c.chara_id) && sf.filterAttrs[ed.units[c.chara_id].attr - 1]);
+			charas = sf.sortOrder == (int)InfiniteScrollItemBase.SortOrder.down
+				? charas.OrderByDescending(c => SortValue(c, sf.sortType)).ThenByDescending(c => c.chara_no)
+				: charas.OrderBy(c => SortValue(c, sf.sortType)).ThenBy(c => c.chara_no);
+			data.unitList.Initialize(ed.units.Values.ToList(), charas.ToList());
+			foreach (UnitIconBase icon in data.unitList.GetComponentsInChildren<UnitIconBase>())
+			{
+				icon.isDelete = false;
+				icon.locationId = locationId;
+				icon.selectMark.SetActive(ed.IsExistSelectChara(icon));
 			}
 			if (mode == TransitMode.Unit_Material || mode == TransitMode.Unit_MixAddMulti || mode == TransitMode.Unit_SellAddMulti)
 			{
@@ -85,6 +119,20 @@ public class UnitPageManager : ScenePageManagerBase
 			for (int i = n; i < data.icons.Count; i++)
 			{
 				data.icons[i].gameObject.SetActive(false);
+			}
+		}
+
+		// What the rows are sorted by (a sort type of the unit's own values; any other sorts by the
+		// order the units were got in).
+		private long SortValue(Net.CharaData chara, int sortType)
+		{
+			Unit unit = ed.units[chara.chara_id];
+			switch ((InfiniteScrollItemBase.SortType)sortType)
+			{
+			case InfiniteScrollItemBase.SortType.Attribute: return unit.attr;
+			case InfiniteScrollItemBase.SortType.Level: return chara.chara_level;
+			case InfiniteScrollItemBase.SortType.Rare: return unit.rare;
+			default: return (long)chara.chara_no;
 			}
 		}
 
@@ -225,6 +273,23 @@ public class UnitPageManager : ScenePageManagerBase
 	{
 		dataPageTop.forceInitIcons = true;
 		base.OnEnable();
+	}
+
+	// The order buttons: ascending or descending rows.
+	public void OnClickSortOrder(GameObject button)
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		dataPageTop.sortFilter.data.sortOrder = button.GetComponent<SortOrderButton>().IsReverse() ? (int)InfiniteScrollItemBase.SortOrder.down : (int)InfiniteScrollItemBase.SortOrder.up;
+		dataPageTop.forceInitIcons = true;
+	}
+
+	// An attribute filter icon: its attribute's units show or hide.
+	public void OnClickFilterAttribute(GameObject button)
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		int attr = dataPageTop.attributeFilters.FindIndex(f => f.gameObject == button);
+		dataPageTop.sortFilter.data.filterAttrs[attr] = !dataPageTop.sortFilter.data.filterAttrs[attr];
+		dataPageTop.forceInitIcons = true;
 	}
 
 	// Sent by UIManager when the selection of a selection mode changed: the icons are redone.

@@ -25,7 +25,7 @@ public static class Scenes
 		Add("SceneNekobaa", NekobaaScene, "NekobaaPageManager");
 		Add("SceneShop", ShopScene, "ShopPageManager");
 		Add("SceneLeague", LeagueScene, "LeaguePageManager");
-		Add("SceneUnit", "UnitPageManager");
+		Add("SceneUnit", UnitScene, "UnitPageManager");
 		Add("SceneLocation", "LocationPageManager");
 		Add("SceneTower", TowerScene, "TowerPageManager");
 		Add("SceneFriend", FriendScene, "FriendPageManager");
@@ -274,6 +274,15 @@ public static class Scenes
 			detail.rares.Add(Child(detail.transform, "rare" + i).AddComponent<UISprite>());
 		}
 		EventDelegate.Add(detail.tokkouTweenAlpha.onFinished, detail.TweenAlphaOnFinished);
+	}
+
+	// The unit list (its rows carry the row component) and its sort and filter buttons sit on the list page.
+	private static void UnitScene(GameObject root)
+	{
+		UnitPageManager upm = root.GetComponent<UnitPageManager>();
+		Under(upm.rootPageUnitTop, upm.dataPageTop.unitList);
+		Under(upm.rootPageUnitTop, upm.dataPageTop.sortOrderManager);
+		upm.dataPageTop.unitList.listItemPrefab.AddComponent<InfiniteScrollCommonUnitListItem>();
 	}
 
 	// The friend lists sit on the friend top page, the friend menu on the menu page.

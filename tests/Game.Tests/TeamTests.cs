@@ -27,7 +27,7 @@ namespace Game.Tests
 
 		UnitIconBase UnitIcon(ulong charaNo, uint charaId = 0)
 		{
-			return EngineHost.FindActive<UnitPageManager>().dataPageTop.icons.First(i => i.gameObject.activeSelf && i.charaNo == charaNo && (charaId == 0 || i.id == charaId));
+			return EngineHost.FindActive<UnitPageManager>().rootPageUnitTop.GetComponentsInChildren<UnitIconBase>().First(i => i.charaNo == charaNo && (charaId == 0 || i.id == charaId));
 		}
 
 		// The player's data as the server has kept it.
@@ -91,6 +91,31 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// The unit list's rows top down, as the units' numbers.
+		ulong[] UnitRows()
+		{
+			return EngineHost.FindActive<UnitPageManager>().dataPageTop.unitList.GetComponentsInChildren<InfiniteScrollCommonUnitListItem>()
+				.OrderBy(r => r.listNo).Select(r => r.GetComponentInChildren<UnitIconBase>().charaNo).ToArray();
+		}
+
+		[Fact]
+		public void SortingTheUnitListReordersItsRowsAndAFilterHidesAnAttribute()
+		{
+			BootToHome();
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.UnitList);
+			Open<UnitPageManager>(TransitMode.Unit_Top);
+			Assert.Equal(new ulong[] { 3, 2, 7, 1, 4, 6, 8, 5 }, UnitRows());
+
+			Click("UnitPageManager.OnClickSortOrder", "m_OrderDescending");
+			EngineHost.Frame();
+			Assert.Equal(new ulong[] { 5, 8, 6, 4, 1, 7, 2, 3 }, UnitRows());
+
+			Click("UnitPageManager.OnClickFilterAttribute", "attributeFilter3");
+			EngineHost.Frame();
+			Assert.Equal(new ulong[] { 5, 8, 6, 4, 7, 2, 3 }, UnitRows());
+			AssertNoErrors();
+		}
+
 		[Fact]
 		public void GrowthFeedsTheMaterialsToTheBaseUnitForCoin()
 		{
@@ -124,7 +149,7 @@ namespace Game.Tests
 
 			Assert.Equal(coin + 300, ed.getPlayerCoin);
 			Assert.Null(ed.GetPlayerCharaData(7));
-			Assert.DoesNotContain(EngineHost.FindActive<UnitPageManager>().dataPageTop.icons, i => i.gameObject.activeSelf && i.charaNo == 7);
+			Assert.DoesNotContain(EngineHost.FindActive<UnitPageManager>().rootPageUnitTop.GetComponentsInChildren<UnitIconBase>(), i => i.charaNo == 7);
 			AssertNoErrors();
 		}
 
