@@ -322,6 +322,16 @@ public partial class CommonPageManager : ManagerPageBase
 		public UILabel playerNameLabel;
 		public UILabel playerRankLabel;
 		public HeaderStaminaInfo staminaInfo;
+		public SceneLabelContents sceneLabelContents;
+		public CommonTips commonTips;
+
+		// A scene's new transit mode: what its help button does, its title and its tips.
+		public void SetTransitMode(ExternalData ed, TransitMode mode)
+		{
+			ed._transitParamHelp = ed.GetTransitModeParamData(mode);
+			sceneLabelContents.SetSceneLabel(mode);
+			commonTips.SetTipsValue(mode);
+		}
 
 		// The player's name, rank and stamina as the status has them now.
 		public void Refresh(ExternalData ed)

@@ -83,7 +83,9 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public List<DescriptionDisplayData> descriptionDisplayDataList = new List<DescriptionDisplayData>();
 	public List<BeginnerSignData> beginnerSignDataList = new List<BeginnerSignData>();
 	public CommonParameters beginnerSignCommonParameters = new CommonParameters();
-	HomeHelpData2 helpData;
+	HomeHelpDataWrapper helpData = new HomeHelpDataWrapper();
+	// What the header's help button does on each transit mode (master/transitmodeparam.json).
+	List<TransitModeParamData> transitModeParamDataList = new List<TransitModeParamData>();
 
 	class BeginnerSignFile
 	{
@@ -298,10 +300,8 @@ public partial class ExternalData : SingleObject<ExternalData>
 				beginnerSignCommonParameters = sign.commonParameters;
 				break;
 			case "scenelabelcontents": SceneLabelContentsData.Set(Read<List<SceneLabelContentsAsset>>(asset)); break;
-			case "homehelp":
-				helpData = ScriptableObject.CreateInstance<HomeHelpData2>();
-				helpData.m_wrapperData = Read<HelpDirectoryWrapper2>(asset);
-				break;
+			case "homehelp": helpData.SetHelpData2(Read<HelpDirectoryWrapper2>(asset)); break;
+			case "transitmodeparam": transitModeParamDataList = Read<List<TransitModeParamData>>(asset); break;
 			case "pvplist": SetPvPListData(asset); break;
 			case "league": SetLeagueMaster(Read<LeagueMaster>(asset)); break;
 			case "schedule": schedule = Read<Schedule>(asset); break;
@@ -512,14 +512,34 @@ public partial class ExternalData : SingleObject<ExternalData>
 		return isDetail ? GetLanguageData(key + "_detail", boost.boostTurn, boost.boostParam1) : GetLanguageData(key, boost.boostTurn, boost.boostParam1);
 	}
 
+	public HomeHelpData2 getHelpData
+	{
+		get { return helpData.GetHelpData2; }
+	}
+
+	// The help page chosen in the help lists: sub page selectHelpSubIndex of main page
+	// selectDescriptionIndex, or the main page's own text when it has no such sub page.
 	public HelpSubDirectory GetHelpSubData()
 	{
-		if (helpData == null || helpData.m_wrapperData.m_mainDirectory.Count == 0)
+		HelpMainDirectory main = getHelpData == null ? null : getHelpData.GetData(selectDescriptionIndex);
+		if (main == null)
 		{
 			return new HelpSubDirectory();
 		}
-		HelpMainDirectory main = helpData.m_wrapperData.m_mainDirectory[Mathf.Clamp(selectDescriptionIndex, 0, helpData.m_wrapperData.m_mainDirectory.Count - 1)];
-		return main.m_subDirectory.Count > 0 ? main.m_subDirectory[0] : new HelpSubDirectory();
+		HelpSubDirectory sub = main.GetDirectoryData(selectHelpSubIndex);
+		if (sub == null)
+		{
+			sub = new HelpSubDirectory();
+			sub.TitleLangId = main.TitleLangId;
+			sub.LangId = main.LangId;
+		}
+		return sub;
+	}
+
+	// The header settings of a transit mode (no help button where the data names none).
+	public TransitModeParamData GetTransitModeParamData(TransitMode mode)
+	{
+		return transitModeParamDataList.Find(data => data.transitMode == mode) ?? new TransitModeParamData { transitMode = mode };
 	}
 
 	#endregion

@@ -25,6 +25,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public Unit skillViewerUnitData;
 	public ulong helperCharaNo;
 	public int selectDescriptionIndex;
+	public int selectHelpSubIndex;
 	public PresentIconType presentIconType = PresentIconType.Normal;
 	MissionPlayMode missionPlayMode = MissionPlayMode.None;
 

@@ -99,6 +99,11 @@ public class ManagerPageBase : MonoBehaviour
 				list[i].ChangeTransitMode(transitMode);
 			}
 		}
+		// The scene on screen changes its page: the common header follows it.
+		if (sm.GetNowSceneCache() == this && SingleObject<CommonManager>.isInstance && cm.pageManager != null)
+		{
+			cm.pageManager.dataPageCommon.header.SetTransitMode(ed, transitMode);
+		}
 	}
 
 	// The transit mode the scene was loaded with, when it names this scene; else the default.

@@ -34,7 +34,8 @@ public class TutorialManager : SingleObject<TutorialManager>
 
 	private ExternalData ed { get { return SingleObject<ExternalData>.instance; } }
 
-	// The tutorial page manager: the one in the scene, else one made under this object.
+	// The tutorial page manager: the one in the scene, else one made under this object from its prefab
+	// (the tutorial and description windows).
 	public TutorialPageManager tpm
 	{
 		get
@@ -44,9 +45,7 @@ public class TutorialManager : SingleObject<TutorialManager>
 				_tpm = (TutorialPageManager)FindObjectOfType(typeof(TutorialPageManager));
 				if (_tpm == null)
 				{
-					GameObject go = new GameObject(typeof(TutorialPageManager).Name);
-					go.transform.parent = transform;
-					_tpm = go.AddComponent<TutorialPageManager>();
+					_tpm = Instantiate(Resources.Load<TutorialPageManager>("Prefabs/Tutorial/TutorialPageManager"), transform);
 				}
 			}
 			return _tpm;

@@ -30,7 +30,7 @@ public static class Scenes
 		Add("SceneTower", TowerScene, "TowerPageManager");
 		Add("SceneFriend", FriendScene, "FriendPageManager");
 		Add("SceneFriendMenu", FriendScene, "FriendPageManager");
-		Add("SceneOtherMenu", root => Under(root.GetComponent<OtherMenuPageManager>().rootPageOtherMenuTop, root.GetComponent<OtherMenuPageManager>().menuList), "OtherMenuPageManager");
+		Add("SceneOtherMenu", OtherMenuScene, "OtherMenuPageManager");
 		Add("SceneTitle", "TitlePageManager");
 		Add("SceneDownLoader", "DownLoaderPageManager");
 		Add("SceneMission", "MissionPageManager");
@@ -46,11 +46,18 @@ public static class Scenes
 		EngineHost.RegisterPrefab("Prefabs/Purchase/PurchasePageManager", PurchasePages);
 		EngineHost.RegisterPrefab("Prefabs/Common/CommonPageManager", CommonPages);
 		EngineHost.RegisterPrefab("HitCountBonusData/HitCountBonus", HitCountBonusTable);
+		EngineHost.RegisterPrefab("Prefabs/Tutorial/TutorialPageManager", DescriptionWindows);
+		foreach (Type tag in new[] { typeof(DescriptionHiddenCheckBox), typeof(DescriptionUnitIconGrid) })
+		{
+			EngineHost.RegisterPrefab(CommonDescriptionTagScript.GetAssetPath() + tag.Name, prefab => DescriptionTag(prefab, tag));
+		}
 	}
 
 	// The common pages (prefab): the league matching page's own team intro with its six unit anchors, and the VS
 	// intro, on the page; the footer's six buttons, named by their UIManager.FooterType ("0".."5"), each sending
-	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to.
+	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to; the header's scene title and tips
+	// ticker (shown with the header); the help description page with its scroll panel and title, and its text and
+	// image prefabs.
 	private static void CommonPages(GameObject prefab)
 	{
 		CommonPageManager cpm = prefab.GetComponent<CommonPageManager>();
@@ -71,6 +78,15 @@ public static class Scenes
 			item.SetFlashOff();
 			return Child(button.transform, ((UIManager.FooterType)i).ToString()).AddComponent<UISprite>();
 		}).ToArray();
+		Under(cpm.rootPageIn, cpm.dataPageCommon.header.sceneLabelContents);
+		Under(cpm.rootPageIn, cpm.dataPageCommon.header.commonTips);
+		CommonPageManager.DataDescription help = cpm.dataDescription;
+		OnPage(cpm.rootPageOtherMenuHelpDescription, help);
+		help.rootParent.AddComponent<UIPanel>();
+		help.descriptionLabelPrehab.AddComponent<UILabel>();
+		help.descriptionLabelPrehab.AddComponent<LabelTextWrap>();
+		help.helpTexturePrehab.AddComponent<UITexture>();
+		help.helpTexturePrehab.AddComponent<HelpTexture>();
 	}
 
 	// The battle's HUD camera, under the camera root.
@@ -88,6 +104,35 @@ public static class Scenes
 		table.hitCountBonusData.Add(new HitCountBonusData { hit_count = 5, nor_gem = 1 });
 		table.hitCountBonusData.Add(new HitCountBonusData { hit_count = 10, nor_gem = 1, rare_gem = 1 });
 		table.hitCountBonusData.Add(new HitCountBonusData { hit_count = 20, rare_gem = 1, sp_gem = 1 });
+	}
+
+	// The description windows (the description page's two, the beginner and achievement pages'), each on its page
+	// with its scroll panel; the label that their texts are made of.
+	private static void DescriptionWindows(GameObject prefab)
+	{
+		TutorialPageManager tpm = prefab.GetComponent<TutorialPageManager>();
+		TutorialPageManager.DataPageDescription page = tpm.dataPageDescription;
+		foreach ((TutorialPageManager.DataDescriptionBase window, Transform root) in new[] { (page.dataDescription1, page.window1.transform), (page.dataDescription2, page.window2.transform),
+			(tpm.dataPageBeginnerAchievement, tpm.rootPageBeginnerAchievement), (tpm.dataPageBeginnerDescription, tpm.rootPageBeginnerDescription) })
+		{
+			window.rootParent.AddComponent<UIPanel>();
+			window.rootParent.AddComponent<UIScrollView>();
+			OnPage(root, window);
+		}
+		OnPage(tpm.rootPageDescriptionDisplay, page);
+		tpm.dataDescriptionCommon.descriptionLabelPrefab.AddComponent<UILabel>();
+		tpm.dataDescriptionCommon.descriptionLabelPrefab.AddComponent<DescriptionLabel>();
+	}
+
+	// A description tag's prefab (Prefabs/Description/<name>): its script; the unit icons' grid, four to a line.
+	private static void DescriptionTag(GameObject prefab, Type tag)
+	{
+		CommonDescriptionTagScript script = (CommonDescriptionTagScript)prefab.AddComponent(tag);
+		if (script is DescriptionUnitIconGrid grid)
+		{
+			grid.unitIconParent.gameObject.AddComponent<UIGrid>().maxPerLine = 4;
+			prefab.AddComponent<BoxCollider>();
+		}
 	}
 
 	// The purchase pages (prefab): the jewel pack's bonus text colours, for one present and for several.
@@ -193,6 +238,15 @@ public static class Scenes
 	{
 		ArenaPageManager.DataPageArenaConfirm confirm = root.GetComponent<ArenaPageManager>().dataPageArenaConfirm;
 		confirm.arenaEnemyDeck = Enumerable.Range(0, 3).Select(i => Child(root.transform, "arenaEnemyDeck" + i).AddComponent<ArenaEnemyDeck>()).ToArray();
+	}
+
+	// The menu and the help lists, each on its page.
+	private static void OtherMenuScene(GameObject root)
+	{
+		OtherMenuPageManager ompm = root.GetComponent<OtherMenuPageManager>();
+		Under(ompm.rootPageOtherMenuTop, ompm.menuList);
+		Under(ompm.rootPageOtherMenuHelpMain, ompm.helpMainList);
+		Under(ompm.rootPageOtherMenuHelpSub, ompm.helpSubList);
 	}
 
 	// The category menu on the menu page, the achievement list on the list page.

@@ -101,7 +101,38 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneUnit" && !sm.isTransiting, 300));
 
 			Open<OtherMenuPageManager>(SceneList.SceneOtherMenu, TransitMode.OtherMenu_Top);
-			Assert.Equal(ed.GetLanguageData("other_menu_" + (int)UIManager.OtherMenuType.Setting), Rows(EngineHost.FindActive<OtherMenuPageManager>().menuList)[0]);
+			OtherMenuPageManager ompm = EngineHost.FindActive<OtherMenuPageManager>();
+			Assert.Equal(ed.GetLanguageData("other_menu_" + (int)UIManager.OtherMenuType.Setting), Rows(ompm.menuList)[0]);
+
+			// Help: the main pages, the first one's sub pages, and the first sub page's text in the help window.
+			Click("UIManager.OnClickSelectOtherMenu", ((int)UIManager.OtherMenuType.Help_Main).ToString());
+			Assert.Equal(ed.getHelpData.GetList().Select(main => ed.GetLanguageData(main.TitleLangId)), Rows(ompm.helpMainList));
+			ompm.helpMainList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
+			EngineHost.Frame();
+			HelpSubDirectory sub = ed.getHelpData.GetData(0).GetDirectoryData(0);
+			Assert.Equal(new[] { ed.GetLanguageData(sub.TitleLangId) }, Rows(ompm.helpSubList));
+			ompm.helpSubList.table.GetComponentInChildren<InfiniteScrollListItem>().OnClickSelectMenu();
+			EngineHost.Frames(30);
+			CommonPageManager.DataDescription help = SingleObject<CommonManager>.instance.pageManager.dataDescription;
+			Assert.Equal(ed.GetLanguageData(sub.TitleLangId), help.title.text);
+			Assert.Contains(ed.GetLanguageData(sub.LangId).Split("[(2D)")[0], help.rootParent.GetComponentInChildren<UILabel>().text);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void TheHeaderShowsTheScreensTitleAndItsHelpButtonOpensItsDescription()
+		{
+			BootToHome();
+			Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
+			SceneLabelContents header = EngineHost.FindActive<SceneLabelContents>();
+			Assert.Equal(ed.GetLanguageData("scene_label_gasha_top"), header.label.text);
+			Assert.True(header.helpButton.activeSelf);
+
+			Click("SceneLabelContents.OnClickHelpButton");
+			EngineHost.Frames(30);
+			TutorialPageManager.DataDescriptionBase window = SingleObject<TutorialManager>.instance.tpm.dataPageDescription.dataDescription1;
+			Assert.Equal(ed.GetLanguageData("description_title_1"), window.headerLabel.text);
+			Assert.Equal(new[] { "present_icon_gashaticket_1", "present_icon_gem_limited_1" }, window.rootParent.GetComponentsInChildren<PresentIconBase>().Select(icon => icon.ItemSprite.spriteName));
 			AssertNoErrors();
 		}
 
