@@ -56,7 +56,7 @@ public static class Scenes
 	// The common pages (prefab): the league matching page's own team intro with its six unit anchors, and the VS
 	// intro, on the page; the footer's six buttons, named by their UIManager.FooterType ("0".."5"), each sending
 	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to; the header's scene title and tips
-	// ticker (shown with the header); the help description page with its scroll panel and title, and its text and
+	// ticker (shown with the header); the help description page (it shows through its tween) with its scroll panel and title, and its text and
 	// image prefabs.
 	private static void CommonPages(GameObject prefab)
 	{
@@ -81,6 +81,7 @@ public static class Scenes
 		Under(cpm.rootPageIn, cpm.dataPageCommon.header.sceneLabelContents);
 		Under(cpm.rootPageIn, cpm.dataPageCommon.header.commonTips);
 		CommonPageManager.DataDescription help = cpm.dataDescription;
+		cpm.rootPageOtherMenuHelpDescription.gameObject.AddComponent<Tween>();
 		OnPage(cpm.rootPageOtherMenuHelpDescription, help);
 		help.rootParent.AddComponent<UIPanel>();
 		help.descriptionLabelPrehab.AddComponent<UILabel>();
@@ -107,7 +108,7 @@ public static class Scenes
 	}
 
 	// The description windows (the description page's two, the beginner and achievement pages'), each on its page
-	// with its scroll panel; the label that their texts are made of.
+	// with its scroll panel; the achievement stamp's picture; the label that their texts are made of.
 	private static void DescriptionWindows(GameObject prefab)
 	{
 		TutorialPageManager tpm = prefab.GetComponent<TutorialPageManager>();
@@ -120,6 +121,7 @@ public static class Scenes
 			OnPage(root, window);
 		}
 		OnPage(tpm.rootPageDescriptionDisplay, page);
+		tpm.dataPageBeginnerAchievement.stamp.gameObject.AddComponent<TextureString>();
 		tpm.dataDescriptionCommon.descriptionLabelPrefab.AddComponent<UILabel>();
 		tpm.dataDescriptionCommon.descriptionLabelPrefab.AddComponent<DescriptionLabel>();
 	}

@@ -109,13 +109,13 @@ namespace Game.Tests
 			Assert.Equal(ed.getHelpData.GetList().Select(main => ed.GetLanguageData(main.TitleLangId)), Rows(ompm.helpMainList));
 			ompm.helpMainList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
 			EngineHost.Frame();
-			HelpSubDirectory sub = ed.getHelpData.GetData(0).GetDirectoryData(0);
-			Assert.Equal(new[] { ed.GetLanguageData(sub.TitleLangId) }, Rows(ompm.helpSubList));
-			ompm.helpSubList.table.GetComponentInChildren<InfiniteScrollListItem>().OnClickSelectMenu();
+			Assert.Equal(ed.getHelpData.GetData(0).GetList().Select(sub => ed.GetLanguageData(sub.TitleLangId)), Rows(ompm.helpSubList));
+			ompm.helpSubList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
 			EngineHost.Frames(30);
+			HelpSubDirectory first = ed.getHelpData.GetData(0).GetDirectoryData(0);
 			CommonPageManager.DataDescription help = SingleObject<CommonManager>.instance.pageManager.dataDescription;
-			Assert.Equal(ed.GetLanguageData(sub.TitleLangId), help.title.text);
-			Assert.Contains(ed.GetLanguageData(sub.LangId).Split("[(2D)")[0], help.rootParent.GetComponentInChildren<UILabel>().text);
+			Assert.Equal(ed.GetLanguageData(first.TitleLangId), help.title.text);
+			Assert.Contains(ed.GetLanguageData(first.LangId).Split("[(2D)")[0], help.rootParent.GetComponentInChildren<UILabel>().text.Replace("\n", ""));
 			AssertNoErrors();
 		}
 
