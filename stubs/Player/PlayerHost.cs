@@ -1,6 +1,7 @@
 // Does Unity's part for the Player and the tests: starts the server stand-in, loads scenes, runs frames, clicks handlers.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using ExitGames.Client.MultiplayCode;
@@ -32,7 +33,7 @@ public static class PlayerHost
 	}
 
 	// Runs one typed command: frames N, click Type.Method [arg], scene Name, dump, server stop|start,
-	// device join|host.
+	// device join|host, touch X Y|Name [frames].
 	public static string Execute(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -67,11 +68,37 @@ public static class PlayerHost
 				return null;
 			}
 			break;
+		case "touch":
+			Touch(line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Skip(1).ToArray());
+			return null;
 		case "device":
 			SecondDevice(words[1] == "host");
 			return null;
 		}
 		return "unknown command: " + words[0];
+	}
+
+	// A touch through the Input stand-in: the finger down at a screen point (pixels from the bottom left), or at the
+	// place of the battle unit on the object of that name or path, held for some frames (1 if not given), then lifted
+	// for a frame.
+	public static void Touch(string[] args)
+	{
+		float x = 0f, y = 0f;
+		bool atPoint = args.Length > 1 && float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+			& float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+		Vector2 point = atPoint ? new Vector2(x, y) : ScreenPointOf(GameObject.Find(args[0]).GetComponent<CharacterUnit>());
+		int rest = atPoint ? 2 : 1;
+		Input.StandInPress(point);
+		EngineHost.Frames(args.Length > rest ? int.Parse(args[rest]) : 1);
+		Input.StandInRelease();
+		EngineHost.Frame();
+	}
+
+	// Where a unit stands on the screen: its view place is measured from the screen centre in virtual-screen units.
+	static Vector2 ScreenPointOf(CharacterUnit unit)
+	{
+		float scale = SystemConfig.virtualScreenHeight / Mathf.Max(1f, Screen.height);
+		return unit.viewPosition / scale + new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
 	}
 
 	// The second device (the Photon stand-in's), played as the first of the server's other players with their team. As a

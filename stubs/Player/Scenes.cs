@@ -90,12 +90,16 @@ public static class Scenes
 		help.helpTexturePrehab.AddComponent<HelpTexture>();
 	}
 
-	// The battle's HUD camera, under the camera root.
+	// The battle's HUD camera, under the camera root. The tower's team carousel puts its items where its roll list
+	// counts them (one object in the prefab).
 	private static void BattleScene(GameObject root)
 	{
 		GameObject camera = Child(root.GetComponent<GameReferenceContainer>().CameraRoot.transform, "UICamera");
 		camera.AddComponent<Camera>();
 		camera.AddComponent<UICamera>();
+		BattleTowerManager btm = root.GetComponent<GameReferenceContainer>().battleTowerManager;
+		UnityEngine.Object.Destroy(btm.battleTowerListContents.gameObject);
+		btm.battleTowerListContents = btm.rollListAdviser.contents;
 	}
 
 	// The gems that a combo earns when it reaches a hit count (prefab data).
@@ -235,11 +239,19 @@ public static class Scenes
 		}
 	}
 
-	// The arena confirm page's three opponent deck slots.
+	// The arena confirm page's three opponent deck slots; the location row (prefab) with its three unit slots, which
+	// the row and its tab both hold.
 	private static void ArenaScene(GameObject root)
 	{
 		ArenaPageManager.DataPageArenaConfirm confirm = root.GetComponent<ArenaPageManager>().dataPageArenaConfirm;
 		confirm.arenaEnemyDeck = Enumerable.Range(0, 3).Select(i => Child(root.transform, "arenaEnemyDeck" + i).AddComponent<ArenaEnemyDeck>()).ToArray();
+		GameObject row = root.GetComponent<ArenaPageManager>().dataPageArenaLocation.arenalocationListItemPrefab;
+		ArenaListItem item = row.AddComponent<ArenaListItem>();
+		for (int i = 0; i < item.itemUnits.Length; i++)
+		{
+			item.itemUnits[i] = Child(row.transform, "unit" + i).AddComponent<ArenaLocationListItemUnit>();
+		}
+		item.TabItem.itemUnits = item.itemUnits.ToList();
 	}
 
 	// The menu and the help lists, each on its page.

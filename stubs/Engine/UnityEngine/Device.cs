@@ -1,4 +1,5 @@
-// Stand-in for Unity's Screen, Input, Touch, KeyCode and SystemInfo (UnityEngine): a fixed 640x1136 screen with no input.
+// Stand-in for Unity's Screen, Input, Touch, KeyCode and SystemInfo (UnityEngine): a fixed 640x1136 screen, the host's
+// one finger as the mouse button.
 using System;
 
 namespace UnityEngine
@@ -64,17 +65,33 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1, Mouse2
 	}
 
-	// No touches, no mouse buttons, no keys: the stand-in has no player at the screen.
+	// No touches and no keys; the host's one finger is the mouse's first button, held at a screen point (pixels from
+	// the bottom left) between StandInPress and StandInRelease.
 	public static class Input
 	{
+		static bool pressed;
+		static Vector3 position;
+
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static bool multiTouchEnabled { get; set; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static Vector3 mousePosition { get { return position; } }
 		public static bool anyKeyDown { get { return false; } }
 
+		// Not Unity members: the host puts its finger down at a screen point, and lifts it.
+		public static void StandInPress(Vector2 point)
+		{
+			pressed = true;
+			position = point;
+		}
+
+		public static void StandInRelease()
+		{
+			pressed = false;
+		}
+
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && pressed; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKey(KeyCode key) { return false; }
