@@ -144,8 +144,20 @@ public partial class CommonPageManager : ManagerPageBase
 			if (changed)
 			{
 				ed.userInfo.isPush = currentIsPush;
+				if (currentIsPush != startIsPush)
+				{
+					if (currentIsPush)
+					{
+						SingleObject<GrowthPushManager>.instance.SetPushNotificationOn();
+					}
+					else
+					{
+						SingleObject<GrowthPushManager>.instance.SetPushNotificationOff();
+					}
+				}
 				ed.userInfo.isStoryPlay = currentIsStoryPlay;
-				ed.userInfo.isLocalPush = currentIsLocalPush;
+				// Through the PvP reminder's updater, which keeps the setting and drops its pending reminder when off.
+				SingleObject<LocalNotificationManager>.instance.SetEnable(LocalNotificationDefine.NotificationCategory.PvPEnagyMax, currentIsLocalPush);
 				ed.userInfo.Save();
 			}
 			mpb.TransitPage(TransitMode.Common_In);

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class GrowthPushManager : SingleObject<GrowthPushManager>
 {
-	private bool isPushEnabled;
-
 	public void SetPushNotificationOn()
 	{
 		SetPushNotification(true);
@@ -19,10 +17,6 @@ public class GrowthPushManager : SingleObject<GrowthPushManager>
 
 	private void SetPushNotification(bool enabled)
 	{
-		if (isPushEnabled != enabled)
-		{
-			isPushEnabled = enabled;
-			Debug.Log("GrowthPush: push notification " + (enabled ? "on" : "off"));
-		}
+		Debug.Log("GrowthPush: push notification " + (enabled ? "on" : "off"));
 	}
 }

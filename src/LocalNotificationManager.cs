@@ -31,6 +31,30 @@ public class LocalNotificationManager : SingleObject<LocalNotificationManager>
 		notifications.Remove(category);
 	}
 
+	private List<BaseLocalNotificationUpdater> Updaters
+	{
+		get
+		{
+			if (updaters == null)
+			{
+				updaters = new List<BaseLocalNotificationUpdater> { new PvPEnergyUpdater(), new ShopBeginnerLimitedTimeUpdater() };
+			}
+			return updaters;
+		}
+	}
+
+	// Switches the reminders of a category (off removes the pending one).
+	public void SetEnable(NotificationCategory category, bool isEnable)
+	{
+		foreach (BaseLocalNotificationUpdater updater in Updaters)
+		{
+			if (updater.Category == category)
+			{
+				updater.IsEnable = isEnable;
+			}
+		}
+	}
+
 	private void Update()
 	{
 		if (Time.realtimeSinceStartup < nextUpdateTime || !SingleObject<ExternalData>.instance.isPlayerStatusData)
@@ -38,11 +62,7 @@ public class LocalNotificationManager : SingleObject<LocalNotificationManager>
 			return;
 		}
 		nextUpdateTime = Time.realtimeSinceStartup + 1f;
-		if (updaters == null)
-		{
-			updaters = new List<BaseLocalNotificationUpdater> { new PvPEnergyUpdater(), new ShopBeginnerLimitedTimeUpdater() };
-		}
-		foreach (BaseLocalNotificationUpdater updater in updaters)
+		foreach (BaseLocalNotificationUpdater updater in Updaters)
 		{
 			updater.Update();
 		}

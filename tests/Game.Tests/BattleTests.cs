@@ -275,6 +275,17 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Top, 600));
 			Assert.Contains("totalFloorPointLabel [label: " + (points + 20) + "]", Screen());
 			Assert.Contains("arenaPointValueLabel [label: " + (points + 20) + "]", Screen());
+
+			// The spent energy has its reminder pending; the PvP notice switched off in the settings removes it.
+			var reminders = SingleObject<LocalNotificationManager>.instance.notifications;
+			Assert.True(RunUntil(() => reminders.ContainsKey(LocalNotificationDefine.NotificationCategory.PvPEnagyMax), 60));
+			sm.LoadScene(SceneList.SceneOtherMenu, TransitMode.OtherMenu_Top);
+			Assert.True(RunUntil(Shown<OtherMenuPageManager>, 300));
+			Click("UIManager.OnClickSelectOtherMenu", ((int)UIManager.OtherMenuType.Setting).ToString());
+			Click("CommonPageManager.OnClickSettingPvpNoticeOff");
+			Click("CommonPageManager.OnClickSettingOk");
+			Assert.False(reminders.ContainsKey(LocalNotificationDefine.NotificationCategory.PvPEnagyMax));
+			Assert.False(ed.userInfo.isLocalPush);
 			AssertNoErrors();
 		}
 
