@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The team formation screen of a mission (scene SceneLocation): the team being edited and the
-/// mission start button, which is held off while a start request is on its way.
+/// The team formation screen of a mission (scene SceneLocation): the team being edited, its connect
+/// skills and the mission start button, which is held off while a start request is on its way.
 /// </summary>
 public class LocationPageManager : ScenePageManagerBase
 {
@@ -39,6 +40,7 @@ public class LocationPageManager : ScenePageManagerBase
 	public Transform rootPageLocationTop;
 	public UIButton missionStartButton;
 	public GameObject unitIconPrefab;
+	public InfiniteScrollCommonTeamConnectSkillList connectSkillList;
 	// The mission team being edited (1-based).
 	[HideInInspector]
 	public uint editTeam = 1;
@@ -105,5 +107,30 @@ public class LocationPageManager : ScenePageManagerBase
 				teamIcons[i].SetEject();
 			}
 		}
+		UpdateConnectSkills(members);
+	}
+
+	// A row for each member's connect skill, with the members that link it.
+	private void UpdateConnectSkills(List<Net.CharaData> members)
+	{
+		List<Unit> units = members.Select(m => m != null && m.chara_id != 0 ? ed.GetUnit(m.chara_id) : null).ToList();
+		var skills = new List<InfiniteScrollCommonTeamConnectSkillList.ItemValue>();
+		for (int i = 0; i < units.Count; i++)
+		{
+			if (units[i] == null || units[i].connectSkillId == 0)
+			{
+				continue;
+			}
+			uint[] linked = ed.ConnectSkillMatch(units[i].connectSkillId, units.ToArray()).Select(u => u.id).ToArray();
+			skills.Add(new InfiniteScrollCommonTeamConnectSkillList.ItemValue
+			{
+				connectSkillNo = i,
+				connectSkillId = units[i].connectSkillId,
+				unitIndices = Enumerable.Range(0, units.Count).Where(j => units[j] != null && linked.Contains(units[j].id)).ToList(),
+				units = units,
+				charas = members,
+			});
+		}
+		connectSkillList.Initialize(skills);
 	}
 }

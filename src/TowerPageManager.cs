@@ -17,6 +17,45 @@ public class TowerPageManager : ScenePageManagerBase
 		public int cardCount = 3;
 	}
 
+	[Serializable]
+	public class DataPageTowerConfirmTeam
+	{
+		public GameObject confirmListItemPrefab;
+		public UIGrid grid;
+	}
+
+	// The check before the climb: a row for each tower team with its members and life.
+	public class PageTowerConfirmTeam : PageBase
+	{
+		public PageTowerConfirmTeam(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			TowerPageManager tpm = (TowerPageManager)mpb;
+			DataPageTowerConfirmTeam data = tpm.dataPageTowerConfirmTeam;
+			tpm.CreateBrigadeTeams();
+			for (int i = 0; i < tpm.brigadeTeams.Count; i++)
+			{
+				if (i == tpm.confirmListItems.Count)
+				{
+					ConfirmListItem item = ResourceManager.CreateObject<ConfirmListItem>(data.confirmListItemPrefab, data.grid.transform);
+					item.mpb = tpm;
+					tpm.confirmListItems.Add(item);
+				}
+				tpm.confirmListItems[i].SetItem(i);
+			}
+			data.grid.Reposition();
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode == TransitMode.Tower_ConfirmTeam;
+		}
+	}
+
 	// The team carousel: built on first opening, then re-centred on the current team.
 	public class PageTowerBrigadeTeam : PageBase
 	{
@@ -41,6 +80,10 @@ public class TowerPageManager : ScenePageManagerBase
 	public Transform rootPageTowerTop;
 	public Transform rootPageTowerBrigadeTeam;
 	public DataPageTowerBrigadeTeam dataPageTowerBrigadeTeam;
+	public Transform rootPageTowerConfirmTeam;
+	public DataPageTowerConfirmTeam dataPageTowerConfirmTeam;
+	[HideInInspector]
+	public List<ConfirmListItem> confirmListItems = new List<ConfirmListItem>();
 	[HideInInspector]
 	public List<BrigadeTeam> brigadeTeams = new List<BrigadeTeam>();
 	[HideInInspector]
@@ -56,8 +99,9 @@ public class TowerPageManager : ScenePageManagerBase
 	protected override void AddPages()
 	{
 		pages.AddPage(new ModePage(this, rootPageTowerTop, mode => mode >= TransitMode.Tower_AutoBrigadeConfirm && mode <= TransitMode.Tower_Top
-			&& mode != TransitMode.Tower_BrigadeTeamTop && mode != TransitMode.Tower_ChangeTeamPosition));
+			&& mode != TransitMode.Tower_BrigadeTeamTop && mode != TransitMode.Tower_ChangeTeamPosition && mode != TransitMode.Tower_ConfirmTeam));
 		pages.AddPage(new PageTowerBrigadeTeam(this, rootPageTowerBrigadeTeam));
+		pages.AddPage(new PageTowerConfirmTeam(this, rootPageTowerConfirmTeam));
 	}
 
 	// The tower top's start: shows the teams to check before the climb.
@@ -67,7 +111,8 @@ public class TowerPageManager : ScenePageManagerBase
 		sm.TransitTo(TransitMode.Tower_BrigadeTeamTop);
 	}
 
-	// The teams' start: climbs with the tower teams; with no unit in any team, asks for one.
+	// The teams' start: shows the teams to check before the climb; with no unit in any team, asks
+	// for one.
 	public void OnClickBrigadeStartButton()
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
@@ -76,6 +121,13 @@ public class TowerPageManager : ScenePageManagerBase
 			cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.LocationMultiNoLeader, (closeDialog) => closeDialog());
 			return;
 		}
+		sm.TransitTo(TransitMode.Tower_ConfirmTeam);
+	}
+
+	// The checked teams climb.
+	public void OnClickConfirmTeamStartButton()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		um.StartTowerBattle();
 	}
 

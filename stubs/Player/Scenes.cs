@@ -26,7 +26,7 @@ public static class Scenes
 		Add("SceneShop", ShopScene, "ShopPageManager");
 		Add("SceneLeague", LeagueScene, "LeaguePageManager");
 		Add("SceneUnit", UnitScene, "UnitPageManager");
-		Add("SceneLocation", "LocationPageManager");
+		Add("SceneLocation", LocationScene, "LocationPageManager");
 		Add("SceneTower", TowerScene, "TowerPageManager");
 		Add("SceneFriend", FriendScene, "FriendPageManager");
 		Add("SceneFriendMenu", FriendScene, "FriendPageManager");
@@ -207,12 +207,29 @@ public static class Scenes
 	// The tower's team card (prefab) with its six member slots.
 	private static void TowerScene(GameObject root)
 	{
-		GameObject card = root.GetComponent<TowerPageManager>().dataPageTowerBrigadeTeam.brigadeListItemPrefab;
+		TowerPageManager tpm = root.GetComponent<TowerPageManager>();
+		GameObject card = tpm.dataPageTowerBrigadeTeam.brigadeListItemPrefab;
 		BrigadeListItem item = card.AddComponent<BrigadeListItem>();
 		for (int i = 0; i < item.itemUnits.Length; i++)
 		{
 			item.itemUnits[i] = Child(card.transform, "unit" + i).AddComponent<BrigadeListItemUnit>();
 		}
+		// The team check's rows (a prefab with its six member slots) in their grid on the page.
+		GameObject row = tpm.dataPageTowerConfirmTeam.confirmListItemPrefab;
+		ConfirmListItem confirm = row.AddComponent<ConfirmListItem>();
+		for (int i = 0; i < confirm.itemUnits.Length; i++)
+		{
+			confirm.itemUnits[i] = Child(row.transform, "unit" + i).AddComponent<ConfirmListItemUnit>();
+		}
+		Under(tpm.rootPageTowerConfirmTeam, tpm.dataPageTowerConfirmTeam.grid);
+	}
+
+	// The team's connect skill list (its rows carry the row component) sits on the team page.
+	private static void LocationScene(GameObject root)
+	{
+		LocationPageManager lpm = root.GetComponent<LocationPageManager>();
+		Under(lpm.rootPageLocationTop, lpm.connectSkillList);
+		lpm.connectSkillList.listItemPrefab.AddComponent<InfiniteScrollCommonTeamConnectSkillListItem>();
 	}
 
 	// The shop menu row (prefab inside the menu list's row prefab) with its new-item badge.

@@ -183,6 +183,8 @@ namespace Game.Tests
 			Tap(UnitIcon(6));
 			Open<TowerPageManager>(TransitMode.Tower_BrigadeTeamTop);
 			Click("TowerPageManager.OnClickBrigadeStartButton");
+			Open<TowerPageManager>(TransitMode.Tower_ConfirmTeam);
+			Click("TowerPageManager.OnClickConfirmTeamStartButton");
 
 			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneBattleLoader"), "no battle: " + sm.nowScene.scene);
 			Assert.StartsWith("6,0,", ed.GetTowerTeamAllCharaNos());
