@@ -1043,6 +1043,13 @@ public class GashaPageManager : ManagerPageBase
         // SetBannerGashaData creates one banner per list item, so it must run after SetGashaData
         // has filled gashaListItem.
         SetGashaData();
+        // The draws' banners are downloaded before they are built.
+        bool isBannerLoaded = false;
+        SingleObject<SystemOnDemand>.instance.DownloadBanner(() => isBannerLoaded = true, GameConfig.BannerType.GashaBanner, GameConfig.BannerType.GashaTopBanner);
+        while (!isBannerLoaded)
+        {
+            yield return null;
+        }
         SetBannerGashaData();
         cm.ConnectClose();
         ButtonChangeButtonHide();

@@ -45,6 +45,8 @@ namespace Game.Tests
 			EngineHost.Errors.Clear();
 			int units = Server()["u_chara"].Count();
 			GashaListItem gasha = gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == SelectGashaData.GashaType.Rare && i.gashaId == 1);
+			// Its top banner shows the downloaded image.
+			Assert.Contains("uiTexture [texture: " + gasha.topBannerId + "]", Screen());
 
 			// The draw's bonus button lists its boosted unit.
 			gasha.tokkouButton.ClickTokkouButton();
