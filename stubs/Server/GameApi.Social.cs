@@ -321,6 +321,15 @@ public static partial class GameApi
 		return League();
 	}
 
+	// The highest title of the master data's ladder (dl/master/league.json) that the title points reach.
+	static uint TitleOf(uint points, uint current)
+	{
+		string file = System.IO.Path.Combine(dataDir, "dl", "master", "league.json");
+		JArray titles = System.IO.File.Exists(file) ? JObject.Parse(System.IO.File.ReadAllText(file))["titles"] as JArray : null;
+		JToken title = (titles ?? new JArray()).Where(t => U(t, "titlePoint") <= points).OrderBy(t => U(t, "titlePoint")).LastOrDefault();
+		return title == null ? current : U(title, "titleId");
+	}
+
 	// type 1: won; the league points rise by 30 on a win and fall by 15 on a loss.
 	static JObject LeagueResult(JObject req)
 	{
@@ -330,6 +339,7 @@ public static partial class GameApi
 		bool won = U(req, "type") == 1 && U(req, "giveup") == 0;
 		league["ranking_pt"] = won ? U(league, "ranking_pt") + 30 : Math.Max(0, (int)U(league, "ranking_pt") - 15);
 		league["title_pt"] = won ? U(league, "title_pt") + 10 : U(league, "title_pt");
+		league["title_id"] = TitleOf(U(league, "title_pt"), U(league, "title_id"));
 		league[won ? "win_count" : "lose_count"] = U(league, won ? "win_count" : "lose_count") + 1;
 		account["u_rtpvp2"] = league;
 		AddPlayerExp(won ? 20u : 5u);

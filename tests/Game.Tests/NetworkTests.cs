@@ -344,7 +344,7 @@ namespace Game.Tests
 			Click("HomeListItemLeague.OnClickLeague");
 			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
 			EngineHost.Frames(10);
-			Assert.Contains("currentPoint [label: 40 pt]", Screen());
+			Assert.Contains("currentPoint [label: 95 pt]", Screen());
 			JToken before = Server()["u_rtpvp2"];
 
 			EngineHost.FindActive<LeaguePageManager>().OnClickMatching_MatchingButton(null);
@@ -369,11 +369,13 @@ namespace Game.Tests
 			Assert.Equal((uint)before["win_count"] + 1, (uint)after["win_count"]);
 			Assert.Contains("issueLine [sprite: 08_winfude]", Screen());
 			Assert.Contains("getExpLabel [label: +20]", Screen());
+			Assert.Equal(new[] { "League Points: 95 pt → 105 pt", "Title: Genin → Chunin" },
+				EngineHost.FindActive<LeagueResultPageManager>().detailGrid.GetComponentsInChildren<LeagueResultDetailItem>().Select(d => d.titleLabel.text + ": " + d.valueLabel.text));
 
 			Click("LeagueResultPageManager.OnClickNext");
 			Assert.True(RunUntil(LeagueTopShown, 600), "no way back to the league top");
 			EngineHost.Frames(10);
-			Assert.Contains("currentPoint [label: 50 pt]", Screen());
+			Assert.Contains("currentPoint [label: 105 pt]", Screen());
 			AssertNoErrors();
 		}
 
