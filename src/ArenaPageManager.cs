@@ -1057,6 +1057,13 @@ public class ArenaPageManager : ManagerPageBase
         [HideInInspector]
         public ArenaListItem arenaTeamConfirmItem;
         public Dictionary<string, Net.PvPMemberCharaData> teamCharas = new Dictionary<string, Net.PvPMemberCharaData>();
+        // The opponent's popup over his team: his standing as the ranking showed it.
+        public GameObject arenaOpponentDeckPrefab;
+        public Transform arenaOpponentDeckAnchor;
+        [HideInInspector]
+        public ArenaOpponentDeck arenaOpponentDeck;
+        [HideInInspector]
+        public InfiniteScrollRankingGeneralListItem.GeneralRanking opponent;
     }
 
     [Serializable]
@@ -1068,6 +1075,9 @@ public class ArenaPageManager : ManagerPageBase
             _dataArenaOpponentTeamConfirm.arenaTeamConfirmItem = ResourceManager.CreateObject<ArenaListItem>(
                 _dataArenaOpponentTeamConfirm.arenalocationListItemPrefab,
                 _dataArenaOpponentTeamConfirm.arenaTeamConfirmAnchor);
+            _dataArenaOpponentTeamConfirm.arenaOpponentDeck = ResourceManager.CreateObject<ArenaOpponentDeck>(
+                _dataArenaOpponentTeamConfirm.arenaOpponentDeckPrefab,
+                _dataArenaOpponentTeamConfirm.arenaOpponentDeckAnchor);
         }
 
         private DataPageArenaOpponentTeamConfirm _dataArenaOpponentTeamConfirm
@@ -1082,6 +1092,28 @@ public class ArenaPageManager : ManagerPageBase
         {
             base.Start();
             _dataArenaOpponentTeamConfirm.arenaTeamConfirmItem.SetOpponentDeckMembers(_dataArenaOpponentTeamConfirm.teamCharas);
+            SetOpponentDeck(_dataArenaOpponentTeamConfirm.arenaOpponentDeck, _dataArenaOpponentTeamConfirm.opponent);
+        }
+
+        // The popup: the opponent's name, place, arena points, wins and losses, and his leader's icon.
+        private static void SetOpponentDeck(ArenaOpponentDeck deck, InfiniteScrollRankingGeneralListItem.GeneralRanking opponent)
+        {
+            deck.gameObject.SetActive(opponent != null);
+            if (opponent == null)
+            {
+                return;
+            }
+            deck.userNameLabel.text = opponent.name;
+            deck.rankValueLabel.text = opponent.ranking.ToString();
+            deck.arenaPointValueLabel.text = opponent.apt.ToString();
+            deck.recorWinValueLabel.text = opponent.wnum.ToString();
+            deck.recorLoseValueLabel.text = opponent.lnum.ToString();
+            Net.PvPMemberCharaData leader = RankingGeneralItem.Leader(opponent.teamCharas);
+            if (leader != null && leader.chara_id > 0u)
+            {
+                deck.unitIconBase.EditUnitData(false, false, false, new Net.CharaData(leader), false, false, InfiniteScrollItemBase.SortType.Level, null, null, 1u);
+                deck.unitIconBase.gameObject.SetActive(true);
+            }
         }
 
         public override void End()

@@ -24,10 +24,12 @@ public class RankingGeneralItem : LanguageUtil
 	private UnitIconBase unitIcon;
 	private ArenaPageManager apm;
 	private Dictionary<string, Net.PvPMemberCharaData> teamCharas;
+	private InfiniteScrollRankingGeneralListItem.GeneralRanking ranking;
 
 	public void SetItem(ArenaPageManager _apm, InfiniteScrollRankingGeneralListItem.GeneralRanking _ranking, bool _isTeamDetail)
 	{
 		apm = _apm;
+		ranking = _ranking;
 		teamCharas = _ranking.teamCharas ?? new Dictionary<string, Net.PvPMemberCharaData>();
 		rankingLabel.text = string.Format(ed.GetLanguageData(LanguageConfig.RankingGeneralItem.Place), _ranking.ranking);
 		ed.SetRankingTextColors((uint)_ranking.ranking, rankingLabel);
@@ -44,7 +46,7 @@ public class RankingGeneralItem : LanguageUtil
 			unitIcon = ResourceManager.CreateObject<UnitIconBase>(unitIconBasePrefab, unitIconAnchor);
 			unitIcon.iconTexture = ResourceManager.CreateObject<UITexture>(unitIconTexturePrefab, unitIcon.transform);
 		}
-		Net.PvPMemberCharaData leader = teamCharas.OrderBy(kv => kv.Key).Select(kv => kv.Value).FirstOrDefault();
+		Net.PvPMemberCharaData leader = Leader(teamCharas);
 		if (leader != null && leader.chara_id > 0u)
 		{
 			unitIcon.EditUnitData(false, false, false, new Net.CharaData(leader), false, false, InfiniteScrollItemBase.SortType.Level, null, null, 1u);
@@ -56,8 +58,15 @@ public class RankingGeneralItem : LanguageUtil
 		teamButton.SetActive(_isTeamDetail && teamCharas.Count > 0);
 	}
 
+	// The team's first member.
+	public static Net.PvPMemberCharaData Leader(Dictionary<string, Net.PvPMemberCharaData> team)
+	{
+		return team.OrderBy(kv => kv.Key).Select(kv => kv.Value).FirstOrDefault();
+	}
+
 	public void OnClickTeamDetail()
 	{
+		apm.dataPageArenaOpponentTeamConfirm.opponent = ranking;
 		apm.OpenOpponentTeamConfimation(teamCharas);
 	}
 }

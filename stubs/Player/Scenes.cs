@@ -256,19 +256,22 @@ public static class Scenes
 		}
 	}
 
-	// The arena confirm page's three opponent deck slots; the location row (prefab) with its three unit slots, which
-	// the row and its tab both hold.
+	// The arena confirm page's three opponent deck slots; the location row and the opponent team item (prefabs), each
+	// with its three unit slots, which the row and its tab both hold.
 	private static void ArenaScene(GameObject root)
 	{
 		ArenaPageManager.DataPageArenaConfirm confirm = root.GetComponent<ArenaPageManager>().dataPageArenaConfirm;
 		confirm.arenaEnemyDeck = Enumerable.Range(0, 3).Select(i => Child(root.transform, "arenaEnemyDeck" + i).AddComponent<ArenaEnemyDeck>()).ToArray();
-		GameObject row = root.GetComponent<ArenaPageManager>().dataPageArenaLocation.arenalocationListItemPrefab;
-		ArenaListItem item = row.AddComponent<ArenaListItem>();
-		for (int i = 0; i < item.itemUnits.Length; i++)
+		foreach (GameObject row in new[] { root.GetComponent<ArenaPageManager>().dataPageArenaLocation.arenalocationListItemPrefab,
+			root.GetComponent<ArenaPageManager>().dataPageArenaOpponentTeamConfirm.arenalocationListItemPrefab })
 		{
-			item.itemUnits[i] = Child(row.transform, "unit" + i).AddComponent<ArenaLocationListItemUnit>();
+			ArenaListItem item = row.AddComponent<ArenaListItem>();
+			for (int i = 0; i < item.itemUnits.Length; i++)
+			{
+				item.itemUnits[i] = Child(row.transform, "unit" + i).AddComponent<ArenaLocationListItemUnit>();
+			}
+			item.TabItem.itemUnits = item.itemUnits.ToList();
 		}
-		item.TabItem.itemUnits = item.itemUnits.ToList();
 	}
 
 	// The menu and the help lists, each on its page.

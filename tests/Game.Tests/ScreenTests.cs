@@ -58,6 +58,14 @@ namespace Game.Tests
 			var rows = Object.FindObjectsOfType<RankingGeneralItem>().Where(r => r.gameObject.activeInHierarchy)
 				.Select(r => r.rankingLabel.text + " " + r.nameLabel.text + " " + r.pointLabel.text);
 			Assert.Equal(expected, rows);
+
+			// The player's own row shows his leader; another's team opens the opponent popup over it.
+			RankingGeneralItem[] items = Object.FindObjectsOfType<RankingGeneralItem>().Where(r => r.gameObject.activeInHierarchy).ToArray();
+			Assert.Contains("card_1001", items.First(r => r.nameLabel.text == ed.myLeagueTeam.playerName).GetComponentsInChildren<UITexture>().Where(t => t.mainTexture != null).Select(t => t.mainTexture.name));
+			items.First(r => r.nameLabel.text == "Kaito").OnClickTeamDetail();
+			EngineHost.Frames(5);
+			ArenaOpponentDeck deck = EngineHost.FindActive<ArenaOpponentDeck>();
+			Assert.Equal("Kaito 1 1500 10 3", string.Join(" ", new[] { deck.userNameLabel, deck.rankValueLabel, deck.arenaPointValueLabel, deck.recorWinValueLabel, deck.recorLoseValueLabel }.Select(l => l.text)));
 			AssertNoErrors();
 		}
 
