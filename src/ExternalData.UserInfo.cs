@@ -44,7 +44,8 @@ public partial class ExternalData : SingleObject<ExternalData>
 		public bool isStoryPlay;
 		public bool isPush = true;
 		public bool isLocalPush = true;
-		public int language;
+		// The text's language; the game ships its text in English.
+		public int language = (int)LANGUAGE.en;
 		public bool isBeginnerAchievement;
 		public uint product_limit_lift_flag;
 		public List<uint> leagueTitleResetDialogSeasonId = new List<uint>();

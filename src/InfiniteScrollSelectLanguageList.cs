@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The languages the game's text comes in; picking one keeps it as the player's language.
+/// The languages the game's text comes in; picking one keeps it as the player's language and loads its text.
 /// </summary>
 public class InfiniteScrollSelectLanguageList : InfiniteScrollDataList<InfiniteScrollSelectLanguageListItem, InfiniteScrollSelectLanguageListItem.Entry>
 {
@@ -23,6 +23,7 @@ public class InfiniteScrollSelectLanguageList : InfiniteScrollDataList<InfiniteS
 		ed.language = (LANGUAGE)(int)_language;
 		ed.userInfo.Save();
 		Initialize(languages, (int)_language);
+		StartCoroutine(SingleObject<AssetBundleResource.ABRManager>.instance.LoadLanguageDataCoroutine(SingleObject<NetworkManager>.instance.asset_bundle_list, null));
 	}
 
 	protected override void SetItem(InfiniteScrollSelectLanguageListItem item, InfiniteScrollSelectLanguageListItem.Entry data)

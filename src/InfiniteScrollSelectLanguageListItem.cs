@@ -13,19 +13,26 @@ public class InfiniteScrollSelectLanguageListItem : InfiniteScrollDataListItem
 		public bool isSelected;
 	}
 
-	public UILabel nameLabel;
-	public GameObject selectMark;
+	// The row's look: the first commit's language row, made from its prefab.
+	public GameObject languagePrefab;
+	[NonSerialized]
+	public SelectLanguageListItem item;
 
 	[NonSerialized]
 	public InfiniteScrollSelectLanguageList scrollList;
 
 	private Entry entry;
 
+	public override void Awake()
+	{
+		base.Awake();
+		item = ResourceManager.CreateObject<SelectLanguageListItem>(languagePrefab, transform);
+	}
+
 	public void SetData(Entry _entry)
 	{
 		entry = _entry;
-		nameLabel.text = _entry.language.ToString();
-		selectMark.SetActive(_entry.isSelected);
+		item.SetData(listNo, _entry.language, _entry.language.ToString(), _entry.isSelected);
 	}
 
 	public void OnClickSelectLanguage()

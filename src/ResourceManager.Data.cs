@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // The data half of ResourceManager: language text, the texture name tables, and the master lists
@@ -63,17 +64,15 @@ public partial class ResourceManager
 		public Dictionary<string, string> text = new Dictionary<string, string>();
 	}
 
-	public void SetLanguageData(UnityEngine.Object asset)
+	// Every language file names the languages it offers; the text is the selected language's file's.
+	public void SetLanguageData(UnityEngine.Object asset, bool isSelected)
 	{
 		LanguageFile file = StringUtil.Deserialize<LanguageFile>(((TextAsset)asset).text, true);
-		foreach (var pair in file.text)
+		if (isSelected)
 		{
-			getLanguageString[pair.Key] = pair.Value;
+			getLanguageString = file.text;
 		}
-		if (file.languages.Count > 0)
-		{
-			getLanguageList = file.languages;
-		}
+		getLanguageList = getLanguageList.Union(file.languages).OrderBy(language => language).ToList();
 	}
 
 	// A texture list text: one "id,asset name" per line.

@@ -109,6 +109,12 @@ namespace AssetBundleResource
 			}
 		}
 
+		// Loads the language files of the list again (after the language is changed).
+		public IEnumerator LoadLanguageDataCoroutine(List<AssetBundleAssetData> list, Action finished)
+		{
+			return LoadMasterDataCoroutine(list.FindAll(data => IsContainedAssetBundlePath(data.asset_path, ABRParams.languageParams)), finished);
+		}
+
 		static LoadCallback Set(Action<ExternalData, UnityEngine.Object> set)
 		{
 			return (external, asset, finished, assetData) =>
@@ -143,7 +149,7 @@ namespace AssetBundleResource
 			if (has(ABRParams.mapGimmickListBinParams)) return Set((e, a) => e.SetMapGimmickListData(a));
 			if (has(ABRParams.missionRewardDataParams)) return Set((e, a) => e.SetMissionRewardData(a));
 			if (has(ABRParams.pvpListParams)) return (e, a, f, d) => e.SetPvPListData(a, f);
-			if (has(ABRParams.languageParams)) return Set((e, a) => e.rm.SetLanguageData(a));
+			if (has(ABRParams.languageParams)) return Set((e, a) => e.rm.SetLanguageData(a, has(new List<string> { ABRParams.languageParams[0] + e.language + "." })));
 			if (has(ABRParams.masterParams)) return Set((e, a) => e.SetMasterData(a));
 			foreach (var pair in TextureListParams)
 			{

@@ -41,7 +41,24 @@ namespace Game.Tests
 		public override void Dispose()
 		{
 			PlayerHost.Shutdown();
+			Environment.SetEnvironmentVariable("GAME_SERVER_DATA", null);
 			base.Dispose();
+		}
+
+		// Boots again on a copy of the server's data that edit changes (it gets the copy's folder).
+		protected void BootWithData(Action<string> edit)
+		{
+			PlayerHost.Shutdown();
+			string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), "data");
+			foreach (string file in Directory.GetFiles(GameServer.DataDir, "*", SearchOption.AllDirectories))
+			{
+				string to = Path.Combine(dir, Path.GetRelativePath(GameServer.DataDir, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(file, to);
+			}
+			edit(dir);
+			Environment.SetEnvironmentVariable("GAME_SERVER_DATA", dir);
+			PlayerHost.Boot();
 		}
 
 		// Runs frames until the condition holds (at most max frames); false if it never did.

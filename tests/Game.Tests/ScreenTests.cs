@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -124,6 +125,24 @@ namespace Game.Tests
 			CommonPageManager.DataDescription help = SingleObject<CommonManager>.instance.pageManager.dataDescription;
 			Assert.Equal(ed.GetLanguageData(first.TitleLangId), help.title.text);
 			Assert.Contains(ed.GetLanguageData(first.LangId).Split("[(2D)")[0], help.rootParent.GetComponentInChildren<UILabel>().text.Replace("\n", ""));
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void ChoosingAnotherLanguageLoadsThatLanguagesText()
+		{
+			BootWithData(dir => File.WriteAllText(Path.Combine(dir, "dl", "language", "language_ja.json"),
+				"{ \"languages\": [ \"Japanese\" ], \"text\": { \"scene_label_othermenu_top\": \"Menu (ja)\" } }"));
+			BootToHome();
+			Assert.Equal("Menu", ed.GetLanguageData("scene_label_othermenu_top"));
+			Open<OtherMenuPageManager>(SceneList.SceneOtherMenu, TransitMode.OtherMenu_Top);
+			Click("UIManager.OnClickSelectOtherMenu", ((int)UIManager.OtherMenuType.Setting).ToString());
+			Click("CommonPageManager.OnClickSettingLanguage");
+			InfiniteScrollSelectLanguageListItem japanese = Object.FindObjectsOfType<InfiniteScrollSelectLanguageListItem>().Single(row => row.item.language == UILabel.Language.Japanese);
+			Assert.Equal("Japanese", japanese.item.nameLabel.text);
+			japanese.OnClickSelectLanguage();
+			Assert.True(RunUntil(() => ed.GetLanguageData("scene_label_othermenu_top") == "Menu (ja)", 60));
+			Assert.Equal(LANGUAGE.ja, ed.language);
 			AssertNoErrors();
 		}
 

@@ -12,25 +12,12 @@ namespace Game.Tests
 		// Boots again on a copy of the server's data whose account the edit changes.
 		void BootWithAccount(Action<JObject> edit)
 		{
-			PlayerHost.Shutdown();
-			string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), "data");
-			foreach (string file in Directory.GetFiles(GameServer.DataDir, "*", SearchOption.AllDirectories))
+			BootWithData(dir =>
 			{
-				string to = Path.Combine(dir, Path.GetRelativePath(GameServer.DataDir, file));
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				File.Copy(file, to);
-			}
-			JObject account = JObject.Parse(File.ReadAllText(Path.Combine(dir, "account.json")));
-			edit(account);
-			File.WriteAllText(Path.Combine(dir, "account.json"), account.ToString());
-			Environment.SetEnvironmentVariable("GAME_SERVER_DATA", dir);
-			PlayerHost.Boot();
-		}
-
-		public override void Dispose()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_DATA", null);
-			base.Dispose();
+				JObject account = JObject.Parse(File.ReadAllText(Path.Combine(dir, "account.json")));
+				edit(account);
+				File.WriteAllText(Path.Combine(dir, "account.json"), account.ToString());
+			});
 		}
 
 		[Fact]
