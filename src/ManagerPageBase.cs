@@ -99,8 +99,8 @@ public class ManagerPageBase : MonoBehaviour
 				list[i].ChangeTransitMode(transitMode);
 			}
 		}
-		// The scene on screen changes its page: the common header follows it.
-		if (sm.GetNowSceneCache() == this && SingleObject<CommonManager>.isInstance && cm.pageManager != null)
+		// The scene on screen changes its page: the common header, where the scene shows it, follows it.
+		if (sm.GetNowSceneCache() == this && sm.IsUseCommonHeader() && SingleObject<CommonManager>.isInstance && cm.pageManager != null)
 		{
 			cm.pageManager.dataPageCommon.header.SetTransitMode(ed, transitMode);
 		}
