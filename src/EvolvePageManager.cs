@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using Net;
 using UnityEngine;
 
 /// <summary>
@@ -16,7 +19,18 @@ public class EvolvePageManager : ScenePageManagerBase
 		public override void Start()
 		{
 			base.Start();
-			((EvolvePageManager)mpb).unitDetailInfo.Initialize(ed.selectCharaData, UnitDetailInfo.UnitDetailType.Normal);
+			EvolvePageManager epm = (EvolvePageManager)mpb;
+			epm.unitDetailInfo.Initialize(ed.selectCharaData, UnitDetailInfo.UnitDetailType.Normal);
+			// The materials the evolution uses up, one row each.
+			foreach (Transform row in epm.materialParent)
+			{
+				Destroy(row.gameObject);
+			}
+			EvoAbilityTree.Entry evolved = epm.GetEvolvedEntry();
+			foreach (uint materialId in evolved == null ? new List<uint>() : evolved.treeIds)
+			{
+				ResourceManager.CreateObject<DescriptionEvolveMaterial>(epm.descriptionEvolveMaterialPrefab, epm.materialParent).SetMaterial(materialId);
+			}
 		}
 
 		public override bool isOnTransitMode(TransitMode transitMode)
@@ -28,6 +42,13 @@ public class EvolvePageManager : ScenePageManagerBase
 	public Transform rootPageEvolveTop;
 	public Transform rootPageRareConfirm;
 	public UnitDetailInfo unitDetailInfo;
+	public GameObject descriptionEvolveMaterialPrefab;
+	public Transform materialParent;
+	public EvolveUXManager evolveUX;
+	public BlazingUXManager blazingUX;
+
+	// The animation playing (null: none).
+	private MixUXcontroller.IUXPlayer uxPlayer;
 
 	protected override SceneList sceneName { get { return SceneList.SceneEvolve; } }
 
@@ -38,6 +59,71 @@ public class EvolvePageManager : ScenePageManagerBase
 		pages.AddPage(new PageEvolveTop(this, rootPageEvolveTop));
 		pages.AddPage(new ModePage(this, rootPageRareConfirm, mode => mode == TransitMode.Evolve_RareConfirm || mode == TransitMode.ExceedLimit_RareConfirm
 			|| mode == TransitMode.RevertEvolve_RareConfirm || mode == TransitMode.BlazingEvolve_RareConfirm));
+	}
+
+	// The character the selected unit evolves into: the one whose ability tree lists it (null: none).
+	public EvoAbilityTree.Entry GetEvolvedEntry()
+	{
+		return ed.selectCharaData == null ? null : rm.evoAbilityTree.tables.Find(t => t.treeIds.Contains(ed.selectCharaData.chara_id));
+	}
+
+	// Evolves the selected unit with one of the player's other units of each material character, then
+	// plays the blazing animation (a blazing evolution or its revert) or the evolution animation.
+	public void OnClickEvolve()
+	{
+		EvoAbilityTree.Entry evolved = GetEvolvedEntry();
+		if (evolved == null || uxPlayer != null)
+		{
+			return;
+		}
+		CharaData before = ed.selectCharaData;
+		List<ulong> materials = new List<ulong>();
+		foreach (uint materialId in evolved.treeIds)
+		{
+			CharaData material = ed.userCharas.Values.FirstOrDefault(c => c.chara_id == materialId && c.chara_no != before.chara_no && !materials.Contains(c.chara_no));
+			if (material != null)
+			{
+				materials.Add(material.chara_no);
+			}
+		}
+		nm.CharaEvolve(before.chara_no, materials.ToArray(), (CommonData res) =>
+		{
+			if (!NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
+			{
+				return;
+			}
+			ed.SetSelectCharaData(before.chara_no);
+			if (transitMode == TransitMode.BlazingEvolve_Top || transitMode == TransitMode.RevertEvolve_Top)
+			{
+				blazingUX.SetMode(transitMode == TransitMode.BlazingEvolve_Top);
+				uxPlayer = blazingUX;
+			}
+			else
+			{
+				uxPlayer = evolveUX;
+			}
+			MixUXcontroller.IUXPlayer player = uxPlayer;
+			StartCoroutine(abrm.LoadUnitCardTextureCoroutine(ed.GetUnit(before.chara_id).cardImageId, player.SetBeforeCardTexture));
+			StartCoroutine(abrm.LoadUnitCardTextureCoroutine(ed.GetUnit(evolved.charaId).cardImageId, player.SetAfterCardTexture));
+			player.StartPlay();
+		});
+	}
+
+	// The animation runs to its end, then the evolved unit's detail opens.
+	protected override void Update()
+	{
+		base.Update();
+		if (uxPlayer == null)
+		{
+			return;
+		}
+		uxPlayer.PlayUpdate();
+		if (uxPlayer.isEnd())
+		{
+			uxPlayer.End();
+			uxPlayer = null;
+			sm.LoadScene(SceneList.SceneUnitDetail, TransitMode.UnitDetail_Status, false);
+		}
 	}
 
 	private static bool IsEvolveMode(TransitMode mode)

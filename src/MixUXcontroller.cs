@@ -8,9 +8,16 @@ using SpriteStudioForUnity;
 /// </summary>
 public class MixUXcontroller : MonoBehaviour
 {
-	// A player of one growth effect (awakening, evolution).
+	// A player of one growth effect (awakening, evolution): the before and after cards, started, advanced
+	// each frame until it ends, then cleared.
 	public interface IUXPlayer
 	{
+		void SetBeforeCardTexture(Texture2D cardTexture);
+		void SetAfterCardTexture(Texture2D cardTexture);
+		void StartPlay();
+		void PlayUpdate();
+		bool isEnd();
+		void End();
 	}
 
 	// The card picture size the animations are made for.

@@ -709,6 +709,12 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		Send<CommonData>("CharaGrowth", Args("chara_no", baseCharaNo, "material_chara_nos", materialCharaNos, "material_charas", materialCharas, "cost", cost, "camp_growth_ids", campGrowthIds), callback);
 	}
 
+	// Evolves a unit, using up the material units.
+	public void CharaEvolve(ulong baseCharaNo, ulong[] materialCharaNos, Action<CommonData> callback)
+	{
+		Send<CommonData>("CharaEvolve", Args("chara_no", baseCharaNo, "material_chara_nos", materialCharaNos), callback);
+	}
+
 	public void Sale(ulong[] charaNos, object materialCharas, uint coin, Action<CommonData> callback)
 	{
 		Send<CommonData>("Sale", Args("chara_nos", charaNos, "material_charas", materialCharas, "coin", coin), callback);

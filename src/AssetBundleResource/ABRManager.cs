@@ -337,17 +337,14 @@ namespace AssetBundleResource
 			}
 		}
 
-		// A SpriteStudio UX animation prefab (kept inactive outside the scene); callers clone it.
+		// A SpriteStudio UX animation prefab (an asset outside the scene); callers clone it.
 		public IEnumerator LoadCommonUXSpriteCoroutine(string path, string kind, Action<SpriteStudioForUnity.SSController> succeeded)
 		{
 			SpriteStudioForUnity.SSController prefab;
 			string key = kind + "/" + path;
 			if (!uxPrefabs.TryGetValue(key, out prefab) || prefab == null)
 			{
-				GameObject go = new GameObject(System.IO.Path.GetFileName(path));
-				go.SetActive(false);
-				DontDestroyOnLoad(go);
-				prefab = go.AddComponent<SpriteStudioForUnity.SSController>();
+				prefab = Resources.Load<SpriteStudioForUnity.SSController>(key);
 				uxPrefabs[key] = prefab;
 			}
 			yield return null;

@@ -42,6 +42,7 @@ public static partial class GameApi
 		routes["AndroidCheck"] = AndroidCheck;
 		routes["AndroidVerify"] = AndroidVerify;
 		routes["CharaGrowth"] = CharaGrowth;
+		routes["CharaEvolve"] = CharaEvolve;
 		routes["Sale"] = Sale;
 		routes["TeamMission"] = req =>
 		{
@@ -441,6 +442,28 @@ public static partial class GameApi
 			baseChara["chara_exp"] = 0;
 		}
 		return With("u_status", "u_chara", "u_chara_material");
+	}
+
+	// Evolves a unit into the character whose ability tree (dl/master/evoabilitytree.json) lists it; one
+	// other unit of each character of that tree is used up as material.
+	static JObject CharaEvolve(JObject req)
+	{
+		JObject charas = Table("u_chara");
+		string no = U(req, "chara_no").ToString();
+		JObject baseChara = charas[no] as JObject;
+		var materials = Nos(req["material_chara_nos"]);
+		JObject tree = baseChara == null ? null : Read("dl/master/evoabilitytree.json")["tables"].OfType<JObject>().FirstOrDefault(t => Ids(t["treeIds"]).Contains(U(baseChara, "chara_id")));
+		if (tree == null || materials.Contains(no) || materials.Any(m => charas[m] == null)
+			|| !materials.Select(m => U(charas[m], "chara_id")).OrderBy(i => i).SequenceEqual(Ids(tree["treeIds"]).OrderBy(i => i)))
+		{
+			throw new Refusal(Conflict);
+		}
+		foreach (string m in materials)
+		{
+			charas.Remove(m);
+		}
+		baseChara["chara_id"] = U(tree, "charaId");
+		return With("u_chara");
 	}
 
 	// The unit numbers of a request, each owned and in no team.

@@ -84,6 +84,27 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// An evolution uses up the material unit and turns the unit into its evolved form on the account; its
+		// animation (the blazing one for a blazing evolution) plays to the end, then the evolved unit's detail opens.
+		[Theory]
+		[InlineData(TransitMode.Evolve_Top, "09_00003_kakusei.prefab(Clone) [ss: -loop playing]")]
+		[InlineData(TransitMode.BlazingEvolve_Top, "ux_00021_awakening_advance(Clone) [ss: -loop playing]")]
+		public void EvolveChangesTheUnitOnTheAccountAndPlaysItsAnimationToTheEnd(TransitMode mode, string ux)
+		{
+			BootToHome();
+			ed.SetSelectCharaData(1ul);
+			Open<EvolvePageManager>(SceneList.SceneEvolve, mode);
+			Assert.Equal(ed.GetLanguageData(ed.GetUnit(1001).langId) + " " + ed.GetLanguageData(ed.GetUnit(1001).langId2) + " ★5", EngineHost.FindActive<DescriptionEvolveMaterial>().unitNameLabel.text.Replace("[000000]", ""));
+
+			Click("EvolvePageManager.OnClickEvolve");
+			Assert.True(RunUntil(() => Screen().Contains(ux), 30), "the animation never played");
+			string evolved = ed.GetLanguageData(ed.GetUnit(1006).langId2);
+			Assert.True(RunUntil(() => EngineHost.FindActive<UnitDetailPageManager>() != null && EngineHost.FindActive<UnitDetailInfo>().name2Label.text == evolved, 600), "the evolved unit's detail never opened");
+			Assert.Equal(1006u, (uint)Server()["u_chara"]["1"]["chara_id"]);
+			Assert.Null(Server()["u_chara"]["9"]);
+			AssertNoErrors();
+		}
+
 		// The client checks the price against its own jewels; the server, whose jewels were spent elsewhere,
 		// answers Conflict, and the game tells the player its data changed and starts again from boot.
 		[Fact]

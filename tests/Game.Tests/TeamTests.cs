@@ -104,11 +104,11 @@ namespace Game.Tests
 			BootToHome();
 			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.UnitList);
 			Open<UnitPageManager>(TransitMode.Unit_Top);
-			Assert.Equal(new ulong[] { 3, 2, 7, 1, 4, 6, 8, 5 }, UnitRows());
+			Assert.Equal(new ulong[] { 3, 2, 7, 1, 9, 4, 6, 8, 5 }, UnitRows());
 
 			Click("UnitPageManager.OnClickSortOrder", "m_OrderDescending");
 			EngineHost.Frame();
-			Assert.Equal(new ulong[] { 5, 8, 6, 4, 1, 7, 2, 3 }, UnitRows());
+			Assert.Equal(new ulong[] { 5, 8, 6, 4, 9, 1, 7, 2, 3 }, UnitRows());
 
 			Click("UnitPageManager.OnClickFilterAttribute", "attributeFilter3");
 			EngineHost.Frame();
