@@ -33,7 +33,6 @@ public class HomeManager : ManagerPageBase
 		{
 			base.Start();
 			HomeManager hm = (HomeManager)mpb;
-			hm.SetupCarousel();
 			hm.UpdateHomePresentBoxButton();
 			hm.um.POPUP_StartQueues();
 		}
@@ -78,6 +77,8 @@ public class HomeManager : ManagerPageBase
 		{
 			yield return null;
 		}
+		// The carousel is set up before its items' first LateUpdate, which sets their lock texts from it.
+		SetupCarousel();
 		pages.AddPage(new PageHome(this, rootPageHome));
 		pages.AddPage(new PageMissionStoryCommonTop(this, rootPageMissionStoryCommonTop));
 		LoadBanners();

@@ -44,6 +44,8 @@ namespace Game.Tests
 			HomeRollListAdviser carousel = EngineHost.FindActive<HomeRollListAdviser>();
 			Assert.Equal(new[] { typeof(HomeListItemStory), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague), typeof(HomeListItemTrial) },
 				carousel.homeListItems.Select(i => i.GetType()));
+			// The league is open but locked until the beginner achievements are done.
+			Assert.Contains("lockStateLabel [label: " + ed.GetLanguageData("system_941") + "]", screen);
 
 			// One banner per home banner of the start-up data, in its order, each with its downloaded image.
 			var homeBanners = ((JObject)login["start_up"]["m_banner"]).Properties().Select(p => p.Value)
