@@ -47,6 +47,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	BuddyBuff buddyBuff;
 	FieldBuff fieldBuff;
 	BossBoostData _bossBoost;
+	readonly RTPvPChamp.BattleRuleController rule = new RTPvPChamp.BattleRuleController();
 	public readonly GimmickResult gRes = new GimmickResult();
 
 	AttackParamInfo[] attackParams;
@@ -147,6 +148,12 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	{
 		_bossBoost = boost;
 	}
+
+	// A league battle's units follow the season's rules as they apply to the unit and its luck.
+	public void SetRule(RTPvPChamp.ClientRuleData[] rules)
+	{
+		rule.Set(unitInfo, (int)charaData.luck, rules);
+	}
 	#endregion
 
 	#region identity
@@ -177,7 +184,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	public int atkRise { get { return passive.atkRise; } }
 	public float atkRate
 	{
-		get { return Mathf.Max(0.1f, 1f + buff.GetBuff(BuffType.AtkUp).getFloat - buff.GetBuff(BuffType.AtkDown).getFloat); }
+		get { return Mathf.Max(0.1f, 1f + buff.GetBuff(BuffType.AtkUp).getFloat - buff.GetBuff(BuffType.AtkDown).getFloat) * rule.GetDamage(); }
 	}
 	public float defRate
 	{
@@ -188,9 +195,9 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	}
 	public float riseRate { get { return 1f; } }
 	public int lineBack { set { } }
-	public float criticalDamage { get { return passive.critical_damage; } }
-	public float chainRate { get { return 1f; } }
-	public float followRate { get { return 1f; } }
+	public float criticalDamage { get { return passive.critical_damage * rule.GetCDamage(); } }
+	public float chainRate { get { return rule.GetChain(); } }
+	public float followRate { get { return rule.GetFollow(); } }
 	public int getCurrentExId { get { return 0; } }
 	public float getOtherAttackRate { get { return 1f; } }
 	public int viewAtk { get { return baseAtk + _ability.viewAtkRise; } }

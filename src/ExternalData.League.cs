@@ -171,6 +171,13 @@ public partial class ExternalData : SingleObject<ExternalData>
 		leagueMaster = master ?? new LeagueMaster();
 	}
 
+	// The battle rules of the season being played (none when it has no rules).
+	public RTPvPChamp.ClientRuleData[] GetLeagueBattleRules()
+	{
+		RTPvPChamp.ClientRuleData[] rules;
+		return leagueMaster.seasonRules.TryGetValue(selectedSeasonId, out rules) ? rules : null;
+	}
+
 	public RTPvPChampCycleData GetLeagueCycleData(uint cycleId)
 	{
 		return leagueMaster.cycles.Find(c => c.cycleId == cycleId);

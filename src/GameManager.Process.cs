@@ -264,6 +264,8 @@ public partial class GameManager : MonoBehaviour
 			CharacterUnit u = NewUnit(gm.container ? gm.container.mapInCharaRoot : gm.cachedGameObject.transform);
 			u.SetupPlayer(data, info, life, maxLife, false);
 			u.SetBossBoost(gm.friendBossBoost);
+			if (gm.battleMode == GameConfig.BattleMode.League)
+				u.SetRule(ed.GetLeagueBattleRules());
 			return u;
 		}
 
@@ -313,7 +315,11 @@ public partial class GameManager : MonoBehaviour
 					continue;
 				CharacterUnit e = NewUnit(gm.container ? gm.container.mapInCharaRoot : gm.cachedGameObject.transform);
 				if (rivalInfo != null)
+				{
 					e.SetupRival(rivals[i], rivalInfo, rivalHP, rivalMaxHP);
+					if (gm.battleMode == GameConfig.BattleMode.League)
+						e.SetRule(ed.GetLeagueBattleRules());
+				}
 				else
 					e.SetupEnemy(entry.unit, entry.level, entry.bossId, entry.bossId != 0 ? BossBase.Parts.Body : BossBase.Parts.Invalid);
 				e.mapPosition = entry.position;

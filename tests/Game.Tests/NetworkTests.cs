@@ -381,6 +381,9 @@ namespace Game.Tests
 			Assert.Equal(GameConfig.BattleMode.League, ed.battleMode);
 			string[] field = Screen().Split('\n').Select(l => l.Trim()).ToArray();
 			Assert.All(ed.otherLeagueTeam.teamCharacters.Take(3), c => Assert.Contains("Enemy_" + c.chara_id, field));
+			// The season's rule (damage up by half for every unit) reaches the opponent's units.
+			Assert.Equal(11u, ed.selectedSeasonId);
+			Assert.All(GameManager.instance.GetEmUnits(), u => Assert.Equal(1.5f, u.atkRate, 4));
 
 			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting, 3000), "the league battle never reached its result");
