@@ -285,6 +285,8 @@ public partial class GameManager : MonoBehaviour
 			int slot = 0;
 			foreach (BuddyUnit b in _deck)
 			{
+				if (!b.isFront)
+					continue;
 				if (b.front.isAlive)
 				{
 					gm.MountMyUnit(b.front, true);

@@ -30,10 +30,10 @@ public partial class GameManager : MonoBehaviour
 		public override IEnumerable<BuddyUnit> view { get { return GetIndexDeck(viewDeckIdx); } }
 		public override bool isSelectedDeck { get { return phase != Phase.ChangeDeck && phase != Phase.ChangeWait; } }
 
-		// Builds the three decks from the player's team (slots beyond it stay empty).
+		// Builds the three decks from the tower teams (six places each: fronts, then their back partners).
 		public override IEnumerator StartUp()
 		{
-			myDeck = ed.getCurrentTeamCharaDatas.ToArray();
+			myDeck = ed.GetTowerTeamAllCharaDatas().ToArray();
 			var buddies = new List<BuddyUnit>();
 			for (int d = 0; d < 3; ++d)
 			{
@@ -41,7 +41,7 @@ public partial class GameManager : MonoBehaviour
 				{
 					BuddyUnit b = new BuddyUnit();
 					int f = d * 6 + i;
-					Net.CharaData data = f < myDeck.Length ? myDeck[f] : (d == 0 && i < myDeck.Length ? myDeck[i] : null);
+					Net.CharaData data = myDeck[f];
 					if (data != null && data.chara_id != 0)
 					{
 						Unit info = ed.GetUnit(data.chara_id);

@@ -64,6 +64,18 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		public Dictionary<string, EventInfoData> gacha_addtion_event_info;
 	}
 
+	// The tower's result: its rewards as the result pages read them.
+	[Serializable]
+	public class ResResultSRoad : ResDrop
+	{
+		public Dictionary<string, EventInfoData> map_first_event_info;
+		public Dictionary<string, EventInfoData> map_event_info;
+		public Dictionary<string, EventInfoData> mission_event_info;
+		public Dictionary<string, EventInfoData> mission_bonus_event_info;
+		public Dictionary<string, EventInfoData> hit_bonus_event_info;
+		public Dictionary<string, MapEventInfoData> rare_map_event_info;
+	}
+
 	[Serializable]
 	public class ResLogin : CommonData
 	{
@@ -395,8 +407,19 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 
 	public void ResultSRoad(string hash, object usedTeam, object analysis, uint[] subMissions, uint coin, uint maxCombo, Action<CommonData> callback)
 	{
-		Send<ResDrop>("ResultSRoad", Args("hash", hash, "used_team", usedTeam, "analysis", analysis, "sub_missions", subMissions, "coin", coin, "max_combo", maxCombo),
-			res => callback(res), null, res => TakeDrop(res, false));
+		Send<ResResultSRoad>("ResultSRoad", Args("hash", hash, "used_team", usedTeam, "analysis", analysis, "sub_missions", subMissions, "coin", coin, "max_combo", maxCombo),
+			res => callback(res), null, res =>
+			{
+				TakeDrop(res, false);
+				ExternalData.MissionResultData r = ed.sroadResultData;
+				r.map_first_event_info = res.map_first_event_info ?? new Dictionary<string, EventInfoData>();
+				r.map_event_info = res.map_event_info ?? new Dictionary<string, EventInfoData>();
+				r.mission_event_info = res.mission_event_info ?? new Dictionary<string, EventInfoData>();
+				r.mission_bonus_event_info = res.mission_bonus_event_info ?? new Dictionary<string, EventInfoData>();
+				r.hit_bonus_event_info = res.hit_bonus_event_info ?? new Dictionary<string, EventInfoData>();
+				r.rare_map_event_info = res.rare_map_event_info ?? new Dictionary<string, MapEventInfoData>();
+				ed.towerResultType = ExternalData.TowerResultType.Clear;
+			});
 	}
 
 	public void GiveUpSRoad(string hash, object usedTeam, object analysis, uint kind, ushort mapIndex, Action<CommonData> callback)

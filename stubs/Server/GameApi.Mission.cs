@@ -1,6 +1,7 @@
 // Stand-in for the game server: the log-in and the mission requests (story, multi, tower) with their results.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -11,7 +12,11 @@ public static partial class GameApi
 		routes["Login"] = Login;
 		routes["Date"] = req => new JObject { ["date"] = Time(Now) };
 		routes["StartSolo"] = req => StartMission(req, true);
-		routes["StartSRoad"] = req => StartMission(req, true);
+		routes["StartSRoad"] = req =>
+		{
+			towerCharaNos = new JArray(((string)req["chara_nos"] ?? "").Split(',').Select(n => n.Trim() == "" ? 0ul : ulong.Parse(n)));
+			return StartMission(req, true);
+		};
 		routes["StartMultiHost"] = StartMultiHost;
 		routes["StartMultiGuest"] = req =>
 		{
@@ -22,7 +27,7 @@ public static partial class GameApi
 		routes["ResultSolo"] = Result;
 		routes["ResultMultiHost"] = Result;
 		routes["ResultMultiGuest"] = Result;
-		routes["ResultSRoad"] = Result;
+		routes["ResultSRoad"] = TowerResult;
 		routes["GiveUp"] = req =>
 		{
 			missionHash = null;
@@ -144,9 +149,9 @@ public static partial class GameApi
 		}
 		startDrops = null;
 		// The team's units get experience too.
-		foreach (var chara in Table("u_chara").Properties().Select(p => (JObject)p.Value).Where(IsInMainTeam))
+		foreach (var chara in Table("u_chara").Properties().Select(p => (JObject)p.Value).Where(c => towerTeam != null ? towerTeam.Contains((ulong)c["chara_no"]) : IsInMainTeam(c)))
 		{
-			chara["chara_exp"] = U(chara, "chara_exp") + U(mission, "exp", 10);
+			chara["chara_exp"] = U(chara, "chara_exp") + (towerTeam != null ? towerExp : U(mission, "exp", 10));
 			while (U(chara, "chara_exp") >= U(chara, "chara_level") * 10 && U(chara, "chara_level") < 99)
 			{
 				chara["chara_exp"] = U(chara, "chara_exp") - U(chara, "chara_level") * 10;
@@ -183,6 +188,97 @@ public static partial class GameApi
 		subs.UnionWith(Ids(req["sub_missions"]));
 		row["sub_missions"] = new JArray(subs.OrderBy(i => i));
 		missionId = 0;
+	}
+
+	// The tower climb: the units of its three teams by places (six a team) as its start sent them; at its result,
+	// the units of the teams sent out, and the experience they get (the maps' enemy sets' towerExp).
+	static JArray towerCharaNos;
+	static HashSet<ulong> towerTeam;
+	static uint towerExp;
+
+	// The tower's result: the mission's result for the teams sent out, and the tower's rewards for each map of the
+	// mission: its reward and a first clear's (rules.tower.maps by map id), a rare boss's (the gems of the map's
+	// enemy set, by map number); the clear's bonus and one for the highest hit count (per rules.tower.hit_bonus.hits).
+	static JObject TowerResult(JObject req)
+	{
+		uint mission = missionId;
+		JArray nos = towerCharaNos ?? new JArray();
+		List<JObject> sets = Ids(missionDrops == null ? null : missionDrops["enemy_sets"]).Select(EnemySet).ToList();
+		towerTeam = new HashSet<ulong>(((string)req["used_team"] ?? "").Split(',').Where(t => t.Trim() != "")
+			.SelectMany(t => nos.Skip((int.Parse(t) - 1) * 6).Take(6).Select(n => (ulong)n)).Where(n => n != 0));
+		towerExp = (uint)sets.Sum(e => U(e, "towerExp"));
+		JObject answer;
+		try
+		{
+			answer = Result(req);
+		}
+		finally
+		{
+			towerTeam = null;
+		}
+		JObject tower = rules["tower"] as JObject ?? new JObject();
+		JObject maps = tower["maps"] as JObject ?? new JObject();
+		JObject cleared = Table("u_sroad_map");
+		var first = new JObject();
+		var each = new JObject();
+		var rare = new JObject();
+		for (int i = 0; i < sets.Count; i++)
+		{
+			uint normal = U(sets[i], "towerGemNormal"), rareGem = U(sets[i], "towerGemRare");
+			if (normal != 0 || rareGem != 0)
+			{
+				JToken gem = normal != 0 ? new JObject { ["type"] = 7, ["num"] = normal } : new JObject { ["type"] = 8, ["num"] = rareGem };
+				rare[rare.Count.ToString()] = new JObject { ["mission_id"] = mission, ["map_id"] = i + 1, ["info"] = new JObject { ["0"] = Reward(gem, 1) } };
+			}
+		}
+		foreach (uint mapId in MapList(mission))
+		{
+			JObject map = maps[mapId.ToString()] as JObject;
+			if (map == null)
+			{
+				continue;
+			}
+			if (map["reward"] != null)
+			{
+				each[each.Count.ToString()] = Reward(map["reward"], 1);
+			}
+			if (map["first_clear"] != null && cleared[mapId.ToString()] == null)
+			{
+				first[first.Count.ToString()] = Reward(map["first_clear"], 1);
+			}
+			cleared[mapId.ToString()] = Time(Now);
+		}
+		answer["map_event_info"] = each;
+		answer["map_first_event_info"] = first;
+		answer["rare_map_event_info"] = rare;
+		answer["mission_bonus_event_info"] = tower["clear_bonus"] == null ? new JObject() : new JObject { ["0"] = Reward(tower["clear_bonus"], 1) };
+		uint hits = U(tower["hit_bonus"], "hits", 1);
+		answer["hit_bonus_event_info"] = tower["hit_bonus"] == null || U(req, "max_combo") < hits ? new JObject()
+			: new JObject { ["0"] = Reward(tower["hit_bonus"], U(req, "max_combo") / hits) };
+		answer["u_status"] = Status.DeepClone();
+		return answer;
+	}
+
+	// Grants count times the item and answers it as the result pages read it (event info with its box data).
+	static JObject Reward(JToken item, uint count)
+	{
+		Give(item, count);
+		return new JObject { ["boxData"] = new JObject { ["type"] = U(item, "type"), ["id"] = U(item, "id"), ["num"] = U(item, "num") * count } };
+	}
+
+	// An enemy set as the master data gives it (dl/enemysetdatabin).
+	static JObject EnemySet(uint id)
+	{
+		string file = Path.Combine(dataDir, "dl", "enemysetdatabin", "enemyset_" + id + ".bytes");
+		return File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+	}
+
+	// The maps of a mission as the master data gives them (dl/missiondata).
+	static IEnumerable<uint> MapList(uint mission)
+	{
+		string file = Path.Combine(dataDir, "dl", "missiondata", "missiondatalist.json");
+		JToken row = File.Exists(file) ? JArray.Parse(File.ReadAllText(file)).FirstOrDefault(m => U(m, "missionId") == mission) : null;
+		return Ids(row == null ? null : row["mapList"]);
 	}
 
 	static bool IsInMainTeam(JObject chara)

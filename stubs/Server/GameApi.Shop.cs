@@ -295,6 +295,11 @@ public static partial class GameApi
 		case 3:
 			Status["coin"] = U(Status, "coin") + num;
 			break;
+		case 7:
+		case 8:
+		case 9:
+			Status[PointFields[U(item, "type") - 7]] = U(Status, PointFields[U(item, "type") - 7]) + num;
+			break;
 		case 5:
 			uint ticket = U(item, "g_ticket_id", U(item, "id"));
 			JObject t = Table("u_g_ticket")[ticket.ToString()] as JObject ?? new JObject { ["g_ticket_id"] = ticket, ["g_ticket_num"] = 0 };

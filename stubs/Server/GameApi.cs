@@ -46,6 +46,7 @@ public static partial class GameApi
 		missionDrops = null;
 		startDrops = null;
 		missionId = 0;
+		towerCharaNos = null;
 		LoadState();
 		if (routes.Count == 0)
 		{
@@ -92,6 +93,7 @@ public static partial class GameApi
 		missionDrops = state["mission_drops"] as JObject;
 		startDrops = state["start_drops"] as JArray;
 		missionId = U(state, "mission_id");
+		towerCharaNos = state["tower_chara_nos"] as JArray;
 	}
 
 	static readonly object stateFile = new object();
@@ -102,6 +104,7 @@ public static partial class GameApi
 		{
 			["account"] = account, ["shop"] = shop, ["players"] = players, ["mission_hash"] = missionHash,
 			["mission_drops"] = missionDrops, ["start_drops"] = startDrops, ["mission_id"] = missionId,
+			["tower_chara_nos"] = towerCharaNos,
 		};
 		// A test's own call may come while a request of the game is answered.
 		lock (stateFile)

@@ -290,6 +290,50 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ATowerBattleWithThreeTeamsPlaysToTheTowerResultPagesWithTheTowerRewards()
+		{
+			BootToHome();
+			EngineHost.Errors.Clear();
+			JObject before = Account();
+			// Two units in the first tower team, one in each of the others.
+			um.OnClickTower();
+			Assert.True(RunUntil(Shown<TowerPageManager>, 300));
+			ed.SetTowerTeamCharaData(1, 1, 1);
+			ed.SetTowerTeamCharaData(2, 2, 1);
+			ed.SetTowerTeamCharaData(3, 1, 2);
+			ed.SetTowerTeamCharaData(8, 1, 3);
+			Click("TowerPageManager.OnClickTowerStartButton");
+			EngineHost.Frames(30);
+			Click("TowerPageManager.OnClickBrigadeStartButton");
+			EngineHost.Frames(30);
+			Click("TowerPageManager.OnClickConfirmTeamStartButton");
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.IsSetGamePause(), 600), "the tower battle never started");
+			Assert.Equal(new ulong[] { 1, 2 }, GameManager.instance.GetFrontUnits().Select(u => u.charaData.chara_no));
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the tower battle never reached the result");
+
+			// The result's taps: the first clear's rewards of both maps, the maps' rewards, the rare boss of map 2
+			// (its enemy set's gems) with the clear bonus, the team's experience (the maps' tower experience).
+			Click("BattleResultPageManager.OnClickPageBattleResult_MainReward");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_TowerFirstClearReward && Screen().Contains("Reward_1 [label: 2:0 x1]"), 300));
+			Click("BattleResultPageManager.OnClickPageBattleResult_TowerFirstClearReward");
+			Assert.True(RunUntil(() => Screen().Contains("Reward_0 [label: 3:0 x200]\n        Reward_1 [label: 3:0 x300]"), 300));
+			Click("BattleResultPageManager.OnClickPageBattleResult_TowerMapReward");
+			Assert.True(RunUntil(() => Screen().Contains("rareBossRewardLabel [label: 20]") && Screen().Contains("totalCoinLabel [label: 50]"), 300));
+			Click("BattleResultPageManager.OnClickPageBattleResult_TowerRareBossReward");
+			Assert.True(RunUntil(() => Screen().Contains("expValueLabel [label: 30]"), 300));
+			JObject after = Account();
+			Assert.Equal(U(before["u_status"]["nekobaa_point"]) + 50, U(after["u_status"]["nekobaa_point"]));
+			Assert.Equal(U(before["u_status"]["stone_free"]) + 2, U(after["u_status"]["stone_free"]));
+			// The units of the team sent out got the experience, the other teams' not.
+			Assert.Equal(U(before["u_chara"]["1"]["chara_exp"]) + 30, U(after["u_chara"]["1"]["chara_exp"]));
+			Assert.Equal(before["u_chara"]["3"].ToString(), after["u_chara"]["3"].ToString());
+			Click("BattleResultPageManager.OnClickPageBattleResult_TowerGetCharaExp");
+			Assert.True(RunUntil(Shown<TowerPageManager>, 300));
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void ARangePotionWidensTheTeamsAttackCirclesAndShowsItsEffect()
 		{
 			PickFirstStoryMission();
