@@ -32,7 +32,7 @@ public static class Scenes
 		Add("SceneFriendMenu", FriendScene, "FriendPageManager");
 		Add("SceneOtherMenu", OtherMenuScene, "OtherMenuPageManager");
 		Add("SceneTitle", "TitlePageManager");
-		Add("SceneDownLoader", "DownLoaderPageManager");
+		Add("SceneDownLoader", DownLoaderScene, "DownLoaderPageManager");
 		Add("SceneMission", "MissionPageManager");
 		Add("SceneUnitMenu", root => Under(root.GetComponent<UnitMenuPageManager>().rootPageUnitMenuTop, root.GetComponent<UnitMenuPageManager>().menuList), "UnitMenuPageManager");
 		Add("SceneUnitDetail", "UnitDetailPageManager");
@@ -56,8 +56,8 @@ public static class Scenes
 	// The common pages (prefab): the league matching page's own team intro with its six unit anchors, and the VS
 	// intro, on the page; the footer's six buttons, named by their UIManager.FooterType ("0".."5"), each sending
 	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to; the header's scene title and tips
-	// ticker (shown with the header); the help description page (it shows through its tween) with its scroll panel and title, and its text and
-	// image prefabs.
+	// ticker (shown with the header); the help description page (it shows through its tween) with its scroll panel
+	// and title, and its text (a line 600 wide) and image prefabs.
 	private static void CommonPages(GameObject prefab)
 	{
 		CommonPageManager cpm = prefab.GetComponent<CommonPageManager>();
@@ -84,7 +84,7 @@ public static class Scenes
 		cpm.rootPageOtherMenuHelpDescription.gameObject.AddComponent<Tween>();
 		OnPage(cpm.rootPageOtherMenuHelpDescription, help);
 		help.rootParent.AddComponent<UIPanel>();
-		help.descriptionLabelPrehab.AddComponent<UILabel>();
+		help.descriptionLabelPrehab.AddComponent<UILabel>().width = 600;
 		help.descriptionLabelPrehab.AddComponent<LabelTextWrap>();
 		help.helpTexturePrehab.AddComponent<UITexture>();
 		help.helpTexturePrehab.AddComponent<HelpTexture>();
@@ -271,6 +271,22 @@ public static class Scenes
 				item.itemUnits[i] = Child(row.transform, "unit" + i).AddComponent<ArenaLocationListItemUnit>();
 			}
 			item.TabItem.itemUnits = item.itemUnits.ToList();
+		}
+	}
+
+	// The tips carousel on the download page (its page marks' list saved empty), one item with its picture a tip page.
+	private static void DownLoaderScene(GameObject root)
+	{
+		DownLoaderPageManager dlpm = root.GetComponent<DownLoaderPageManager>();
+		LoadingRollListAdviser carousel = dlpm.loadingRollListAdviser;
+		Under(dlpm.rootPageDownLoader, carousel);
+		carousel.contents.SetParent(carousel.scrollView, false);
+		carousel.images = new System.Collections.Generic.List<UISprite>();
+		for (int i = 0; i < GameConfig.downLoadTipsTitleList.Count; i++)
+		{
+			GameObject item = Child(carousel.contents, "tip" + i);
+			item.transform.localPosition = new Vector3(i * carousel.itemSize, 0f);
+			item.AddComponent<UITexture>();
 		}
 	}
 
