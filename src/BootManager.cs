@@ -4,7 +4,8 @@ using AssetBundleResource;
 
 /// <summary>
 /// The manager of SceneBoot, the first scene: sets the common managers going, logs in, loads the
-/// master data, then opens the home screen. A restart (LoadScene(SceneBoot)) runs it again.
+/// master data, then opens the home screen (or, for a new account, the in-app first battle). A
+/// restart (LoadScene(SceneBoot)) runs it again.
 /// </summary>
 public class BootManager : MonoBehaviour
 {
@@ -58,6 +59,23 @@ public class BootManager : MonoBehaviour
 			yield return null;
 		}
 		SceneManager.isInitializeCommon = true;
+		// An account whose tutorial has not ended goes on from its step: the first, the in-app first battle.
+		TutorialManager tm = SingleObject<TutorialManager>.instance;
+		if (ed.isTutorialOpen)
+		{
+			yield return StartCoroutine(tm.LoadTutorialData());
+			tm.PlayTutorialEvent(true);
+		}
+		if (ed.IsInAppFirstBattle)
+		{
+			InAppGameManager iagm = SingleObject<InAppGameManager>.instance;
+			iagm.FirstPlaySettingDownload(() =>
+			{
+				iagm.SetUpInAppGame();
+				sm.LoadScene(SceneList.SceneBattleLoader, TransitMode.BattleLoader_PageTop, false);
+			});
+			yield break;
+		}
 		// A story battle left midway goes on from its save (cleared at its result or give-up).
 		if (Net.BattleInterruptedData.CheckVersion())
 		{

@@ -22,6 +22,8 @@ public class DownLoaderPageManager : ScenePageManagerBase
 			mpb.StartCoroutine(mpb.abrm.LoadMasterDataCoroutine(mpb.nm.asset_bundle_list, () =>
 			{
 				cm.ConnectClose();
+				// The first battle was the tutorial's first step: its next one shows on the home screen.
+				SingleObject<TutorialManager>.instance.PlayNextPage();
 				mpb.sm.LoadScene(SceneList.SceneHome, TransitMode.Home_Home, false);
 			}));
 		}

@@ -288,9 +288,14 @@ public partial class ExternalData : SingleObject<ExternalData>
 		}
 	}
 
+	// The in-app first battle is the tutorial's start event.
 	public bool IsInAppFirstBattle
 	{
-		get { return userInfo.playerData == null || userInfo.playerData.tutorial_end_date == default(DateTime); }
+		get
+		{
+			TutorialData step = SingleObject<SceneManager>.instance.getNowPlayTutorialData;
+			return step != null && step.category == (ushort)TutorialDataAsset.Categorys.StartEvent;
+		}
 	}
 
 	// The kind of drop icon for the drop of a map: 0 none, else the dropped unit's rarity.

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 [Serializable]
 public class InAppGameData
 {
-	public int stageId;
-	public int missionId;
-	public List<int> enemySetIds = new List<int>();
+	public InAppGameMissionData missionData = new InAppGameMissionData();
 	public CharaTeamMissionData team = new CharaTeamMissionData();
 	public Dictionary<string, Net.CharaData> units = new Dictionary<string, Net.CharaData>();
 	public Net.FriendData friend;
@@ -18,9 +16,9 @@ public class InAppGameData
 		return "inappgame/inappgamedata.json";
 	}
 
-	public int GetStageId() { return stageId; }
-	public int GetMissionId() { return missionId; }
-	public List<int> GetEnemySetIds() { return enemySetIds; }
+	public int GetStageId() { return missionData.stageId; }
+	public int GetMissionId() { return (int)missionData.missionId; }
+	public List<int> GetEnemySetIds() { return missionData.enemySetIds; }
 	public CharaTeamMissionData GetTeamData() { return team; }
 	public Dictionary<string, Net.CharaData> GetUnitStatus() { return units; }
 	public Net.FriendData GetFriendData() { return friend; }

@@ -355,7 +355,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 			res => callback(res), null, res => TakeDrop(res, false));
 	}
 
-	// The first play of the tutorial mission ends: the server marks it done.
+	// The in-app first battle ends: the server answers the player's own tables (the battle ran on the app's team).
 	public void FirstPlay(Action<CommonData> callback)
 	{
 		Send<CommonData>("FirstPlay", null, callback);

@@ -106,6 +106,19 @@ public class TutorialManager : SingleObject<TutorialManager>
 		}
 	}
 
+	// Loads the steps (their data file from the download host) into tutorialDataAsset.
+	public System.Collections.IEnumerator LoadTutorialData()
+	{
+		string path = "tutorialdata/" + TutorialDataAsset.GetAssetFile(tutorialDataAsset.tutorialId) + ".json";
+		yield return SingleObject<AssetBundleResource.ABRManager>.instance.LoadTextCoroutine(path, asset =>
+		{
+			if (asset != null)
+			{
+				JsonUtility.FromJsonOverwrite(asset.text, tutorialDataAsset);
+			}
+		});
+	}
+
 	// Goes to the next step, shown when its scene has opened (the caller loads it).
 	public void PlayNextPage()
 	{

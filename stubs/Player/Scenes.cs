@@ -19,7 +19,7 @@ public static class Scenes
 		Add("SceneBattleLoader", "BattleLoaderPageManager");
 		Add("SceneBattle", BattleScene, "GameReferenceContainer", "GameManager", "BattlePageManager");
 		Add("SceneBattleResult", BattleResultScene, "BattleResultPageManager");
-		Add("SceneGacha", "GashaPageManager");
+		Add("SceneGacha", GachaScene, "GashaPageManager");
 		Add("SceneGachaResult", GashaResultScene, "GashaResultPageManager");
 		Add("SceneMix", "MixPageManager");
 		Add("SceneNekobaa", NekobaaScene, "NekobaaPageManager");
@@ -88,6 +88,21 @@ public static class Scenes
 		help.descriptionLabelPrehab.AddComponent<LabelTextWrap>();
 		help.helpTexturePrehab.AddComponent<UITexture>();
 		help.helpTexturePrehab.AddComponent<HelpTexture>();
+	}
+
+	// The buttons of the tutorial gacha's row and of its confirm page's OK (on the page) lead the tutorial on; the
+	// confirm's NG button (to the shop) carries the same with TutorialEventDelete, so it does not.
+	private static void GachaScene(GameObject root)
+	{
+		GashaPageManager gpm = root.GetComponent<GashaPageManager>();
+		Child(gpm.dataGashaData.tutorialGashaListItemPrefab.transform, "button").AddComponent<TutorialEventButton>();
+		GashaPageManager.DataTutorialGashaConfirmData confirm = gpm.dataTutorialGashaConfirmData;
+		foreach (GameObject group in new[] { confirm.gashaOK, confirm.gashaNG })
+		{
+			group.transform.SetParent(gpm.rootPageTutorialGashaConfirm, false);
+			Child(group.transform, "button").AddComponent<TutorialEventButton>();
+		}
+		confirm.gashaNG.transform.Find("button").gameObject.AddComponent<TutorialEventDelete>();
 	}
 
 	// The battle's HUD camera, under the camera root. The tower's team carousel puts its items where its roll list

@@ -11,7 +11,7 @@ public static partial class GameApi
 	{
 		routes["RareGasha"] = req => RareGasha(req, U(req, "gasha_id"));
 		routes["EventGasha"] = req => RareGasha(req, U(req, "gasha_id"));
-		routes["TutorialGasha"] = req => Draw(Master("m_gasha_rare", U(req, "gasha_id")), Math.Max(1, U(req, "play_count")));
+		routes["TutorialGasha"] = TutorialGasha;
 		routes["StepUpGasha"] = StepUpGasha;
 		routes["FreeGasha"] = FreeGasha;
 		routes["FriendGasha"] = req =>
@@ -89,6 +89,18 @@ public static partial class GameApi
 			drawn.Add(pool[random.Next(pool.Count)]);
 		}
 		return GrantCharas(drawn, With("u_status"));
+	}
+
+	// The tutorial's draw is its last step: the tutorial ends with it.
+	static JObject TutorialGasha(JObject req)
+	{
+		JObject answer = Draw(Master("m_gasha_rare", U(req, "gasha_id")), Math.Max(1, U(req, "play_count")));
+		if (D(account, "tutorial_end_date", default(DateTime)) == default(DateTime))
+		{
+			account["tutorial_end_date"] = Time(Now);
+		}
+		answer["tutorial_end_date"] = account["tutorial_end_date"].DeepClone();
+		return answer;
 	}
 
 	// A rare gasha costs its price a draw; the first first_free_count plays are free. Counters by day and in all

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using LocalNotificationDefine;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -18,6 +19,44 @@ namespace Game.Tests
 				edit(account);
 				File.WriteAllText(Path.Combine(dir, "account.json"), account.ToString());
 			});
+		}
+
+		[Fact]
+		public void ANewAccountPlaysTheFirstBattleThenWalksTheTutorialStepsToItsEnd()
+		{
+			BootWithAccount(a => a["tutorial_end_date"] = null);
+			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null), "the first battle never opened");
+			Assert.True(ed.IsInAppFirstBattle);
+			Assert.Equal(3, ed.userInfo.playerData.u_chara.Count);
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null, 4000), "the first battle never ended at home");
+			// FirstPlay gave back the account's own units for the in-app team's.
+			Assert.Equal(((JObject)GameApi.Call("Login", new JObject())["u_chara"]).Count, ed.userInfo.playerData.u_chara.Count);
+			Assert.False(ed.IsInAppFirstBattle);
+			string[][] steps =
+			{
+				new[] { "TutorialPageManager.OnClickTouchEvent" },
+				new[] { "UIButtonMessage[footer/1].OnClick" },
+				new[] { "UIButtonMessage[footer/2].OnClick" },
+				new[] { "TutorialEventButton.OnClick", "GashaListItem.OnClickSingle" },
+				new[] { "TutorialEventButton[gashaOK/button].OnClick", "GashaPageManager.OnClickGashaStart" },
+			};
+			for (int i = 0; i < steps.Length; i++)
+			{
+				string text = "messageLabel [label: " + ed.GetLanguageData("tutorial_navi_" + (i + 1)) + "]";
+				Assert.True(RunUntil(() => Screen().Contains(text) && Screen().Contains("TutorialCursor"), 300), "step " + (i + 1) + " never showed");
+				EngineHost.Frames(30);
+				Assert.Null(GameApi.Call("Login", new JObject())["tutorial_end_date"].Value<string>());
+				foreach (string click in steps[i])
+				{
+					Click(click);
+				}
+			}
+			Assert.True(RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, 600), "the tutorial draw never showed its result");
+			Assert.False(SingleObject<TutorialManager>.instance.isTutorialPlay);
+			Assert.DoesNotContain("TutorialCursor", Screen());
+			Assert.NotNull(GameApi.Call("Login", new JObject())["tutorial_end_date"].Value<string>());
+			AssertNoErrors();
 		}
 
 		[Fact]
