@@ -127,7 +127,8 @@ public static class Scenes
 	}
 
 	// The description windows (the description page's two, the beginner and achievement pages'), each on its page
-	// with its scroll panel; the achievement stamp's picture; the label that their texts are made of.
+	// with its scroll panel; the achievement stamp's picture; the label that their texts are made of; the
+	// navigator's windows on their pages.
 	private static void DescriptionWindows(GameObject prefab)
 	{
 		TutorialPageManager tpm = prefab.GetComponent<TutorialPageManager>();
@@ -140,6 +141,11 @@ public static class Scenes
 			OnPage(root, window);
 		}
 		OnPage(tpm.rootPageDescriptionDisplay, page);
+		// The tutorial navigator's two speech windows, each on its page, which slides in.
+		tpm.dataTutorialCommon.naviMessageWindowLeft.transform.SetParent(tpm.rootPageNaviCharaMessageLeft, false);
+		tpm.dataTutorialCommon.naviMessageWindowRight.transform.SetParent(tpm.rootPageNaviCharaMessageRight, false);
+		tpm.rootPageNaviCharaMessageLeft.gameObject.AddComponent<Tween>();
+		tpm.rootPageNaviCharaMessageRight.gameObject.AddComponent<Tween>();
 		tpm.dataPageBeginnerAchievement.stamp.gameObject.AddComponent<TextureString>();
 		tpm.dataDescriptionCommon.descriptionLabelPrefab.AddComponent<UILabel>();
 		tpm.dataDescriptionCommon.descriptionLabelPrefab.AddComponent<DescriptionLabel>();

@@ -95,10 +95,7 @@ public static partial class GameApi
 	static JObject TutorialGasha(JObject req)
 	{
 		JObject answer = Draw(Master("m_gasha_rare", U(req, "gasha_id")), Math.Max(1, U(req, "play_count")));
-		if (D(account, "tutorial_end_date", default(DateTime)) == default(DateTime))
-		{
-			account["tutorial_end_date"] = Time(Now);
-		}
+		account["tutorial_end_date"] = Time(Now);
 		answer["tutorial_end_date"] = account["tutorial_end_date"].DeepClone();
 		return answer;
 	}

@@ -190,7 +190,7 @@ namespace Game.Tests
 		[Fact]
 		public void JewelPurchaseIsRefusedUnpaidAndGrantedOnlyWhenTheStorePays()
 		{
-			GameApi.Call("FirstPlay", new JObject());
+			GameApi.Call("TutorialGasha", new JObject { ["gasha_id"] = 5 });
 			BootToHome();
 			um.ToJewelPurchase();
 			EnterBirthday("19900101");
