@@ -132,16 +132,16 @@ namespace Game.Tests
 		public void ChoosingAnotherLanguageLoadsThatLanguagesText()
 		{
 			BootWithData(dir => File.WriteAllText(Path.Combine(dir, "dl", "language", "language_ja.json"),
-				"{ \"languages\": [ \"Japanese\" ], \"text\": { \"scene_label_othermenu_top\": \"Menu (ja)\" } }"));
+				"{ \"languages\": [ \"Japanese\" ], \"text\": { \"common_name_6\": \"Menu (ja)\" } }"));
 			BootToHome();
-			Assert.Equal("Menu", ed.GetLanguageData("scene_label_othermenu_top"));
+			Assert.Equal("Other Menu", ed.GetLanguageData(LanguageConfig.SceneLabelContents.OtherMenu_Top));
 			Open<OtherMenuPageManager>(SceneList.SceneOtherMenu, TransitMode.OtherMenu_Top);
 			Click("UIManager.OnClickSelectOtherMenu", ((int)UIManager.OtherMenuType.Setting).ToString());
 			Click("CommonPageManager.OnClickSettingLanguage");
 			InfiniteScrollSelectLanguageListItem japanese = Object.FindObjectsOfType<InfiniteScrollSelectLanguageListItem>().Single(row => row.item.language == UILabel.Language.Japanese);
 			Assert.Equal("Japanese", japanese.item.nameLabel.text);
 			japanese.OnClickSelectLanguage();
-			Assert.True(RunUntil(() => ed.GetLanguageData("scene_label_othermenu_top") == "Menu (ja)", 60));
+			Assert.True(RunUntil(() => ed.GetLanguageData(LanguageConfig.SceneLabelContents.OtherMenu_Top) == "Menu (ja)", 60));
 			Assert.Equal(LANGUAGE.ja, ed.language);
 			AssertNoErrors();
 		}
@@ -152,7 +152,7 @@ namespace Game.Tests
 			BootToHome();
 			Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
 			SceneLabelContents header = EngineHost.FindActive<SceneLabelContents>();
-			Assert.Equal(ed.GetLanguageData("scene_label_gasha_top"), header.label.text);
+			Assert.Equal(ed.GetLanguageData(LanguageConfig.SceneLabelContents.Gasha_Top), header.label.text);
 			Assert.True(header.helpButton.activeSelf);
 
 			Click("SceneLabelContents.OnClickHelpButton");
