@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using Net;
@@ -229,6 +230,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		}
 		else
 		{
+			TakeNewMarks(ed.userInfo.playerData, answer);
 			foreach (FieldInfo field in typeof(PlayerData).GetFields())
 			{
 				object value = field.GetValue(answer);
@@ -238,11 +240,64 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 				}
 			}
 		}
+		// The album holds every unit the player got.
+		if (answer.u_chara != null)
+		{
+			foreach (CharaData c in answer.u_chara.Values)
+			{
+				if (!ed.albumGetIds.Contains(c.chara_id))
+				{
+					ed.albumGetIds.Add(c.chara_id);
+				}
+			}
+		}
 		// The header shows the player's status as the server last sent it.
 		if (answer.u_status != null && SingleObject<CommonManager>.isInstance && SingleObject<CommonManager>.instance.pageManager != null)
 		{
 			SingleObject<CommonManager>.instance.pageManager.dataPageCommon.header.Refresh(ed);
 		}
+	}
+
+	// What an answer newly holds is marked new until seen: the next mission of one cleared for the first time, units
+	// and materials got, and in the album a unit never got before.
+	void TakeNewMarks(PlayerData own, PlayerData answer)
+	{
+		ExternalData.UserInfo info = ed.userInfo;
+		if (answer.u_mission != null)
+		{
+			foreach (MissionData m in answer.u_mission.Values)
+			{
+				MissionData was = null;
+				if (m.clear_count == 0 || own.u_mission != null && own.u_mission.TryGetValue(m.mission_id.ToString(), out was) && was.clear_count != 0)
+				{
+					continue;
+				}
+				MissionInfo mission = ed.GetMissionInfo(m.mission_id);
+				if (mission != null && mission.nextMissionId != 0 && !answer.u_mission.ContainsKey(mission.nextMissionId.ToString()) && !info.newMissionIds.Contains(mission.nextMissionId))
+				{
+					info.newMissionIds.Add(mission.nextMissionId);
+				}
+			}
+		}
+		if (answer.u_chara != null && own.u_chara != null)
+		{
+			foreach (CharaData c in answer.u_chara.Values.Where(c => !own.u_chara.ContainsKey(c.chara_no.ToString())))
+			{
+				info.newCharaNos.Add(c.chara_no);
+				if (!ed.albumGetIds.Contains(c.chara_id) && !info.newAlbumIds.Contains(c.chara_id))
+				{
+					info.newAlbumIds.Add(c.chara_id);
+				}
+			}
+		}
+		if (answer.u_chara_material != null && own.u_chara_material != null)
+		{
+			foreach (CharaMaterialData c in answer.u_chara_material.Values.Where(c => !own.u_chara_material.Values.Any(o => o.chara_id == c.chara_id)))
+			{
+				info.newCharaMaterialIds.Add(c.chara_id);
+			}
+		}
+		info.Save();
 	}
 
 	static Dictionary<string, object> Args(params object[] pairs)
