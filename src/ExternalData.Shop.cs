@@ -656,7 +656,10 @@ public partial class ExternalData : SingleObject<ExternalData>
 		public string message_lang_id = string.Empty;
 	}
 
-	public LotteryWinData lotteryWinData;
+	public LotteryWinData lotteryWinData
+	{
+		get { return userInfo.playerData == null ? null : userInfo.playerData.u_lottery_win; }
+	}
 
 	public uint getLotteryId
 	{
@@ -665,7 +668,14 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	public void ResetPlayerLotteryWinData()
 	{
-		lotteryWinData = null;
+		userInfo.playerData.u_lottery_win = null;
+	}
+
+	// The tickets the player holds for a lottery.
+	public uint GetLotteryTicketNum(uint lotteryId)
+	{
+		Net.LotteryData tickets;
+		return userInfo.playerData == null || userInfo.playerData.u_lottery == null || !userInfo.playerData.u_lottery.TryGetValue(lotteryId.ToString(), out tickets) ? 0 : tickets.num;
 	}
 
 	public string GetLotteryWinMessage()

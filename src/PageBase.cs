@@ -77,7 +77,6 @@ public class PageBase
 	protected virtual void OnChange(bool isOn)
 	{
 		this.isOn = isOn;
-		prevTween = false;
 		if (tweens == null)
 		{
 			if (root != null)

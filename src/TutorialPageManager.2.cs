@@ -985,6 +985,8 @@ public partial class TutorialPageManager : ManagerPageBase
 		public GameObject descriptionTicketIconsPrefab;
 
 		public GameObject descriptionLimitedIconsPrefab;
+
+		public GameObject lotteryTicketPlayerCountPrefab;
 	}
 
 	/// <summary>
@@ -3516,6 +3518,10 @@ public partial class TutorialPageManager : ManagerPageBase
 				SingleObject<TutorialManager>.instance.tpm.StartCoroutine(this.LoadLotteryDescriptionDisplayData(this.descriptionLanguageId, delegate
 				{
 					this.SetDescriptionDisplayData();
+					// Under the message, the tickets the player holds for the lottery won.
+					uint lotteryId = this.mpb.ed.getLotteryId;
+					ResourceManager.CreateObject<LotteryTicketPlayerCount>(this.dataDescriptionCommon.lotteryTicketPlayerCountPrefab, this.dataDescription.rootParent.transform)
+						.SetLotteryTicketData(this.mpb.ed.GetLotteryTicketName(lotteryId), (int)this.mpb.ed.GetLotteryTicketNum(lotteryId), GameConfig.itemValueIconNameList[GameConfig.PresentItemType.LotteryTicket]);
 					base.PauseTweens(false);
 					this.SetCloseButton();
 				}));

@@ -25,6 +25,9 @@ namespace Net
 		public Dictionary<string, AchievementData> u_achievement;
 		public Dictionary<string, MissionData> u_mission;
 		public PlayerPvPData u_pvp;
+		public Dictionary<string, LotteryData> u_lottery;
+		// A lottery the player won and has not yet been told of.
+		public ExternalData.LotteryWinData u_lottery_win;
 		public DateTime tutorial_end_date;
 
 		public List<GashaTicketPossessData> GetGashaTicketPossessDatas()

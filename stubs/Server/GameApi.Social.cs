@@ -75,7 +75,17 @@ public static partial class GameApi
 
 		routes["AchievementList"] = req => With("u_achievement");
 		routes["AchievementGet"] = AchievementGet;
-		routes["LotteryWinConfirm"] = req => new JObject();
+		// The player has been told of the win: it is cleared; the answer carries the player's tickets.
+		routes["LotteryWinConfirm"] = req =>
+		{
+			JObject win = account["u_lottery_win"] as JObject;
+			if (win == null || U(win, "lottery_id") != U(req, "lottery_id"))
+			{
+				throw new Refusal(Conflict);
+			}
+			account.Remove("u_lottery_win");
+			return With("u_lottery");
+		};
 	}
 
 	// The other players (the Player's second device plays the first).

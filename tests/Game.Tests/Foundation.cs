@@ -61,6 +61,17 @@ namespace Game.Tests
 			PlayerHost.Boot();
 		}
 
+		// Boots again on a copy of the server's data whose account the edit changes.
+		protected void BootWithAccount(Action<Newtonsoft.Json.Linq.JObject> edit)
+		{
+			BootWithData(dir =>
+			{
+				Newtonsoft.Json.Linq.JObject account = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(dir, "account.json")));
+				edit(account);
+				File.WriteAllText(Path.Combine(dir, "account.json"), account.ToString());
+			});
+		}
+
 		// Runs frames until the condition holds (at most max frames); false if it never did.
 		protected bool RunUntil(Func<bool> condition, int max = 900)
 		{

@@ -56,6 +56,27 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// A lottery win waiting on the server opens its window at home with the player's tickets; closing it
+		// confirms the win, which the server then clears.
+		[Fact]
+		public void ALotteryWinOpensItsWindowAtHomeAndClosingItClearsTheWinOnTheServer()
+		{
+			BootWithAccount(a =>
+			{
+				a["u_lottery"] = new JObject { ["1"] = new JObject { ["lottery_id"] = 1, ["num"] = 3 } };
+				a["u_lottery_win"] = new JObject { ["lottery_id"] = 1, ["message_lang_id"] = "lottery_win_1" };
+			});
+			PlayerPrefs.SetInt("FirstOpenWebview", 1);
+			BootToHome();
+			Assert.Contains(ed.GetLanguageData("lottery_win_1", ed.GetLotteryTicketName(1)), Screen());
+			Assert.Equal("Tickets: 3", EngineHost.FindActive<LotteryTicketPlayerCount>().countLabel.text);
+
+			Click("TutorialPageManager.OnClickDescriptionEvent");
+			Assert.True(RunUntil(() => Login()["u_lottery_win"] == null, 100), "the win was never cleared");
+			Assert.Equal(0u, ed.getLotteryId);
+			AssertNoErrors();
+		}
+
 		[Fact]
 		public void TransitPageEndsTheOldPageStartsTheNewAndKeepsThePagesThatStayOn()
 		{

@@ -10,17 +10,6 @@ namespace Game.Tests
 	// A new account's first play and the tutorial steps; what the tutorial state gates.
 	public class TutorialTests : GameTest
 	{
-		// Boots again on a copy of the server's data whose account the edit changes.
-		void BootWithAccount(Action<JObject> edit)
-		{
-			BootWithData(dir =>
-			{
-				JObject account = JObject.Parse(File.ReadAllText(Path.Combine(dir, "account.json")));
-				edit(account);
-				File.WriteAllText(Path.Combine(dir, "account.json"), account.ToString());
-			});
-		}
-
 		[Fact]
 		public void ANewAccountPlaysTheFirstBattleThenWalksTheTutorialStepsToItsEnd()
 		{
