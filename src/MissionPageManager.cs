@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The mission screens (scene SceneMission): the stage list of a category (story, hard, side story,
-/// event, trial), the missions of the chosen stage, the play-mode choice and the stamina recovery.
+/// event, trial) with the bonus characters' stages and units, the missions of the chosen stage under
+/// its banner and its bonus units, the play-mode choice and the stamina recovery.
 /// A stage tap (InfiniteScrollStageListItem) selects the stage and opens its missions; a mission
 /// tap selects the mission (ed.userInfo.missionId, selectMissionData) and opens the play mode,
 /// whose choices (UIManager.OnClickSoloMode ...) go on to the helper list and the team screen.
@@ -59,6 +60,13 @@ public class MissionPageManager : ScenePageManagerBase
 				// No stage is open in this category: back to the home screen.
 				mipm.storyMissionList.BackHomeCommonDialog();
 			}
+			// The open bonuses: the carousel of their stages (one card a stage), the list of the
+			// boosted units (a tap shows a unit's stages) and the category's bonus banner.
+			List<ExternalData.TokkouCharaWithStage> tokkouCharas = ed.GetTokkouStageInChara();
+			mipm.tokkouStageRollList.SetRollList(tokkouCharas.SelectMany(c => c.stages)
+				.GroupBy(s => new { s.stageCategory, s.tokkouStageData.id }).Select(g => g.First()).ToList());
+			mipm.tokkouCharaList.Initialize(tokkouCharas);
+			mipm.tokkouBanner.Initialize(category);
 		}
 
 		public override bool isOnTransitMode(TransitMode transitMode)
@@ -110,6 +118,34 @@ public class MissionPageManager : ScenePageManagerBase
 			}
 			InfiniteScrollMissionListBase list = isEvent ? (InfiniteScrollMissionListBase)mipm.eventMissionList : mipm.storyMissionList;
 			list.Initialize(mpb, (int)category, missions, 0);
+			ShowStage(mipm, ed.GetStageData(category, (int)ed.userInfo.selectMissionData.stage_id));
+		}
+
+		// The stage's banner (an event's as downloaded, a story's in the story banner atlas) and the
+		// units boosted on it with their bonus.
+		private void ShowStage(MissionPageManager mipm, StageData stage)
+		{
+			if (stage == null)
+			{
+				return;
+			}
+			if (isEvent)
+			{
+				SingleObject<SystemOnDemand>.instance.DownloadBanner(() => mipm.eventStageBanner.InitializeBanner(stage.id), GameConfig.BannerType.EventMission);
+			}
+			else
+			{
+				AssetBundleResource.ABRManager abr = SingleObject<AssetBundleResource.ABRManager>.instance;
+				abr.StartCoroutine(abr.LoadTextureCoroutine(StageBannerLoader.TexturePath((GameConfig.StageCategory)stage.category, stage.imageId), false, texture =>
+				{
+					ed.rm.stageBannerStoryTextureCombiner.SetTexture((uint)stage.imageId, texture);
+					mipm.storyStageBanner.Initialize((uint)stage.imageId);
+				}));
+			}
+			List<ExternalData.TokkouInfoWithDate> tokkous = ed.GetTokkouStageInChara()
+				.SelectMany(c => c.stages.Where(s => s.stageCategory == (GameConfig.StageCategory)stage.category && (s.tokkouStageData.id == stage.id || s.tokkouStageData.IsSelectAllStage()))
+				.Select(s => new ExternalData.TokkouInfoWithDate { unit = c.unit, param = s.param, endDate = s.endDate })).ToList();
+			mipm.tokkouDetailList.Initialize(tokkous);
 		}
 
 		public override bool isOnTransitMode(TransitMode transitMode)
@@ -191,6 +227,15 @@ public class MissionPageManager : ScenePageManagerBase
 	public InfiniteScrollEventMissionList eventMissionList;
 	// Switches the story stage list between normal and hard.
 	public MissionModeSliderButton missionModeSlider;
+	// The stage list's bonus characters: the carousel of the bonus stages, the boosted units and
+	// the category's bonus banner.
+	public TokkouStageRollListAdviser tokkouStageRollList;
+	public InfScrlTCharaWithStageList tokkouCharaList;
+	public BannerTokkoTextureLoader tokkouBanner;
+	// The mission list's stage banner (story kinds, event kinds) and the units boosted on the stage.
+	public BannerStoryStageBase storyStageBanner;
+	public BannerEventStageBase eventStageBanner;
+	public InfScrlTCharaWithDetailList tokkouDetailList;
 	// The mission list mode the play-mode window was opened from.
 	[HideInInspector]
 	public TransitMode listMode = TransitMode.Transit_NONE;

@@ -10,6 +10,12 @@ public class StageBannerLoader : MonoBehaviour
 
 	private string requestedPath;
 
+	// Where a stage's banner image is on the download host.
+	public static string TexturePath(GameConfig.StageCategory _category, int _imageId)
+	{
+		return "texture/banner/stage/" + _category.ToString().ToLowerInvariant() + "/" + _imageId + ".png";
+	}
+
 	public void LoadIconTexture(GameConfig.StageCategory _category, int _imageId)
 	{
 		if (_imageId <= 0)
@@ -18,7 +24,7 @@ public class StageBannerLoader : MonoBehaviour
 			texture.enabled = false;
 			return;
 		}
-		string path = "texture/banner/stage/" + _category.ToString().ToLowerInvariant() + "/" + _imageId + ".png";
+		string path = TexturePath(_category, _imageId);
 		requestedPath = path;
 		texture.enabled = false;
 		SingleObject<AssetBundleResource.ABRManager>.instance.StartCoroutine(

@@ -56,6 +56,27 @@ public class TowerPageManager : ScenePageManagerBase
 		}
 	}
 
+	// The tower top, under the open tower's banner.
+	public class PageTowerTop : PageBase
+	{
+		public PageTowerTop(ManagerPageBase mpb, Transform root) : base(mpb, root)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			TowerPageManager tpm = (TowerPageManager)mpb;
+			SingleObject<SystemOnDemand>.instance.DownloadBanner(() => tpm.towerBanner.InitializeBanner((int)ed.openTowerStageId), GameConfig.BannerType.TowerMission);
+		}
+
+		public override bool isOnTransitMode(TransitMode mode)
+		{
+			return mode >= TransitMode.Tower_AutoBrigadeConfirm && mode <= TransitMode.Tower_Top
+				&& mode != TransitMode.Tower_BrigadeTeamTop && mode != TransitMode.Tower_ChangeTeamPosition && mode != TransitMode.Tower_ConfirmTeam;
+		}
+	}
+
 	// The team carousel: built on first opening, then re-centred on the current team.
 	public class PageTowerBrigadeTeam : PageBase
 	{
@@ -78,6 +99,7 @@ public class TowerPageManager : ScenePageManagerBase
 	}
 
 	public Transform rootPageTowerTop;
+	public BannerTowerStageBase towerBanner;
 	public Transform rootPageTowerBrigadeTeam;
 	public DataPageTowerBrigadeTeam dataPageTowerBrigadeTeam;
 	public Transform rootPageTowerConfirmTeam;
@@ -98,8 +120,7 @@ public class TowerPageManager : ScenePageManagerBase
 
 	protected override void AddPages()
 	{
-		pages.AddPage(new ModePage(this, rootPageTowerTop, mode => mode >= TransitMode.Tower_AutoBrigadeConfirm && mode <= TransitMode.Tower_Top
-			&& mode != TransitMode.Tower_BrigadeTeamTop && mode != TransitMode.Tower_ChangeTeamPosition && mode != TransitMode.Tower_ConfirmTeam));
+		pages.AddPage(new PageTowerTop(this, rootPageTowerTop));
 		pages.AddPage(new PageTowerBrigadeTeam(this, rootPageTowerBrigadeTeam));
 		pages.AddPage(new PageTowerConfirmTeam(this, rootPageTowerConfirmTeam));
 	}

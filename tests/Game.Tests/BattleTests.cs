@@ -62,6 +62,24 @@ namespace Game.Tests
 			Click("InfiniteScrollMissionListItem.OnClickSelectStoryMission");
 		}
 
+		[Fact]
+		public void EventMissionStartsFromTheEventList()
+		{
+			BootToHome();
+			EngineHost.FindActive<HomeBannerRollListAdviser>().banners.Single(b => b.data.scene.Contains("SceneMission")).OnClickHomeBanner();
+			Assert.True(RunUntil(() => Shown<InfiniteScrollStageListItem>() && EngineHost.FindActive<MissionPageManager>().transitMode == TransitMode.Mission_Event_Stage, 300));
+			Assert.Equal("Event: Bandit Hunt", EngineHost.FindActive<InfiniteScrollStageListItem>().stageNameLabel.text);
+			Click("InfiniteScrollStageListItem.OnClickSelectStage");
+			Assert.True(RunUntil(Shown<InfiniteScrollEventMissionListItem>, 300), "no event missions");
+			Click("InfiniteScrollEventMissionListItem[0].OnClickSelectEventMission");
+			Assert.Equal(110101u, ed.userInfo.missionId);
+			uint stamina = ed.getStamina;
+
+			StartSolo();
+			Assert.Equal(stamina - 10, ed.getStamina);
+			AssertNoErrors();
+		}
+
 		// A give-up or a defeat sent its give-up: the battle's hash no longer gives a result.
 		static void AssertMissionClosed(string hash)
 		{
