@@ -18,6 +18,8 @@ public class DownLoaderPageManager : ScenePageManagerBase
 		{
 			base.Start();
 			((DownLoaderPageManager)mpb).LoadTipsImages();
+			// The first battle ran on the app's own team: the player's comes back.
+			SingleObject<InAppGameManager>.instance.RevertMasterAssetBundleList();
 			cm.ConnectOpen();
 			mpb.StartCoroutine(mpb.abrm.LoadMasterDataCoroutine(mpb.nm.asset_bundle_list, () =>
 			{

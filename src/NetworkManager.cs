@@ -410,7 +410,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 			res => callback(res), null, res => TakeDrop(res, false));
 	}
 
-	// The in-app first battle ends: the server answers the player's own tables (the battle ran on the app's team).
+	// The in-app first battle ends: the tutorial goes on to its steps.
 	public void FirstPlay(Action<CommonData> callback)
 	{
 		Send<CommonData>("FirstPlay", null, callback);

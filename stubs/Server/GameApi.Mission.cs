@@ -45,8 +45,8 @@ public static partial class GameApi
 			PayStone(Rule("continue_price", 1));
 			return With("u_status");
 		};
-		// The in-app first battle ran on the app's own team: the player's own tables replace it. The tutorial goes on.
-		routes["FirstPlay"] = req => With("u_status", "u_chara", "u_chara_team_mission");
+		// The in-app first battle ended (it ran on the app's own team): the tutorial goes on to its steps.
+		routes["FirstPlay"] = req => With("u_status");
 	}
 
 	// A mission's rule: rules.missions[id] or rules.mission_default (stamina, enemy_sets, drops, exp, coin).

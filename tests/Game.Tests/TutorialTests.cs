@@ -19,7 +19,7 @@ namespace Game.Tests
 			Assert.Equal(3, ed.userInfo.playerData.u_chara.Count);
 			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null, 4000), "the first battle never ended at home");
-			// FirstPlay gave back the account's own units for the in-app team's.
+			// The account's own units are back for the in-app team's.
 			Assert.Equal(((JObject)GameApi.Call("Login", new JObject())["u_chara"]).Count, ed.userInfo.playerData.u_chara.Count);
 			Assert.False(ed.IsInAppFirstBattle);
 			string[][] steps =
