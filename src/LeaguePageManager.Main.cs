@@ -185,10 +185,11 @@ public partial class LeaguePageManager
 		StartMatching();
 	}
 
+	// The friend battle: first the choice of host or guest (a guest enters the host's room code).
 	public void OnClickFriendBattle()
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
-		sm.TransitTo(TransitMode.League_MatchingFriendBattle);
+		sm.TransitTo(TransitMode.League_SelectFriendBattle);
 	}
 
 	// ---- records and rankings ----

@@ -186,6 +186,14 @@ public partial class LeaguePageManager
 		}
 	}
 
+	[System.Serializable]
+	public class DataPageLeagueSelectFriendBattle
+	{
+		public UIInput codeInput;
+	}
+
+	public Transform rootPageLeagueSelectFriendBattle;
+	public DataPageLeagueSelectFriendBattle dataPageLeagueSelectFriendBattle;
 	public Transform rootPageLeagueSelectReward;
 	public Transform rootPageLeagueSelectRanking;
 	public Transform rootPageLeagueRecordMatching;
@@ -204,6 +212,7 @@ public partial class LeaguePageManager
 
 	void AddMenuPages()
 	{
+		pages.AddPage(new ModePage(this, rootPageLeagueSelectFriendBattle, mode => mode == TransitMode.League_SelectFriendBattle));
 		pages.AddPage(new ModePage(this, rootPageLeagueSelectReward, mode => mode == TransitMode.League_SelectReward));
 		pages.AddPage(new ModePage(this, rootPageLeagueSelectRanking, mode => mode == TransitMode.League_SelectRanking));
 		pages.AddPage(new PageLeagueRecordMatching(this, rootPageLeagueRecordMatching));
@@ -274,6 +283,42 @@ public partial class LeaguePageManager
 	public void OnClickSelectRanking_WorldRecord()
 	{
 		OpenMenuPage(TransitMode.League_RankingWorldRecord);
+	}
+
+	// The friend battle's host opens a room; its code shows on the matching page.
+	public void OnClickSelectFriendBattle_Host()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		StartFriendBattle(UIManager.FrienfBattleMatchingMode.Host);
+	}
+
+	// A guest joins the room of the code entered (the seven digits the host's page shows).
+	public void OnClickSelectFriendBattle_Guest()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		string code = dataPageLeagueSelectFriendBattle.codeInput.value;
+		if (string.IsNullOrEmpty(code))
+		{
+			cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.MultiNothingPassword, null);
+			return;
+		}
+		if (code.Length != 7 || !code.All(char.IsDigit))
+		{
+			cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.MultiWrongPassword, null);
+			return;
+		}
+		ed.friendBattleInputId = code;
+		um.originalPW = um.GetOriginalPW();
+		StartFriendBattle(UIManager.FrienfBattleMatchingMode.Guest);
+	}
+
+	// The room's lobby is joined, then the matching page waits for the other player.
+	void StartFriendBattle(UIManager.FrienfBattleMatchingMode mode)
+	{
+		if (um.SetupBattleOkFriendBattle(mode))
+		{
+			sm.TransitTo(TransitMode.League_MatchingFriendBattle);
+		}
 	}
 
 	// The record header's tabs.
