@@ -63,6 +63,8 @@ public partial class LeaguePageManager
 	public PageLeagueFriendRequestConfirm pageLeagueFriendRequestConfirm;
 	[HideInInspector]
 	public PageLeagueMatching pageLeagueMatching;
+	[HideInInspector]
+	public PageLeagueMatchingFriendBattle pageLeagueMatchingFriendBattle;
 
 	// The battle start effect is playing (the mask keeps the top and team pages from touches).
 	[HideInInspector]
@@ -107,7 +109,7 @@ public partial class LeaguePageManager
 		pages.AddPage(new PageLeagueMyPastRecord(this, rootPageLeagueMyPastRecord));
 		pages.AddPage(new PageLeagueRankingPlateScroller(this, rootPageLeagueRankingPlateScroller));
 		pages.AddPage(pageLeagueMatching = new PageLeagueMatching(this, rootPageLeagueMatching));
-		pages.AddPage(new PageLeagueMatchingFriendBattle(this, rootPageLeagueMatchingFriendBattle));
+		pages.AddPage(pageLeagueMatchingFriendBattle = new PageLeagueMatchingFriendBattle(this, rootPageLeagueMatchingFriendBattle));
 		pages.AddPage(new PageLeagueMask(this, rootPageLeagueMask));
 		AddMenuPages();
 		Enter();
@@ -190,6 +192,13 @@ public partial class LeaguePageManager
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		sm.TransitTo(TransitMode.League_SelectFriendBattle);
+	}
+
+	// The friend battle room's start button (the host's, once the guest is ready).
+	public void OnClickMatchingFriendBattle_StartButton()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		pageLeagueMatchingFriendBattle.OcClickStartButton();
 	}
 
 	// ---- records and rankings ----

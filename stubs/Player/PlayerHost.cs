@@ -110,15 +110,33 @@ public static class PlayerHost
 		ExternalData ed = SingleObject<ExternalData>.instance;
 		JObject other = GameApi.Others().First();
 		string id = (string)other["player_id"];
-		JObject player = new JObject { ["player_id"] = other["player_id"], ["player_name"] = other["player_name"], ["team"] = other["team"] };
+		// The player as the co-op room reads him, and as the league reads him (ExternalData.LeagueTeam, in the season
+		// the game plays).
+		JObject player = new JObject { ["player_id"] = other["player_id"], ["player_name"] = other["player_name"], ["team"] = other["team"],
+			["playerID"] = other["player_id"], ["playerName"] = other["player_name"], ["playerRank"] = other["player_rank"], ["titleId"] = other["rtpvp2_title_id"],
+			["frameId"] = other["rtpvp2_frame_id"], ["seasonId"] = ed.getCurrentLeagueSeasonId, ["teamCharacters"] = other["team"] };
 		Hashtable properties = new Hashtable { [MultiplayPlayer.ParamsKey] = player.ToString(Formatting.None) };
-		StandInDevice device = !host ? new StandInDevice(id, properties)
+		MultiplayManager mm = SingleObject<MultiplayManager>.instance;
+		string lobby = mm.Client == null || mm.Client.CurrentLobby == null ? null : mm.Client.CurrentLobby.Name;
+		StandInDevice device = !host ? new StandInDevice(id, properties, null, null, lobby)
 			: new StandInDevice(id, properties, "_id=" + id + "_" + Environment.TickCount + "|_st=" + ed.stageId + "|_mi=" + ed.missionId,
 				new RoomOptions { MaxPlayers = 3, CustomRoomProperties = new Hashtable { ["cp"] = id } });
 		device.aim = () =>
 		{
 			CharacterUnit foe = GameManager.instance == null ? null : GameManager.instance.GetEmUnits().FirstOrDefault();
 			return foe == null ? null : StringUtil.Serialize(new BattleInfoConnecter.ConnectInfo { userId = id, px = foe.mapPosition.x, py = foe.mapPosition.y });
+		};
+		// In a league room the guest answers the host's team with its ready (Rph), the host's start (Rpg) with its own (Rpr).
+		device.heard = (code, content) =>
+		{
+			if (code == StandInDevice.DataEvent && content["kind"] is int kind && kind == (int)MultiplayManager.JsonDataKind.LeagueTeam)
+			{
+				device.Sync("Rph", (int)MultiplayPlayer.ActionStateCode.Prepare);
+			}
+			if (code == StandInDevice.SyncEvent && (string)content["k"] == "Rpg")
+			{
+				device.Sync("Rpr", (int)MultiplayPlayer.ActionStateCode.RoomJoinNg);
+			}
 		};
 		if (host)
 		{

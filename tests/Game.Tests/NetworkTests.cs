@@ -426,5 +426,36 @@ namespace Game.Tests
 			Assert.Contains("card_1001", rows[2].GetComponentsInChildren<UITexture>().Where(t => t.mainTexture != null).Select(t => t.mainTexture.name));
 			AssertNoErrors();
 		}
+
+		// A wrong room code is refused with the game's message; as the host the game opens a room with a code, the
+		// second device joins it, and the battle against its team reaches the friend battle's result.
+		[Fact]
+		public void LeagueFriendBattleAsHostWithTheSecondDeviceReachesItsResultAndAWrongCodeIsRefused()
+		{
+			BootToHome();
+			Click("HomeListItemLeague.OnClickLeague");
+			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
+			LeaguePageManager lgpm = EngineHost.FindActive<LeaguePageManager>();
+			Click("LeagueFriendBattleButton.OnClickFriendBattleButton");
+			lgpm.dataPageLeagueSelectFriendBattle.codeInput.value = "9999999";
+			Click("LeaguePageManager.OnClickSelectFriendBattle_Guest");
+			EngineHost.Frames(5);
+			Assert.Contains("bodyLabel [label: " + ed.GetLanguageData("system_534") + "]", Screen());
+			Assert.NotEqual(TransitMode.League_MatchingFriendBattle, lgpm.transitMode);
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+
+			Click("LeagueFriendBattleButton.OnClickFriendBattleButton");
+			Click("LeaguePageManager.OnClickSelectFriendBattle_Host");
+			Assert.True(RunUntil(() => lgpm.dataPageLeagueMatchingFriendBattle.passLabel.text.Length == 7, 300), "no room code");
+			PlayerHost.SecondDevice(false);
+			Assert.True(RunUntil(() => lgpm.dataPageLeagueMatchingFriendBattle.startButtonCollider.enabled, 300), "the guest never got ready");
+			Click("LeaguePageManager.OnClickMatchingFriendBattle_StartButton");
+			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null && !sm.isTransiting, 3000), "no friend battle");
+			Assert.Equal("Kaito", ed.otherLeagueTeam.playerName);
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting, 3000), "no friend battle result");
+			Assert.Equal(TransitMode.LeagueResult_FriendBattle, (TransitMode)sm.nowScene.to);
+			AssertNoErrors();
+		}
 	}
 }

@@ -556,22 +556,26 @@ namespace ExitGames.Client.Photon.LoadBalancing
 	// each frame by the engine. As a guest it joins the first room it sees, as a host it opens the room named; it answers
 	// the host's ready sync and keeps the game's messages it got (event 2 data, event 3 battle: "type", "data", "user").
 	// In a battle it sends the aim of its place that aim gives (the data of an "info" message) each frame; the battle
-	// takes it when that place is up. joined hears of each player who joins its room.
+	// takes it when that place is up. joined hears of each player who joins its room; heard hears each of the game's
+	// messages (event 1 a sync request: "k", "s"; 2 data; 3 battle), which it may answer with Sync or Send. It waits
+	// in the lobby named (the default one if none).
 	public class StandInDevice : LoadBalancingClient
 	{
-		public const byte DataEvent = 2, BattleEvent = 3;
+		public const byte SyncEvent = 1, DataEvent = 2, BattleEvent = 3;
 		public readonly List<Hashtable> got = new List<Hashtable>();
 		public Func<string> aim;
 		public Action<int> joined;
+		public Action<byte, Hashtable> heard;
 		readonly string roomName;
 		readonly RoomOptions roomOptions;
 
-		public StandInDevice(string userId, Hashtable playerProperties, string roomName = null, RoomOptions roomOptions = null)
+		public StandInDevice(string userId, Hashtable playerProperties, string roomName = null, RoomOptions roomOptions = null, string lobby = null)
 		{
 			UserId = userId;
 			LocalPlayer.SetCustomProperties(playerProperties);
 			this.roomName = roomName;
 			this.roomOptions = roomOptions;
+			CurrentLobby = new TypedLobby(lobby);
 			LobbyServer.devices.Add(this);
 			Connect();
 		}
@@ -594,6 +598,12 @@ namespace ExitGames.Client.Photon.LoadBalancing
 			}
 		}
 
+		// Asks the other players of the room to sync to the key (the game's MultiplayClient.SetRequestSyncSingle).
+		public void Sync(string key, int state)
+		{
+			OpRaiseEvent(SyncEvent, new Hashtable { ["k"] = key, ["s"] = state }, true, RaiseEventOptions.Default);
+		}
+
 		public void Send(byte code, Hashtable content)
 		{
 			content["user"] = UserId;
@@ -610,6 +620,10 @@ namespace ExitGames.Client.Photon.LoadBalancing
 				{
 					Send(BattleEvent, new Hashtable { ["type"] = "readyok" });
 				}
+			}
+			if ((e.Code == SyncEvent || e.Code == DataEvent || e.Code == BattleEvent) && heard != null)
+			{
+				heard(e.Code, (Hashtable)e[ParameterCode.CustomEventContent]);
 			}
 			if (e.Code == EventCode.Join && (int)e[ParameterCode.ActorNr] != LocalPlayer.ID && joined != null)
 			{
