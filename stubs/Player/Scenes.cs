@@ -53,8 +53,8 @@ public static class Scenes
 		}
 	}
 
-	// The common pages (prefab): the league matching page's own team intro with its six unit anchors, and the VS
-	// intro, on the page; the footer's six buttons, named by their UIManager.FooterType ("0".."5"), each sending
+	// The common pages (prefab): the unit-list confirmations' windows and icon grids on their pages; the league
+	// matching page's own team intro with its six unit anchors, and the VS intro, on the page; the footer's six buttons, named by their UIManager.FooterType ("0".."5"), each sending
 	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to; the header's scene title and tips
 	// ticker (shown with the header); the help description page (it shows through its tween) with its scroll panel
 	// and title, and its text (a line 600 wide) and image prefabs.
@@ -78,6 +78,8 @@ public static class Scenes
 			item.SetFlashOff();
 			return Child(button.transform, ((UIManager.FooterType)i).ToString()).AddComponent<UISprite>();
 		}).ToArray();
+		OnPage(cpm.rootPageCharaListConfirm, cpm.dataPageCharaListConfirm);
+		OnPage(cpm.rootPageMixRareConfirm, cpm.dataPageMixRareConfirm);
 		Under(cpm.rootPageIn, cpm.dataPageCommon.header.sceneLabelContents);
 		Under(cpm.rootPageIn, cpm.dataPageCommon.header.commonTips);
 		CommonPageManager.DataDescription help = cpm.dataDescription;
