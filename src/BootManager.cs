@@ -80,6 +80,7 @@ public class BootManager : MonoBehaviour
 		if (Net.BattleInterruptedData.CheckVersion())
 		{
 			ed.battleMode = GameConfig.BattleMode.Normal;
+			ed.SetMissionPlayMode((ExternalData.MissionPlayMode)ed.userInfo.missionMode);
 			sm.LoadScene(SceneList.SceneBattle, TransitMode.Battle_Main, false, false, null);
 			yield break;
 		}

@@ -189,6 +189,7 @@ namespace Game.Tests
 
 			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the resumed battle never reached the result");
+			Assert.True(RunUntil(() => Screen().Contains("expLabel [label: 20]"), 300), "no reward dialog");
 			Assert.Equal(1u, U(Account()["u_mission"]["100101"]["clear_count"]));
 			// The result clears the save: the next start opens the home screen.
 			PlayerHost.Shutdown();
