@@ -125,7 +125,7 @@ public class TowerPageManager : ScenePageManagerBase
 		pages.AddPage(new PageTowerConfirmTeam(this, rootPageTowerConfirmTeam));
 	}
 
-	// The tower top's start: shows the teams to check before the climb.
+	// The tower top's start: shows the tower teams to edit before the climb.
 	public void OnClickTowerStartButton()
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
