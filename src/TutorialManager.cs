@@ -11,6 +11,8 @@ public class TutorialManager : SingleObject<TutorialManager>
 {
 	// The steps of the local tutorial (empty: no tutorial to play).
 	public TutorialDataAsset tutorialDataAsset;
+	// The finger cursor's and the focus frame's sprites.
+	public UIAtlas atlas;
 	[System.NonSerialized]
 	public TutorialData nowPlayTutorialData;
 	// Overlay settings that the page manager sets before SetMask/SetFocus/SetCursor.
@@ -26,10 +28,8 @@ public class TutorialManager : SingleObject<TutorialManager>
 	private TutorialPageManager _tpm;
 	private GameObject mask;
 	private GameObject cursor;
-	private readonly List<GameObject> colliders = new List<GameObject>();
-	private readonly List<KeyValuePair<UISprite, int>> focuses = new List<KeyValuePair<UISprite, int>>();
-	private Vector2 cursorFrom;
-	private Vector2 cursorTo;
+	private GameObject colliderObject;
+	private readonly List<GameObject> focuses = new List<GameObject>();
 	private bool isWaitScene;
 
 	private ExternalData ed { get { return SingleObject<ExternalData>.instance; } }
@@ -80,7 +80,6 @@ public class TutorialManager : SingleObject<TutorialManager>
 			isWaitScene = false;
 			tpm.OpenNaviMessageWindow(ed.transitParam, nowPlayTutorialData);
 		}
-		UpdateOverlays();
 	}
 
 	// Shows the current step: at once, or (_isWaitScene) when its start scene is open. Past the
@@ -212,42 +211,45 @@ public class TutorialManager : SingleObject<TutorialManager>
 	public void SetMask(Transform parent, Rect rect, float alpha)
 	{
 		DestroyMask();
-		UISprite sprite = CreateSprite(parent, "TutorialMask", new Rect(0f, 0f, SystemConfig.virtualScreenWidth, SystemConfig.virtualScreenHeight));
+		mask = AddOverlay(parent, "TutorialMask", Vector2.zero);
+		UISprite sprite = mask.AddComponent<UISprite>();
+		sprite.spriteName = "TutorialMask";
+		sprite.SetDimensions((int)SystemConfig.virtualScreenWidth, (int)SystemConfig.virtualScreenHeight);
 		sprite.alpha = Mathf.Clamp01(alpha / 255f);
-		mask = sprite.gameObject;
 	}
 
+	// A lit frame around rect, blinking or pulsing as its emphasis asks.
 	public void SetFocus(Transform parent, Rect rect, int emphasis)
 	{
-		UISprite sprite = CreateSprite(parent, "TutorialFocus", new Rect(rect.x, rect.y, rect.width + offset, rect.height + offset));
-		focuses.Add(new KeyValuePair<UISprite, int>(sprite, emphasis));
+		GameObject go = AddOverlay(parent, "TutorialFocus", new Vector2(rect.x, rect.y));
+		TutorialFocus focus = go.AddComponent<TutorialFocus>();
+		focus.SetFocus(rect, atlas, offset);
+		if (emphasis == (int)TutorialDataAsset.FocusEmphasis.Flashing)
+		{
+			focus.SetFocusAlpha(TutorialDataAsset.focusFlashing);
+		}
+		else if (emphasis == (int)TutorialDataAsset.FocusEmphasis.Scaling)
+		{
+			focus.SetFocusScaling(TutorialDataAsset.focusScaling, TutorialDataAsset.focusScaling);
+		}
+		focuses.Add(go);
 	}
 
-	// Blocks touches everywhere but inside rect (four colliders around it).
+	// Blocks touches everywhere but inside rect.
 	public void SetCollider(Transform parent, Rect rect)
 	{
 		DestroyCollider();
-		float w = SystemConfig.virtualScreenWidth;
-		float h = SystemConfig.virtualScreenHeight;
-		float left = rect.x - rect.width * 0.5f;
-		float right = rect.x + rect.width * 0.5f;
-		float top = rect.y + rect.height * 0.5f;
-		float bottom = rect.y - rect.height * 0.5f;
-		AddCollider(parent, (left - w * 0.5f) * 0.5f, 0f, left + w * 0.5f, h);
-		AddCollider(parent, (right + w * 0.5f) * 0.5f, 0f, w * 0.5f - right, h);
-		AddCollider(parent, rect.x, (top + h * 0.5f) * 0.5f, rect.width, h * 0.5f - top);
-		AddCollider(parent, rect.x, (bottom - h * 0.5f) * 0.5f, rect.width, bottom + h * 0.5f);
+		colliderObject = AddOverlay(parent, "TutorialCollider", Vector2.zero);
+		colliderObject.AddComponent<TutorialCollider>().SetCollider(rect);
 	}
 
-	// The pointing finger travels from -> to and wiggles by movingRangeX/Y.
+	// The pointing finger travels from -> to.
 	public void SetCursor(Transform parent, Vector2 from, Vector2 to, float rotation)
 	{
 		DestroyCursor();
-		UISprite sprite = CreateSprite(parent, "TutorialCursor", new Rect(from.x, from.y, 64f, 64f));
-		sprite.transform.localRotation = Quaternion.Euler(0f, 0f, rotation);
-		cursor = sprite.gameObject;
-		cursorFrom = from;
-		cursorTo = to;
+		cursor = AddOverlay(parent, "TutorialCursor", from);
+		cursor.transform.localRotation = Quaternion.Euler(0f, 0f, rotation);
+		cursor.AddComponent<TutorialCursor>().SetCursor(from, to, atlas);
 	}
 
 	public void DestroyMask()
@@ -262,23 +264,16 @@ public class TutorialManager : SingleObject<TutorialManager>
 
 	public void DestroyFocus()
 	{
-		foreach (KeyValuePair<UISprite, int> focus in focuses)
+		foreach (GameObject focus in focuses)
 		{
-			if (focus.Key != null)
-			{
-				Object.Destroy(focus.Key.gameObject);
-			}
+			Object.Destroy(focus);
 		}
 		focuses.Clear();
 	}
 
 	public void DestroyCollider()
 	{
-		foreach (GameObject go in colliders)
-		{
-			Object.Destroy(go);
-		}
-		colliders.Clear();
+		DestroyObject(ref colliderObject);
 	}
 
 	// Removes every overlay of the step.
@@ -290,49 +285,12 @@ public class TutorialManager : SingleObject<TutorialManager>
 		DestroyCursor();
 	}
 
-	private void UpdateOverlays()
-	{
-		float t = Mathf.PingPong(Time.time, 1f);
-		foreach (KeyValuePair<UISprite, int> focus in focuses)
-		{
-			if (focus.Key == null)
-			{
-				continue;
-			}
-			if (focus.Value == (int)TutorialDataAsset.FocusEmphasis.Flashing)
-			{
-				focus.Key.alpha = Mathf.Lerp(TutorialDataAsset.focusFlashing, 1f, t);
-			}
-			else if (focus.Value == (int)TutorialDataAsset.FocusEmphasis.Scaling)
-			{
-				focus.Key.transform.localScale = Vector3.one * Mathf.Lerp(1f, 1f + TutorialDataAsset.focusScaling, t);
-			}
-		}
-		if (cursor != null)
-		{
-			Vector2 p = Vector2.Lerp(cursorFrom, cursorTo, Mathf.Repeat(Time.time, 1f)) + new Vector2(movingRangeX, movingRangeY) * t;
-			cursor.transform.localPosition = new Vector3(p.x, p.y, 0f);
-		}
-	}
-
-	private UISprite CreateSprite(Transform parent, string name, Rect rect)
+	private GameObject AddOverlay(Transform parent, string name, Vector2 position)
 	{
 		GameObject go = NGUITools.AddChild(parent != null ? parent.gameObject : gameObject);
 		go.name = name;
-		go.transform.localPosition = new Vector3(rect.x, rect.y, 0f);
-		UISprite sprite = go.AddComponent<UISprite>();
-		sprite.spriteName = name;
-		sprite.SetDimensions((int)rect.width, (int)rect.height);
-		return sprite;
-	}
-
-	private void AddCollider(Transform parent, float x, float y, float w, float h)
-	{
-		GameObject go = NGUITools.AddChild(parent != null ? parent.gameObject : gameObject);
-		go.name = "TutorialCollider";
-		go.transform.localPosition = new Vector3(x, y, 0f);
-		go.AddComponent<BoxCollider>().size = new Vector3(Mathf.Max(0f, w), Mathf.Max(0f, h), 1f);
-		colliders.Add(go);
+		go.transform.localPosition = new Vector3(position.x, position.y, 0f);
+		return go;
 	}
 
 	private static void DestroyObject(ref GameObject go)
