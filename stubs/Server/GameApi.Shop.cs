@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Newtonsoft.Json.Linq;
 
 public static partial class GameApi
@@ -365,7 +367,8 @@ public static partial class GameApi
 		return new JObject { ["token"] = token };
 	}
 
-	// Takes the store's receipt: when its token is one this server handed out for that product, grants the jewels.
+	// Takes the store's receipt: when the store signed it and its token is one this server handed out for that
+	// product, grants the jewels.
 	static JObject AndroidVerify(JObject req)
 	{
 		JObject receipt;
@@ -374,6 +377,10 @@ public static partial class GameApi
 			receipt = JObject.Parse((string)req["original_json"] ?? "{}");
 		}
 		catch (Newtonsoft.Json.JsonException)
+		{
+			throw new Refusal(BadRequest);
+		}
+		if (!SignedByStore((string)req["original_json"], (string)req["signature"]))
 		{
 			throw new Refusal(BadRequest);
 		}
@@ -401,6 +408,23 @@ public static partial class GameApi
 			answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };
 		}
 		return answer;
+	}
+
+	// Verifies the receipt's signature with the store's public key (rules.json store_public_key).
+	static bool SignedByStore(string receipt, string signature)
+	{
+		try
+		{
+			using (RSA rsa = RSA.Create())
+			{
+				rsa.ImportSubjectPublicKeyInfo(Convert.FromBase64String((string)rules["store_public_key"]), out _);
+				return rsa.VerifyData(Encoding.UTF8.GetBytes(receipt), Convert.FromBase64String(signature ?? ""), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1);
+			}
+		}
+		catch (Exception e) when (e is FormatException || e is CryptographicException)
+		{
+			return false;
+		}
 	}
 
 	static void AddPresent(JToken present)

@@ -209,6 +209,10 @@ namespace Game.Tests
 			EngineHost.Frames(5);
 
 			Assert.StartsWith("Purchase Cancelled:", Dialog());
+			// A receipt that the store did not sign is refused, even with a token the server handed out.
+			string token = (string)GameApi.Call("AndroidCheck", new JObject { ["product_id"] = "jewel_005" })["token"];
+			string receipt = new JObject { ["orderId"] = "forged", ["productId"] = "jewel_005", ["developerPayload"] = token }.ToString();
+			Assert.Equal(GameApi.BadRequest, (int)GameApi.Call("AndroidVerify", new JObject { ["original_json"] = receipt, ["signature"] = "" })["status_code"]);
 			Assert.Equal(30u, Jewels(Server()));
 			Assert.Equal(30u, ed.getPlayerJewel);
 
