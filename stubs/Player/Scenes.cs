@@ -90,6 +90,16 @@ public static class Scenes
 		help.descriptionLabelPrehab.AddComponent<LabelTextWrap>();
 		help.helpTexturePrehab.AddComponent<UITexture>();
 		help.helpTexturePrehab.AddComponent<HelpTexture>();
+		// A bonus unit's stage list (made whole here: the blank one stops at the depth bound), its rows' story
+		// banner the stage banner cut from the story atlas.
+		InfScrlTCharaStage stages = cpm.dataPageTokkouCharaStage.stageList;
+		UnityEngine.Object.DestroyImmediate(stages.scrollList.gameObject);
+		stages.scrollList = Child(stages.transform, "scrollList").AddComponent<InfScrlTCharaStageList>();
+		GameObject stageRow = stages.scrollList.listItemPrefab;
+		GameObject stageItem = stageRow.AddComponent<InfScrlTCharaStageListItem>().listItemPrefab;
+		TCharaStageListItem stage = stageItem.AddComponent<TCharaStageListItem>();
+		UnityEngine.Object.DestroyImmediate(stage.storyBanner.gameObject);
+		stage.storyBanner = Child(stageItem.transform, "storyBanner").AddComponent<TCharaStageBanner>();
 	}
 
 	// The buttons of the tutorial gacha's row and of its confirm page's OK (on the page) lead the tutorial on; the
