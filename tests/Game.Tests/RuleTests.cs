@@ -1,4 +1,5 @@
 using RTPvPChamp;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -52,6 +53,13 @@ namespace Game.Tests
 
 			ed.SetLeagueTeamLocation(6, 6);	// chara 6 is a second unit 1004 beside chara 4
 			Assert.True(rule.IsViolate());
+
+			// The season being played has this rule: the league top holds the battle button with the rule's caution.
+			Click("HomeListItemLeague.OnClickLeague");
+			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueConfirmButton>() != null, 600), "no league top");
+			EngineHost.Frames(5);
+			Assert.True(EngineHost.FindActive<LeagueConfirmButton>().cautionButton.activeInHierarchy);
+			Assert.False(EngineHost.FindActive<LeagueConfirmButton>().buttonCollider.enabled);
 
 			ed.SetLeagueTeamLocation(2, 6);
 			Assert.False(rule.IsViolate());
