@@ -3,15 +3,16 @@ using UnityEngine;
 
 /// <summary>
 /// The achievements screens (scene SceneAchievements, opened after the achievement list was
-/// loaded): the category menu, the list of a category (ed.achieveCategory) not yet achieved or
-/// achieved.
+/// loaded): the category menu, the rows of a category (ed.achieveCategory) not yet achieved or
+/// achieved. A row opens the achievement's window (TutorialPageManager), whose receive button
+/// takes the reward.
 /// </summary>
 public class AchievementsPageManager : ScenePageManagerBase
 {
 	public Transform rootPageTopMenu;
 	public Transform rootPageList;
 	public InfiniteScrollList categoryList;
-	public InfiniteScrollList achievementList;
+	public UIGrid achievementGrid;
 
 	protected override SceneList sceneName { get { return SceneList.SceneAchievements; } }
 
@@ -23,15 +24,39 @@ public class AchievementsPageManager : ScenePageManagerBase
 		pages.AddPage(new ModePage(this, rootPageList, mode => mode == TransitMode.Achievements_PageListNotAchieved || mode == TransitMode.Achievements_PageListAchieved));
 		// The categories the player's rank has opened.
 		SetMenuList(categoryList, ed.achievementsCategoryDataList.Where(c => c.openRank <= ed.getPlayerRank), c => c.titleTextId, c => OnClickCategory(c.category));
+		// A reward taken in the window redoes the rows.
+		tm.tpm.AddAchievemenListInitEvent(SetAchievementList);
 	}
 
-	// The achievements of the category shown, achieved or not yet as the tab says; a tap on an achieved
-	// one takes its reward.
+	// The achievements of the category shown, achieved or not yet as the tab says: one row each with its
+	// icon (grey until achieved) and title; a tap opens its window.
 	private void SetAchievementList()
 	{
 		bool isAchieved = transitMode == TransitMode.Achievements_PageListAchieved;
-		SetMenuList(achievementList, ed.achievementsDataList.Where(a => a.category == ed.achieveCategory && IsAchieved(a.id) == isAchieved).OrderBy(a => a.id),
-			a => a.languageTitleId, a => ed.GetClearAchievementReward(a.id, SetAchievementList));
+		foreach (Transform old in achievementGrid.GetChildList())
+		{
+			old.parent = null;
+			Destroy(old.gameObject);
+		}
+		foreach (ShinobiAchievementsData data in ed.achievementsDataList.Where(a => a.category == ed.achieveCategory && IsAchieved(a.id) == isAchieved).OrderBy(a => a.id))
+		{
+			uint id = data.id;
+			GameObject row = NGUITools.AddChild(achievementGrid.gameObject);
+			row.name = "Achievement_" + id;
+			AchievementCharaIcon.Create((int)id, row.transform, row.layer, 0, 0).SetEnable(isAchieved);
+			NGUITools.AddWidget<UILabel>(row).text = ed.GetLanguageData(data.languageTitleId);
+			row.AddComponent<BoxCollider>();
+			row.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => OnClickAchievement(id)));
+		}
+		achievementGrid.Reposition();
+	}
+
+	// A row: the achievement's window, with its reward and (when achieved) the receive button.
+	public void OnClickAchievement(uint id)
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		Net.AchievementData data = ed.u_achievementList.Find(u => u.achievement_id == id);
+		tm.tpm.OpenAchievementWindow(ed.achievementsDataList.Find(a => a.id == id), new Net.AchievementKeyData(id, data == null ? "0000-00-00" : data.daily_date), true);
 	}
 
 	private bool IsAchieved(uint id)

@@ -139,8 +139,9 @@ public static class Scenes
 	}
 
 	// The description windows (the description page's two, the beginner and achievement pages'), each on its page
-	// with its scroll panel; the achievement stamp's picture; the label that their texts are made of; the
-	// navigator's windows on their pages.
+	// with its scroll panel; the achievement window's jump and receive buttons in its two-button layout; the
+	// achievement reward confirm on its page; the achievement stamp's picture; the label that their texts are made of;
+	// the navigator's windows on their pages.
 	private static void DescriptionWindows(GameObject prefab)
 	{
 		TutorialPageManager tpm = prefab.GetComponent<TutorialPageManager>();
@@ -158,6 +159,10 @@ public static class Scenes
 		tpm.dataTutorialCommon.naviMessageWindowRight.transform.SetParent(tpm.rootPageNaviCharaMessageRight, false);
 		tpm.rootPageNaviCharaMessageLeft.gameObject.AddComponent<Tween>();
 		tpm.rootPageNaviCharaMessageRight.gameObject.AddComponent<Tween>();
+		OnPage(tpm.rootPageAchievementRewardConfirm, tpm.dataPageAchievementRewardConfirm);
+		TutorialPageManager.DataPageBeginnerAchievement achievement = tpm.dataPageBeginnerAchievement;
+		achievement.jumpButotn.transform.SetParent(achievement.ButtonTwoParent.transform, false);
+		achievement.receiveButton.transform.SetParent(achievement.ButtonTwoParent.transform, false);
 		tpm.dataPageBeginnerAchievement.stamp.gameObject.AddComponent<TextureString>();
 		tpm.dataDescriptionCommon.descriptionLabelPrefab.AddComponent<UILabel>();
 		tpm.dataDescriptionCommon.descriptionLabelPrefab.AddComponent<DescriptionLabel>();
@@ -332,12 +337,12 @@ public static class Scenes
 		Under(ompm.rootPageOtherMenuHelpSub, ompm.helpSubList);
 	}
 
-	// The category menu on the menu page, the achievement list on the list page.
+	// The category menu on the menu page, the achievement rows on the list page.
 	private static void AchievementsScene(GameObject root)
 	{
 		AchievementsPageManager apm = root.GetComponent<AchievementsPageManager>();
 		Under(apm.rootPageTopMenu, apm.categoryList);
-		Under(apm.rootPageList, apm.achievementList);
+		Under(apm.rootPageList, apm.achievementGrid);
 	}
 
 	// A page's list sits on the page (it shows and hides with it).

@@ -396,20 +396,38 @@ public static partial class GameApi
 	}
 
 	// Takes the rewards of achieved achievements (keys: category -> key -> {achievement_id, daily_date}); each
-	// gives reward_stone jewels as a present.
+	// sends the reward its master entry (dl/master/achievements.json) names to the present box. One not achieved
+	// (status 0) or already taken (2) is refused.
 	static JObject AchievementGet(JObject req)
 	{
 		JObject table = Table("u_achievement");
+		JToken[] master = (Read("dl/master/achievements.json")["achievements"] ?? new JArray()).ToArray();
 		foreach (JToken key in (req["keys"] as JObject ?? new JObject()).Descendants().OfType<JObject>().Where(o => o["achievement_id"] != null))
 		{
 			string id = U(key, "achievement_id").ToString();
 			JObject row = table[id] as JObject;
-			if (row == null || U(row, "status") == 2)
+			if (row == null || U(row, "status") != 1)
 			{
 				throw new Refusal(Conflict);
 			}
 			row["status"] = 2;
-			AddPresent(new JObject { ["type"] = 2, ["id"] = 0, ["num"] = Rule("achievement_stone", 5), ["message"] = "achievement " + id });
+			JToken reward = master.FirstOrDefault(a => U(a, "id").ToString() == id)?["rewardData"] ?? new JObject();
+			// The present types of the game's PresentItemType: jewel, coin, friend points, the three gem kinds.
+			foreach (var item in new[] { (2, "jewel"), (3, "coin"), (4, "fp"), (7, "gemNormal"), (8, "gemRare"), (9, "gemSpecial") })
+			{
+				if (U(reward, item.Item2) > 0)
+				{
+					AddPresent(new JObject { ["type"] = item.Item1, ["id"] = 0, ["num"] = U(reward, item.Item2), ["message"] = "achievement " + id });
+				}
+			}
+			if (U(reward, "g_ticket_num") > 0)
+			{
+				AddPresent(new JObject { ["type"] = 5, ["id"] = U(reward, "g_ticket_id"), ["num"] = U(reward, "g_ticket_num"), ["message"] = "achievement " + id });
+			}
+			foreach (JToken unit in reward["units"] ?? new JArray())
+			{
+				AddPresent(new JObject { ["type"] = 1, ["id"] = U(unit, "unitId"), ["num"] = U(unit, "unitNum"), ["message"] = "achievement " + id });
+			}
 		}
 		JObject answer = With("u_achievement");
 		answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };

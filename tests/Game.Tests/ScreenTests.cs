@@ -21,9 +21,16 @@ namespace Game.Tests
 			EngineHost.Frames(5);
 		}
 
+		// The achievement rows: each row's title.
+		static string[] AchievementRows(AchievementsPageManager apm)
+		{
+			return apm.achievementGrid.GetChildList().Select(r => r.GetComponentInChildren<UILabel>().text).ToArray();
+		}
+
 		[Fact]
 		public void AchievementListsShowTheOpenCategoriesTheirStepsByStateAndTakeAReward()
 		{
+			BootWithAccount(a => a["u_achievement"]["3"] = new JObject { ["achievement_id"] = 3, ["counter"] = 12, ["status"] = 1, ["daily_date"] = "0000-00-00" });
 			BootToHome();
 			Open<AchievementsPageManager>(SceneList.SceneAchievements, TransitMode.Achievements_PageTopMenu);
 			AchievementsPageManager apm = EngineHost.FindActive<AchievementsPageManager>();
@@ -31,17 +38,31 @@ namespace Game.Tests
 			Assert.Equal(ed.achievementsCategoryDataList.Where(c => c.openRank <= ed.getPlayerRank).Select(c => ed.GetLanguageData(c.titleTextId)), Rows(apm.categoryList));
 			Assert.DoesNotContain(ed.GetLanguageData("achievement_category_4"), Rows(apm.categoryList));
 
-			// Beginner: step 2 is in progress, step 1 achieved (account.json).
+			// Beginner: step 2 is in progress, step 1 achieved (account.json); Rank C's achieved.
 			apm.categoryList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
 			EngineHost.Frame();
-			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_2") }, Rows(apm.achievementList));
+			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_2") }, AchievementRows(apm));
 			Click("AchievementsPageManager.OnClickListTab", "true");
-			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_1") }, Rows(apm.achievementList));
+			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_1") }, AchievementRows(apm));
 
-			// A tap on the achieved step takes its reward on the server.
-			apm.achievementList.table.GetComponentInChildren<InfiniteScrollListItem>().OnClickSelectMenu();
-			EngineHost.Frames(5);
-			Assert.Equal(2, (int)GameApi.Call("AchievementList", new JObject())["u_achievement"]["1"]["status"]);
+			// Rank C's achieved row opens its window; its receive button sends the reward the master data names (a
+			// gacha ticket) to the present box and the reward confirm lists it.
+			Click("AchievementsPageManager.OnClickBackButton");
+			apm.categoryList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 1).OnClickSelectMenu();
+			Click("AchievementsPageManager.OnClickListTab", "true");
+			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_3") }, AchievementRows(apm));
+			EventDelegate.Execute(apm.achievementGrid.GetChildList()[0].GetComponent<UIButton>().onClick);
+			Assert.True(RunUntil(() => Screen().Contains("receiveButton\n"), 60));
+			Click("TutorialPageManager.OnClickAchievementReceive");
+			Assert.True(RunUntil(() => SingleObject<TutorialManager>.instance.tpm.IsOpenAchievementRewardConfirm(), 60));
+			JObject server = GameApi.Call("Login", new JObject());
+			Assert.Equal(2, (int)server["u_achievement"]["3"]["status"]);
+			JToken gift = ((JObject)server["u_box"]).Properties().Last().Value;
+			Assert.Equal(new[] { 5u, 1u, 1u }, new[] { (uint)gift["type"], (uint)gift["id"], (uint)gift["num"] });
+
+			// One not achieved is refused.
+			JObject keys = new JObject { ["1"] = new JObject { ["2"] = new JObject { ["achievement_id"] = 2, ["daily_date"] = "0000-00-00" } } };
+			Assert.Equal(409, (int)GameApi.Call("AchievementGet", new JObject { ["keys"] = keys })["status_code"]);
 			AssertNoErrors();
 		}
 
