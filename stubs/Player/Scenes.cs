@@ -100,6 +100,9 @@ public static class Scenes
 		TCharaStageListItem stage = stageItem.AddComponent<TCharaStageListItem>();
 		UnityEngine.Object.DestroyImmediate(stage.storyBanner.gameObject);
 		stage.storyBanner = Child(stageItem.transform, "storyBanner").AddComponent<TCharaStageBanner>();
+		// A bonus's details: the list of the bonus units with their bonus.
+		InfScrlTChara details = cpm.dataPageTokkouCharaDetail.detailList;
+		details.scrollList = Child(details.transform, "scrollList").AddComponent<InfScrlTCharaWithDetailList>();
 	}
 
 	// The buttons of the tutorial gacha's row and of its confirm page's OK (on the page) lead the tutorial on; the
