@@ -89,10 +89,37 @@ public static partial class GameApi
 		answer["hash"] = missionHash;
 		answer["enemy_sets"] = mission["enemy_sets"] != null ? mission["enemy_sets"].DeepClone() : new JArray(1);
 		startDrops = Drops(mission);
+		startGems = Gems(mission, missionId);
 		answer["drop_units"] = startDrops;
-		answer["drop_gems"] = new JArray();
+		answer["drop_gems"] = startGems;
 		answer["date"] = Time(Now);
 		return answer;
+	}
+
+	// The limited jewels the mission's maps drop: on a stage that has an open limited jewel (m_jewel_limited_mission_stage),
+	// one a map, with the mission's drop rate.
+	static JArray startGems;
+
+	static JArray Gems(JObject mission, uint id)
+	{
+		var gems = new JArray();
+		string file = System.IO.Path.Combine(dataDir, "dl", "missiondata", "missiondatalist.json");
+		JToken data = System.IO.File.Exists(file) ? JArray.Parse(System.IO.File.ReadAllText(file)).FirstOrDefault(m => U(m, "missionId") == id) : null;
+		uint gem = data == null ? 0 : U(startUp["m_jewel_limited_mission_stage"], U(data, "stageId").ToString());
+		JToken open = gem == 0 || startUp["m_jewel_limited_open"] == null ? null : startUp["m_jewel_limited_open"][gem.ToString()];
+		if (open == null || !IsOpen(open))
+		{
+			return gems;
+		}
+		uint rate = U(mission, "drop_rate", 50);
+		for (uint map = 0; map < U(data, "mapCount"); map++)
+		{
+			if (random.Next(100) < rate)
+			{
+				gems.Add(new JObject { ["map_index"] = map, ["jewel_limited_id"] = gem, ["num"] = 1 });
+			}
+		}
+		return gems;
 	}
 
 	static JArray Drops(JObject mission)
@@ -120,7 +147,7 @@ public static partial class GameApi
 		{
 			if ((ulong)id != 0)
 			{
-				guests[id.ToString()] = new JObject { ["player_id"] = id, ["drop_units"] = Drops(missionDrops), ["drop_gems"] = new JArray() };
+				guests[id.ToString()] = new JObject { ["player_id"] = id, ["drop_units"] = Drops(missionDrops), ["drop_gems"] = Gems(missionDrops, missionId) };
 			}
 		}
 		answer["guest_player_info_list"] = guests;
@@ -145,18 +172,18 @@ public static partial class GameApi
 			}
 		}
 		startDrops = null;
+		foreach (JToken gem in startGems ?? new JArray())
+		{
+			Give(new JObject { ["type"] = 6, ["id"] = gem["jewel_limited_id"], ["num"] = gem["num"] }, 1);
+		}
+		startGems = null;
 		// The team's units get experience too.
 		foreach (var chara in Table("u_chara").Properties().Select(p => (JObject)p.Value).Where(c => towerTeam != null ? towerTeam.Contains((ulong)c["chara_no"]) : IsInMainTeam(c)))
 		{
-			chara["chara_exp"] = U(chara, "chara_exp") + (towerTeam != null ? towerExp : U(mission, "exp", 10));
-			while (U(chara, "chara_exp") >= U(chara, "chara_level") * 10 && U(chara, "chara_level") < 99)
-			{
-				chara["chara_exp"] = U(chara, "chara_exp") - U(chara, "chara_level") * 10;
-				chara["chara_level"] = U(chara, "chara_level") + 1;
-			}
+			AddCharaExp(chara, towerTeam != null ? towerExp : U(mission, "exp", 10));
 		}
 		RecordClear(req);
-		JObject answer = GrantCharas(got.Take(Math.Max(0, (int)U(Status, "chara_max", 100) - Table("u_chara").Count)), With("u_status", "u_mission"));
+		JObject answer = GrantCharas(got, With("u_status", "u_mission", "u_jewel_limited"));
 		answer["get_exp"] = U(mission, "exp", 10);
 		return answer;
 	}

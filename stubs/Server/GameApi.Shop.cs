@@ -40,7 +40,8 @@ public static partial class GameApi
 		routes["JewelShopLimitedList"] = req => new JObject { ["m_jewel_shop_limited"] = shop["m_jewel_shop_limited"] == null ? new JObject() : shop["m_jewel_shop_limited"].DeepClone() };
 		routes["JewelShop"] = req => JewelShop((JObject)(shop["m_jewel_shop"] ?? new JObject())[U(req, "jewel_shop_id").ToString()], "u_jewel_shop", U(req, "jewel_shop_id"), U(req, "count"));
 		routes["JewelShopLimited"] = req => JewelShop((JObject)(shop["m_jewel_shop_limited"] ?? new JObject())[U(req, "jewel_shop_limited_id").ToString()], "u_jewel_shop_limited", U(req, "jewel_shop_limited_id"), U(req, "count"));
-		routes["Productcheck"] = req => new JObject();
+		// The player's purchase state that the jewel list reads.
+		routes["Productcheck"] = req => With("u_status", "u_product_rookie", "u_product_sale");
 		routes["AndroidCheck"] = AndroidCheck;
 		routes["AndroidVerify"] = AndroidVerify;
 		routes["CharaGrowth"] = CharaGrowth;
@@ -295,16 +296,32 @@ public static partial class GameApi
 		{
 		case 1:
 			var ids = Ids(item["chara_id"]).ToList();
-			if (ids.Count == 0 && U(item, "id") != 0)
+			if (ids.Count == 0 && U(item, "chara_id", U(item, "id")) != 0)
 			{
-				ids.Add(U(item, "id"));
+				ids.Add(U(item, "chara_id", U(item, "id")));
 			}
-			return Enumerable.Range(0, (int)count).SelectMany(i => ids).ToList();
+			return Enumerable.Range(0, (int)num).SelectMany(i => ids).ToList();
 		case 2:
 			Status["stone_free"] = U(Status, "stone_free") + num;
 			break;
 		case 3:
 			Status["coin"] = U(Status, "coin") + num;
+			break;
+		case 4:
+			Status["friend_point"] = U(Status, "friend_point") + num;
+			break;
+		case 6:
+			uint jewel = U(item, "jewel_limited_id", U(item, "id"));
+			JObject held = Table("u_jewel_limited")[jewel.ToString()] as JObject ?? new JObject { ["jewel_limited_id"] = jewel, ["num"] = 0, ["total_num"] = 0 };
+			held["num"] = U(held, "num") + num;
+			held["total_num"] = U(held, "total_num") + num;
+			Table("u_jewel_limited")[jewel.ToString()] = held;
+			break;
+		case 10:
+			uint lottery = U(item, "lottery_id", U(item, "id"));
+			JObject tickets = Table("u_lottery")[lottery.ToString()] as JObject ?? new JObject { ["lottery_id"] = lottery, ["num"] = 0 };
+			tickets["num"] = U(tickets, "num") + num;
+			Table("u_lottery")[lottery.ToString()] = tickets;
 			break;
 		case 7:
 		case 8:
@@ -352,8 +369,8 @@ public static partial class GameApi
 		{
 			throw new Refusal(ClosedJewelShopItem);
 		}
-		uint limitId = U(req, "limit_id");
-		uint monthly = limitId == 1 ? 5000u : limitId == 2 ? 10000u : uint.MaxValue;
+		// The month's limit by the age's limit id (rules.json monthly_purchase_limits); none for another id.
+		uint monthly = U(rules["monthly_purchase_limits"], U(req, "limit_id").ToString(), uint.MaxValue);
 		if (U(account, "purchased_this_month") + U(product, "price") > monthly)
 		{
 			throw new Refusal(ExceedPurchaseLimit);
@@ -467,19 +484,26 @@ public static partial class GameApi
 			exp += m.Value * 100;
 			m.Key["num"] = U(m.Key, "num") - m.Value;
 		}
-		JObject unit = UnitMaster(U(baseChara, "chara_id"));
-		uint cap = U(unit, "maxLevel", 99) + U(unit, "exLimitLevel") * Math.Min(U(baseChara, "exlimit_count"), U(unit, "exLimitMax"));
-		baseChara["chara_exp"] = U(baseChara, "chara_exp") + exp;
-		while (U(baseChara, "chara_exp") >= U(baseChara, "chara_level") * 10 && U(baseChara, "chara_level") < cap)
-		{
-			baseChara["chara_exp"] = U(baseChara, "chara_exp") - U(baseChara, "chara_level") * 10;
-			baseChara["chara_level"] = U(baseChara, "chara_level") + 1;
-		}
-		if (U(baseChara, "chara_level") >= cap)
-		{
-			baseChara["chara_exp"] = 0;
-		}
+		AddCharaExp(baseChara, exp);
 		return With("u_status", "u_chara", "u_chara_material");
+	}
+
+	// A unit's experience: each level takes level * 10; the level stops at the unit's cap (maxLevel, raised by each
+	// limit break), where no experience is kept.
+	static void AddCharaExp(JObject chara, uint exp)
+	{
+		JObject unit = UnitMaster(U(chara, "chara_id"));
+		uint cap = U(unit, "maxLevel", 99) + U(unit, "exLimitLevel") * Math.Min(U(chara, "exlimit_count"), U(unit, "exLimitMax"));
+		chara["chara_exp"] = U(chara, "chara_exp") + exp;
+		while (U(chara, "chara_exp") >= U(chara, "chara_level") * 10 && U(chara, "chara_level") < cap)
+		{
+			chara["chara_exp"] = U(chara, "chara_exp") - U(chara, "chara_level") * 10;
+			chara["chara_level"] = U(chara, "chara_level") + 1;
+		}
+		if (U(chara, "chara_level") >= cap)
+		{
+			chara["chara_exp"] = 0;
+		}
 	}
 
 	// Evolves a unit into the character whose ability tree (dl/master/evoabilitytree.json) lists it; one

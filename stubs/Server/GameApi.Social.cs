@@ -269,7 +269,7 @@ public static partial class GameApi
 		missionHash = null;
 		bool won = U(req, "kind") == 1;
 		JObject pvp = account["u_pvp"] as JObject ?? new JObject();
-		pvp["pvp_point"] = won ? U(pvp, "pvp_point") + 20 : Math.Max(0, (int)U(pvp, "pvp_point") - 10);
+		pvp["pvp_point"] = won ? U(pvp, "pvp_point") + Rule("pvp_win_point", 20) : (uint)Math.Max(0, (long)U(pvp, "pvp_point") - Rule("pvp_lose_point", 10));
 		pvp[won ? "win_count" : "lose_count"] = U(pvp, won ? "win_count" : "lose_count") + 1;
 		pvp["ranking"] = Rank(null);
 		account["u_pvp"] = pvp;
@@ -347,8 +347,8 @@ public static partial class GameApi
 		missionHash = null;
 		JObject league = account["u_rtpvp2"] as JObject ?? new JObject();
 		bool won = U(req, "type") == 1 && U(req, "giveup") == 0;
-		league["ranking_pt"] = won ? U(league, "ranking_pt") + 30 : Math.Max(0, (int)U(league, "ranking_pt") - 15);
-		league["title_pt"] = won ? U(league, "title_pt") + 10 : U(league, "title_pt");
+		league["ranking_pt"] = won ? U(league, "ranking_pt") + Rule("league_win_point", 30) : (uint)Math.Max(0, (long)U(league, "ranking_pt") - Rule("league_lose_point", 15));
+		league["title_pt"] = won ? U(league, "title_pt") + Rule("league_win_title_point", 10) : U(league, "title_pt");
 		league["title_id"] = TitleOf(U(league, "title_pt"), U(league, "title_id"));
 		league[won ? "win_count" : "lose_count"] = U(league, won ? "win_count" : "lose_count") + 1;
 		account["u_rtpvp2"] = league;

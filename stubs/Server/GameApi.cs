@@ -264,21 +264,34 @@ public static partial class GameApi
 		return chara;
 	}
 
-	// Grants units and answers what the client shows: drop_event_info (by order) and item_save_info.
+	// Grants units and answers what the client shows: drop_event_info (by order) and item_save_info. A unit past the
+	// unit list's size goes to the present box (box_count of them).
 	static JObject GrantCharas(IEnumerable<uint> charaIds, JObject answer)
 	{
 		var info = new JObject();
 		var nos = new JArray();
+		uint boxed = 0;
 		foreach (uint id in charaIds)
 		{
+			if (Table("u_chara").Count >= U(Status, "chara_max", 100))
+			{
+				AddPresent(new JObject { ["type"] = 1, ["id"] = id, ["chara_id"] = id, ["num"] = 1, ["sort_no"] = 1, ["pflag"] = 1, ["message"] = "", ["message_detail"] = "", ["expire_date"] = Time(DateTime.MaxValue.Date) });
+				info[info.Count.ToString()] = new JObject { ["chara_id"] = id, ["chara_level"] = 1, ["skill_level"] = 1, ["luck"] = 1 };
+				boxed++;
+				continue;
+			}
 			JObject chara = AddChara(id);
 			nos.Add(chara["chara_no"]);
 			var e = (JObject)chara.DeepClone();
 			info[info.Count.ToString()] = e;
 		}
 		answer["drop_event_info"] = info;
-		answer["item_save_info"] = new JObject { ["chara_nos"] = nos, ["box_count"] = 0 };
+		answer["item_save_info"] = new JObject { ["chara_nos"] = nos, ["box_count"] = boxed };
 		answer["u_chara"] = account["u_chara"].DeepClone();
+		if (boxed > 0)
+		{
+			answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };
+		}
 		return answer;
 	}
 
