@@ -276,14 +276,14 @@ public partial class GameManager : MonoBehaviour
 			return go.AddComponent<CharacterUnit>();
 		}
 
-		// Places the team on the map's deploy floors and creates the map's enemies.
+		// Places the team shown (the tower: the deck that fights) on the map's deploy floors and creates the map's enemies.
 		protected IEnumerator LoadMapUnits()
 		{
 			Map map = gm.mapManager.map;
 			if (gm.container)
 				gm.container.map = map;
 			int slot = 0;
-			foreach (BuddyUnit b in _deck)
+			foreach (BuddyUnit b in view)
 			{
 				if (!b.isFront)
 					continue;

@@ -59,7 +59,7 @@ public partial class GameManager : MonoBehaviour
 				deckHP[d].Value = deckMaxHP[d].Value;
 			}
 			_deck = buddies.ToArray();
-			deckIdx = Mathf.Max(0, System.Array.FindIndex(deckHP, h => 0 < h.Value));
+			deckIdx = viewDeckIdx = Mathf.Max(0, System.Array.FindIndex(deckHP, h => 0 < h.Value));
 			gm.SetSelectHP(deckHP[deckIdx], deckMaxHP[deckIdx]);
 			yield return gm.StartCoroutine(gm.mapManager.StartUp(ed.GetMissionInfo(ed.missionId)));
 			yield return gm.StartCoroutine(LoadMapUnits());
@@ -73,8 +73,27 @@ public partial class GameManager : MonoBehaviour
 			switch (phase)
 			{
 			case Phase.Start: StartDeck(deckIdx); NextPhase(); break;
-			case Phase.ChangeDeck: SelectDeck(viewDeckIdx); break;
-			case Phase.ChangeWait: break;
+			// The team that goes out is picked on the tower's carousel (its decide button selects it); in auto mode
+			// the first team with life left goes out.
+			case Phase.ChangeDeck:
+				NextPhase();
+				if (gm.updateAuto)
+				{
+					btMng.isAutoSelected = true;
+					SelectDeck(System.Array.FindIndex(deckHP, h => 0 < h.Value));
+				}
+				else
+				{
+					btMng.SelectTeam(deckHP.Select(h => h.Value).ToList(), n => ChangeDeck((int)n - 1), n => SelectDeck((int)n - 1));
+				}
+				break;
+			case Phase.ChangeWait:
+				if (gm.updateAuto)
+				{
+					btMng.currentTeamNo = (uint)System.Array.FindIndex(deckHP, h => 0 < h.Value) + 1;
+					btMng.OnClickBattleTower_DecideButton();
+				}
+				break;
 			case Phase.ChangeStart: NextPhase(); break;
 			case Phase.WaveSetup: case Phase.WaveAttack: case Phase.WaveAtkEnd: NextPhase(); break;
 			case Phase.TurnChange: if (StepTurnChange()) NextPhase(); break;

@@ -328,8 +328,10 @@ namespace Game.Tests
 			Click("TowerPageManager.OnClickBrigadeStartButton");
 			EngineHost.Frames(30);
 			Click("TowerPageManager.OnClickConfirmTeamStartButton");
-			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.IsSetGamePause(), 600), "the tower battle never started");
-			Assert.Equal(new ulong[] { 1, 2 }, GameManager.instance.GetFrontUnits().Select(u => u.charaData.chara_no));
+			// The battle starts on the tower's team carousel.
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.container.battleTowerManager.isSelectingTeam, 600), "the tower battle never started");
+			// Only the first team stands on the field; auto mode sends it out.
+			Assert.Equal(new ulong[] { 1, 2 }, GameManager.instance.GetMyUnits().Select(u => u.charaData.chara_no));
 			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the tower battle never reached the result");
 
