@@ -13,6 +13,13 @@ public class PageLeagueScrollBase : PageBase
 
 	private bool isSetPage;
 
+	// The first time the page opens it is filled.
+	public override void Start()
+	{
+		base.Start();
+		ReopenPage();
+	}
+
 	// Fills the page from the data that is loaded.
 	protected virtual void SetPage()
 	{

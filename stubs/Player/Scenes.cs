@@ -287,6 +287,7 @@ public static class Scenes
 	{
 		LeaguePageManager lgpm = root.GetComponent<LeaguePageManager>();
 		DataOnPages(lgpm);
+		OnPage(lgpm.rootPageLeagueFriendBattleRecordMatching, lgpm.dataPageLeagueFriendBattleMatchingRecord);
 		foreach (InfiniteScrollLeagueRewardListItemBase row in new InfiniteScrollLeagueRewardListItemBase[] {
 			lgpm.dataPageLeagueRewardRanking.scrollList.listItemPrefab.AddComponent<InfiniteScrollLeagueRankingRewardListItem>(),
 			lgpm.dataPageLeagueRewardTitle.scrollList.listItemPrefab.AddComponent<InfiniteScrollLeagueTitleRewardListItem>() })
