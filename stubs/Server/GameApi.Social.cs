@@ -422,11 +422,11 @@ public static partial class GameApi
 			}
 			if (U(reward, "g_ticket_num") > 0)
 			{
-				AddPresent(new JObject { ["type"] = 5, ["id"] = U(reward, "g_ticket_id"), ["num"] = U(reward, "g_ticket_num"), ["message"] = "achievement " + id });
+				AddPresent(new JObject { ["type"] = 5, ["id"] = 0, ["g_ticket_id"] = U(reward, "g_ticket_id"), ["num"] = U(reward, "g_ticket_num"), ["message"] = "achievement " + id });
 			}
 			foreach (JToken unit in reward["units"] ?? new JArray())
 			{
-				AddPresent(new JObject { ["type"] = 1, ["id"] = U(unit, "unitId"), ["num"] = U(unit, "unitNum"), ["message"] = "achievement " + id });
+				AddPresent(new JObject { ["type"] = 1, ["id"] = 0, ["chara_id"] = U(unit, "unitId"), ["num"] = U(unit, "unitNum"), ["message"] = "achievement " + id });
 			}
 		}
 		JObject answer = With("u_achievement");
