@@ -672,6 +672,22 @@ public partial class ExternalData : SingleObject<ExternalData>
 		return rewards;
 	}
 
+	// The ranking menu's plates: a plate for each league (with its lowest title), or for each title of the chosen
+	// league; the player's own is selected.
+	public List<LeagueRankingPlateInfo> GetLeagueRankingPlateInfos(LeagueRankingPlateType type)
+	{
+		Net.RtPvP2Data mine = selectedLeaguePlayerLeagueData;
+		uint myTitleId = mine == null ? 0 : mine.title_id;
+		IEnumerable<RTPvPChampTitleData> titles = type == LeagueRankingPlateType.League
+			? sortedLeagueTitles.GroupBy(t => t.leagueId).Select(g => g.First())
+			: sortedLeagueTitles.Where(t => t.leagueId == selectedTitleRankingLeagueId);
+		return titles.Select(t => new LeagueRankingPlateInfo
+		{
+			seasonId = selectedSeasonId, leagueId = t.leagueId, titleId = t.titleId,
+			isSelected = type == LeagueRankingPlateType.League ? t.leagueId == GetLeagueId(myTitleId) : t.titleId == myTitleId,
+		}).ToList();
+	}
+
 	// The rewards of the league's titles, from the lowest.
 	public List<LeagueRewardInfo> GetLeagueTitleRewardInfos(uint leagueId)
 	{

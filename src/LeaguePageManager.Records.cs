@@ -69,6 +69,16 @@ public partial class LeaguePageManager
 		}
 	}
 
+	// The plates of the leagues, or of the chosen league's titles (the plates tell their items which).
+	public partial class PageLeagueRankingPlateScroller
+	{
+		protected override void SetPage()
+		{
+			mpb.ed.selectedRankingPlateType = rankingPlateType;
+			dataPageLeagueRankingPlateScroller.scrollList.Initialize(mpb.ed.GetLeagueRankingPlateInfos(rankingPlateType));
+		}
+	}
+
 	[System.Serializable]
 	public class DataPageLeagueRecordSeason
 	{
@@ -278,6 +288,11 @@ public partial class LeaguePageManager
 	public void OnClickSelectRanking_World()
 	{
 		OpenMenuPage(TransitMode.League_RankingWorldTotal, done => nm.RtPvP2TRankingTotal(ed.selectedCycleId, 0, done));
+	}
+
+	public void OnClickSelectRanking_Title()
+	{
+		OpenMenuPage(TransitMode.League_RankingTitleSelectLeague);
 	}
 
 	public void OnClickSelectRanking_WorldRecord()

@@ -17,7 +17,10 @@ public class PageLeagueScrollBase : PageBase
 	public override void Start()
 	{
 		base.Start();
-		ReopenPage();
+		if (!isSetPage)
+		{
+			ResetPage();
+		}
 	}
 
 	// Fills the page from the data that is loaded.
@@ -25,13 +28,11 @@ public class PageLeagueScrollBase : PageBase
 	{
 	}
 
-	// Back within the page's own modes: the page keeps what it shows (filled once).
+	// Back within the page's own modes (another list of the page, as the plates of a league's titles): the page is
+	// filled again from the data now loaded.
 	protected void ReopenPage()
 	{
-		if (!isSetPage)
-		{
-			ResetPage();
-		}
+		SetPage();
 	}
 
 	// The page is filled anew.

@@ -313,10 +313,12 @@ public static partial class GameApi
 		return League(Ranking(others, o => U(o, "rtpvp2_ranking_pt"), title == 0 || U(league, "title_id") == title ? Own(U(league, "ranking_pt"), U(league, "win_count"), U(league, "lose_count")) : null));
 	}
 
-	// A past season's league ranking: the player is in it with his record of that season.
+	// A past season's league ranking (season_id: a season, or a cycle for its last season): the player is in it with
+	// his record of that season.
 	static JObject LeagueRankingLog(JObject req)
 	{
-		JToken log = Table("rtpvp2_log_past")[U(req, "season_id").ToString()];
+		uint id = U(req, "season_id");
+		JToken log = Table("rtpvp2_log_past")[id.ToString()] ?? PastLog().Where(l => U(l.Value, "rtpvp2_id") == id).Select(l => l.Value).LastOrDefault();
 		JObject record = log == null ? null : JObject.Parse((string)log["rtpvp2_info"] ?? "{}");
 		return League(Ranking(Others(), o => U(o, "rtpvp2_ranking_pt"), log == null ? null : Own(U(log, "ranking_pt"), U(record, "win"), U(record, "lose"))));
 	}
