@@ -311,17 +311,10 @@ public static partial class GameApi
 			Status["friend_point"] = U(Status, "friend_point") + num;
 			break;
 		case 6:
-			uint jewel = U(item, "jewel_limited_id", U(item, "id"));
-			JObject held = Table("u_jewel_limited")[jewel.ToString()] as JObject ?? new JObject { ["jewel_limited_id"] = jewel, ["num"] = 0, ["total_num"] = 0 };
-			held["num"] = U(held, "num") + num;
-			held["total_num"] = U(held, "total_num") + num;
-			Table("u_jewel_limited")[jewel.ToString()] = held;
+			Count(Held("u_jewel_limited", "jewel_limited_id", U(item, "jewel_limited_id", U(item, "id"))), num, "num", "total_num");
 			break;
 		case 10:
-			uint lottery = U(item, "lottery_id", U(item, "id"));
-			JObject tickets = Table("u_lottery")[lottery.ToString()] as JObject ?? new JObject { ["lottery_id"] = lottery, ["num"] = 0 };
-			tickets["num"] = U(tickets, "num") + num;
-			Table("u_lottery")[lottery.ToString()] = tickets;
+			Count(Held("u_lottery", "lottery_id", U(item, "lottery_id", U(item, "id"))), num, "num");
 			break;
 		case 7:
 		case 8:
@@ -329,13 +322,30 @@ public static partial class GameApi
 			Status[PointFields[U(item, "type") - 7]] = U(Status, PointFields[U(item, "type") - 7]) + num;
 			break;
 		case 5:
-			uint ticket = U(item, "g_ticket_id", U(item, "id"));
-			JObject t = Table("u_g_ticket")[ticket.ToString()] as JObject ?? new JObject { ["g_ticket_id"] = ticket, ["g_ticket_num"] = 0 };
-			t["g_ticket_num"] = U(t, "g_ticket_num") + num;
-			Table("u_g_ticket")[ticket.ToString()] = t;
+			Count(Held("u_g_ticket", "g_ticket_id", U(item, "g_ticket_id", U(item, "id"))), num, "g_ticket_num");
 			break;
 		}
 		return Enumerable.Empty<uint>();
+	}
+
+	// The player's row of an item by its id (a new one when he has none).
+	static JObject Held(string table, string idField, uint id)
+	{
+		JObject row = Table(table)[id.ToString()] as JObject;
+		if (row == null)
+		{
+			row = new JObject { [idField] = id };
+			Table(table)[id.ToString()] = row;
+		}
+		return row;
+	}
+
+	static void Count(JObject row, uint num, params string[] fields)
+	{
+		foreach (string field in fields)
+		{
+			row[field] = U(row, field) + num;
+		}
 	}
 
 	static JObject Product(string platformId)
