@@ -1,4 +1,4 @@
-// Stand-in for the game server's logic: the player's state (loaded from data/*.json at start, kept for the run)
+// Stand-in for the game server's logic: the player's state (from data/*.json, or the state file of the data folder)
 // and one handler per request of the game's NetworkManager. Each answer is computed from the request and the
 // state: spending is real, draws use a seeded random, results add drops and experience.
 using System;
