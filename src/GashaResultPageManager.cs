@@ -96,7 +96,6 @@ public class GashaResultPageManager : ManagerPageBase
 				mpb.um.ExitGashaEvent();
 				dvc.Close();
 			});
-			_pageGashaResult.gashaCharaDetail.gameObject.SetActive(false);
 			dvc.SetInitializedCallback(() => {
 				for (int i = 0; i < mpb.ed.dropResultDataList.Count; i++)
 				{
@@ -117,6 +116,7 @@ public class GashaResultPageManager : ManagerPageBase
 			base.Start();
 			SingleObject<AudioManager>.instance.BGMPlay("bgm_1_menu_home", SingleObject<ExternalData>.instance.getBgmVolume, true);
 
+			_pageGashaResult.gashaCharaDetail.gameObject.SetActive(false);
 			dvc.Initialize();
 			cm.pageManager.dataPageCommon.FooterColliderEnable(true);
 		}
