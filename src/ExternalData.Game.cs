@@ -772,7 +772,8 @@ public partial class ExternalData : SingleObject<ExternalData>
 		{
 			return friend;
 		}
-		return getFirstMeetingPlayerList.Find(f => f.player_id == _playerId);
+		// A player met nowhere in the lists: a blank one (player id 0), as the detail's callers read it.
+		return getFirstMeetingPlayerList.Find(f => f.player_id == _playerId) ?? new Net.FriendData();
 	}
 
 	#endregion

@@ -85,6 +85,13 @@ public class FriendListItem : LanguageUtil
 	// A tap on the card: in the support list it picks that player as the helper, in the other friend lists it opens his detail.
 	public void OnClickSelectFriend()
 	{
+		// In the league a player of its lists opens his detail over the list.
+		LeaguePageManager league = sm.GetNowSceneCache() as LeaguePageManager;
+		if (friendData != null && league != null)
+		{
+			league.OpenTeamDetail(friendData, league.transitMode);
+			return;
+		}
 		FriendPageManager page = sm.GetNowSceneCache() as FriendPageManager;
 		if (friendData == null || page == null)
 		{

@@ -239,6 +239,14 @@ public partial class LeaguePageManager
 	public void OpenRankingTeamDetailWindow(LeagueRankingItem item, TransitMode from)
 	{
 		rankingTeamDetailItem = item;
+		OpenTeamDetail(item.friendData, from);
+	}
+
+	// Shows a player of a list (a record's opponent, the friend battle's players) over it.
+	public void OpenTeamDetail(Net.FriendData friend, TransitMode from)
+	{
+		teamDetailFriend = friend;
+		ed.selectPlayerId = friend.player_id;
 		sm.TransitTo(GetTeamDetailMode(from));
 		sm.SetBackKeyCallback(() => sm.TransitTo(from));
 	}
@@ -258,6 +266,7 @@ public partial class LeaguePageManager
 		case TransitMode.League_GeneralPastRecord: return TransitMode.League_TeamDetailPastRankingWorldTotal;
 		case TransitMode.League_FriendBattleRecordMatching: return TransitMode.League_TeamDetailFriendListFriendBattle;
 		case TransitMode.League_RecordMatching: return TransitMode.League_TeamDetailFriendList;
+		case TransitMode.League_MatchingFriendBattle: return TransitMode.League_TeamDetailFriendBattle;
 		default: return TransitMode.League_TeamDetailRankingWorldTotal;
 		}
 	}

@@ -202,6 +202,27 @@ public partial class LeaguePageManager
 		public UIInput codeInput;
 	}
 
+	// The player shown on the team detail modes, with the buttons of a player met in the league.
+	public class PageLeagueTeamDetail : PageBase
+	{
+		public PageLeagueTeamDetail(ManagerPageBase mpb, Transform root) : base(mpb, root) { }
+
+		public override void Start()
+		{
+			base.Start();
+			lgpm.teamDetail.SetFriendDetail(lgpm.teamDetailFriend, LeagueFriendDetail.Caller.MatchingList);
+		}
+
+		public override bool isOnTransitMode(TransitMode transitMode)
+		{
+			return transitMode.ToString().StartsWith("League_TeamDetail");
+		}
+	}
+
+	public Transform rootPageLeagueTeamDetail;
+	public LeagueFriendDetail teamDetail;
+	[HideInInspector]
+	public Net.FriendData teamDetailFriend;
 	public Transform rootPageLeagueSelectFriendBattle;
 	public DataPageLeagueSelectFriendBattle dataPageLeagueSelectFriendBattle;
 	public Transform rootPageLeagueSelectReward;
@@ -222,6 +243,7 @@ public partial class LeaguePageManager
 
 	void AddMenuPages()
 	{
+		pages.AddPage(new PageLeagueTeamDetail(this, rootPageLeagueTeamDetail));
 		pages.AddPage(new ModePage(this, rootPageLeagueSelectFriendBattle, mode => mode == TransitMode.League_SelectFriendBattle));
 		pages.AddPage(new ModePage(this, rootPageLeagueSelectReward, mode => mode == TransitMode.League_SelectReward));
 		pages.AddPage(new ModePage(this, rootPageLeagueSelectRanking, mode => mode == TransitMode.League_SelectRanking));

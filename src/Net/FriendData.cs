@@ -8,7 +8,7 @@ namespace Net
 	public class FriendData
 	{
 		public ulong player_id;
-		public string public_id;
+		public string public_id = string.Empty;
 		public string player_name;
 		public uint player_rank;
 		public uint chara_id;

@@ -288,6 +288,7 @@ public static class Scenes
 		LeaguePageManager lgpm = root.GetComponent<LeaguePageManager>();
 		DataOnPages(lgpm);
 		OnPage(lgpm.rootPageLeagueFriendBattleRecordMatching, lgpm.dataPageLeagueFriendBattleMatchingRecord);
+		Under(lgpm.rootPageLeagueTeamDetail, lgpm.teamDetail);
 		foreach (InfiniteScrollLeagueRewardListItemBase row in new InfiniteScrollLeagueRewardListItemBase[] {
 			lgpm.dataPageLeagueRewardRanking.scrollList.listItemPrefab.AddComponent<InfiniteScrollLeagueRankingRewardListItem>(),
 			lgpm.dataPageLeagueRewardTitle.scrollList.listItemPrefab.AddComponent<InfiniteScrollLeagueTitleRewardListItem>() })
