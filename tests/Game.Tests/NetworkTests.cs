@@ -457,7 +457,14 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null && !sm.isTransiting, 3000), "no friend battle");
 			Assert.Equal("Kaito", ed.otherLeagueTeam.playerName);
 			Click("BattlePageManager.OnClickAuto");
-			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting, 3000), "no friend battle result");
+			// Won, or lost (the continue declined): the friend battle's result.
+			Func<bool> result = () => EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting;
+			Assert.True(RunUntil(() => result() || sm.nowScene.to == (uint)TransitMode.Battle_ContinueConfirm, 3000), "no end of the friend battle");
+			if (!result())
+			{
+				Click("BattlePageManager.OnClickContineConfirmNo");
+				Assert.True(RunUntil(result, 3000), "no friend battle result");
+			}
 			Assert.Equal(TransitMode.LeagueResult_FriendBattle, (TransitMode)sm.nowScene.to);
 			AssertNoErrors();
 		}
