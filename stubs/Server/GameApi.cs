@@ -96,8 +96,6 @@ public static partial class GameApi
 		towerCharaNos = state["tower_chara_nos"] as JArray;
 	}
 
-	static readonly object stateFile = new object();
-
 	static void SaveState()
 	{
 		var state = new JObject
@@ -106,12 +104,8 @@ public static partial class GameApi
 			["mission_drops"] = missionDrops, ["start_drops"] = startDrops, ["mission_id"] = missionId,
 			["tower_chara_nos"] = towerCharaNos,
 		};
-		// A test's own call may come while a request of the game is answered.
-		lock (stateFile)
-		{
-			Directory.CreateDirectory(Path.GetDirectoryName(StateFile));
-			File.WriteAllText(StateFile, state.ToString(Newtonsoft.Json.Formatting.None));
-		}
+		Directory.CreateDirectory(Path.GetDirectoryName(StateFile));
+		File.WriteAllText(StateFile, state.ToString(Newtonsoft.Json.Formatting.None));
 	}
 
 	public static JObject Call(string api, JObject request)
@@ -121,18 +115,22 @@ public static partial class GameApi
 		{
 			return new JObject { ["status_code"] = NotFound };
 		}
-		try
+		// One call at a time: a test's own call may come while a request of the game is answered.
+		lock (routes)
 		{
-			RecoverStamina();
-			RecoverPvPEnergy();
-			JObject answer = route(request) ?? new JObject();
-			SaveState();
-			answer["status_code"] = OK;
-			return answer;
-		}
-		catch (Refusal r)
-		{
-			return new JObject { ["status_code"] = r.status };
+			try
+			{
+				RecoverStamina();
+				RecoverPvPEnergy();
+				JObject answer = route(request) ?? new JObject();
+				SaveState();
+				answer["status_code"] = OK;
+				return answer;
+			}
+			catch (Refusal r)
+			{
+				return new JObject { ["status_code"] = r.status };
+			}
 		}
 	}
 

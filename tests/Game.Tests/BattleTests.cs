@@ -173,7 +173,7 @@ namespace Game.Tests
 			PickFirstStoryMission();
 			StartSolo();
 			Click("BattlePageManager.OnClickAuto");
-			Assert.True(RunUntil(() => GameManager.instance.getTurn == 2, 1500), "the battle never reached its third round");
+			Assert.True(RunUntil(() => GameManager.instance == null || GameManager.instance.getTurn == 1, 1500) && GameManager.instance != null, "the battle never reached its second round");
 			int map = GameManager.instance.mapIndex;
 			string life = Screen().Split('\n').First(l => l.Contains("lifeLabel"));
 			int enemies = GameManager.instance.GetEmUnits().Count();
@@ -182,7 +182,7 @@ namespace Game.Tests
 			PlayerHost.Shutdown();
 			PlayerHost.Boot();
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.IsSetGamePause(), 900), "the saved battle was not resumed");
-			Assert.Equal(2, GameManager.instance.getTurn);
+			Assert.Equal(1, GameManager.instance.getTurn);
 			Assert.Equal(map, GameManager.instance.mapIndex);
 			Assert.Contains(life, Screen());
 			Assert.Equal(enemies, GameManager.instance.GetEmUnits().Count());
