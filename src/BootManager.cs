@@ -76,11 +76,11 @@ public class BootManager : MonoBehaviour
 			});
 			yield break;
 		}
-		// A story battle left midway goes on from its save (cleared at its result or give-up).
+		// A story or tower battle left midway goes on from its save (cleared at its result or give-up).
 		if (Net.BattleInterruptedData.CheckVersion())
 		{
-			ed.battleMode = GameConfig.BattleMode.Normal;
 			ed.SetMissionPlayMode((ExternalData.MissionPlayMode)ed.userInfo.missionMode);
+			ed.battleMode = ed.GetMissionPlayMode() == ExternalData.MissionPlayMode.Tower ? GameConfig.BattleMode.Tower : GameConfig.BattleMode.Normal;
 			sm.LoadScene(SceneList.SceneBattle, TransitMode.Battle_Main, false, false, null);
 			yield break;
 		}

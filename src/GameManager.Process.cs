@@ -41,6 +41,7 @@ public partial class GameManager : MonoBehaviour
 		protected ExternalData ed { get { return gm.ed; } }
 
 		protected BuddyUnit[] _deck = new BuddyUnit[0];
+		Net.CharaData[] startUnits = new Net.CharaData[0];
 		protected readonly List<CharacterUnit> _enemies = new List<CharacterUnit>();
 		protected BuddyUnit currentBuddy;
 		// The arena opponent team's shared life.
@@ -164,21 +165,30 @@ public partial class GameManager : MonoBehaviour
 				gm.SetPvPParamLife(gm.currentHP, gm.currentMaxHP);
 				ed.DamageReset();
 			}
+			startUnits = team.ToArray();
+			yield return gm.StartCoroutine(StartMap());
+		}
+
+		// The mission's first map (a resumed battle: the map it was on) with the team and the enemies; a resumed
+		// battle takes back its saved state, and the start is saved.
+		protected IEnumerator StartMap()
+		{
 			yield return gm.StartCoroutine(gm.mapManager.StartUp(ed.GetMissionInfo(gm.battleMissionId)));
 			if (isInterruptedSetUp && 0 < gm.interruptedData.waveCount)
 				yield return gm.StartCoroutine(gm.mapManager.LoadMap(gm.interruptedData.waveCount));
 			yield return gm.StartCoroutine(LoadMapUnits());
-			if (gm.battleMode != GameConfig.BattleMode.Normal)
+			if (!isSaved)
 				yield break;
 			if (isInterruptedSetUp)
 				ReflectInterrupted();
-			else
-				gm.interruptedData.startUnits = team.ToArray();
 			SaveInterrupted();
 		}
 
-		// A story battle is saved after each action and round (its units, life and chakra, its map, turn and
-		// enemies), so that a restart goes on from there.
+		// Story and tower battles are saved (the others are played with other players or end at once).
+		bool isSaved { get { return gm.battleMode == GameConfig.BattleMode.Normal || gm.battleMode == GameConfig.BattleMode.Tower; } }
+
+		// The battle is saved after each action and round (its units, life and chakra, the deck that fights, its
+		// map, turn and enemies, the tower teams sent out), so that a restart goes on from there.
 		protected void SaveInterrupted()
 		{
 			Net.BattleInterruptedData data = gm.interruptedData;
@@ -194,6 +204,10 @@ public partial class GameManager : MonoBehaviour
 				u.Record(e, e.mapPosition);
 				return u;
 			}).ToArray();
+			data.selectDeck = selectDeck;
+			data.isSelectedDeck = isSelectedDeck;
+			data.towerUsedTeams = ed.GetUsedTowerTeam().Split(',').Where(t => t != "").Select(uint.Parse).ToArray();
+			data.SetSelectBuddys(_deck);
 			gm.process.InterruptedInternal(data);
 			data.Save();
 		}
@@ -207,8 +221,10 @@ public partial class GameManager : MonoBehaviour
 			maxCombo = data.maxCombo;
 			for (int i = 0; i < _deck.Length && i < data.deck.Length; ++i)
 			{
+				if (!_deck[i].isFront)
+					continue;
 				data.deck[i].front.Reflect(_deck[i].front);
-				gm.currentHP.Value = data.deck[i].front.life;
+				ReflectLife(i, data.deck[i].front.life);
 				if (_deck[i].isBack)
 				{
 					data.deck[i].back.Reflect(_deck[i].back);
@@ -226,6 +242,12 @@ public partial class GameManager : MonoBehaviour
 					e.UnMountController();
 				}
 			}
+		}
+
+		// The saved life of the team that the buddy at index is in.
+		protected virtual void ReflectLife(int index, int life)
+		{
+			gm.currentHP.Value = life;
 		}
 
 		// The three places of a multi battle belong to the room's players as the battle's slots say (an empty
@@ -537,7 +559,7 @@ public partial class GameManager : MonoBehaviour
 				currentBuddy.front.TurnUpdate();
 				gm.RemoveSpeedIcon(currentBuddy.front);
 			}
-			if (gm.battleMode == GameConfig.BattleMode.Normal)
+			if (isSaved)
 				SaveInterrupted();
 			return true;
 		}
@@ -586,7 +608,7 @@ public partial class GameManager : MonoBehaviour
 			BossBoostRefresh(false);
 			gm.itemMng.TurnUpdate();
 			gm.UpdateAutoIcon();
-			if (gm.battleMode == GameConfig.BattleMode.Normal)
+			if (isSaved)
 				SaveInterrupted();
 			return true;
 		}
@@ -798,9 +820,10 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 
+		// The units the battle started with.
 		public virtual void InterruptedInternal(Net.BattleInterruptedData data)
 		{
-			data.SetSelectBuddys(_deck);
+			data.startUnits = startUnits;
 		}
 		#endregion
 	}

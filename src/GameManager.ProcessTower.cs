@@ -33,7 +33,7 @@ public partial class GameManager : MonoBehaviour
 		// Builds the three decks from the tower teams (six places each: fronts, then their back partners).
 		public override IEnumerator StartUp()
 		{
-			myDeck = ed.GetTowerTeamAllCharaDatas().ToArray();
+			myDeck = isInterruptedSetUp ? gm.interruptedData.startUnits : ed.GetTowerTeamAllCharaDatas().ToArray();
 			var buddies = new List<BuddyUnit>();
 			for (int d = 0; d < 3; ++d)
 			{
@@ -59,10 +59,21 @@ public partial class GameManager : MonoBehaviour
 				deckHP[d].Value = deckMaxHP[d].Value;
 			}
 			_deck = buddies.ToArray();
-			deckIdx = viewDeckIdx = Mathf.Max(0, System.Array.FindIndex(deckHP, h => 0 < h.Value));
+			deckIdx = viewDeckIdx = isInterruptedSetUp ? gm.interruptedData.selectDeck : Mathf.Max(0, System.Array.FindIndex(deckHP, h => 0 < h.Value));
 			gm.SetSelectHP(deckHP[deckIdx], deckMaxHP[deckIdx]);
-			yield return gm.StartCoroutine(gm.mapManager.StartUp(ed.GetMissionInfo(ed.missionId)));
-			yield return gm.StartCoroutine(LoadMapUnits());
+			if (isInterruptedSetUp)
+			{
+				foreach (uint team in gm.interruptedData.towerUsedTeams)
+				{
+					ed.UpdateUsedTowerTeam(team);
+				}
+			}
+			yield return gm.StartCoroutine(StartMap());
+		}
+
+		protected override void ReflectLife(int index, int life)
+		{
+			deckHP[index / 3].Value = life;
 		}
 
 		public override void FixedUpdate(bool battleUpdate)

@@ -333,6 +333,15 @@ namespace Game.Tests
 			// Only the first team stands on the field; auto mode sends it out.
 			Assert.Equal(new ulong[] { 1, 2 }, GameManager.instance.GetMyUnits().Select(u => u.charaData.chara_no));
 			Click("BattlePageManager.OnClickAuto");
+			// Closed after the first round and started again: the climb goes on with the same team.
+			Assert.True(RunUntil(() => GameManager.instance == null || GameManager.instance.getTurn == 1, 1500) && GameManager.instance != null, "no first round");
+			string life = Screen().Split('\n').First(l => l.Contains("lifeLabel"));
+			PlayerHost.Shutdown();
+			PlayerHost.Boot();
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.IsSetGamePause(), 900), "the tower battle was not resumed");
+			Assert.Equal(new ulong[] { 1, 2 }, GameManager.instance.GetMyUnits().Select(u => u.charaData.chara_no));
+			Assert.Contains(life, Screen());
+			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the tower battle never reached the result");
 
 			// The result's taps: the first clear's rewards of both maps, the maps' rewards, the rare boss of map 2
