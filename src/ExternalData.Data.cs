@@ -488,15 +488,9 @@ public partial class ExternalData : SingleObject<ExternalData>
 		return false;
 	}
 
+	// In the album and already seen there (a unit first got is new until then).
 	public bool IsGetAlbumChara(uint _charaId)
 	{
-		foreach (Net.CharaData owned in userCharas.Values)
-		{
-			if (owned.chara_id == _charaId)
-			{
-				return true;
-			}
-		}
 		return userInfo.newAlbumIds.Contains(_charaId) == false && albumGetIds.Contains(_charaId);
 	}
 
