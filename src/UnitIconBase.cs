@@ -88,6 +88,8 @@ public class UnitIconBase : LanguageUtil
 		charaNo = _charaData.chara_no;
 		id = _charaData.chara_id;
 		charaNum = _charaNum;
+		// Evolving into a unit with blazing stars (degMix) is a blazing evolution.
+		isEvoBlazing = ed.GetUnit(unit.evoId) != null && ed.GetUnit(unit.evoId).IsDegMixEnabled;
 		emptySlot.SetActive(false);
 		iconTexture.enabled = true;
 		frameSprite.enabled = true;

@@ -85,23 +85,28 @@ namespace Game.Tests
 		}
 
 		// An evolution uses up the material unit and turns the unit into its evolved form on the account; its
-		// animation (the blazing one for a blazing evolution) plays to the end, then the evolved unit's detail opens.
+		// animation (the blazing one for a unit that evolves into one with blazing stars) plays to the end, then the
+		// evolved unit's detail opens.
 		[Theory]
-		[InlineData(TransitMode.Evolve_Top, "09_00003_kakusei.prefab(Clone) [ss: -loop playing]")]
-		[InlineData(TransitMode.BlazingEvolve_Top, "ux_00021_awakening_advance(Clone) [ss: -loop playing]")]
-		public void EvolveChangesTheUnitOnTheAccountAndPlaysItsAnimationToTheEnd(TransitMode mode, string ux)
+		[InlineData(1ul, 1006u, "9", "09_00003_kakusei.prefab(Clone) [ss: -loop playing]")]
+		[InlineData(2ul, 1007u, "7", "ux_00021_awakening_advance(Clone) [ss: -loop playing]")]
+		public void EvolveChangesTheUnitOnTheAccountAndPlaysItsAnimationToTheEnd(ulong charaNo, uint evolvedId, string material, string ux)
 		{
 			BootToHome();
-			ed.SetSelectCharaData(1ul);
-			Open<EvolvePageManager>(SceneList.SceneEvolve, mode);
-			Assert.Equal(ed.GetLanguageData(ed.GetUnit(1001).langId) + " " + ed.GetLanguageData(ed.GetUnit(1001).langId2) + " ★5", EngineHost.FindActive<DescriptionEvolveMaterial>().unitNameLabel.text.Replace("[000000]", ""));
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Evolve);
+			Assert.True(RunUntil(() => EngineHost.FindActive<UnitPageManager>() != null && EngineHost.FindActive<UnitPageManager>().isReady, 300));
+			um.OnClickSelectChara(EngineHost.FindAllActive(typeof(UnitIconBase)).Cast<UnitIconBase>().First(i => i.charaNo == charaNo), 0);
+			Assert.True(RunUntil(() => EngineHost.FindActive<EvolvePageManager>() != null && EngineHost.FindActive<EvolvePageManager>().isReady, 300));
+			EngineHost.Frames(10);
+			Unit before = ed.GetUnit(ed.GetPlayerCharaData(charaNo).chara_id);
+			Assert.Equal(ed.GetLanguageData(before.langId) + " " + ed.GetLanguageData(before.langId2) + " ★" + before.rare, EngineHost.FindActive<DescriptionEvolveMaterial>().unitNameLabel.text.Replace("[000000]", ""));
 
 			Click("EvolvePageManager.OnClickEvolve");
 			Assert.True(RunUntil(() => Screen().Contains(ux), 30), "the animation never played");
-			string evolved = ed.GetLanguageData(ed.GetUnit(1006).langId2);
+			string evolved = ed.GetLanguageData(ed.GetUnit(evolvedId).langId2);
 			Assert.True(RunUntil(() => EngineHost.FindActive<UnitDetailPageManager>() != null && EngineHost.FindActive<UnitDetailInfo>().name2Label.text == evolved, 600), "the evolved unit's detail never opened");
-			Assert.Equal(1006u, (uint)Server()["u_chara"]["1"]["chara_id"]);
-			Assert.Null(Server()["u_chara"]["9"]);
+			Assert.Equal(evolvedId, (uint)Server()["u_chara"][charaNo.ToString()]["chara_id"]);
+			Assert.Null(Server()["u_chara"][material]);
 			AssertNoErrors();
 		}
 
