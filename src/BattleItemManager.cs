@@ -49,11 +49,11 @@ public class BattleItemManager
 		this.getCall = getCall;
 	}
 
-	// A beaten enemy leaves a heal and a chakra potion in turn.
+	// A beaten enemy leaves each kind of potion of the roulette in turn.
 	public void Drop(CharacterUnit unit)
 	{
 		ItemStatus status = new ItemStatus();
-		status.potionType = drops++ % 2 == 0 ? PotionType.Heal : PotionType.Chakra;
+		status.potionType = (PotionType)(drops++ % Enum.GetValues(typeof(PotionType)).Length);
 		status.type = unit.isBoss ? 1 : 0;
 		BattleItemTypedPotion potion = new BattleItemTypedPotion(status.potionType);
 		potion.Initialize();

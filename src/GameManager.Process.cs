@@ -744,26 +744,6 @@ public partial class GameManager : MonoBehaviour
 		#endregion
 
 		#region potions
-		public virtual void UsePotion(BattleItemManager.PotionType type, GameUtility.ItemLevelType itemLevel)
-		{
-			switch (type)
-			{
-			case BattleItemManager.PotionType.ChangeRange: GetPotion_Range(itemLevel); break;
-			case BattleItemManager.PotionType.ResetDebuff: GetPotion_Dispel(itemLevel); break;
-			}
-		}
-
-		public virtual void GetPotion(BattleItemManager.PotionType type, GameUtility.ItemLevelType itemLevel, Vector2 position)
-		{
-			switch (type)
-			{
-			case BattleItemManager.PotionType.Heal: GetPotion_Heal(itemLevel, position); break;
-			case BattleItemManager.PotionType.Chakra: GetPotion_Chakra(itemLevel, position); break;
-			case BattleItemManager.PotionType.ChangeRange: GetPotion_RangeEffect(itemLevel, position); break;
-			case BattleItemManager.PotionType.ResetDebuff: GetPotion_DispelEffect(itemLevel, position); break;
-			}
-		}
-
 		// Heal potions restore 10 / 20 / 30 % of the team's life by rank.
 		protected void GetPotion_Heal(GameUtility.ItemLevelType level, Vector2 position)
 		{
@@ -831,10 +811,17 @@ public partial class GameManager : MonoBehaviour
 	// The normal battle: player turns, enemy turns, maps one after another.
 	private class BattleProcessNormal : BattleProcessSupport, IBattleProcessAccessor
 	{
+		// The potions go through the tower process's switch; their effects act on the battle through gm.
+		readonly BattleProcessTower potions;
+
 		public BattleProcessNormal(GameManager gm) : base(gm)
 		{
 			thinkTime = 0.5f;
+			potions = new BattleProcessTower(gm);
 		}
+
+		public void UsePotion(BattleItemManager.PotionType type, GameUtility.ItemLevelType itemLevel) { potions.UsePotion(type, itemLevel); }
+		public void GetPotion(BattleItemManager.PotionType type, GameUtility.ItemLevelType itemLevel, Vector2 position) { potions.GetPotion(type, itemLevel, position); }
 
 		public override void FixedUpdate(bool battleUpdate)
 		{
