@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using BattleCompute;
 using BattleScript;
@@ -198,7 +199,8 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	public float criticalDamage { get { return passive.critical_damage * rule.GetCDamage(); } }
 	public float chainRate { get { return rule.GetChain(); } }
 	public float followRate { get { return rule.GetFollow(); } }
-	public int getCurrentExId { get { return 0; } }
+	// The ex-counter id of the attack in use, from its scripts (0: it is no ex-counter).
+	public int getCurrentExId { get { return paramInfo.compute.scripts.Where(ds => 0 < ds.getExCounter).Select(ds => ds.getExCounterID).FirstOrDefault(); } }
 	public float getOtherAttackRate { get { return 1f; } }
 	public int viewAtk { get { return baseAtk + _ability.viewAtkRise; } }
 	public int viewSpd { get { return Mathf.RoundToInt(baseSpd * _ability.viewSpdRate) + _ability.viewSpdFix; } }
