@@ -170,7 +170,8 @@ namespace Game.Tests
 		public void PotionShowsAfterItsTurnAndRanksUpAfterEachGrowth()
 		{
 			List<GameBattle.GameUtility.ItemLevelType> used = new List<GameBattle.GameUtility.ItemLevelType>();
-			BattleItemManager items = new BattleItemManager((type, level) => used.Add(level), (type, level, p) => { });
+			List<BattleItemManager.PotionType> kinds = new List<BattleItemManager.PotionType>();
+			BattleItemManager items = new BattleItemManager((type, level) => { used.Add(level); kinds.Add(type); }, (type, level, p) => { });
 			Vector2[] spots = { new Vector2(100f, 100f), new Vector2(400f, 100f), new Vector2(700f, 100f) };
 			CharacterUnit beaten = LoadBattle().GetEmUnits().First();
 			foreach (Vector2 p in spots)
@@ -193,6 +194,8 @@ namespace Game.Tests
 			}
 
 			Assert.Equal(new[] { GameBattle.GameUtility.ItemLevelType.Normal, GameBattle.GameUtility.ItemLevelType.Rare, GameBattle.GameUtility.ItemLevelType.SRare }, used);
+			// The beaten enemies leave the roulette's kinds in turn.
+			Assert.Equal(new[] { BattleItemManager.PotionType.Heal, BattleItemManager.PotionType.Chakra, BattleItemManager.PotionType.ChangeRange }, kinds);
 		}
 	}
 }
