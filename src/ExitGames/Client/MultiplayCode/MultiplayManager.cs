@@ -265,6 +265,11 @@ namespace ExitGames.Client.MultiplayCode
 				}
 			}
 			Client.Service();
+			// The connect time-out counts from the last frame in a lobby or room: a league phase change leaves its room.
+			if (CurrentPlayerState == MultiplayPlayer.ActionStateCode.InLobby || CurrentPlayerState == MultiplayPlayer.ActionStateCode.Entered)
+			{
+				connectStartTime = Time.realtimeSinceStartup;
+			}
 			TakeReceived();
 			AutoRoom();
 			if (updateCallback != null)
