@@ -366,10 +366,19 @@ namespace Game.Tests
 
 		// Alone in the lobby, the search runs out and the game's CPU fallback starts the battle against the player's own
 		// league team; played with auto to its end, the result reaches the server, and the result page leads back to
-		// the league top, which shows the new points.
+		// the league top, which shows the new points. The room offered first outlasts the connect time-out (30 s): giving
+		// it up for the guest phase is no lost connection.
 		[Fact]
 		public void LeagueBattleAgainstTheCpuFallbackEndsWithItsResultOnTheServer()
 		{
+			BootWithData(dir =>
+			{
+				string file = System.IO.Path.Combine(dir, "dl", "master", "playerparaminfo.json");
+				JObject info = JObject.Parse(System.IO.File.ReadAllText(file));
+				info["league"] = new JObject { ["leagueMatchingTime"] = 40, ["leagueMatchingHostPhaseInterval_min"] = 31, ["leagueMatchingHostPhaseInterval_max"] = 31,
+					["leagueMatchingGuestPhaseInterval_min"] = 3, ["leagueMatchingGuestPhaseInterval_max"] = 6 };
+				System.IO.File.WriteAllText(file, info.ToString());
+			});
 			BootToHome();
 			Click("HomeListItemLeague.OnClickLeague");
 			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
