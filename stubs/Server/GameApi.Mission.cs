@@ -103,8 +103,7 @@ public static partial class GameApi
 	static JArray Gems(JObject mission, uint id)
 	{
 		var gems = new JArray();
-		string file = System.IO.Path.Combine(dataDir, "dl", "missiondata", "missiondatalist.json");
-		JToken data = System.IO.File.Exists(file) ? JArray.Parse(System.IO.File.ReadAllText(file)).FirstOrDefault(m => U(m, "missionId") == id) : null;
+		JToken data = MissionRow(id);
 		uint gem = data == null ? 0 : U(startUp["m_jewel_limited_mission_stage"], U(data, "stageId").ToString());
 		JToken open = gem == 0 || startUp["m_jewel_limited_open"] == null ? null : startUp["m_jewel_limited_open"][gem.ToString()];
 		if (open == null || !IsOpen(open))
@@ -293,16 +292,21 @@ public static partial class GameApi
 	// An enemy set as the master data gives it (dl/enemysetdatabin).
 	static JObject EnemySet(uint id)
 	{
-		string file = Path.Combine(dataDir, "dl", "enemysetdatabin", "enemyset_" + id + ".bytes");
-		return File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+		return Read("dl/enemysetdatabin/enemyset_" + id + ".bytes");
 	}
 
 	// The maps of a mission as the master data gives them (dl/missiondata).
 	static IEnumerable<uint> MapList(uint mission)
 	{
-		string file = Path.Combine(dataDir, "dl", "missiondata", "missiondatalist.json");
-		JToken row = File.Exists(file) ? JArray.Parse(File.ReadAllText(file)).FirstOrDefault(m => U(m, "missionId") == mission) : null;
+		JToken row = MissionRow(mission);
 		return Ids(row == null ? null : row["mapList"]);
+	}
+
+	// A mission's row of the master data (dl/missiondata), null for one it lacks.
+	static JToken MissionRow(uint mission)
+	{
+		string file = Path.Combine(dataDir, "dl", "missiondata", "missiondatalist.json");
+		return File.Exists(file) ? JArray.Parse(File.ReadAllText(file)).FirstOrDefault(m => U(m, "missionId") == mission) : null;
 	}
 
 	static bool IsInMainTeam(JObject chara)

@@ -336,8 +336,7 @@ public static partial class GameApi
 	// The highest title of the master data's ladder (dl/master/league.json) that the title points reach.
 	static uint TitleOf(uint points, uint current)
 	{
-		string file = System.IO.Path.Combine(dataDir, "dl", "master", "league.json");
-		JArray titles = System.IO.File.Exists(file) ? JObject.Parse(System.IO.File.ReadAllText(file))["titles"] as JArray : null;
+		JArray titles = Read("dl/master/league.json")["titles"] as JArray;
 		JToken title = (titles ?? new JArray()).Where(t => U(t, "titlePoint") <= points).OrderBy(t => U(t, "titlePoint")).LastOrDefault();
 		return title == null ? current : U(title, "titleId");
 	}
