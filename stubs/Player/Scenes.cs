@@ -366,15 +366,7 @@ public static class Scenes
 			{
 				continue;
 			}
-			object widgets = data.GetValue(manager);
-			foreach (FieldInfo f in data.FieldType.GetFields())
-			{
-				Transform t = f.GetValue(widgets) is Component c ? c.transform : f.GetValue(widgets) is GameObject g ? g.transform : null;
-				if (t != null && t.parent == manager.transform)
-				{
-					t.SetParent((Transform)page.GetValue(manager), false);
-				}
-			}
+			OnPage((Transform)page.GetValue(manager), data.GetValue(manager));
 		}
 	}
 
