@@ -10,12 +10,6 @@ namespace Game.Tests
 	// A battle from the mission start to its end: clear (result on the server), defeat and give-up; a multi host's battle.
 	public class BattleTests : GameTest
 	{
-		// The server stand-in's account as its log-in answer hands it out.
-		static JObject Account()
-		{
-			return GameApi.Call("Login", new JObject());
-		}
-
 		static uint U(JToken t)
 		{
 			return t == null || t.Type == JTokenType.Null ? 0u : (uint)t;

@@ -72,6 +72,12 @@ namespace Game.Tests
 			});
 		}
 
+		// The server stand-in's account as its log-in answer hands it out.
+		protected static Newtonsoft.Json.Linq.JObject Account()
+		{
+			return GameApi.Call("Login", new Newtonsoft.Json.Linq.JObject());
+		}
+
 		// Runs frames until the condition holds (at most max frames); false if it never did.
 		protected bool RunUntil(Func<bool> condition, int max = 900)
 		{

@@ -9,11 +9,6 @@ namespace Game.Tests
 	// The start to the home screen, the page framework, and the lists, carousels and tabs of the screens.
 	public class HomeTests : GameTest
 	{
-		static JObject Login()
-		{
-			return GameApi.Call("Login", new JObject());
-		}
-
 		static JToken Shipped(string path)
 		{
 			return JToken.Parse(File.ReadAllText(Path.Combine(GameServer.DataDir, path)));
@@ -33,7 +28,7 @@ namespace Game.Tests
 		public void BootReachesHomeWithThePlayersStatusTheCarouselAndTheBanners()
 		{
 			BootToHome();
-			JObject login = Login();
+			JObject login = Account();
 			JObject status = (JObject)login["u_status"];
 			string screen = Screen();
 			Assert.Contains("playerNameLabel [label: " + status["player_name"] + "]", screen);
@@ -72,7 +67,7 @@ namespace Game.Tests
 			Assert.Equal("Tickets: 3", EngineHost.FindActive<LotteryTicketPlayerCount>().countLabel.text);
 
 			Click("TutorialPageManager.OnClickDescriptionEvent");
-			Assert.True(RunUntil(() => Login()["u_lottery_win"] == null, 100), "the win was never cleared");
+			Assert.True(RunUntil(() => Account()["u_lottery_win"] == null, 100), "the win was never cleared");
 			Assert.Equal(0u, ed.getLotteryId);
 			AssertNoErrors();
 		}

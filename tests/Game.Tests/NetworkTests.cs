@@ -11,12 +11,6 @@ namespace Game.Tests
 	{
 		CommonManager cm { get { return SingleObject<CommonManager>.instance; } }
 
-		// The server stand-in's state as a login answer would give it (u_* tables).
-		static JObject Server()
-		{
-			return GameApi.Call("Login", new JObject());
-		}
-
 		static uint Jewels(JObject server)
 		{
 			return (uint)server["u_status"]["stone_free"] + (uint)server["u_status"]["stone_purchase"];
@@ -43,7 +37,7 @@ namespace Game.Tests
 			BootToHome();
 			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
 			EngineHost.Errors.Clear();
-			int units = Server()["u_chara"].Count();
+			int units = Account()["u_chara"].Count();
 			GashaListItem gasha = gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == SelectGashaData.GashaType.Rare && i.gashaId == 1);
 			// Its top banner shows the downloaded image.
 			Assert.Contains("uiTexture [texture: " + gasha.topBannerId + "]", Screen());
@@ -61,7 +55,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, 600), "the draw never reached its result");
 			EngineHost.Frames(60);
 
-			JObject server = Server();
+			JObject server = Account();
 			Assert.Equal(25u, Jewels(server));
 			Assert.Equal(25u, ed.getPlayerJewel);
 			Assert.Equal(units + 1, server["u_chara"].Count());
@@ -78,8 +72,8 @@ namespace Game.Tests
 
 			// A second draw in the same run: the confirm shows the new balance, the result its own unit.
 			Draw(SelectGashaData.GashaType.Rare, TransitMode.Gasha_RareGashaConfirm, "OnClickGashaStart", "5", balance: "25");
-			Assert.Equal(units + 2, Server()["u_chara"].Count());
-			drawn = Server()["u_chara"].Children<JProperty>().Last().Value;
+			Assert.Equal(units + 2, Account()["u_chara"].Count());
+			drawn = Account()["u_chara"].Children<JProperty>().Last().Value;
 			Assert.Equal(new[] { "Drop_" + drawn["chara_id"] }, EngineHost.FindActive<GashaResultPageManager>().dropView.GetDrops().Where(d => d != null).Select(d => d.name));
 			AssertNoErrors();
 		}
@@ -105,8 +99,8 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Screen().Contains(ux), 30), "the animation never played");
 			string evolved = ed.GetLanguageData(ed.GetUnit(evolvedId).langId2);
 			Assert.True(RunUntil(() => EngineHost.FindActive<UnitDetailPageManager>() != null && EngineHost.FindActive<UnitDetailInfo>().name2Label.text == evolved, 600), "the evolved unit's detail never opened");
-			Assert.Equal(evolvedId, (uint)Server()["u_chara"][charaNo.ToString()]["chara_id"]);
-			Assert.Null(Server()["u_chara"][material]);
+			Assert.Equal(evolvedId, (uint)Account()["u_chara"][charaNo.ToString()]["chara_id"]);
+			Assert.Null(Account()["u_chara"][material]);
 			AssertNoErrors();
 		}
 
@@ -121,7 +115,7 @@ namespace Game.Tests
 			{
 				GameApi.Call("RareGasha", new JObject { ["gasha_id"] = 1, ["play_count"] = 1 });
 			}
-			int units = Server()["u_chara"].Count();
+			int units = Account()["u_chara"].Count();
 
 			gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == SelectGashaData.GashaType.Rare && i.gashaId == 1).OnClickSingle();
 			Assert.True(RunUntil(() => gpm.transitMode == TransitMode.Gasha_RareGashaConfirm && gpm.isReady, 300));
@@ -130,7 +124,7 @@ namespace Game.Tests
 			EngineHost.Frames(5);
 
 			Assert.StartsWith("Confirm: New data is available", Dialog());
-			Assert.Equal(units, Server()["u_chara"].Count());
+			Assert.Equal(units, Account()["u_chara"].Count());
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
 			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneHome" && EngineHost.FindActive<HomeManager>() != null), "the game never came back home: " + sm.nowScene.scene + " " + (TransitMode)sm.nowScene.to + " " + string.Join("\n", EngineHost.Errors.Take(2)));
 			Assert.Equal(0u, ed.getPlayerJewel);
@@ -155,16 +149,16 @@ namespace Game.Tests
 		public void DailyFreeDrawIsFreeOnceADay()
 		{
 			BootToHome();
-			int units = Server()["u_chara"].Count();
+			int units = Account()["u_chara"].Count();
 			Draw(SelectGashaData.GashaType.DailyFree, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "0");
-			Assert.Equal(30u, Jewels(Server()));
-			Assert.Equal(units + 1, Server()["u_chara"].Count());
+			Assert.Equal(30u, Jewels(Account()));
+			Assert.Equal(units + 1, Account()["u_chara"].Count());
 			Assert.False(ed.isPlayFreeGasha(3));
 			AssertNoErrors();
 
 			Draw(SelectGashaData.GashaType.DailyFree, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "0", false);
 			Assert.StartsWith("Confirm: New data is available", Dialog());
-			Assert.Equal(units + 1, Server()["u_chara"].Count());
+			Assert.Equal(units + 1, Account()["u_chara"].Count());
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
 			BootToHome();
 			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
@@ -178,14 +172,14 @@ namespace Game.Tests
 		{
 			BootToHome();
 			Draw(SelectGashaData.GashaType.Friend, TransitMode.Gasha_FriendGashaConfirm, "OnClickFriendGashaStart", "200");
-			Assert.Equal(1000u, (uint)Server()["u_status"]["friend_point"]);
+			Assert.Equal(1000u, (uint)Account()["u_status"]["friend_point"]);
 			Assert.Equal(1000u, ed.getFriendPoint);
 			Draw(SelectGashaData.GashaType.Ticket, TransitMode.Gasha_TicketGashaConfirm, "OnClickTicketGashaStart", "1");
-			Assert.Equal(1u, (uint)Server()["u_g_ticket"]["1"]["g_ticket_num"]);
-			Assert.Equal(30u, Jewels(Server()));
+			Assert.Equal(1u, (uint)Account()["u_g_ticket"]["1"]["g_ticket_num"]);
+			Assert.Equal(30u, Jewels(Account()));
 			Draw(SelectGashaData.GashaType.Stepup, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "3");
 			Draw(SelectGashaData.GashaType.Stepup, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "5");
-			Assert.Equal(22u, Jewels(Server()));
+			Assert.Equal(22u, Jewels(Account()));
 			Assert.Equal(22u, ed.getPlayerJewel);
 			AssertNoErrors();
 		}
@@ -218,7 +212,7 @@ namespace Game.Tests
 			string token = (string)GameApi.Call("AndroidCheck", new JObject { ["product_id"] = "jewel_005" })["token"];
 			string receipt = new JObject { ["orderId"] = "forged", ["productId"] = "jewel_005", ["developerPayload"] = token }.ToString();
 			Assert.Equal(GameApi.BadRequest, (int)GameApi.Call("AndroidVerify", new JObject { ["original_json"] = receipt, ["signature"] = "" })["status_code"]);
-			Assert.Equal(30u, Jewels(Server()));
+			Assert.Equal(30u, Jewels(Account()));
 			Assert.Equal(30u, ed.getPlayerJewel);
 
 			Prime31.IAP.ProductManager.standInPaymentSucceeds = true;
@@ -228,7 +222,7 @@ namespace Game.Tests
 				Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300));
 				pack.OnClickSelectPurchase();
 				EngineHost.Frames(5);
-				Assert.Equal(35u, Jewels(Server()));
+				Assert.Equal(35u, Jewels(Account()));
 				Click("CommonPageManager.OnClickConfirmDialogWindow");
 				UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().First(i => i.jewel != null && i.jewel.product.productId == "jewel_rookie").item.OnClickSelectPurchase();
 				EngineHost.Frames(5);
@@ -238,7 +232,7 @@ namespace Game.Tests
 			{
 				Prime31.IAP.ProductManager.standInPaymentSucceeds = false;
 			}
-			Assert.Equal(65u, Jewels(Server()));
+			Assert.Equal(65u, Jewels(Account()));
 			Assert.Equal(65u, ed.getPlayerJewel);
 			// The bought starter pack is gone; the other is still offered.
 			Assert.True(RunUntil(() => !Packs().Contains("jewel_rookie"), 300), "the bought starter pack is still offered");
@@ -306,7 +300,7 @@ namespace Game.Tests
 			Click("CommonPageManager.OnClickFrameWindowYes");
 			EngineHost.Frames(5);
 
-			JObject server = Server();
+			JObject server = Account();
 			Assert.Equal(44u, (uint)server["u_status"]["stamina"]);
 			Assert.Equal(29u, Jewels(server));
 			Assert.Equal(44u, ed.getStamina);
@@ -317,7 +311,7 @@ namespace Game.Tests
 			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.RecoverStamina);
 			Assert.True(RunUntil(() => Dialog() != null, 300));
 			Assert.Equal("Restore Stamina: " + ed.GetLanguageData(LanguageConfig.CommonManager.Stamina_MaxMessage), Dialog());
-			Assert.Equal(29u, Jewels(Server()));
+			Assert.Equal(29u, Jewels(Account()));
 			AssertNoErrors();
 		}
 
@@ -353,7 +347,7 @@ namespace Game.Tests
 			Click("TutorialPageManager.OnClickAchievementReceive");
 			EngineHost.Frames(5);
 
-			Assert.Equal(2, (int)Server()["u_achievement"]["1"]["status"]);
+			Assert.Equal(2, (int)Account()["u_achievement"]["1"]["status"]);
 			Assert.Equal(2, ed.u_achievementList.First(a => a.achievement_id == 1).status);
 			Assert.Equal(presents + 1, ed.getPresentBoxCount);
 			AssertNoErrors();
@@ -384,7 +378,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
 			EngineHost.Frames(10);
 			Assert.Contains("currentPoint [label: 95 pt]", Screen());
-			JToken before = Server()["u_rtpvp2"];
+			JToken before = Account()["u_rtpvp2"];
 
 			EngineHost.FindActive<LeaguePageManager>().OnClickMatching_MatchingButton(null);
 			// The matching page plays the own team's intro, then both players and the VS before the battle.
@@ -406,7 +400,7 @@ namespace Game.Tests
 			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting, 3000), "the league battle never reached its result");
 			EngineHost.Frames(30);
-			JToken after = Server()["u_rtpvp2"];
+			JToken after = Account()["u_rtpvp2"];
 			Assert.Equal((uint)before["ranking_pt"] + 30, (uint)after["ranking_pt"]);
 			Assert.Equal((uint)before["win_count"] + 1, (uint)after["win_count"]);
 			Assert.Contains("issueLine [sprite: 08_winfude]", Screen());

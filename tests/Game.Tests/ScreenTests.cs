@@ -55,7 +55,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Screen().Contains("receiveButton\n"), 60));
 			Click("TutorialPageManager.OnClickAchievementReceive");
 			Assert.True(RunUntil(() => SingleObject<TutorialManager>.instance.tpm.IsOpenAchievementRewardConfirm(), 60));
-			JObject server = GameApi.Call("Login", new JObject());
+			JObject server = Account();
 			Assert.Equal(2, (int)server["u_achievement"]["3"]["status"]);
 			JToken gift = ((JObject)server["u_box"]).Properties().Last().Value;
 			Assert.Equal(new[] { 5u, 1u, 1u }, new[] { (uint)gift["type"], (uint)gift["g_ticket_id"], (uint)gift["num"] });
@@ -210,7 +210,7 @@ namespace Game.Tests
 		public void PresentBoxShowsTheServersGiftsAndReceiveAllMovesThemToTheAccountButWhatTheCapsRefuse()
 		{
 			BootToHome();
-			JObject before = GameApi.Call("Login", new JObject());
+			JObject before = Account();
 			Click("HomeManager.OnClickPresentBox");
 			Assert.True(RunUntil(() => EngineHost.FindActive<PresentBoxPageManager>() != null && EngineHost.FindActive<PresentBoxPageManager>().isReady && !sm.isTransiting, 300));
 			EngineHost.Frames(5);
@@ -222,7 +222,7 @@ namespace Game.Tests
 			// 99000 friend points would pass the cap of 99999 (the player holds 1200): that gift alone stays.
 			Click("PresentBoxPageManager.OnClickReceiveAll");
 			EngineHost.Frames(5);
-			JObject after = GameApi.Call("Login", new JObject());
+			JObject after = Account();
 			System.Func<JObject, string, int> at = (o, path) => (int)o.SelectToken(path);
 			Assert.Equal(new[] { 5, 500, 3, 0 }, new[] { "u_status.stone_free", "u_status.coin", "u_g_ticket.1.g_ticket_num", "u_status.friend_point" }.Select(k => at(after, k) - at(before, k)));
 			Assert.Equal(1, ((JObject)after["u_chara"]).Properties().Count(p => (int)p.Value["chara_id"] == 1003) - ((JObject)before["u_chara"]).Properties().Count(p => (int)p.Value["chara_id"] == 1003));

@@ -20,7 +20,7 @@ namespace Game.Tests
 			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null, 4000), "the first battle never ended at home");
 			// The account's own units are back for the in-app team's.
-			Assert.Equal(((JObject)GameApi.Call("Login", new JObject())["u_chara"]).Count, ed.userInfo.playerData.u_chara.Count);
+			Assert.Equal(((JObject)Account()["u_chara"]).Count, ed.userInfo.playerData.u_chara.Count);
 			Assert.False(ed.IsInAppFirstBattle);
 			string[][] steps =
 			{
@@ -35,7 +35,7 @@ namespace Game.Tests
 				string text = "messageLabel [label: " + ed.GetLanguageData("tutorial_navi_" + (i + 1)) + "]";
 				Assert.True(RunUntil(() => Screen().Contains(text) && Screen().Contains("TutorialCursor"), 300), "step " + (i + 1) + " never showed");
 				EngineHost.Frames(30);
-				Assert.Null(GameApi.Call("Login", new JObject())["tutorial_end_date"].Value<string>());
+				Assert.Null(Account()["tutorial_end_date"].Value<string>());
 				foreach (string click in steps[i])
 				{
 					Click(click);
@@ -44,7 +44,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, 600), "the tutorial draw never showed its result");
 			Assert.False(SingleObject<TutorialManager>.instance.isTutorialPlay);
 			Assert.DoesNotContain("TutorialCursor", Screen());
-			Assert.NotNull(GameApi.Call("Login", new JObject())["tutorial_end_date"].Value<string>());
+			Assert.NotNull(Account()["tutorial_end_date"].Value<string>());
 			AssertNoErrors();
 		}
 
