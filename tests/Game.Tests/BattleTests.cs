@@ -15,12 +15,6 @@ namespace Game.Tests
 			return t == null || t.Type == JTokenType.Null ? 0u : (uint)t;
 		}
 
-		// The scene of that page manager is up and no load is under way.
-		bool Shown<T>() where T : Component
-		{
-			return EngineHost.FindActive<T>() != null && !sm.isTransiting;
-		}
-
 		// Solo with the first helper of the support list, then the start button of the team screen (with the server
 		// down: the network-error dialog, the server back, its retry).
 		void StartSolo(bool isServerDown = false)

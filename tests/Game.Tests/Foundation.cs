@@ -78,6 +78,12 @@ namespace Game.Tests
 			return GameApi.Call("Login", new Newtonsoft.Json.Linq.JObject());
 		}
 
+		// The scene of that page manager is up and no load is under way.
+		protected bool Shown<T>() where T : Component
+		{
+			return EngineHost.FindActive<T>() != null && !sm.isTransiting;
+		}
+
 		// Runs frames until the condition holds (at most max frames); false if it never did.
 		protected bool RunUntil(Func<bool> condition, int max = 900)
 		{

@@ -387,7 +387,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => (vs = EngineHost.FindActive<LeagueMatchingVS>()) != null && vs.vsAnchor.gameObject.activeSelf, 3000), "no VS intro");
 			Assert.Equal(new[] { ed.myLeagueTeam.playerName, "CPU" }, new[] { vs.myPlayer.playerNameLabel.text, vs.otherPlayer.playerNameLabel.text });
 			Assert.Null(EngineHost.FindActive<BattlePageManager>());
-			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null && !sm.isTransiting, 3000), "the league never started a battle");
+			Assert.True(RunUntil(Shown<BattlePageManager>, 3000), "the league never started a battle");
 			Assert.True(um.isStartMatchingCpu);
 			Assert.Equal(ExternalData.LeagueCpuPlayerId, ed.otherLeagueTeam.playerID);
 			Assert.Equal(GameConfig.BattleMode.League, ed.battleMode);
@@ -398,7 +398,7 @@ namespace Game.Tests
 			Assert.All(GameManager.instance.GetEmUnits(), u => Assert.Equal(1.5f, u.atkRate, 4));
 
 			Click("BattlePageManager.OnClickAuto");
-			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting, 3000), "the league battle never reached its result");
+			Assert.True(RunUntil(Shown<LeagueResultPageManager>, 3000), "the league battle never reached its result");
 			EngineHost.Frames(30);
 			JToken after = Account()["u_rtpvp2"];
 			Assert.Equal((uint)before["ranking_pt"] + 30, (uint)after["ranking_pt"]);
@@ -462,11 +462,11 @@ namespace Game.Tests
 			PlayerHost.SecondDevice(false);
 			Assert.True(RunUntil(() => lgpm.dataPageLeagueMatchingFriendBattle.startButtonCollider.enabled, 300), "the guest never got ready");
 			Click("LeaguePageManager.OnClickMatchingFriendBattle_StartButton");
-			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null && !sm.isTransiting, 3000), "no friend battle");
+			Assert.True(RunUntil(Shown<BattlePageManager>, 3000), "no friend battle");
 			Assert.Equal("Kaito", ed.otherLeagueTeam.playerName);
 			Click("BattlePageManager.OnClickAuto");
 			// Won, or lost (the continue declined): the friend battle's result.
-			Func<bool> result = () => EngineHost.FindActive<LeagueResultPageManager>() != null && !sm.isTransiting;
+			Func<bool> result = Shown<LeagueResultPageManager>;
 			Assert.True(RunUntil(() => result() || sm.nowScene.to == (uint)TransitMode.Battle_ContinueConfirm, 3000), "no end of the friend battle");
 			if (!result())
 			{
