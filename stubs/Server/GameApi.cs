@@ -45,6 +45,7 @@ public static partial class GameApi
 		missionHash = null;
 		missionDrops = null;
 		startDrops = null;
+		startGems = null;
 		missionId = 0;
 		towerCharaNos = null;
 		LoadState();
@@ -92,6 +93,7 @@ public static partial class GameApi
 		missionHash = (string)state["mission_hash"];
 		missionDrops = state["mission_drops"] as JObject;
 		startDrops = state["start_drops"] as JArray;
+		startGems = state["start_gems"] as JArray;
 		missionId = U(state, "mission_id");
 		towerCharaNos = state["tower_chara_nos"] as JArray;
 	}
@@ -101,7 +103,7 @@ public static partial class GameApi
 		var state = new JObject
 		{
 			["account"] = account, ["shop"] = shop, ["players"] = players, ["mission_hash"] = missionHash,
-			["mission_drops"] = missionDrops, ["start_drops"] = startDrops, ["mission_id"] = missionId,
+			["mission_drops"] = missionDrops, ["start_drops"] = startDrops, ["start_gems"] = startGems, ["mission_id"] = missionId,
 			["tower_chara_nos"] = towerCharaNos,
 		};
 		Directory.CreateDirectory(Path.GetDirectoryName(StateFile));
