@@ -3,5 +3,4 @@ using UnityEngine;
 // The prefabs only a league battle uses.
 public class BattleLeagueContainer : MonoBehaviour
 {
-	public GameObject vsGaugePrefab;
 }

@@ -3,5 +3,4 @@ using UnityEngine;
 // The countdown of a versus battle's turn.
 public class BattleNetworkTimer : MonoBehaviour
 {
-	public UILabel timeLabel;
 }

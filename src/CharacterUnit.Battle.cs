@@ -298,6 +298,8 @@ public partial class CharacterUnit
 
 	public void AtkStandEffect(SpriteEffectController ef)
 	{
+		AttachHealEffectFakeTrans(ef);
+		ef.PlayEffect();
 		atkStandEffect = ef;
 	}
 

@@ -250,7 +250,6 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	}
 
 	public FieldBuff getFieldBuff { get { return fieldBuff; } }
-	public BuddyBuff getBuddyBuff { get { return buddyBuff; } }
 
 	// A heal that InvertHeal turns into damage comes back negative.
 	public int GetInvertHealDamage(int heal)

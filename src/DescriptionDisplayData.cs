@@ -7,11 +7,9 @@ using System.Collections.Generic;
 public class DescriptionDisplayData
 {
 	// Sub states: who the entry is for. The value it compares with is subParam.
-	public const int SubStateNone = 0;
 	public const int SubStatePlayerRank = 1;
 	public const int SubStateLeagueTitle = 2;
 	public const int SubStateSeasonType = 3;
-	public const int SubStateDailyOnce = 7;
 
 	public int id;
 	public bool enabled = true;

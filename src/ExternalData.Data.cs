@@ -356,11 +356,6 @@ public partial class ExternalData : SingleObject<ExternalData>
 		return skills.GetValueOrDefault(_id);
 	}
 
-	public PassiveSkill GetPassiveSkill(uint _id)
-	{
-		return passiveSkills.GetValueOrDefault(_id);
-	}
-
 	public PassiveSkill GetBuddySkills(uint _id)
 	{
 		return buddySkills.GetValueOrDefault(_id);
@@ -369,11 +364,6 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public PassiveSkill GetFieldSkills(uint _id)
 	{
 		return fieldSkills.GetValueOrDefault(_id);
-	}
-
-	public PassiveSkill GetAbility(uint _id)
-	{
-		return abilities.GetValueOrDefault(_id);
 	}
 
 	public CircleData GetCircleData(uint _id)

@@ -473,6 +473,7 @@ public partial class GameManager : MonoBehaviour
 	SpriteEffectController CreateHealCharaEffect() { return CreateEffect("HealChara"); }
 	SpriteEffectController CreateChainHitEffect() { return CreateEffect("ChainHit"); }
 	SpriteEffectController CreateSortiePressEffect() { return CreateEffect("SortiePress"); }
+	public SpriteEffectController CreateAtkStandEffect() { return CreateEffect("AtkStand"); }
 	SpriteEffectController CreateBoostGetEffect() { return CreateEffect("BoostGet"); }
 	SpriteEffectController CreateDeployFrontMarkerEffect() { return CreateEffect("DeployFront"); }
 	SpriteEffectController CreateDeployBackMarkerEffect() { return CreateEffect("DeployBack"); }

@@ -42,7 +42,7 @@ public partial class GameManager : MonoBehaviour
 						CharacterUnit.AttackParamInfo att = fUnit.paramInfo;
 						// Each later check overwrites the earlier result, so the priority is Bind,
 						// then RestrictAttack, then SkillBindPoint, then ExCounter, then
-						// ComboAttack.
+						// SingleTarget.
 						BattleHelpMessage.MessageType msgType = att.isSingle ? BattleHelpMessage.MessageType.SingleTarget :
 																				 BattleHelpMessage.MessageType.None;
 						if (att.compute.isExCounter())

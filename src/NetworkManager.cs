@@ -12,21 +12,14 @@ using UnityEngine;
 
 public partial class NetworkManager : SingleObject<NetworkManager>
 {
-	static string _serverUrl;
-
 	// The server's address: a setting, by default 127.0.0.1 and the port in GAME_SERVER_PORT (8787).
 	public static string serverUrl
 	{
 		get
 		{
-			if (_serverUrl != null)
-			{
-				return _serverUrl;
-			}
 			string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
 			return "http://127.0.0.1:" + (string.IsNullOrEmpty(port) ? "8787" : port);
 		}
-		set { _serverUrl = value; }
 	}
 
 	public enum RtPvP2MatchingStatus

@@ -9,8 +9,6 @@ public class SpecialAttackInputParam
 	public uint charaId;
 	public float attackRate = 1f;
 	public float hpRate = 1f;
-	public float dropRate = 1f;
-	public float coinRate = 1f;
 	// Skills the character uses instead of its own while the bonus holds (0: its own).
 	public uint skillId;
 	public uint sskillId;

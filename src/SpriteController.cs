@@ -131,9 +131,4 @@ public class SpriteController : MonoBehaviour
 		playing = false;
 		OnPlayEnd();
 	}
-
-	public override string StandInDump()
-	{
-		return playing ? "anim: " + startLabel + "-" + endLabel : null;
-	}
 }

@@ -28,11 +28,6 @@ public class TransitParam
 		this.data = data;
 	}
 
-	public SceneList sceneList
-	{
-		get { return EnumExtensions.ToEnumFromString(scene); }
-	}
-
 	public override bool Equals(object obj)
 	{
 		TransitParam other = obj as TransitParam;

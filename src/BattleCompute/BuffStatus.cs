@@ -179,15 +179,6 @@ namespace BattleCompute
 			}
 		}
 
-		public void ResetAll()
-		{
-			foreach (Buff b in buffs)
-			{
-				b.turnValue = 0;
-				b.rankValue = 0;
-			}
-		}
-
 		// One turn passes for every buff.
 		public void TurnUpdate()
 		{

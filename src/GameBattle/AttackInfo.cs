@@ -83,6 +83,9 @@ namespace GameBattle
 			SearchCheck();
 			isMoveOnly = targets.Count == 0;
 			unit.ConsumeChakra();
+			// A skill's stance shows until its move begins: SkillInfo's teleport takes it away.
+			if (atkType != CharacterBase.UseAttackType.Attack && !unit.isBossParts)
+				unit.AtkStandEffect(gm.CreateAtkStandEffect());
 		}
 
 		// Picks the living targets in range of the point: the nearest one for a single attack.

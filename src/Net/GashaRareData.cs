@@ -17,7 +17,6 @@ namespace Net
 		public uint bonus_count;
 		public uint sort_no;
 		public uint counter_daily_limit;
-		public uint counter_all_limit;
 		public byte bonus_flag;
 		public byte first_free_flag;
 		public string confirm_message;

@@ -84,6 +84,25 @@ namespace Game.Tests
 			return EngineHost.FindActive<T>() != null && !sm.isTransiting;
 		}
 
+		// Runs frames until the scene's page manager is ready in the given mode.
+		protected T Open<T>(TransitMode mode) where T : ManagerPageBase
+		{
+			Assert.True(RunUntil(() =>
+			{
+				T m = EngineHost.FindActive<T>();
+				return m != null && m.isReady && m.transitMode == mode && !sm.isTransiting;
+			}), typeof(T).Name + " never reached " + mode + "; now " + sm.nowScene.scene + " " + (TransitMode)sm.nowScene.to);
+			EngineHost.Frames(5);
+			return EngineHost.FindActive<T>();
+		}
+
+		// Loads the scene at that page, as a menu's button does, and waits for it.
+		protected T Open<T>(SceneList scene, TransitMode mode) where T : ManagerPageBase
+		{
+			sm.LoadScene(scene, mode);
+			return Open<T>(mode);
+		}
+
 		// Runs frames until the condition holds (at most max frames); false if it never did.
 		protected bool RunUntil(Func<bool> condition, int max = 900)
 		{

@@ -14,16 +14,6 @@ namespace Game.Tests
 			return JToken.Parse(File.ReadAllText(Path.Combine(GameServer.DataDir, path)));
 		}
 
-		void Open<T>(TransitMode mode) where T : ManagerPageBase
-		{
-			Assert.True(RunUntil(() =>
-			{
-				T m = EngineHost.FindActive<T>();
-				return m != null && m.isReady && m.transitMode == mode && !sm.isTransiting;
-			}, 300), typeof(T).Name + " never reached " + mode);
-			EngineHost.Frames(5);
-		}
-
 		[Fact]
 		public void BootReachesHomeWithThePlayersStatusTheCarouselAndTheBanners()
 		{
@@ -69,29 +59,6 @@ namespace Game.Tests
 			Click("TutorialPageManager.OnClickDescriptionEvent");
 			Assert.True(RunUntil(() => Account()["u_lottery_win"] == null, 100), "the win was never cleared");
 			Assert.Equal(0u, ed.getLotteryId);
-			AssertNoErrors();
-		}
-
-		[Fact]
-		public void TransitPageEndsTheOldPageStartsTheNewAndKeepsThePagesThatStayOn()
-		{
-			BootToHome();
-			HomeManager home = EngineHost.FindActive<HomeManager>();
-			PageBase homePage = home.pages.list[0], storyTop = home.pages.list[1];
-			CommonPageManager common = SingleObject<CommonManager>.instance.pageManager;
-			Assert.True(homePage.isOn && homePage.root.gameObject.activeSelf && common.pageIn.isOn);
-
-			sm.TransitTo(TransitMode.Home_MissionStoryCommonTop);
-			Assert.False(homePage.isOn || homePage.root.gameObject.activeSelf);
-			Assert.True(storyTop.isOn && storyTop.root.gameObject.activeSelf);
-
-			// A common dialog starts over the page; the header stays on for every common mode.
-			SingleObject<CommonManager>.instance.OpenConfirmDialog(CommonManager.ConfirmDialogType.StaminaLow, close => close());
-			EngineHost.Frame();
-			Assert.True(common.pageConfirmDialogWindow.isOn && common.pageIn.isOn && storyTop.isOn);
-			Click("CommonPageManager.OnClickConfirmDialogWindow");
-			Assert.False(common.pageConfirmDialogWindow.isOn);
-			Assert.True(common.pageIn.isOn);
 			AssertNoErrors();
 		}
 

@@ -23,14 +23,6 @@ namespace Game.Tests
 			return cm.pageManager.transitMode == TransitMode.Common_ConfirmDialogWindow ? window.titleLabel.text + ": " + window.bodyLabel.text : null;
 		}
 
-		T Open<T>(SceneList scene, TransitMode mode) where T : ManagerPageBase
-		{
-			sm.LoadScene(scene, mode, false);
-			Assert.True(RunUntil(() => EngineHost.FindActive<T>() != null && EngineHost.FindActive<T>().isReady, 300), scene + " never got ready");
-			EngineHost.Frames(10);
-			return EngineHost.FindActive<T>();
-		}
-
 		[Fact]
 		public void GachaDrawSpendsJewelsOnTheServerAndShowsTheUnitItAdded()
 		{
@@ -333,23 +325,6 @@ namespace Game.Tests
 			EngineHost.Frames(5);
 			Assert.StartsWith("Friend Already Request:", Dialog());
 			Assert.Equal(SceneList.SceneFriend.ToString(), sm.nowScene.scene);
-			AssertNoErrors();
-		}
-
-		[Fact]
-		public void AchievementRewardIsTakenOnceAndGoesToThePresentBox()
-		{
-			BootToHome();
-			uint presents = ed.getPresentBoxCount;
-			um.OpenBeginnerAchievement();
-			Assert.True(RunUntil(() => SingleObject<TutorialManager>.instance.tpm.transitMode == TransitMode.Tutorial_BeginnerAchievement, 60));
-
-			Click("TutorialPageManager.OnClickAchievementReceive");
-			EngineHost.Frames(5);
-
-			Assert.Equal(2, (int)Account()["u_achievement"]["1"]["status"]);
-			Assert.Equal(2, ed.u_achievementList.First(a => a.achievement_id == 1).status);
-			Assert.Equal(presents + 1, ed.getPresentBoxCount);
 			AssertNoErrors();
 		}
 

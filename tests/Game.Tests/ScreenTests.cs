@@ -14,13 +14,6 @@ namespace Game.Tests
 			return list.table.GetComponentsInChildren<InfiniteScrollListItem>().OrderBy(r => r.listNo).Select(r => r.item.title.text).ToArray();
 		}
 
-		void Open<T>(SceneList scene, TransitMode mode) where T : ManagerPageBase
-		{
-			sm.LoadScene(scene, mode);
-			Assert.True(RunUntil(() => EngineHost.FindActive<T>() != null && EngineHost.FindActive<T>().isReady && !sm.isTransiting, 300), scene + " never opened");
-			EngineHost.Frames(5);
-		}
-
 		// The achievement rows: each row's title.
 		static string[] AchievementRows(AchievementsPageManager apm)
 		{
@@ -207,7 +200,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PresentBoxShowsTheServersGiftsAndReceiveAllMovesThemToTheAccountButWhatTheCapsRefuse()
+		public void PresentBoxShowsTheServersGiftsAndReceiveAllMovesThemToTheAccount()
 		{
 			BootToHome();
 			JObject before = Account();
@@ -219,7 +212,7 @@ namespace Game.Tests
 			// account.json: jewels, coins, a unit, tickets and friend points, newest first.
 			Assert.Equal(((JObject)before["box"]["u_box"]).Properties().Select(p => p.Value).OrderByDescending(b => (System.DateTime)b["create_date"]).ThenBy(b => (int)b["box_no"]).Select(b => (string)b["message"]), rows());
 
-			// 99000 friend points would pass the cap of 99999 (the player holds 1200): that gift alone stays.
+			// The friend points' gift passes their cap and stays (DataTests: the caps).
 			Click("PresentBoxPageManager.OnClickReceiveAll");
 			EngineHost.Frames(5);
 			JObject after = Account();
@@ -228,7 +221,6 @@ namespace Game.Tests
 			Assert.Equal(1, ((JObject)after["u_chara"]).Properties().Count(p => (int)p.Value["chara_id"] == 1003) - ((JObject)before["u_chara"]).Properties().Count(p => (int)p.Value["chara_id"] == 1003));
 			Assert.Equal(new[] { "5" }, ((JObject)after["box"]["u_box"]).Properties().Select(p => p.Name));
 			Assert.Equal(new[] { "campaign" }, rows());
-			Assert.Contains(string.Format(ed.GetLanguageData("system_276"), ed.GetItemLanguage((uint)GameConfig.PresentItemType.FriendPoint)), pbm.errorLabel.text);
 			AssertNoErrors();
 		}
 	}

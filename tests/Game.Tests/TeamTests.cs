@@ -7,17 +7,6 @@ namespace Game.Tests
 	// Team editing, unit growth and sale, the Nekobaa shop and the tower start, through the game's screens.
 	public class TeamTests : GameTest
 	{
-		// Runs frames until the scene's page manager is ready in the given mode.
-		void Open<T>(TransitMode mode) where T : ManagerPageBase
-		{
-			Assert.True(RunUntil(() =>
-			{
-				T m = EngineHost.FindActive<T>();
-				return m != null && m.isReady && m.transitMode == mode && !sm.isTransiting;
-			}), typeof(T).Name + " never reached " + mode + "; now " + sm.nowScene.scene + " " + (TransitMode)sm.nowScene.to);
-			EngineHost.Frames(5);
-		}
-
 		// What NGUI does on a tap of the icon.
 		void Tap(UnitIconBase icon)
 		{

@@ -468,6 +468,9 @@ namespace UnityEngine
 			foreach (Component c in g.components.ToArray())
 			{
 				string s = c.StandInDump();
+				// A game's sprite animation shows through its public isPlay().
+				MethodInfo isPlay = c.GetType().GetMethod("isPlay", Type.EmptyTypes);
+				if (s == null && isPlay != null && isPlay.ReturnType == typeof(bool) && (bool)isPlay.Invoke(c, null)) s = "playing";
 				if (s != null) sb.Append(" [").Append(s).Append(']');
 			}
 			sb.Append('\n');
