@@ -85,13 +85,13 @@ namespace Game.Tests
 		}
 
 		// Runs frames until the scene's page manager is ready in the given mode.
-		protected T Open<T>(TransitMode mode) where T : ManagerPageBase
+		protected T Open<T>(TransitMode mode, int max = 300) where T : ManagerPageBase
 		{
 			Assert.True(RunUntil(() =>
 			{
 				T m = EngineHost.FindActive<T>();
 				return m != null && m.isReady && m.transitMode == mode && !sm.isTransiting;
-			}), typeof(T).Name + " never reached " + mode + "; now " + sm.nowScene.scene + " " + (TransitMode)sm.nowScene.to);
+			}, max), typeof(T).Name + " never reached " + mode + "; now " + sm.nowScene.scene + " " + (TransitMode)sm.nowScene.to);
 			EngineHost.Frames(5);
 			return EngineHost.FindActive<T>();
 		}

@@ -328,11 +328,6 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
-		bool LeagueTopShown()
-		{
-			return EngineHost.FindActive<LeaguePageManager>() != null && EngineHost.FindActive<LeaguePageManager>().isReady && !sm.isTransiting;
-		}
-
 		// Alone in the lobby, the search runs out and the game's CPU fallback starts the battle against the player's own
 		// league team; played with auto to its end, the result reaches the server, and the result page leads back to
 		// the league top, which shows the new points. The room offered first outlasts the connect time-out (30 s): giving
@@ -350,8 +345,8 @@ namespace Game.Tests
 			});
 			BootToHome();
 			Click("HomeListItemLeague.OnClickLeague");
-			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
-			EngineHost.Frames(10);
+			Open<LeaguePageManager>(TransitMode.League_Top, 600);
+			EngineHost.Frames(5);
 			Assert.Contains("currentPoint [label: 95 pt]", Screen());
 			JToken before = Account()["u_rtpvp2"];
 
@@ -384,8 +379,8 @@ namespace Game.Tests
 				EngineHost.FindActive<LeagueResultPageManager>().detailGrid.GetComponentsInChildren<LeagueResultDetailItem>().Select(d => d.titleLabel.text + ": " + d.valueLabel.text));
 
 			Click("LeagueResultPageManager.OnClickNext");
-			Assert.True(RunUntil(LeagueTopShown, 600), "no way back to the league top");
-			EngineHost.Frames(10);
+			Open<LeaguePageManager>(TransitMode.League_Top, 600);
+			EngineHost.Frames(5);
 			Assert.Contains("currentPoint [label: 105 pt]", Screen());
 			AssertNoErrors();
 		}
@@ -397,8 +392,7 @@ namespace Game.Tests
 		{
 			BootToHome();
 			Click("HomeListItemLeague.OnClickLeague");
-			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
-			LeaguePageManager lgpm = EngineHost.FindActive<LeaguePageManager>();
+			LeaguePageManager lgpm = Open<LeaguePageManager>(TransitMode.League_Top, 600);
 
 			Click("LeaguePageManager.OnClickMenuRecord");
 			Click("LeaguePageManager.OnClickRecordSeason");
@@ -421,8 +415,7 @@ namespace Game.Tests
 		{
 			BootToHome();
 			Click("HomeListItemLeague.OnClickLeague");
-			Assert.True(RunUntil(LeagueTopShown, 600), "no league top");
-			LeaguePageManager lgpm = EngineHost.FindActive<LeaguePageManager>();
+			LeaguePageManager lgpm = Open<LeaguePageManager>(TransitMode.League_Top, 600);
 			Click("LeagueFriendBattleButton.OnClickFriendBattleButton");
 			lgpm.dataPageLeagueSelectFriendBattle.codeInput.value = "9999999";
 			Click("LeaguePageManager.OnClickSelectFriendBattle_Guest");
