@@ -154,11 +154,26 @@ public class SceneManager : SingleObject<SceneManager>
 		{
 			return;
 		}
-		if (!isBack && nowScene != null && nowScene.scene != param.scene)
+		if (!isBack)
 		{
-			history.Add(nowScene);
+			AddHistory(param);
 		}
 		StartCoroutine(LoadSceneCoroutine(param, callback));
+	}
+
+	// Keeps the page left (in this scene too) for Back; going to the page kept last goes back to it.
+	private void AddHistory(TransitParam next)
+	{
+		if (nowScene == null || nowScene.Equals(next))
+		{
+			return;
+		}
+		if (history.Count > 0 && history[history.Count - 1].Equals(next))
+		{
+			history.RemoveAt(history.Count - 1);
+			return;
+		}
+		history.Add(new TransitParam(nowScene.scene, (TransitMode)nowScene.to, nowScene.data) { mode = nowScene.mode });
 	}
 
 	private IEnumerator LoadSceneCoroutine(TransitParam param, Action callback)
@@ -256,6 +271,10 @@ public class SceneManager : SingleObject<SceneManager>
 		}
 		if (nowScene != null)
 		{
+			if (!isBack)
+			{
+				AddHistory(new TransitParam(nowScene.scene, to, 0));
+			}
 			nowScene.to = (uint)to;
 		}
 		if (ed.transitParam != null && ed.transitParam != nowScene)

@@ -63,7 +63,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void StoryMissionListShowsTheClearedMissionsAndTheNextWithTheirLabels()
+		public void StoryMissionListShowsTheClearedMissionsAndTheNextWithTheirLabelsAndBackShowsTheStages()
 		{
 			// Two missions of stage 1 cleared on the server before the game logs in.
 			Assert.Null(ed.userInfo.playerData);
@@ -83,6 +83,10 @@ namespace Game.Tests
 			var rows = EngineHost.FindActive<MissionPageManager>().storyMissionList.GetComponentsInChildren<MissionListItem>()
 				.Select(r => r.titleLabel.text + " " + r.staminaLabel.text).ToArray();
 			Assert.Equal(expected, rows);
+
+			// The header's Back goes to the stage list, not out of the scene.
+			Click("SceneLabelContents.OnClickBackButton");
+			Open<MissionPageManager>(TransitMode.Mission_Story_Stage_Normal);
 			AssertNoErrors();
 		}
 
