@@ -156,8 +156,8 @@ public partial class GameManager : MonoBehaviour
 		clearMng.SetLoopStartCallBack(() =>
 		{
 			nextTap.ViewMessage(BattleHelpMessage.MessageType.NextTap);
-			// In auto mode the clear moves on by itself after a moment.
-			clearAutoWait = updateAuto ? 1f : -1f;
+			// In auto mode (on now or later, as in a resumed battle) the clear moves on by itself after a moment.
+			clearAutoWait = 1f;
 		});
 		clearMng.SetTouchInputCallBack(TouchClearConnect);
 		clearMng.SetExitCallBack(ClearBattleExit);
@@ -248,7 +248,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		if (updatePause)
 			return;
-		if (0f < clearAutoWait)
+		if (updateAuto && 0f < clearAutoWait)
 		{
 			clearAutoWait -= Time.deltaTime;
 			if (clearAutoWait <= 0f)
