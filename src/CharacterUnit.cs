@@ -79,6 +79,13 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		level = (int)data.chara_level;
 		_baseHp = UnitBase.GetHpWithPlusAndAbility(info, data.chara_level, data);
 		baseAtk = UnitBase.GetAtkWithPlusAndAbility(info, data.chara_level, data);
+		// A bonus character of the selected mission's stage fights with its rates (thousandths).
+		tokkouParam = support ? null : SingleObject<ExternalData>.instance.GetBattleTokkouChara((int)info.id);
+		if (tokkouParam != null)
+		{
+			_baseHp = Mathf.RoundToInt(_baseHp * tokkouParam.hpRate / 1000f);
+			baseAtk = Mathf.RoundToInt(baseAtk * tokkouParam.attackRate / 1000f);
+		}
 		Setup(info);
 		life = teamLife;
 		maxLife = teamMaxLife;
@@ -150,10 +157,17 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		_bossBoost = boost;
 	}
 
-	// A league battle's units follow the season's rules as they apply to the unit and its luck.
+	// A league battle's units follow the season's rules as they apply to the unit and its luck: its share of
+	// the team's life grows at once, its critical chance through its passive, its other stats where they are read.
 	public void SetRule(RTPvPChamp.ClientRuleData[] rules)
 	{
 		rule.Set(unitInfo, (int)charaData.luck, rules);
+		int lifeUp = Mathf.RoundToInt((_baseHp + _ability.hpRise) * (rule.GetLifeUp() - 1f));
+		life.Value += lifeUp;
+		maxLife.Value += lifeUp;
+		isRuleAtkUp = 1 < rule.GetAttack() || 0 < rule.GetAtkRise();
+		isRuleSpdUp = 0 < rule.GetSpeed();
+		RefreshPassive();
 	}
 	#endregion
 
@@ -180,9 +194,9 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	public int hp { get { return life != null ? life.Value : 0; } }
 	public int maxHp { get { return maxLife != null ? maxLife.Value : 0; } }
 	public int baseHp { get { return _baseHp; } }
-	public int power { get { return Mathf.RoundToInt(baseAtk * (_ability != null && buddyBuff != null ? buddyBuff.atkRate : 1f)); } }
+	public int power { get { return Mathf.RoundToInt(baseAtk * (_ability != null && buddyBuff != null ? buddyBuff.atkRate : 1f)) * rule.GetAttack(); } }
 	public int def { get { return 0; } }
-	public int atkRise { get { return passive.atkRise; } }
+	public int atkRise { get { return passive.atkRise + rule.GetAtkRise(); } }
 	public float atkRate
 	{
 		get { return Mathf.Max(0.1f, 1f + buff.GetBuff(BuffType.AtkUp).getFloat - buff.GetBuff(BuffType.AtkDown).getFloat) * rule.GetDamage(); }
@@ -211,7 +225,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		get
 		{
 			float rate = passive.speedRate * (1f + buff.GetBuff(BuffType.SpeedUp).getFloat - buff.GetBuff(BuffType.SpeedDown).getFloat);
-			return Mathf.Max(1, Mathf.RoundToInt(baseSpd * rate) + passive.speedFix);
+			return Mathf.Max(1, Mathf.RoundToInt(baseSpd * rate) + passive.speedFix + rule.GetSpeed());
 		}
 	}
 
@@ -246,6 +260,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 					owner.fieldBuff.AddBuff(this, _passive, friend);
 			}
 		}
+		_passive.criticalRise *= rule.GetCritical();
 		_passive.FixGimmickResult();
 	}
 
@@ -331,6 +346,9 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		// The team's boss boost doubles the chakra gained.
 		if (0 < value && bossBoost != null && bossBoost.IsDoubleHealChakra())
 			value *= 2;
+		// A league season's chakra rule multiplies it too.
+		if (0 < value)
+			value *= rule.GetChakra();
 		chakra = Mathf.Clamp(chakra + value, 0, MaxChakra);
 	}
 

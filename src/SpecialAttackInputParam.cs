@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// One character of a special-attack bonus: its rates, skills and kind of bonus.
+// One character of a special-attack bonus: its rates (thousandths), skills and kind of bonus.
 [Serializable]
 public class SpecialAttackInputParam
 {
 	public uint charaId;
-	public float attackRate = 1f;
-	public float hpRate = 1f;
+	public float attackRate = 1000f;
+	public float hpRate = 1000f;
 	// Skills the character uses instead of its own while the bonus holds (0: its own).
 	public uint skillId;
 	public uint sskillId;

@@ -19,10 +19,10 @@ namespace Game.Tests
 			BootToHome();
 		}
 
-		// The first story mission's battle, with the mission team on the field.
-		GameManager LoadBattle()
+		// The first story mission's battle (or that mission's), with the mission team on the field.
+		GameManager LoadBattle(uint missionId = 100101)
 		{
-			um.SetSelectMissionData(100101);
+			um.SetSelectMissionData(missionId);
 			UnityEngine.SceneManagement.SceneManager.LoadScene("SceneBattle");
 			Assert.True(RunUntil(() => GameManager.instance != null && GameManager.instance.GetMyUnits().Any()), "the battle never started");
 			return GameManager.instance;
@@ -164,6 +164,30 @@ namespace Game.Tests
 			Assert.Equal(4, user.chakra);
 			Hit(Enemy(9002), user, AtkType.Skill);	// skill: Attack:110%&AtkDown:15%,2
 			Assert.False(user.buff.GetBuff(BuffType.AtkDown).isActive);
+		}
+
+		[Fact]
+		public void ABonusCharacterFightsWithItsStagesRatesOfLifeAndAttack()
+		{
+			CharacterUnit plain = Player(3);	// unit 1003 on no bonus stage
+			um.SetSelectStageData(0, ed.GetStageData(101), () => { });	// the event stage: 1003 at 1500 / 1000 of its life and attack
+			GameManager gm = LoadBattle(110101);
+			CharacterUnit boosted = gm.GetMyUnits().First(u => u.unitInfo.id == 1003);
+
+			Assert.Equal(Mathf.RoundToInt(plain.baseHp * 1.5f), boosted.baseHp);
+			Assert.Equal(Mathf.RoundToInt(plain.power * 1.5f), boosted.power);
+			Assert.Equal(gm.GetAllMyUnitPlate().Sum(u => u.baseHp + u.ability.hpRise), boosted.maxHp);
+		}
+
+		[Fact]
+		public void ASeasonsCriticalRuleMakesTheHitCritical()
+		{
+			CharacterUnit user = Player(3);
+			CharacterUnit foe = Enemy(9001);
+			int plain = Hit(user, foe);
+
+			user.SetRule(new[] { new RTPvPChamp.ClientRuleData { critical = new RTPvPChamp.LuckParam { valid = true, value = 9f } } });	// ten times the chance
+			Assert.Equal(1.5f, Hit(user, foe) / (float)plain, 2);
 		}
 
 		[Fact]
