@@ -34,6 +34,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 		public uint seasonId;
 		public uint titleId;
 		public uint frameId;
+		public uint rankPoint;
 		public uint winningStreak;
 		public uint totalLevel;
 		public Net.CharaData[] teamCharacters = new Net.CharaData[6];
@@ -50,6 +51,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 			seasonId = other.seasonId;
 			titleId = other.titleId;
 			frameId = other.frameId;
+			rankPoint = other.rankPoint;
 			winningStreak = other.winningStreak;
 			totalLevel = other.totalLevel;
 			teamCharacters = (other.teamCharacters ?? new Net.CharaData[6]).Select(c => c == null ? null : new Net.CharaData(c)).ToArray();
@@ -607,8 +609,10 @@ public partial class ExternalData : SingleObject<ExternalData>
 				playerName = r.player_name ?? string.Empty,
 				playerRank = r.player_rank,
 				seasonId = rankingType == LeagueRankingType.WorldTotal ? selectedSeasonId : 0,
+				titleId = r.rtpvp2_title_id,
 				rank = r.ranking,
 				rankPoint = r.pvp_point,
+				titlePoint = r.rtpvp2_title_pt,
 				win = r.win_count,
 				lose = r.lose_count,
 				rankFrame = r.rtpvp2_frame_id,
@@ -814,6 +818,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 				seasonId = selectedSeasonId,
 				titleId = data.title_id,
 				frameId = title == null ? 0 : title.frameId,
+				rankPoint = data.ranking_pt,
 				winningStreak = selectedLeagueWinningStreak,
 				totalLevel = (uint)charas.Where(c => c != null).Sum(c => (long)c.chara_level),
 				teamCharacters = charas,
@@ -870,6 +875,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 			leagueId = GetLeagueId(other.titleId),
 			titleId = other.titleId,
 			titlePoint = GetLeagueNecessaryTitlePoint(other.titleId),
+			rankPoint = other.rankPoint,
 			rankFrame = other.frameId,
 			lastAccessDate = TimeUtility.GetNow(),
 			charas = other.teamCharacters.Where(c => c != null).ToArray(),

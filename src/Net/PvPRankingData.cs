@@ -14,6 +14,8 @@ namespace Net
 		public uint win_count;
 		public uint lose_count;
 		public uint rtpvp2_frame_id;
+		public uint rtpvp2_title_id;
+		public uint rtpvp2_title_pt;
 		public Dictionary<string, PvPMemberCharaData> u_chara;
 	}
 }

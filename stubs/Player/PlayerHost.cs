@@ -114,7 +114,7 @@ public static class PlayerHost
 		// the game plays).
 		JObject player = new JObject { ["player_id"] = other["player_id"], ["player_name"] = other["player_name"], ["team"] = other["team"],
 			["playerID"] = other["player_id"], ["playerName"] = other["player_name"], ["playerRank"] = other["player_rank"], ["titleId"] = other["rtpvp2_title_id"],
-			["frameId"] = other["rtpvp2_frame_id"], ["seasonId"] = ed.getCurrentLeagueSeasonId, ["teamCharacters"] = other["team"] };
+			["frameId"] = other["rtpvp2_frame_id"], ["rankPoint"] = other["rtpvp2_ranking_pt"], ["seasonId"] = ed.getCurrentLeagueSeasonId, ["teamCharacters"] = other["team"] };
 		Hashtable properties = new Hashtable { [MultiplayPlayer.ParamsKey] = player.ToString(Formatting.None) };
 		MultiplayManager mm = SingleObject<MultiplayManager>.instance;
 		string lobby = mm.Client == null || mm.Client.CurrentLobby == null ? null : mm.Client.CurrentLobby.Name;

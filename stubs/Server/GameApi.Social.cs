@@ -125,7 +125,7 @@ public static partial class GameApi
 	static JObject Friend(JObject p)
 	{
 		var f = new JObject();
-		foreach (var prop in p.Properties().Where(x => x.Name != "team" && x.Name != "pvp_point"))
+		foreach (var prop in p.Properties().Where(x => x.Name != "team" && x.Name != "pvp_point" && x.Name != "rtpvp2_log_past"))
 		{
 			f[prop.Name] = prop.Value.DeepClone();
 		}
@@ -198,6 +198,7 @@ public static partial class GameApi
 				["player_name"] = p["player_name"], ["player_rank"] = p["player_rank"], ["pvp_point"] = points(p),
 				["ranking"] = Place(points, own == null ? 0 : U(own, "pvp_point"), p),
 				["win_count"] = p["win_count"] ?? 0, ["lose_count"] = p["lose_count"] ?? 0, ["rtpvp2_frame_id"] = p["rtpvp2_frame_id"] ?? 0,
+				["rtpvp2_title_id"] = p["rtpvp2_title_id"] ?? 0, ["rtpvp2_title_pt"] = p["rtpvp2_title_pt"] ?? 0,
 				["u_chara"] = Team(p),
 			}));
 		}
@@ -209,8 +210,9 @@ public static partial class GameApi
 		return new JObject { ["ranking_list"] = new JObject(rows.OrderBy(r => U(r.Value, "ranking")).ToArray()) };
 	}
 
-	// The player's own ranking row: his points, wins and losses, his leader (of his first arena team).
-	static JObject Own(uint points, uint wins, uint losses)
+	// The player's own ranking row: his points, wins and losses, his league title and title points, his leader (of his
+	// first arena team).
+	static JObject Own(uint points, uint wins, uint losses, uint titleId = 0, uint titlePoints = 0)
 	{
 		var leader = new JObject();
 		JToken team = Table("u_chara_team_pvp").Properties().Select(p => p.Value).FirstOrDefault();
@@ -222,7 +224,7 @@ public static partial class GameApi
 		return new JObject
 		{
 			["player_name"] = Status["player_name"], ["player_rank"] = Status["player_rank"], ["pvp_point"] = points,
-			["win_count"] = wins, ["lose_count"] = losses, ["u_chara"] = leader,
+			["win_count"] = wins, ["lose_count"] = losses, ["rtpvp2_title_id"] = titleId, ["rtpvp2_title_pt"] = titlePoints, ["u_chara"] = leader,
 		};
 	}
 
@@ -310,17 +312,32 @@ public static partial class GameApi
 		JToken league = account["u_rtpvp2"];
 		uint title = U(req, "title_id");
 		IEnumerable<JObject> others = Others().Where(p => title == 0 || U(p, "rtpvp2_title_id") == title);
-		return League(Ranking(others, o => U(o, "rtpvp2_ranking_pt"), title == 0 || U(league, "title_id") == title ? Own(U(league, "ranking_pt"), U(league, "win_count"), U(league, "lose_count")) : null));
+		return League(Ranking(others, o => U(o, "rtpvp2_ranking_pt"), title == 0 || U(league, "title_id") == title ? Own(U(league, "ranking_pt"), U(league, "win_count"), U(league, "lose_count"), U(league, "title_id"), U(league, "title_pt")) : null));
 	}
 
-	// A past season's league ranking (season_id: a season, or a cycle for its last season): the player is in it with
-	// his record of that season.
+	// A past season's league ranking (season_id: a season, or a cycle for its last season): the players who have a
+	// record of that season, by it, and the player with his.
 	static JObject LeagueRankingLog(JObject req)
 	{
 		uint id = U(req, "season_id");
-		JToken log = Table("rtpvp2_log_past")[id.ToString()] ?? PastLog().Where(l => U(l.Value, "rtpvp2_id") == id).Select(l => l.Value).LastOrDefault();
+		string season = Table("rtpvp2_log_past")[id.ToString()] != null ? id.ToString()
+			: PastLog().Where(l => U(l.Value, "rtpvp2_id") == id).Select(l => l.Name).LastOrDefault() ?? id.ToString();
+		JToken log = Table("rtpvp2_log_past")[season];
 		JObject record = log == null ? null : JObject.Parse((string)log["rtpvp2_info"] ?? "{}");
-		return League(Ranking(Others(), o => U(o, "rtpvp2_ranking_pt"), log == null ? null : Own(U(log, "ranking_pt"), U(record, "win"), U(record, "lose"))));
+		IEnumerable<JObject> others = Others().Where(p => Past(p, season) != null).Select(p =>
+		{
+			JObject then = (JObject)p.DeepClone();
+			then.Merge(Past(p, season));
+			return then;
+		});
+		return League(Ranking(others, o => U(Past(o, season), "rtpvp2_ranking_pt"),
+			log == null ? null : Own(U(log, "ranking_pt"), U(record, "win"), U(record, "lose"), U(log, "title_id"), U(record, "titlePoint"))));
+	}
+
+	// A player's record of a past season (his league row as it stood at its end), kept by season id as the player's are.
+	static JToken Past(JObject p, string season)
+	{
+		return p["rtpvp2_log_past"] == null ? null : p["rtpvp2_log_past"][season];
 	}
 
 	// status (the game's RtPvP2MatchingStatus): searching, cancelled or failed; the search is kept with the season.

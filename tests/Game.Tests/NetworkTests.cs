@@ -386,7 +386,8 @@ namespace Game.Tests
 		}
 
 		// The record menu's season list shows the server's log of the player's past cycles; the world ranking lists
-		// the server's players and the player by league points, the player's row with his leader.
+		// the server's players and the player by league points, each row with its player's title and title points, the
+		// player's row with his leader.
 		[Fact]
 		public void LeagueSeasonRecordsAndWorldRankingListTheServersRows()
 		{
@@ -404,6 +405,7 @@ namespace Game.Tests
 			EngineHost.Frames(5);
 			LeagueRankingItem[] rows = lgpm.dataPageLeagueRanking.scrollList.GetComponentsInChildren<LeagueRankingItem>().OrderBy(r => r.rankLabel.text).ToArray();
 			Assert.Equal(new[] { "Kaito 1800", "Garan 1600", "Shinobi 1500", "Sayaka 1300" }, rows.Select(r => r.nameLabel.text + " " + r.playerRankPointLabel.text));
+			Assert.Equal(new[] { "Chunin 150", "Genin 80", "Genin 95", "Genin 40" }, rows.Select(r => r.GetComponentInChildren<LeagueLeaguePlate>().titleLabel.text + " " + r.titlePointLabel.text));
 			Assert.Contains("card_1001", rows[2].GetComponentsInChildren<UITexture>().Where(t => t.mainTexture != null).Select(t => t.mainTexture.name));
 			AssertNoErrors();
 		}
