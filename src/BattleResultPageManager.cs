@@ -1387,6 +1387,12 @@ public class BattleResultPageManager : ManagerPageBase
             
             // One unit icon per character slot in the result, including empty slots.
             dataResultGetCharaExp.unitItems = new ResultTowerUnitIconItem[mpb.ed.missionResultData.beforeCharas.Count];
+            // A multi guest comes here straight from the battle, past the main reward page that adds the mission's
+            // experience for the host.
+            if (mpb.ed.GetMissionPlayMode() == ExternalData.MissionPlayMode.MultiGuest)
+            {
+                brpm.totalCharaExp = mpb.ed.GetMissionInfo(mpb.ed.missionId).charaExp;
+            }
             dataResultGetCharaExp.expValueLabel.text = brpm.totalCharaExp.ToString();
             dataResultGetCharaExp.teamName.text = SingleObject<ExternalData>.instance.GetLanguageData("comnon_name_477") + " " + mpb.ed.getCurrentMissionTeamNo;
 

@@ -145,7 +145,8 @@ public static class PlayerHost
 				string guest = device.CurrentRoom.GetPlayer(actor).UserId;
 				JObject start = GameApi.Call("StartMultiHost", new JObject { ["mission_id"] = ed.missionId, ["guest_player_ids"] = new JArray(ulong.Parse(guest)) });
 				JObject players = new JObject { ["multi_host"] = player, ["multi_guest"] = new JObject { [guest] = new JObject { ["player_id"] = ulong.Parse(guest) } } };
-				JObject info = new JObject { [guest] = new JObject { ["hash"] = start["hash"], ["enemy_sets"] = start["enemy_sets"], ["drop_units"] = new JArray(), ["drop_gems"] = new JArray() } };
+				JToken drops = start["guest_player_info_list"][guest];
+				JObject info = new JObject { [guest] = new JObject { ["hash"] = start["hash"], ["enemy_sets"] = start["enemy_sets"], ["drop_units"] = drops["drop_units"], ["drop_gems"] = drops["drop_gems"] } };
 				device.Send(StandInDevice.DataEvent, new Hashtable { ["kind"] = (int)MultiplayManager.JsonDataKind.MultiPlayerList, ["json"] = players.ToString() });
 				device.Send(StandInDevice.DataEvent, new Hashtable { ["kind"] = (int)MultiplayManager.JsonDataKind.GuestInfoList, ["json"] = info.ToString(), ["seed"] = (uint)Environment.TickCount });
 			};

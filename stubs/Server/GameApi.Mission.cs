@@ -138,9 +138,13 @@ public static partial class GameApi
 		return drops;
 	}
 
+	// With the player among the guests the host is another player (the second device): his start spends none of the
+	// player's stamina, and the player's drops are those of his place as a guest.
 	static JObject StartMultiHost(JObject req)
 	{
-		JObject answer = StartMission(req, true);
+		string player = Status["player_id"].ToString();
+		bool asGuest = (req["guest_player_ids"] ?? new JArray()).Any(id => id.ToString() == player);
+		JObject answer = StartMission(req, !asGuest);
 		var guests = new JObject();
 		foreach (JToken id in req["guest_player_ids"] ?? new JArray())
 		{
@@ -150,6 +154,11 @@ public static partial class GameApi
 			}
 		}
 		answer["guest_player_info_list"] = guests;
+		if (asGuest)
+		{
+			startDrops = (JArray)guests[player]["drop_units"];
+			startGems = (JArray)guests[player]["drop_gems"];
+		}
 		return answer;
 	}
 

@@ -226,6 +226,7 @@ namespace Game.Tests
 
 		// The game as a multi guest: the second device hosts the room, sends the players and the start data (the
 		// server's hash for the guest), and aims its places; the guest's own place plays auto, the clear ends on the server.
+		// The player pays the mission's stamina once, as the guest (the device's start is another player's).
 		[Fact]
 		public void MultiGuestJoinsTheDevicesRoomPlaysWithTheHostsAimsAndSendsItsResult()
 		{
@@ -240,6 +241,7 @@ namespace Game.Tests
 			Assert.True(um.CheckReceiveMissionDataGuest());
 			Click("UIManager.OnClickSelectMissionStageMultiGuest");
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the guest's battle never started");
+			Assert.Equal(U(before["u_status"]["stamina"]) - ed.GetMissionInfo(ed.missionId).stamina, U(Account()["u_status"]["stamina"]));
 			// The host's units in places 0 and 2, the guest's first front in place 1.
 			Assert.Equal(new uint[] { 1002, 1001, 1003 }, GameManager.instance.GetFrontUnits().Select(u => u.unitInfo.id));
 			Click("BattlePageManager.OnClickAuto");
