@@ -109,7 +109,7 @@ public class EvolvePageManager : ScenePageManagerBase
 		});
 	}
 
-	// The animation runs to its end, then the evolved unit's detail opens.
+	// The animation plays through its last part until the player's tap, then the evolved unit's detail opens.
 	protected override void Update()
 	{
 		base.Update();
@@ -117,8 +117,9 @@ public class EvolvePageManager : ScenePageManagerBase
 		{
 			return;
 		}
+		bool tapped = uxPlayer.isEnd() && InputManager.getInstance.isTouch_End();
 		uxPlayer.PlayUpdate();
-		if (uxPlayer.isEnd())
+		if (tapped)
 		{
 			uxPlayer.End();
 			uxPlayer = null;

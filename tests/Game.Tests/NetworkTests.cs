@@ -71,8 +71,8 @@ namespace Game.Tests
 		}
 
 		// An evolution uses up the material unit and turns the unit into its evolved form on the account; its
-		// animation (the blazing one for a unit that evolves into one with blazing stars) plays to the end, then the
-		// evolved unit's detail opens.
+		// animation (the blazing one for a unit that evolves into one with blazing stars) plays to the end of its last
+		// part, then the player's tap opens the evolved unit's detail.
 		[Theory]
 		[InlineData(1ul, 1006u, "9", "09_00003_kakusei.prefab(Clone) [ss: -loop playing]")]
 		[InlineData(2ul, 1007u, "7", "ux_00021_awakening_advance(Clone) [ss: -loop playing]")]
@@ -89,6 +89,8 @@ namespace Game.Tests
 
 			Click("EvolvePageManager.OnClickEvolve");
 			Assert.True(RunUntil(() => Screen().Contains(ux), 30), "the animation never played");
+			Assert.True(RunUntil(() => Screen().Contains("[ss: result- playing]"), 600), "the last part never played");
+			PlayerHost.Touch(new[] { "100", "100" });
 			string evolved = ed.GetLanguageData(ed.GetUnit(evolvedId).langId2);
 			Assert.True(RunUntil(() => EngineHost.FindActive<UnitDetailPageManager>() != null && EngineHost.FindActive<UnitDetailInfo>().name2Label.text == evolved, 600), "the evolved unit's detail never opened");
 			Assert.Equal(evolvedId, (uint)Account()["u_chara"][charaNo.ToString()]["chara_id"]);
