@@ -205,15 +205,13 @@ public partial class CommonPageManager : ManagerPageBase
 			grid.Reposition();
 		}
 
-		// Materials by their unit id.
+		// Materials by their unit id, each stack at its level with the count picked.
 		public void Initialize(List<Net.CharaMaterialData> materials, UISprite bg)
 		{
 			ClearGrid(bg);
 			foreach (Net.CharaMaterialData material in materials)
 			{
-				Net.CharaData chara = new Net.CharaData();
-				chara.chara_id = material.chara_id;
-				CreateIcon().EditUnitData(true, true, false, chara);
+				CreateIcon().EditUnitData(true, true, false, new Net.CharaData(material.chara_id), _charaNum: material.num);
 			}
 			grid.Reposition();
 		}

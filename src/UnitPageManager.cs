@@ -157,6 +157,11 @@ public class UnitPageManager : ScenePageManagerBase
 				return;
 			}
 			icon.selectMark.SetActive(ed.IsExistSelectChara(icon));
+			// A picked stack shows the count left of it; the icon keeps the count owned, which bounds the picking.
+			if (icon.selectMark.activeSelf)
+			{
+				icon.numLabel.text = "x" + (num - ed.GetSelectMaterialNum(chara.chara_id));
+			}
 		}
 	}
 
