@@ -327,7 +327,7 @@ public class CommonManager : SingleObject<CommonManager>
 
 	public void OpenNested1Window(CommonNestedWindowType type, Action<Action> callback, params object[] args)
 	{
-		OpenFrame(Text("dialog_" + type + "_title"), string.Empty, Text("ui_other_0053"), null, callback, null);
+		OpenFrame(Text(type == CommonNestedWindowType.TeamConnectSkillDetail ? LC.NestedWindowTitleTeamConnectSkillDetail : "dialog_" + type + "_title"), string.Empty, Text("ui_other_0053"), null, callback, null);
 	}
 
 	public void OpenCommonFriendDialog(Net.FriendData friend, string title, string body, string yesLabel, string noLabel, Action<Action> yesCallback, Action<Action> noCallback, bool isCloseNowPage)

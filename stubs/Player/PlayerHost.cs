@@ -195,14 +195,17 @@ public static class PlayerHost
 		{
 			throw new ArgumentException("no active " + typeName + (pick == null ? "" : "[" + pick + "]"));
 		}
+		// A method whose one parameter is a params array gets none from a button: an empty array.
+		Func<MethodInfo, bool> paramsOnly = m => m.GetParameters().Length == 1 && m.GetParameters()[0].IsDefined(typeof(ParamArrayAttribute), false);
 		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-			.Where(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1))
+			.Where(m => m.Name == methodName && m.GetParameters().Length == (arg == null && !paramsOnly(m) ? 0 : 1))
 			.FirstOrDefault();
 		if (method == null)
 		{
 			throw new ArgumentException("no method " + target);
 		}
-		object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+		object[] args = arg != null ? new[] { Convert(arg, method.GetParameters()[0].ParameterType) }
+			: paramsOnly(method) ? new object[] { Array.CreateInstance(method.GetParameters()[0].ParameterType.GetElementType(), 0) } : new object[0];
 		method.Invoke(component, args);
 	}
 
