@@ -167,8 +167,9 @@ public static class PlayerHost
 		UnityEngine.SceneManagement.SceneManager.LoadScene(name);
 	}
 
-	// What an NGUI button wired to Type.Method does: calls it on the active component of that type. Type[N].Method picks
-	// the Nth (from 0, in the order of the dump) of them, Type[name].Method the one on the object of that name or path.
+	// What an NGUI button wired to Type.Method does: calls it on the active component of that type, unless a tap could not
+	// reach it. Type[N].Method picks the Nth (from 0, in the order of the dump) of them, Type[name].Method the one on the
+	// object of that name or path.
 	public static void Click(string target, string arg = null)
 	{
 		int dot = target.LastIndexOf('.');
@@ -206,6 +207,14 @@ public static class PlayerHost
 		}
 		object[] args = arg != null ? new[] { Convert(arg, method.GetParameters()[0].ParameterType) }
 			: paramsOnly(method) ? new object[] { Array.CreateInstance(method.GetParameters()[0].ParameterType.GetElementType(), 0) } : new object[0];
+		// A tap reaches no object whose collider is off or whose UIButton is not enabled (the button sent with the
+		// method, else the component's own).
+		GameObject tapped = args.Length == 1 && args[0] is GameObject sent ? sent : component.gameObject;
+		if (tapped.GetComponents<Collider>().Any(c => !c.enabled) || tapped.GetComponents<UIButton>().Any(b => !b.enabled))
+		{
+			Console.Error.WriteLine("click refused: " + target + " (" + Path(tapped.transform) + " is not enabled)");
+			return;
+		}
 		method.Invoke(component, args);
 	}
 

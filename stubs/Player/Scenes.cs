@@ -53,7 +53,8 @@ public static class Scenes
 		}
 	}
 
-	// The common pages (prefab): the unit-list confirmations' windows and icon grids on their pages; the league
+	// The common pages (prefab): each page's widgets (the unit-list confirmations' windows and icon grids, the
+	// settings' sliders and buttons) on their pages; the league
 	// matching page's own team intro with its six unit anchors, and the VS intro, on the page; the footer's six buttons, named by their UIManager.FooterType ("0".."5"), each sending
 	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to; the header's scene title and tips
 	// ticker (shown with the header); the help description page (it shows through its tween) with its scroll panel
@@ -78,8 +79,7 @@ public static class Scenes
 			item.SetFlashOff();
 			return Child(button.transform, ((UIManager.FooterType)i).ToString()).AddComponent<UISprite>();
 		}).ToArray();
-		OnPage(cpm.rootPageCharaListConfirm, cpm.dataPageCharaListConfirm);
-		OnPage(cpm.rootPageMixRareConfirm, cpm.dataPageMixRareConfirm);
+		DataOnPages(cpm);
 		Under(cpm.rootPageIn, cpm.dataPageCommon.header.sceneLabelContents);
 		Under(cpm.rootPageIn, cpm.dataPageCommon.header.commonTips);
 		CommonPageManager.DataDescription help = cpm.dataDescription;
@@ -105,16 +105,26 @@ public static class Scenes
 		details.scrollList = Child(details.transform, "scrollList").AddComponent<InfScrlTCharaWithDetailList>();
 	}
 
-	// The buttons of the tutorial gacha's row and of its confirm page's OK (on the page) lead the tutorial on; the
+	// The confirm pages' widgets on their pages, each one's "not enough" line in its NG group (shown when short).
+	// The buttons of the tutorial gacha's row and of its confirm page's OK lead the tutorial on; the
 	// confirm's NG button (to the shop) carries the same with TutorialEventDelete, so it does not.
 	private static void GachaScene(GameObject root)
 	{
 		GashaPageManager gpm = root.GetComponent<GashaPageManager>();
+		Under(gpm.dataRareGashaConfirmData.gashaNG.transform, gpm.dataRareGashaConfirmData.error);
+		Under(gpm.dataPageFriendGashaConfirmData.gashaNG.transform, gpm.dataPageFriendGashaConfirmData.error);
+		Under(gpm.dataEventGashaConfirmData.gashaNG.transform, gpm.dataEventGashaConfirmData.error);
+		Under(gpm.dataPageTicketGashaConfirmData.gashaNG.transform, gpm.dataPageTicketGashaConfirmData.error);
+		Under(gpm.dataTutorialGashaConfirmData.gashaNG.transform, gpm.dataTutorialGashaConfirmData.error);
+		OnPage(gpm.rootPageRareGashaConfirm, gpm.dataRareGashaConfirmData);
+		OnPage(gpm.rootPageFriendGashaConfirm, gpm.dataPageFriendGashaConfirmData);
+		OnPage(gpm.rootPageEventGashaConfirm, gpm.dataEventGashaConfirmData);
+		OnPage(gpm.rootPageTicketGashaConfirm, gpm.dataPageTicketGashaConfirmData);
+		OnPage(gpm.rootPageTutorialGashaConfirm, gpm.dataTutorialGashaConfirmData);
 		Child(gpm.dataGashaData.tutorialGashaListItemPrefab.transform, "button").AddComponent<TutorialEventButton>();
 		GashaPageManager.DataTutorialGashaConfirmData confirm = gpm.dataTutorialGashaConfirmData;
 		foreach (GameObject group in new[] { confirm.gashaOK, confirm.gashaNG })
 		{
-			group.transform.SetParent(gpm.rootPageTutorialGashaConfirm, false);
 			Child(group.transform, "button").AddComponent<TutorialEventButton>();
 		}
 		confirm.gashaNG.transform.Find("button").gameObject.AddComponent<TutorialEventDelete>();
