@@ -13,6 +13,8 @@ public class AchievementsPageManager : ScenePageManagerBase
 	public Transform rootPageList;
 	public InfiniteScrollList categoryList;
 	public UIGrid achievementGrid;
+	// A row of the grid: its button, with the title label under it.
+	public GameObject achievementPrefab;
 
 	protected override SceneList sceneName { get { return SceneList.SceneAchievements; } }
 
@@ -41,12 +43,11 @@ public class AchievementsPageManager : ScenePageManagerBase
 		foreach (ShinobiAchievementsData data in ed.achievementsDataList.Where(a => a.category == ed.achieveCategory && IsAchieved(a.id) == isAchieved).OrderBy(a => a.id))
 		{
 			uint id = data.id;
-			GameObject row = NGUITools.AddChild(achievementGrid.gameObject);
+			UIButton row = ResourceManager.CreateObject<UIButton>(achievementPrefab, achievementGrid.transform);
 			row.name = "Achievement_" + id;
-			AchievementCharaIcon.Create((int)id, row.transform, row.layer, 0, 0).SetEnable(isAchieved);
-			NGUITools.AddWidget<UILabel>(row).text = ed.GetLanguageData(data.languageTitleId);
-			row.AddComponent<BoxCollider>();
-			row.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => OnClickAchievement(id)));
+			row.GetComponentInChildren<UILabel>().text = ed.GetLanguageData(data.languageTitleId);
+			AchievementCharaIcon.Create((int)id, row.transform, row.gameObject.layer, 0, 0).SetEnable(isAchieved);
+			row.onClick.Add(new EventDelegate(() => OnClickAchievement(id)));
 		}
 		achievementGrid.Reposition();
 	}
@@ -56,7 +57,10 @@ public class AchievementsPageManager : ScenePageManagerBase
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		Net.AchievementData data = ed.u_achievementList.Find(u => u.achievement_id == id);
-		tm.tpm.OpenAchievementWindow(ed.achievementsDataList.Find(a => a.id == id), new Net.AchievementKeyData(id, data == null ? "0000-00-00" : data.daily_date), true);
+		ShinobiAchievementsData achievement = ed.achievementsDataList.Find(a => a.id == id);
+		// Not yet begun: a daily one (category 5) is keyed by today's date, as the tutorial window keys it.
+		string date = data != null ? data.daily_date : achievement.category == 5 ? TimeUtility.GetNow().ToString("yyyy-MM-dd") : "0000-00-00";
+		tm.tpm.OpenAchievementWindow(achievement, new Net.AchievementKeyData(id, date), true);
 	}
 
 	private bool IsAchieved(uint id)

@@ -4,8 +4,8 @@ using AssetBundleResource;
 
 /// <summary>
 /// The manager of SceneBoot, the first scene: sets the common managers going, logs in, loads the
-/// master data, then opens the home screen (or, for a new account, the in-app first battle). A
-/// restart (LoadScene(SceneBoot)) runs it again.
+/// master data, then opens the title (whose tap goes on to the home, or, for a new account, the
+/// in-app first battle). A restart (LoadScene(SceneBoot)) runs it again.
 /// </summary>
 public class BootManager : MonoBehaviour
 {
@@ -59,31 +59,7 @@ public class BootManager : MonoBehaviour
 			yield return null;
 		}
 		SceneManager.isInitializeCommon = true;
-		// An account whose tutorial has not ended goes on from its step: the first, the in-app first battle.
-		TutorialManager tm = SingleObject<TutorialManager>.instance;
-		if (ed.isTutorialOpen)
-		{
-			yield return StartCoroutine(tm.LoadTutorialData());
-			tm.PlayTutorialEvent(true);
-		}
-		if (ed.IsInAppFirstBattle)
-		{
-			InAppGameManager iagm = SingleObject<InAppGameManager>.instance;
-			iagm.FirstPlaySettingDownload(() =>
-			{
-				iagm.SetUpInAppGame();
-				sm.LoadScene(SceneList.SceneBattleLoader, TransitMode.BattleLoader_PageTop, false);
-			});
-			yield break;
-		}
-		// A story or tower battle left midway goes on from its save (cleared at its result or give-up).
-		if (Net.BattleInterruptedData.CheckVersion())
-		{
-			ed.SetMissionPlayMode((ExternalData.MissionPlayMode)ed.userInfo.missionMode);
-			ed.battleMode = ed.GetMissionPlayMode() == ExternalData.MissionPlayMode.Tower ? GameConfig.BattleMode.Tower : GameConfig.BattleMode.Normal;
-			sm.LoadScene(SceneList.SceneBattle, TransitMode.Battle_Main, false, false, null);
-			yield break;
-		}
-		sm.LoadScene(SceneList.SceneHome, TransitMode.Home_Home, false, false, null);
+		// The title's tap goes on from here (TitlePageManager.OnClickTitle).
+		sm.LoadScene(SceneList.SceneTitle, TransitMode.Title_Title, false, false, null);
 	}
 }

@@ -77,8 +77,9 @@ public class HomeManager : ManagerPageBase
 		{
 			yield return null;
 		}
-		// The carousel is set up before its items' first LateUpdate, which sets their lock texts from it.
-		SetupCarousel();
+		// The carousel is set up before its items' first LateUpdate, which sets their lock texts from it, and
+		// centred after its own first LateUpdate, which springs it onto entry 0.
+		StartCoroutine(SetupCarousel());
 		pages.AddPage(new PageHome(this, rootPageHome));
 		pages.AddPage(new PageMissionStoryCommonTop(this, rootPageMissionStoryCommonTop));
 		LoadBanners();
@@ -102,16 +103,17 @@ public class HomeManager : ManagerPageBase
 		}
 	}
 
-	private void SetupCarousel()
+	private IEnumerator SetupCarousel()
 	{
 		if (rollListAdviser.isInitialize)
 		{
-			return;
+			yield break;
 		}
 		for (int i = 0; i < rollListAdviser.homeListItems.Count; i++)
 		{
 			rollListAdviser.homeListItems[i].Initialize(rollListAdviser, this);
 		}
+		yield return null;
 		rollListAdviser.SetIListItem();
 	}
 
@@ -145,7 +147,7 @@ public class HomeManager : ManagerPageBase
 		bannerRollListAdviser.max = list.Count;
 	}
 
-	// The beginner achievements button: progress "now/max" and a badge while a reward waits.
+	// The beginner achievements button: progress "now/(max-1)" as the tutorial's window shows it, and a badge while a reward waits.
 	public void UpdateHomeBeginnerAchievementButton(ExternalData.AchievementProgress progress)
 	{
 		UpdateBeginnerAchievementPopup(progress);
@@ -158,7 +160,7 @@ public class HomeManager : ManagerPageBase
 			achievementProgressLabel.text = string.Empty;
 			return;
 		}
-		achievementProgressLabel.text = progress.now + "/" + progress.max;
+		achievementProgressLabel.text = string.Format("{0}{1}{2}", progress.now, ed.GetLanguageData("comnon_name_464"), progress.max - 1);
 		achievementBadge.gameObject.SetActive(progress.state == 3);
 	}
 
@@ -166,6 +168,13 @@ public class HomeManager : ManagerPageBase
 	public void UpdateAchievementButton()
 	{
 		achievementBadge.gameObject.SetActive(nm.achievement_badge_count > 0u);
+	}
+
+	// The achievements button: the achievements screen, after the list is loaded.
+	public void OnClickAchievement()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		um.LoadSceneFromTransitParam(new TransitParam(SceneList.SceneAchievements, TransitMode.Achievements_PageTopMenu));
 	}
 
 	// The present button: the present box.

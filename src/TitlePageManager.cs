@@ -1,8 +1,9 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The title screen (scene SceneTitle), where the game goes back to after a lost league match: the
-/// title banners, and a tap that starts the game again from the boot (login and data).
+/// The title screen (scene SceneTitle), which the boot opens after login and data and the game goes
+/// back to after a lost league match: the title banners, and a tap that goes on into the game.
 /// </summary>
 public class TitlePageManager : ScenePageManagerBase
 {
@@ -49,6 +50,36 @@ public class TitlePageManager : ScenePageManagerBase
 	public void OnClickTitle()
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
-		sm.LoadScene(SceneList.SceneBoot, TransitMode.Boot_Top, false);
+		StartCoroutine(GoOn());
+	}
+
+	private IEnumerator GoOn()
+	{
+		// An account whose tutorial has not ended goes on from its step: the first, the in-app first battle.
+		TutorialManager tm = SingleObject<TutorialManager>.instance;
+		if (ed.isTutorialOpen)
+		{
+			yield return StartCoroutine(tm.LoadTutorialData());
+			tm.PlayTutorialEvent(true);
+		}
+		if (ed.IsInAppFirstBattle)
+		{
+			InAppGameManager iagm = SingleObject<InAppGameManager>.instance;
+			iagm.FirstPlaySettingDownload(() =>
+			{
+				iagm.SetUpInAppGame();
+				sm.LoadScene(SceneList.SceneBattleLoader, TransitMode.BattleLoader_PageTop, false);
+			});
+			yield break;
+		}
+		// A story or tower battle left midway goes on from its save (cleared at its result or give-up).
+		if (Net.BattleInterruptedData.CheckVersion())
+		{
+			ed.SetMissionPlayMode((ExternalData.MissionPlayMode)ed.userInfo.missionMode);
+			ed.battleMode = ed.GetMissionPlayMode() == ExternalData.MissionPlayMode.Tower ? GameConfig.BattleMode.Tower : GameConfig.BattleMode.Normal;
+			sm.LoadScene(SceneList.SceneBattle, TransitMode.Battle_Main, false, false, null);
+			yield break;
+		}
+		sm.LoadScene(SceneList.SceneHome, TransitMode.Home_Home, false, false, null);
 	}
 }

@@ -201,10 +201,14 @@ public static class Scenes
 		item.bonusDetailLabelColorBottom = new[] { new Color(0.8f, 0.8f, 0.8f), new Color(1f, 0.6f, 0f) };
 	}
 
-	// The home carousel's five mode entries, in the grid inside its scroll view, at their GameConfig.HomeReelButtonTypes index.
+	// The home carousel's five mode entries, in the grid inside its scroll view, at their GameConfig.HomeReelButtonTypes index;
+	// its panel clips to one entry, so the screen shows the centred one.
 	private static void HomeScene(GameObject root)
 	{
 		HomeRollListAdviser carousel = root.GetComponent<HomeManager>().rollListAdviser;
+		UIPanel clip = carousel.scrollView.gameObject.AddComponent<UIPanel>();
+		clip.clipping = UIDrawCall.Clipping.SoftClip;
+		clip.baseClipRegion = new Vector4(0f, 0f, carousel.itemSize, 400f);
 		carousel.contents.SetParent(carousel.scrollView, false);
 		foreach (Type type in new[] { typeof(HomeListItemStory), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague), typeof(HomeListItemTrial) })
 		{
@@ -352,12 +356,15 @@ public static class Scenes
 		Under(ompm.rootPageOtherMenuHelpSub, ompm.helpSubList);
 	}
 
-	// The category menu on the menu page, the achievement rows on the list page.
+	// The category menu on the menu page, the achievement rows on the list page; a row is a button with its title.
 	private static void AchievementsScene(GameObject root)
 	{
 		AchievementsPageManager apm = root.GetComponent<AchievementsPageManager>();
 		Under(apm.rootPageTopMenu, apm.categoryList);
 		Under(apm.rootPageList, apm.achievementGrid);
+		apm.achievementPrefab.AddComponent<BoxCollider>();
+		apm.achievementPrefab.AddComponent<UIButton>();
+		Child(apm.achievementPrefab.transform, "title").AddComponent<UILabel>();
 	}
 
 	// A page's list sits on the page (it shows and hides with it).

@@ -169,6 +169,7 @@ namespace Game.Tests
 			// The app is closed midway and started again with the same data folder: the battle goes on from its save.
 			PlayerHost.Shutdown();
 			PlayerHost.Boot();
+			PassTitle();
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.IsSetGamePause(), 900), "the saved battle was not resumed");
 			Assert.Equal(1, GameManager.instance.getTurn);
 			Assert.Equal(map, GameManager.instance.mapIndex);
@@ -328,6 +329,7 @@ namespace Game.Tests
 			string life = Screen().Split('\n').First(l => l.Contains("lifeLabel"));
 			PlayerHost.Shutdown();
 			PlayerHost.Boot();
+			PassTitle();
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.IsSetGamePause(), 900), "the tower battle was not resumed");
 			Assert.Equal(new ulong[] { 1, 2 }, GameManager.instance.GetMyUnits().Select(u => u.charaData.chara_no));
 			Assert.Contains(life, Screen());

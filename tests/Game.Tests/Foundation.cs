@@ -117,8 +117,16 @@ namespace Game.Tests
 			return condition();
 		}
 
+		// The boot passes through the title: waits for it and taps it.
+		protected void PassTitle()
+		{
+			Open<TitlePageManager>(TransitMode.Title_Title, 900);
+			Click("TitlePageManager.OnClickTitle");
+		}
+
 		protected void BootToHome()
 		{
+			PassTitle();
 			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null), "the home screen never opened");
 			EngineHost.Frames(60);
 		}

@@ -29,8 +29,12 @@ namespace Game.Tests
 			HomeRollListAdviser carousel = EngineHost.FindActive<HomeRollListAdviser>();
 			Assert.Equal(new[] { typeof(HomeListItemStory), typeof(HomeListItemPvP), typeof(HomeListItemTower), typeof(HomeListItemLeague), typeof(HomeListItemTrial) },
 				carousel.homeListItems.Select(i => i.GetType()));
-			// The league is open but locked until the beginner achievements are done.
-			Assert.Contains("lockStateLabel [label: " + ed.GetLanguageData("system_941") + "]", screen);
+			// It rests on the entry the game asks for (the open arena), off the league, which is open but locked
+			// until the beginner achievements are done.
+			Assert.Equal((int)GameConfig.HomeReelButtonTypes.PvP, carousel.target);
+			Assert.Contains("stateLabel [label: " + ((HomeListItemPvP)carousel.homeListItems[1]).stateLabel.text + "]", screen);
+			Assert.Equal(ed.GetLanguageData("system_941"), ((HomeListItemLeague)carousel.homeListItems[3]).lockStateLabel.text);
+			Assert.DoesNotContain("lockStateLabel [label: ", screen);
 
 			// One banner per home banner of the start-up data, in its order, each with its downloaded image.
 			var homeBanners = ((JObject)login["start_up"]["m_banner"]).Properties().Select(p => p.Value)
@@ -38,6 +42,19 @@ namespace Game.Tests
 			HomeBannerRollListAdviser strip = EngineHost.FindActive<HomeBannerRollListAdviser>();
 			Assert.Equal(homeBanners, strip.banners.Select(b => b.data.banner_id));
 			Assert.All(strip.banners, b => Assert.Equal(b.data.banner_id.ToString(), b.uiTexture.mainTexture.name));
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void BootShowsTheTitleWithItsBannersAndItsTapOpensTheHome()
+		{
+			TitlePageManager title = Open<TitlePageManager>(TransitMode.Title_Title, 900);
+			var titleBanners = ((JObject)Account()["start_up"]["m_banner"]).Properties().Select(p => p.Value)
+				.Where(b => (int)b["banner_division"] == (int)GameConfig.BannerType.Title).OrderBy(b => (int)b["sort_no"]).Select(b => (int)b["banner_id"]);
+			Assert.Equal(titleBanners, title.bannerRollListAdviser.GetComponentsInChildren<BannerTitleBase>().Select(b => (int)b.data.banner_id));
+			Assert.All(titleBanners, id => Assert.Contains("uiTexture [texture: " + id + "]", Screen()));
+			Click("TitlePageManager.OnClickTitle");
+			Open<HomeManager>(TransitMode.Home_Home);
 			AssertNoErrors();
 		}
 

@@ -120,6 +120,7 @@ namespace Game.Tests
 			Assert.StartsWith("Confirm: New data is available", Dialog());
 			Assert.Equal(units, Account()["u_chara"].Count());
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			PassTitle();
 			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneHome" && EngineHost.FindActive<HomeManager>() != null), "the game never came back home: " + sm.nowScene.scene + " " + (TransitMode)sm.nowScene.to + " " + string.Join("\n", EngineHost.Errors.Take(2)));
 			Assert.Equal(0u, ed.getPlayerJewel);
 		}

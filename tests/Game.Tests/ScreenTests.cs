@@ -25,8 +25,9 @@ namespace Game.Tests
 		{
 			BootWithAccount(a => a["u_achievement"]["3"] = new JObject { ["achievement_id"] = 3, ["counter"] = 12, ["status"] = 1, ["daily_date"] = "0000-00-00" });
 			BootToHome();
-			Open<AchievementsPageManager>(SceneList.SceneAchievements, TransitMode.Achievements_PageTopMenu);
-			AchievementsPageManager apm = EngineHost.FindActive<AchievementsPageManager>();
+			// The home's achievements button opens them.
+			Click("HomeManager.OnClickAchievement");
+			AchievementsPageManager apm = Open<AchievementsPageManager>(TransitMode.Achievements_PageTopMenu);
 			// Rank A (open from a higher rank than the player's) stays closed.
 			Assert.Equal(ed.achievementsCategoryDataList.Where(c => c.openRank <= ed.getPlayerRank).Select(c => ed.GetLanguageData(c.titleTextId)), Rows(apm.categoryList));
 			Assert.DoesNotContain(ed.GetLanguageData("achievement_category_4"), Rows(apm.categoryList));

@@ -14,6 +14,7 @@ namespace Game.Tests
 		public void ANewAccountPlaysTheFirstBattleThenWalksTheTutorialStepsToItsEnd()
 		{
 			BootWithAccount(a => a["tutorial_end_date"] = null);
+			PassTitle();
 			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null), "the first battle never opened");
 			Assert.True(ed.IsInAppFirstBattle);
 			Assert.Equal(3, ed.userInfo.playerData.u_chara.Count);

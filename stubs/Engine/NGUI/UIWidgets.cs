@@ -69,10 +69,19 @@ public class UIWidget : UIRect
 	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(pivot); } }
 	UIPanel mPanel;
 
-	// The panel that draws this widget: the nearest one above it unless the code attached another.
+	// The panel that draws this widget: the nearest one above it (that the scene has) unless the code attached another.
 	public UIPanel panel
 	{
-		get { return mPanel != null ? mPanel : NGUITools.FindInParents<UIPanel>(gameObject); }
+		get
+		{
+			if (mPanel != null) return mPanel;
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				UIPanel p = (UIPanel)t.gameObject.GetComponentNoAdd(typeof(UIPanel));
+				if (p != null) return p;
+			}
+			return null;
+		}
 		set { mPanel = value; }
 	}
 	public virtual Texture mainTexture { get { Material m = material; return m != null ? m.mainTexture : null; } set { } }
