@@ -120,9 +120,11 @@ public class DropViewController : MonoBehaviour
 	{
 		if (firstExit && exit != null)
 		{
+			// The callback closes the view again (without it), and stays for the next result.
 			Action call = exit;
 			exit = null;
 			call();
+			exit = call;
 		}
 		Clear();
 		state = State.Idle;

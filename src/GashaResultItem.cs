@@ -21,5 +21,6 @@ public class GashaResultItem : MonoBehaviour
 	public void SetItem(ExternalData.DropResultData data)
 	{
 		unitIconBase.SetUnitDetail(data.charaData);
+		unitIconBase.newMark.SetActive(data.isNew);
 	}
 }

@@ -17,6 +17,8 @@ public class UnitIconBase : LanguageUtil
 	public GameObject pickupMark;
 	public GameObject cSkillIcon;
 	public GameObject tokkouIcon;
+	// The mark of a unit the account gets for the first time (a draw's result).
+	public GameObject newMark;
 	public GameObject emptySlot;
 	public BoxCollider boxCollider;
 	// The team place the icon stands for, handed on with a tap.
@@ -98,6 +100,7 @@ public class UnitIconBase : LanguageUtil
 		numLabel.text = _charaNum > 1 ? "x" + _charaNum : string.Empty;
 		selectMark.SetActive(_isSelect);
 		pickupMark.SetActive(_isLongPress && _isMe);
+		newMark.SetActive(false);
 		SetDisableColor(_isDead);
 		boxCollider.enabled = true;
 		LoadIcon(unit.cardImageId);
@@ -131,6 +134,7 @@ public class UnitIconBase : LanguageUtil
 		pickupMark.SetActive(false);
 		cSkillIcon.SetActive(false);
 		tokkouIcon.SetActive(false);
+		newMark.SetActive(false);
 		emptySlot.SetActive(_isShowFrame);
 		loadedImageId = -1;
 	}
