@@ -102,7 +102,8 @@ public class GashaListItem : LanguageUtil
 		opDate = _opDate;
 		edDate = _edDate;
 		topBannerId = FindTopBannerId(_id);
-		titleLabel.text = message;
+		// The gacha's name is its kind's, as the banners name it.
+		titleLabel.text = ed.GetLanguageData(ed.playerParamInfo.GashaCategoryNameLangId[(int)_type]);
 		periodLabel.text = ed.GetRemainTimeText(edDate);
 		singlePriceLabel.text = price.ToString();
 		multiButton.SetActive(multiCount > 1);
@@ -112,7 +113,7 @@ public class GashaListItem : LanguageUtil
 		selectedFrame.SetActive(false);
 	}
 
-	// The gacha's own top banner, if the banner data names one.
+	// The gacha's own top banner (of its id and kind), if the banner data names one.
 	private ushort FindTopBannerId(uint _gashaId)
 	{
 		var banners = SingleObject<NetworkManager>.instance.startUpData.m_banner;
@@ -120,7 +121,7 @@ public class GashaListItem : LanguageUtil
 		{
 			foreach (Net.BannerData banner in banners.Values)
 			{
-				if (banner.banner_division == (int)GameConfig.BannerType.GashaTopBanner && banner.gasha_id == _gashaId)
+				if (banner.banner_division == (int)GameConfig.BannerType.GashaTopBanner && banner.gasha_id == _gashaId && banner.gasha_type == gashaType)
 				{
 					return (ushort)banner.banner_id;
 				}

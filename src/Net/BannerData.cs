@@ -16,6 +16,8 @@ namespace Net
 		public uint sort_no;
 		public string scene;
 		public uint gasha_id;
+		// The kind (SelectGashaData.GashaType) of the gacha gasha_id names: rare, friend and ticket gachas each number theirs from 1.
+		public uint gasha_type;
 		public DateTime op_date;
 		public DateTime ed_date;
 	}
