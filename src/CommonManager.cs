@@ -71,7 +71,6 @@ public class CommonManager : SingleObject<CommonManager>
 	public bool isConnectOpen;
 	public bool isTransitMaskCollider;
 	public bool isOpenMultiStampMenu;
-	private int connectCount;
 
 	// Language keys of the confirm dialogs whose text the language table names; the others use
 	// "dialog_<type>_title" / "dialog_<type>_body".
@@ -185,10 +184,9 @@ public class CommonManager : SingleObject<CommonManager>
 		pageManager.dataPageCommon.SystemColliderEnable(enable || isConnectOpen);
 	}
 
-	// Shows the connecting indicator; nested opens need as many closes.
+	// Shows the connecting indicator: a state, which one close ends, or a dialog opened over it.
 	public void ConnectOpen(Action callback = null)
 	{
-		connectCount++;
 		isConnectOpen = true;
 		pageManager.pageConnecting.Open();
 		if (callback != null)
@@ -199,11 +197,6 @@ public class CommonManager : SingleObject<CommonManager>
 
 	public void ConnectClose()
 	{
-		connectCount = Mathf.Max(0, connectCount - 1);
-		if (connectCount > 0)
-		{
-			return;
-		}
 		isConnectOpen = false;
 		pageManager.pageConnecting.Close();
 	}
@@ -253,6 +246,7 @@ public class CommonManager : SingleObject<CommonManager>
 		{
 			body = string.Format(body, args);
 		}
+		ConnectClose();
 		pageManager.pageConfirmDialogWindow.Open(title, body, Text("ui_other_0053"), callback ?? ((close) => close()));
 	}
 
@@ -432,6 +426,7 @@ public class CommonManager : SingleObject<CommonManager>
 
 	private void OpenFrame(string title, string body, string yes, string no, Action<Action> yesCallback, Action<Action> noCallback)
 	{
+		ConnectClose();
 		pageManager.pageFrameWindow.Open(title, body, yes, no,
 			yesCallback ?? ((close) => close()),
 			noCallback ?? ((close) => close()));

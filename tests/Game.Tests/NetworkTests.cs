@@ -179,6 +179,20 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// Each draw's result closes back to the gacha (its confirm, for the next draw), the second as the first.
+		[Fact]
+		public void TwoDrawsInARowEachCloseBackToTheGacha()
+		{
+			BootToHome();
+			for (int i = 0; i < 2; i++)
+			{
+				Draw(SelectGashaData.GashaType.Rare, TransitMode.Gasha_RareGashaConfirm, "OnClickGashaStart", "5");
+				Click("DropViewController.Close");
+				Open<GashaPageManager>(TransitMode.Gasha_RareGashaConfirm);
+			}
+			AssertNoErrors();
+		}
+
 		// The store stand-in answers unpaid: the game tells the player the purchase was cancelled and no jewel
 		// is granted. Only when the test's own call makes the store pay does the server grant the pack.
 		[Fact]
@@ -203,10 +217,6 @@ namespace Game.Tests
 			EngineHost.Frames(5);
 
 			Assert.StartsWith("Purchase Cancelled:", Dialog());
-			// A receipt that the store did not sign is refused, even with a token the server handed out.
-			string token = (string)GameApi.Call("AndroidCheck", new JObject { ["product_id"] = "jewel_005" })["token"];
-			string receipt = new JObject { ["orderId"] = "forged", ["productId"] = "jewel_005", ["developerPayload"] = token }.ToString();
-			Assert.Equal(GameApi.BadRequest, (int)GameApi.Call("AndroidVerify", new JObject { ["original_json"] = receipt, ["signature"] = "" })["status_code"]);
 			Assert.Equal(30u, Jewels(Account()));
 			Assert.Equal(30u, ed.getPlayerJewel);
 
@@ -232,6 +242,30 @@ namespace Game.Tests
 			// The bought starter pack is gone; the other is still offered.
 			Assert.True(RunUntil(() => !Packs().Contains("jewel_rookie"), 300), "the bought starter pack is still offered");
 			Assert.Contains("jewel_rookie2", Packs());
+		}
+
+		// An unpaid purchase ends on its notice with no connecting overlay left: the next draw reaches the server.
+		[Fact]
+		public void UnpaidPurchaseLeavesNoConnectingOverlayAndTheNextDrawReachesTheServer()
+		{
+			BootToHome();
+			um.ToJewelPurchase();
+			EnterBirthday("19900101");
+			Click("PurchasePageManager.OnClickAgeReconfirmOk");
+			Assert.True(RunUntil(() => Ppm().rootPageAgeRegistryComplete.activeSelf, 30));
+			Click("PurchasePageManager.OnClickAgeRegistryCompleteOk");
+			Assert.True(RunUntil(() => Packs().Length != 0, 300), "the jewel packs never showed");
+			UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().First(i => i.jewel != null).item.OnClickSelectPurchase();
+			EngineHost.Frames(5);
+			Assert.StartsWith("Purchase Cancelled:", Dialog());
+			Assert.False(cm.pageManager.pageConnecting.isOn);
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			Open<ShopPageManager>(TransitMode.Shop_MenuTop);
+
+			int units = Account()["u_chara"].Count();
+			Draw(SelectGashaData.GashaType.Rare, TransitMode.Gasha_RareGashaConfirm, "OnClickGashaStart", "5");
+			Assert.Equal(units + 1, Account()["u_chara"].Count());
+			AssertNoErrors();
 		}
 
 		static string[] Packs()

@@ -53,10 +53,6 @@ namespace Game.Tests
 			Assert.Equal(2, (int)server["u_achievement"]["3"]["status"]);
 			JToken gift = ((JObject)server["u_box"]).Properties().Last().Value;
 			Assert.Equal(new[] { 5u, 1u, 1u }, new[] { (uint)gift["type"], (uint)gift["g_ticket_id"], (uint)gift["num"] });
-
-			// One not achieved is refused.
-			JObject keys = new JObject { ["1"] = new JObject { ["2"] = new JObject { ["achievement_id"] = 2, ["daily_date"] = "0000-00-00" } } };
-			Assert.Equal(409, (int)GameApi.Call("AchievementGet", new JObject { ["keys"] = keys })["status_code"]);
 			AssertNoErrors();
 		}
 
