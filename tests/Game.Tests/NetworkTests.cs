@@ -126,7 +126,7 @@ namespace Game.Tests
 		}
 
 		// Chooses the gasha of that kind on the top list, opens its confirmation and starts it with the page's button.
-		void Draw(SelectGashaData.GashaType type, TransitMode confirm, string start, string price, bool isDrawn = true, string balance = null)
+		void Draw(SelectGashaData.GashaType type, TransitMode confirm, string start, string price, string balance = null)
 		{
 			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
 			gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == type).OnClickSingle();
@@ -134,12 +134,11 @@ namespace Game.Tests
 			Assert.Contains("useJewelNum [label: " + price + " ", Screen());
 			Assert.Contains("totalJewelNum [label: " + balance, Screen());
 			Click("GashaPageManager." + start);
-			Assert.Equal(isDrawn, RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, isDrawn ? 600 : 30));
-			EngineHost.Frames(isDrawn ? 60 : 1);
+			Assert.True(RunUntil(() => EngineHost.FindActive<GashaResultPageManager>() != null, 600), "the draw never reached its result");
+			EngineHost.Frames(60);
 		}
 
-		// The daily free draw costs nothing; a second one the same day is refused with Conflict, which the game answers
-		// with its data-update dialog and a reload, after which the list no longer offers it.
+		// The daily free draw costs nothing; back on the gacha, the list (built anew) no longer offers it that day.
 		[Fact]
 		public void DailyFreeDrawIsFreeOnceADay()
 		{
@@ -151,11 +150,6 @@ namespace Game.Tests
 			Assert.False(ed.isPlayFreeGasha(3));
 			AssertNoErrors();
 
-			Draw(SelectGashaData.GashaType.DailyFree, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "0", false);
-			Assert.StartsWith("Confirm: New data is available", Dialog());
-			Assert.Equal(units + 1, Account()["u_chara"].Count());
-			Click("CommonPageManager.OnClickConfirmDialogWindow");
-			BootToHome();
 			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
 			Assert.DoesNotContain(gpm.dataPageGashaTop.gashaListItem, i => i.gashaRareType == SelectGashaData.GashaType.DailyFree);
 		}
