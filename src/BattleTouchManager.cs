@@ -9,10 +9,16 @@ public class BattleTouchManager
 	// True while a unit icon is held (the icons take the touch).
 	public bool isSelectUnit { get; private set; }
 
-	public void TouchUpdate()
+	// touchUnit: the unit the touch started on (GameManager's touchBuddyUnit). A touch that starts on
+	// a unit selects it and aims nowhere.
+	public void TouchUpdate(CharacterUnit touchUnit)
 	{
 		InputManager im = InputManager.getInstance;
-		if (im.Action != InputManager.TouchAction.End)
+		if (im.Action == InputManager.TouchAction.Touch)
+			isSelectUnit = false;
+		else if (touchUnit != null)
+			isSelectUnit = true;
+		if (im.Action != InputManager.TouchAction.End || isSelectUnit)
 			return;
 		// Screen to map: the map's y grows downwards from the screen centre.
 		Vector2 p = im.TouchPos_Center;

@@ -20,7 +20,7 @@ public partial class GameManager : MonoBehaviour
 		bool detail = ed.isBattleCharaDetail;
 		if (!detail)
 		{
-			touchMng.TouchUpdate();
+			touchMng.TouchUpdate(touchBuddyUnit);
 		}
 		UnderInputUpdate();
 		if (process.selector)
