@@ -11,12 +11,13 @@ public class SortOrderManager : MonoBehaviour
 	private SortOrderButton m_OrderDescending;
 
 	/// <summary>
-	/// Call before SetSelect so both buttons have ids and cached text colours.
+	/// Call before SetSelect so both buttons have ids and cached text colours; a click on either
+	/// sends funcName to target.
 	/// </summary>
-	public void Initialize()
+	public void Initialize(GameObject target, string funcName)
 	{
-		m_OrderAscending.SetId(SortOrderButton.Order.Ascending);
-		m_OrderDescending.SetId(SortOrderButton.Order.Descending);
+		m_OrderAscending.SetEvent(SortOrderButton.Order.Ascending, target, funcName);
+		m_OrderDescending.SetEvent(SortOrderButton.Order.Descending, target, funcName);
 	}
 
 	public void SetSelect(bool isReverse)

@@ -51,7 +51,7 @@ public class UnitPageManager : ScenePageManagerBase
 			DataPageTop data = ((UnitPageManager)mpb).dataPageTop;
 			if (data.attributeFilters.Count == 0)
 			{
-				data.sortOrderManager.Initialize();
+				data.sortOrderManager.Initialize(mpb.gameObject, "OnClickSortOrder");
 				for (int i = 0; i < GameConfig.UNIT_ATTRIBUTE_MAX; i++)
 				{
 					SortFilterIcon filter = ResourceManager.CreateObject<SortFilterIconAttribute>(data.attributeFilterPrefab, data.sortOrderManager.transform);
@@ -284,7 +284,7 @@ public class UnitPageManager : ScenePageManagerBase
 	public void OnClickSortOrder(GameObject button)
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
-		dataPageTop.sortFilter.data.sortOrder = button.GetComponent<SortOrderButton>().IsReverse() ? (int)InfiniteScrollItemBase.SortOrder.down : (int)InfiniteScrollItemBase.SortOrder.up;
+		dataPageTop.sortFilter.data.sortOrder = button.GetComponentInParent<SortOrderButton>().IsReverse() ? (int)InfiniteScrollItemBase.SortOrder.down : (int)InfiniteScrollItemBase.SortOrder.up;
 		dataPageTop.forceInitIcons = true;
 	}
 
@@ -292,7 +292,8 @@ public class UnitPageManager : ScenePageManagerBase
 	public void OnClickFilterAttribute(GameObject button)
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
-		int attr = dataPageTop.attributeFilters.FindIndex(f => f.gameObject == button);
+		// The button message sits on the icon's child and sends that child.
+		int attr = dataPageTop.attributeFilters.IndexOf(button.GetComponentInParent<SortFilterIcon>());
 		dataPageTop.sortFilter.data.filterAttrs[attr] = !dataPageTop.sortFilter.data.filterAttrs[attr];
 		dataPageTop.forceInitIcons = true;
 	}

@@ -95,11 +95,12 @@ namespace Game.Tests
 			Open<UnitPageManager>(TransitMode.Unit_Top);
 			Assert.Equal(new ulong[] { 3, 2, 7, 1, 9, 4, 6, 8, 5 }, UnitRows());
 
-			Click("UnitPageManager.OnClickSortOrder", "m_OrderDescending");
+			// The order and filter buttons' messages, as the screen wires them.
+			Click("UIButtonMessage[m_OrderDescending/m_ButtonMessage].OnClick");
 			EngineHost.Frame();
 			Assert.Equal(new ulong[] { 5, 8, 6, 4, 9, 1, 7, 2, 3 }, UnitRows());
 
-			Click("UnitPageManager.OnClickFilterAttribute", "attributeFilter3");
+			Click("UIButtonMessage[attributeFilter3/m_ButtonMessage].OnClick");
 			EngineHost.Frame();
 			Assert.Equal(new ulong[] { 5, 8, 6, 4, 7, 2, 3 }, UnitRows());
 			AssertNoErrors();
