@@ -132,6 +132,7 @@ public partial class GameManager : MonoBehaviour
 		private void ChangeDeck(int index)
 		{
 			viewDeckIdx = index;
+			ShowDeckFrames();
 			gm.SetSelectHP(deckHP[index], deckMaxHP[index]);
 			ed.UpdateUsedTowerTeam((uint)(index + 1));
 

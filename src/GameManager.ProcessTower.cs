@@ -61,6 +61,7 @@ public partial class GameManager : MonoBehaviour
 			_deck = buddies.ToArray();
 			deckIdx = viewDeckIdx = isInterruptedSetUp ? gm.interruptedData.selectDeck : Mathf.Max(0, System.Array.FindIndex(deckHP, h => 0 < h.Value));
 			gm.SetSelectHP(deckHP[deckIdx], deckMaxHP[deckIdx]);
+			ShowDeckFrames();
 			if (isInterruptedSetUp)
 			{
 				foreach (uint team in gm.interruptedData.towerUsedTeams)
@@ -69,6 +70,16 @@ public partial class GameManager : MonoBehaviour
 				}
 			}
 			yield return gm.StartCoroutine(StartMap());
+		}
+
+		// The HUD shows the gauges of the deck that fights only.
+		void ShowDeckFrames()
+		{
+			for (int i = 0; i < _deck.Length; ++i)
+			{
+				if (_deck[i].frame)
+					_deck[i].frame.gameObject.SetActive(i / 3 == deckIdx);
+			}
 		}
 
 		protected override void ReflectLife(int index, int life)

@@ -339,9 +339,9 @@ namespace Game.Tests
 			// The result's taps: the first clear's rewards of both maps, the maps' rewards, the rare boss of map 2
 			// (its enemy set's gems) with the clear bonus, the team's experience (the maps' tower experience).
 			Click("BattleResultPageManager.OnClickPageBattleResult_MainReward");
-			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_TowerFirstClearReward && Screen().Contains("Reward_1 [label: 2:0 x1]"), 300));
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_TowerFirstClearReward && Screen().Contains("nameLabel [label: Jewels x1]"), 300));
 			Click("BattleResultPageManager.OnClickPageBattleResult_TowerFirstClearReward");
-			Assert.True(RunUntil(() => Screen().Contains("Reward_0 [label: 3:0 x200]\n        Reward_1 [label: 3:0 x300]"), 300));
+			Assert.True(RunUntil(() => Screen().Contains("nameLabel [label: Coins x200]") && Screen().Contains("nameLabel [label: Coins x300]"), 300));
 			Click("BattleResultPageManager.OnClickPageBattleResult_TowerMapReward");
 			Assert.True(RunUntil(() => Screen().Contains("rareBossRewardLabel [label: 20]") && Screen().Contains("totalCoinLabel [label: 50]"), 300));
 			Click("BattleResultPageManager.OnClickPageBattleResult_TowerRareBossReward");
