@@ -319,12 +319,10 @@ public partial class ExternalData : SingleObject<ExternalData>
 		}
 	}
 
+	// The player's teams stay for InAppGameManager.LoadTeam to keep; the in-app team is team 1.
 	public void ClearCharaTeamMissionData()
 	{
-		if (userInfo.playerData != null)
-		{
-			userInfo.playerData.u_chara_team_mission = new Dictionary<string, CharaTeamMissionData>();
-		}
+		currentMissionTeamNo = 1;
 	}
 
 	// The team members in place order; empty places give null.

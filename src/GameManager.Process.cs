@@ -184,8 +184,9 @@ public partial class GameManager : MonoBehaviour
 			SaveInterrupted();
 		}
 
-		// Story and tower battles are saved (the others are played with other players or end at once).
-		bool isSaved { get { return gm.battleMode == GameConfig.BattleMode.Normal || gm.battleMode == GameConfig.BattleMode.Tower; } }
+		// Story and tower battles are saved (the others are played with other players or end at once; the in-app
+		// first battle is played again from its start).
+		bool isSaved { get { return (gm.battleMode == GameConfig.BattleMode.Normal && !ed.IsInAppFirstBattle) || gm.battleMode == GameConfig.BattleMode.Tower; } }
 
 		// The battle is saved after each action and round (its units, life and chakra, the deck that fights, its
 		// map, turn and enemies, the tower teams sent out), so that a restart goes on from there.

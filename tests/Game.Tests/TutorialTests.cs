@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using LocalNotificationDefine;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -46,6 +47,10 @@ namespace Game.Tests
 			Assert.False(SingleObject<TutorialManager>.instance.isTutorialPlay);
 			Assert.DoesNotContain("TutorialCursor", Screen());
 			Assert.NotNull(Account()["tutorial_end_date"].Value<string>());
+			// Team Placement shows the player's own team of before the first battle.
+			EngineHost.Frames(100);
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Location);
+			Assert.Equal(new ulong[] { 1, 2, 3, 4, 5 }, Open<LocationPageManager>(TransitMode.Location_Top).teamIcons.Select(i => i.charaNo));
 			AssertNoErrors();
 		}
 
