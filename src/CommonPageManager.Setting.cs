@@ -71,11 +71,23 @@ public partial class CommonPageManager : ManagerPageBase
 			pageOtherMenuSetting.VoiceSlider.onChange.Add(new EventDelegate(OnChangeVolume));
 		}
 
+		// Only the slider that moved changes its volume: the others keep theirs (a slider set to its kept value
+		// moves before the next one is set).
 		private void OnChangeVolume()
 		{
-			currentBgmValue = pageOtherMenuSetting.BgmSlider.value;
-			currentSeValue = pageOtherMenuSetting.SeSlider.value;
-			currentVoiceValue = pageOtherMenuSetting.VoiceSlider.value;
+			UIProgressBar moved = UIProgressBar.current;
+			if (moved == pageOtherMenuSetting.BgmSlider)
+			{
+				currentBgmValue = moved.value;
+			}
+			else if (moved == pageOtherMenuSetting.SeSlider)
+			{
+				currentSeValue = moved.value;
+			}
+			else if (moved == pageOtherMenuSetting.VoiceSlider)
+			{
+				currentVoiceValue = moved.value;
+			}
 			ed.SetVolume(currentBgmValue, currentSeValue, currentVoiceValue);
 		}
 
