@@ -256,8 +256,7 @@ public partial class CommonPageManager : ManagerPageBase
 		pageOtherMenuSetting.ChangeMode(PageOtherMenuSetting.SettingMode.Language);
 	}
 
-	public void OnClickSettingPushOn() { pageOtherMenuSetting.SetPush(true); }
-	public void OnClickSettingPushOff() { pageOtherMenuSetting.SetPush(false); }
+	public void OnClickSettingPush() { pageOtherMenuSetting.SetPush(); }
 	public void OnClickSettingStoryPlayOn() { pageOtherMenuSetting.SetStoryPlay(true); }
 	public void OnClickSettingStoryPlayOff() { pageOtherMenuSetting.SetStoryPlay(false); }
 	public void OnClickSettingPvpNoticeOn() { pageOtherMenuSetting.SetLocalPush(true); }

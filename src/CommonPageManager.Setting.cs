@@ -32,6 +32,7 @@ public partial class CommonPageManager : ManagerPageBase
 				pageOtherMenuSetting.BgmSlider.value = currentBgmValue;
 				pageOtherMenuSetting.SeSlider.value = currentSeValue;
 				pageOtherMenuSetting.VoiceSlider.value = currentVoiceValue;
+				pageOtherMenuSetting.pushSliderButton.Init(currentIsPush);
 				UpdateButtons();
 			}
 		}
@@ -104,8 +105,6 @@ public partial class CommonPageManager : ManagerPageBase
 		private void UpdateButtons()
 		{
 			DataPageOtherMenuSetting data = pageOtherMenuSetting;
-			data.pushOnButton.ChangeGrayOutMode(currentIsPush);
-			data.pushOffButton.ChangeGrayOutMode(!currentIsPush);
 			data.storyPlayOnButton.ChangeGrayOutMode(currentIsStoryPlay);
 			data.storyPlayOffButton.ChangeGrayOutMode(!currentIsStoryPlay);
 			data.pvpNoticeOnButton.ChangeGrayOutMode(currentIsLocalPush);
@@ -123,10 +122,12 @@ public partial class CommonPageManager : ManagerPageBase
 			SetSettingWindow();
 		}
 
-		public void SetPush(bool on)
+		// The push switch: its slider button keeps the state and tells the push service.
+		public void SetPush()
 		{
-			currentIsPush = on;
-			UpdateButtons();
+			pageOtherMenuSetting.pushSliderButton.SetState();
+			pageOtherMenuSetting.pushSliderButton.SetButtonBg();
+			currentIsPush = pageOtherMenuSetting.pushSliderButton.IsState;
 		}
 
 		public void SetStoryPlay(bool on)
@@ -155,18 +156,6 @@ public partial class CommonPageManager : ManagerPageBase
 				|| currentIsPush != startIsPush || currentIsStoryPlay != startIsStoryPlay || currentIsLocalPush != startIsLocalPush;
 			if (changed)
 			{
-				ed.userInfo.isPush = currentIsPush;
-				if (currentIsPush != startIsPush)
-				{
-					if (currentIsPush)
-					{
-						SingleObject<GrowthPushManager>.instance.SetPushNotificationOn();
-					}
-					else
-					{
-						SingleObject<GrowthPushManager>.instance.SetPushNotificationOff();
-					}
-				}
 				ed.userInfo.isStoryPlay = currentIsStoryPlay;
 				// Through the PvP reminder's updater, which keeps the setting and drops its pending reminder when off.
 				SingleObject<LocalNotificationManager>.instance.SetEnable(LocalNotificationDefine.NotificationCategory.PvPEnagyMax, currentIsLocalPush);

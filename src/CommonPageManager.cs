@@ -914,6 +914,7 @@ public partial class CommonPageManager : ManagerPageBase
 		public GameObject pushObject;
 		public CommonButtonSetting pushOnButton;		// 通知を受け取る.
 		public CommonButtonSetting pushOffButton;		// 通知を受け取らない.
+		public PushNoficationSettingSliderButton pushSliderButton;	// The push switch.
 		
 		public GameObject storyObject;
 		public CommonButtonSetting storyPlayOnButton;   // 宴ストーリーを再生する(再生する/しない).

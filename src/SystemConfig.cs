@@ -11,7 +11,7 @@ public static class SystemConfig
 	public const float virtualScreenHeight = 640f;
 
 	// The Japanese release (language and store rules differ).
-	public static bool isJapanRom = true;
+	public static bool isJapanRom = false;
 
 	// A hash that identifies this install; made once and kept in PlayerPrefs.
 	public static string getUniqueHashData
