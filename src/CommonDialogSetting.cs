@@ -221,12 +221,13 @@ public class CommonDialogSetting
 			bodyLabel.ProcessText();
 			extra = Mathf.Max(0, bodyLabel.height - oneHeight);
 		}
+		// A dialog without yes/no texts keeps the labels its buttons were made with.
 		CommonButton[] buttons = windowObject.buttons;
-		if (buttons.Length > 0)
+		if (buttons.Length > 0 && !string.IsNullOrEmpty(yesButtonText))
 		{
 			buttons[0].label.text = yesButtonText;
 		}
-		if (buttons.Length > 1)
+		if (buttons.Length > 1 && !string.IsNullOrEmpty(noButtonText))
 		{
 			buttons[1].label.text = noButtonText;
 		}
