@@ -202,7 +202,8 @@ public static partial class GameApi
 		}
 	}
 
-	// field_recovery_date is when the next point comes (now while full).
+	// field_recovery_date is when the next point comes (now while full); field_recovery_time is the seconds one point
+	// takes.
 	static void Recover(string field, uint seconds)
 	{
 		JObject s = Status;
@@ -214,7 +215,7 @@ public static partial class GameApi
 		}
 		bool full = U(s, field) >= U(s, field + "_max");
 		s[field + "_recovery_date"] = Time(full ? Now : next);
-		s[field + "_recovery_time"] = full ? 0 : (uint)Math.Max(0, (next - Now).TotalSeconds);
+		s[field + "_recovery_time"] = seconds;
 	}
 
 	// Jewels are paid from the free ones first. A shortfall answers Conflict: the client checks the price against
