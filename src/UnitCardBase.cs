@@ -19,11 +19,13 @@ public class UnitCardBase : LanguageUtil
 		return root;
 	}
 
-	public void Initialize(Texture2D texture)
+	// The picture of the unit id, with the unit's card effect layered over it.
+	public void Initialize(Texture2D texture, uint id)
 	{
 		cardTexture.mainTexture = texture;
 		cardTexture.material = ResourceManager.CreateMaterial(texture);
 		cardTexture.SetDimensions(texture.width, texture.height);
+		SingleObject<MIROVIA.NGUI.Effect.Resource.NGUIEffectResourceManager>.instance.SetCardEffect(id, cardTexture);
 	}
 
 	public void ReflectTrimming(DataCardTrimming trimming)

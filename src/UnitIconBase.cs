@@ -104,6 +104,7 @@ public class UnitIconBase : LanguageUtil
 		SetDisableColor(_isDead);
 		boxCollider.enabled = true;
 		LoadIcon(unit.cardImageId);
+		SingleObject<MIROVIA.NGUI.Effect.Resource.NGUIEffectResourceManager>.instance.SetIconEffect(unit.id, iconTexture);
 		return unit;
 	}
 

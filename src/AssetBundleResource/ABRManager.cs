@@ -151,6 +151,8 @@ namespace AssetBundleResource
 			if (has(ABRParams.pvpListParams)) return (e, a, f, d) => e.SetPvPListData(a, f);
 			if (has(ABRParams.languageParams)) return Set((e, a) => e.rm.SetLanguageData(a, has(new List<string> { ABRParams.languageParams[0] + e.language + "." })));
 			if (has(ABRParams.masterParams)) return Set((e, a) => e.SetMasterData(a));
+			MIROVIA.NGUI.Effect.Import.AssetType effectType;
+			if (MIROVIA.NGUI.Effect.Import.NGUIEffectImporter.TryGetPathToAssetType(path, out effectType)) return Set((e, a) => e.rm.nguiEffects.SetList(a));
 			foreach (var pair in TextureListParams)
 			{
 				if (has(pair.Value))

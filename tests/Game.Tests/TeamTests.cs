@@ -107,6 +107,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheDetailOfAUnitWithAnEffectLaysTheEffectOverItsPicture()
+		{
+			BootToHome();
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.UnitList);
+			Open<UnitPageManager>(TransitMode.Unit_Top);
+			// Unit 1001 ships an effect whose first blend layer is on.
+			Tap(UnitIcon(1));
+			Open<UnitDetailPageManager>(TransitMode.UnitDetail_Status);
+			Assert.Contains("[texture: card_1001]\n          NT/NGUI/CustomEffectR [texture: UnityWhite]", Screen());
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void GrowthFeedsTheMaterialsToTheBaseUnitForCoin()
 		{
 			BootToHome();
