@@ -429,7 +429,7 @@ namespace Game.Tests
 			Click("LeaguePageManager.OnClickMenuRecord");
 			Click("LeaguePageManager.OnClickRecordSeason");
 			EngineHost.Frames(5);
-			Assert.Equal(new[] { "Season 1" }, lgpm.dataPageLeagueRecordSeason.scrollList.GetComponentsInChildren<LeagueSeasonRecordItem>().Select(r => r.nameValueLabel.text));
+			Assert.Equal(new[] { "Season 2", "Season 1" }, lgpm.dataPageLeagueRecordSeason.scrollList.GetComponentsInChildren<LeagueSeasonRecordItem>().Select(r => r.nameValueLabel.text));
 
 			Click("LeaguePageManager.OnClickMenuRanking");
 			Click("LeaguePageManager.OnClickSelectRanking_World");
