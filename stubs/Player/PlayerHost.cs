@@ -94,11 +94,13 @@ public static class PlayerHost
 		EngineHost.Frame();
 	}
 
-	// Where a unit stands on the screen: its view place is measured from the screen centre in virtual-screen units.
+	// Where a unit stands on the screen: its view place is measured from the screen centre in virtual-screen units. A
+	// player's unit is touched on its icon plate, which the game's hit test reads with the touch flipped in y.
 	static Vector2 ScreenPointOf(CharacterUnit unit)
 	{
 		float scale = SystemConfig.virtualScreenHeight / Mathf.Max(1f, Screen.height);
-		return unit.viewPosition / scale + new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		Vector2 p = unit.currentBuddy != null ? unit.platePosition.FlipY() : unit.viewPosition;
+		return p / scale + new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
 	}
 
 	// The second device (the Photon stand-in's), played as the first of the server's other players with their team. As a
