@@ -135,7 +135,7 @@ public class SceneManager : SingleObject<SceneManager>
 		LoadScene(param, isBack, null);
 	}
 
-	// Back to the scene before the current one (the home scene when there is none).
+	// Back to the page before the current one, in this scene or the one before (the home screen when there is none).
 	public void LoadScene()
 	{
 		if (history.Count == 0)

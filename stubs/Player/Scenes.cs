@@ -33,7 +33,7 @@ public static class Scenes
 		Add("SceneOtherMenu", OtherMenuScene, "OtherMenuPageManager");
 		Add("SceneTitle", "TitlePageManager");
 		Add("SceneDownLoader", DownLoaderScene, "DownLoaderPageManager");
-		Add("SceneMission", "MissionPageManager");
+		Add("SceneMission", MissionScene, "MissionPageManager");
 		Add("SceneUnitMenu", root => Under(root.GetComponent<UnitMenuPageManager>().rootPageUnitMenuTop, root.GetComponent<UnitMenuPageManager>().menuList), "UnitMenuPageManager");
 		Add("SceneUnitDetail", "UnitDetailPageManager");
 		Add("SceneGashaView", "GashaViewPageManager");
@@ -345,6 +345,15 @@ public static class Scenes
 			item.transform.localPosition = new Vector3(i * carousel.itemSize, 0f);
 			item.AddComponent<UITexture>();
 		}
+	}
+
+	// The stage list and the two mission lists, each on its page.
+	private static void MissionScene(GameObject root)
+	{
+		MissionPageManager mpm = root.GetComponent<MissionPageManager>();
+		Under(mpm.rootPageStageList, mpm.stageList);
+		Under(mpm.rootPageMissionList, mpm.storyMissionList);
+		Under(mpm.rootPageEventMissionList, mpm.eventMissionList);
 	}
 
 	// The menu and the help lists, each on its page.

@@ -115,7 +115,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(Shown<MissionPageManager>, 300), "the result did not go back to the missions");
 			Assert.Equal(TransitMode.Mission_Story_Mission_Normal, (TransitMode)sm.nowScene.to);
 			// The mission that the clear opened shows its new mark.
-			Assert.True(RunUntil(() => Screen().Contains("titleLabel [label: Ambush at the Pass]\n        staminaLabel [label: 6]\n        newMark"), 300));
+			Assert.True(RunUntil(() => Screen().Contains("titleLabel [label: Ambush at the Pass]\n          staminaLabel [label: 6]\n          newMark"), 300));
 			AssertNoErrors();
 		}
 
