@@ -154,6 +154,25 @@ namespace Game.Tests
 			Assert.DoesNotContain(gpm.dataPageGashaTop.gashaListItem, i => i.gashaRareType == SelectGashaData.GashaType.DailyFree);
 		}
 
+		// The drawn unit's detail lays the unit's card effect (unit 1001 ships one, its first blend and its blur on) over
+		// its card picture.
+		[Fact]
+		public void TheDrawnUnitsCardPictureGetsItsCardEffect()
+		{
+			BootWithData(dir =>
+			{
+				string file = System.IO.Path.Combine(dir, "startup.json");
+				JObject startUp = JObject.Parse(System.IO.File.ReadAllText(file));
+				startUp["m_gasha_rare"]["1"]["chara_ids"] = new JArray(1001);
+				System.IO.File.WriteAllText(file, startUp.ToString());
+			});
+			BootToHome();
+			Draw(SelectGashaData.GashaType.Rare, TransitMode.Gasha_RareGashaConfirm, "OnClickGashaStart", "5");
+			Click("DropViewController.OnClickDrop", "Drop_1001");
+			Assert.True(RunUntil(() => Screen().Contains("cardTexture [texture: card_1001]\n            NT/NGUI/CustomEffectR [texture: UnityWhite]\n            NT/NGUI/CustomEffectG\n            NT/NGUI/CustomBlur [texture: UnityWhite]"), 60));
+			AssertNoErrors();
+		}
+
 		// Friend draws spend friend points, ticket draws a ticket, a step-up draw its step's price; none spends jewels
 		// but the step-up.
 		[Fact]
