@@ -79,8 +79,10 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		level = (int)data.chara_level;
 		_baseHp = UnitBase.GetHpWithPlusAndAbility(info, data.chara_level, data);
 		baseAtk = UnitBase.GetAtkWithPlusAndAbility(info, data.chara_level, data);
-		// A bonus character of the selected mission's stage fights with its rates (thousandths).
-		tokkouParam = support ? null : SingleObject<ExternalData>.instance.GetBattleTokkouChara((int)info.id);
+		// A bonus character of the selected mission's stage fights with its rates (thousandths); the arena and the league
+		// select no mission.
+		ExternalData ed = SingleObject<ExternalData>.instance;
+		tokkouParam = support || ed.battleMode == GameConfig.BattleMode.PvP || ed.battleMode == GameConfig.BattleMode.League ? null : ed.GetBattleTokkouChara((int)info.id);
 		if (tokkouParam != null)
 		{
 			_baseHp = Mathf.RoundToInt(_baseHp * tokkouParam.hpRate / 1000f);
