@@ -136,7 +136,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public Net.CharaData selectCharaData;
 	public List<SelectUICharaData> selectCharaList = new List<SelectUICharaData>();
 	List<UnitIconBase> selectUnitIconBases = new List<UnitIconBase>();
-	Net.CharaData longPressCharaData;
+	public Net.CharaData longPressCharaData;
 
 	public List<UnitIconBase> GetSelectUnitIconBases { get { return selectUnitIconBases; } }
 

@@ -15,15 +15,11 @@ public class UnitDetailPageManager : ScenePageManagerBase
 		public override void Start()
 		{
 			base.Start();
-			Net.CharaData chara = ed.selectCharaData;
+			Net.CharaData chara = ed.selectCharaData ?? ed.longPressCharaData;
 			// A unit of the player is shown as it is now (grown by a mix).
 			if (chara != null && chara.chara_no != 0)
 			{
 				chara = ed.GetPlayerCharaData(chara.chara_no) ?? chara;
-			}
-			if (chara == null && ed.getDetailUnitData != null)
-			{
-				chara = new Net.CharaData(ed.getDetailUnitData.id);
 			}
 			((UnitDetailPageManager)mpb).unitDetailInfo.Initialize(chara, UnitDetailInfo.UnitDetailType.Normal);
 		}

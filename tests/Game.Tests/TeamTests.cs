@@ -120,6 +120,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheDetailFromTheUnitListShowsTheAccountsUnit()
+		{
+			BootToHome();
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.UnitList);
+			Open<UnitPageManager>(TransitMode.Unit_Top);
+			Tap(UnitIcon(3));
+			Open<UnitDetailPageManager>(TransitMode.UnitDetail_Status);
+			UnitDetailStatus status = EngineHost.FindActive<UnitDetailPageManager>().unitDetailInfo.status;
+			Assert.Equal("8/60", status.levelLabel.text);
+			Assert.Equal("1", status.luckLabel.text);
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void GrowthFeedsTheMaterialsToTheBaseUnitForCoin()
 		{
 			BootToHome();
