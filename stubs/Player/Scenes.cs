@@ -80,6 +80,24 @@ public static class Scenes
 			return Child(button.transform, ((UIManager.FooterType)i).ToString()).AddComponent<UISprite>();
 		}).ToArray();
 		DataOnPages(cpm);
+		// The settings window's modes (their tabs in the mode switch): the volumes and switch rows in the system one, the
+		// language list in the other; each row's switches in its row.
+		CommonPageManager.DataPageOtherMenuSetting setting = cpm.dataPageOtherMenuSetting;
+		foreach (Component row in new Component[] { setting.BgmSlider, setting.SeSlider, setting.VoiceSlider, setting.pushObject.transform, setting.storyObject.transform, setting.pvpNoticeObject.transform })
+		{
+			Under(setting.SystemObject.transform, row);
+		}
+		Under(setting.LanguageObject.transform, setting.languageList);
+		Under(setting.modeChangeObject.transform, setting.systemButton);
+		Under(setting.modeChangeObject.transform, setting.languageButton);
+		foreach (Component button in new Component[] { setting.pushOnButton, setting.pushOffButton, setting.pushSliderButton })
+		{
+			Under(setting.pushObject.transform, button);
+		}
+		Under(setting.storyObject.transform, setting.storyPlayOnButton);
+		Under(setting.storyObject.transform, setting.storyPlayOffButton);
+		Under(setting.pvpNoticeObject.transform, setting.pvpNoticeOnButton);
+		Under(setting.pvpNoticeObject.transform, setting.pvpNoticeOffButton);
 		Under(cpm.rootPageIn, cpm.dataPageCommon.header.sceneLabelContents);
 		Under(cpm.rootPageIn, cpm.dataPageCommon.header.commonTips);
 		CommonPageManager.DataDescription help = cpm.dataDescription;
