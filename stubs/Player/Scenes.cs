@@ -56,8 +56,8 @@ public static class Scenes
 	// The common pages (prefab): each page's widgets (the unit-list confirmations' windows and icon grids, the
 	// settings' sliders and buttons) on their pages; the league
 	// matching page's own team intro with its six unit anchors, and the VS intro, on the page; the footer's six buttons, named by their UIManager.FooterType ("0".."5"), each sending
-	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to; the header's scene title and tips
-	// ticker (shown with the header); the help description page (it shows through its tween) with its scroll panel
+	// UIManager.OnClickFooter with itself, with its icon and the scenes it leads to; the header's widgets (name, rank, stamina, scene title, tips
+	// ticker) shown with the header; the help description page (it shows through its tween) with its scroll panel
 	// and title, and its text (a line 600 wide) and image prefabs.
 	private static void CommonPages(GameObject prefab)
 	{
@@ -98,8 +98,10 @@ public static class Scenes
 		Under(setting.storyObject.transform, setting.storyPlayOffButton);
 		Under(setting.pvpNoticeObject.transform, setting.pvpNoticeOnButton);
 		Under(setting.pvpNoticeObject.transform, setting.pvpNoticeOffButton);
-		Under(cpm.rootPageIn, cpm.dataPageCommon.header.sceneLabelContents);
-		Under(cpm.rootPageIn, cpm.dataPageCommon.header.commonTips);
+		// The header's widgets with it (its stamina label made now: the log-in shows the stamina before the header first shows).
+		OnPage(cpm.rootPageIn, cpm.dataPageCommon.header);
+		HeaderStaminaInfo stamina = cpm.dataPageCommon.header.staminaInfo;
+		stamina.staminaLabel = Child(stamina.transform, "staminaLabel").AddComponent<UILabel>();
 		CommonPageManager.DataDescription help = cpm.dataDescription;
 		cpm.rootPageOtherMenuHelpDescription.gameObject.AddComponent<Tween>();
 		OnPage(cpm.rootPageOtherMenuHelpDescription, help);
