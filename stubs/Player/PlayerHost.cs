@@ -73,7 +73,8 @@ public static class PlayerHost
 			return null;
 		case "device":
 			SecondDevice(words[1] == "host");
-			return null;
+			// A league friend battle room's code, for the game's guest to enter.
+			return words[1] == "host" && EngineHost.FindActive<LeaguePageManager>() != null ? "room code: " + SingleObject<ExternalData>.instance.friendBattleInputId : null;
 		}
 		return "unknown command: " + words[0];
 	}
@@ -120,9 +121,17 @@ public static class PlayerHost
 		Hashtable properties = new Hashtable { [MultiplayPlayer.ParamsKey] = player.ToString(Formatting.None) };
 		MultiplayManager mm = SingleObject<MultiplayManager>.instance;
 		string lobby = mm.Client == null || mm.Client.CurrentLobby == null ? null : mm.Client.CurrentLobby.Name;
+		// On the league's pages the host opens a friend battle room, whose code (as the game's host page shows it) the
+		// game's guest enters: the code is the display form of the room's "_fb" id.
+		bool league = host && EngineHost.FindActive<LeaguePageManager>() != null;
+		if (league)
+		{
+			ed.friendBattleInputId = "11" + (ulong.Parse(id) % 100000).ToString("D5");
+			lobby = "_FB" + ed.getMatcingIdOffset;
+		}
 		StandInDevice device = !host ? new StandInDevice(id, properties, null, null, lobby)
-			: new StandInDevice(id, properties, "_id=" + id + "_" + Environment.TickCount + "|_st=" + ed.stageId + "|_mi=" + ed.missionId,
-				new RoomOptions { MaxPlayers = 3, CustomRoomProperties = new Hashtable { ["cp"] = id } });
+			: new StandInDevice(id, properties, league ? "_fb=" + SingleObject<UIManager>.instance.GetOriginalPW() : "_id=" + id + "_" + Environment.TickCount + "|_st=" + ed.stageId + "|_mi=" + ed.missionId,
+				new RoomOptions { MaxPlayers = (byte)(league ? 2 : 3), CustomRoomProperties = new Hashtable { ["cp"] = id } }, lobby);
 		device.aim = () =>
 		{
 			CharacterUnit foe = GameManager.instance == null ? null : GameManager.instance.GetEmUnits().FirstOrDefault();
@@ -139,8 +148,24 @@ public static class PlayerHost
 			{
 				device.Sync("Rpr", (int)MultiplayPlayer.ActionStateCode.RoomJoinNg);
 			}
+			// As a league host it starts the guest once ready (Rpg), and on its start (Rpr) starts the battle (Bst) at its
+			// start time.
+			if (code == StandInDevice.SyncEvent && (string)content["k"] == "Rph")
+			{
+				device.Sync("Rpg", (int)MultiplayPlayer.ActionStateCode.RoomJoinNg);
+			}
+			if (code == StandInDevice.SyncEvent && (string)content["k"] == "Rpr")
+			{
+				device.Send(StandInDevice.DataEvent, new Hashtable { ["kind"] = (int)MultiplayManager.JsonDataKind.LeagueTokkouStartTime, ["json"] = StringUtil.Serialize(new ExternalData.TokkouStartTime(ed.userInfo.specialAttackStartTime)) });
+				device.Sync("Bst", (int)MultiplayPlayer.ActionStateCode.RoomJoinNg);
+			}
 		};
-		if (host)
+		if (league)
+		{
+			device.joined = actor => device.Send(StandInDevice.DataEvent, new Hashtable { ["kind"] = (int)MultiplayManager.JsonDataKind.LeagueTeam,
+				["json"] = new JObject { ["hash"] = id + "_" + Environment.TickCount, ["leagueTeam"] = player }.ToString() });
+		}
+		else if (host)
 		{
 			device.joined = actor =>
 			{

@@ -496,5 +496,31 @@ namespace Game.Tests
 			Assert.Equal(TransitMode.LeagueResult_FriendBattle, (TransitMode)sm.nowScene.to);
 			AssertNoErrors();
 		}
+	
+
+		// As the guest the game enters the code of the second device's room and plays the friend battle to its result.
+		[Fact]
+		public void LeagueFriendBattleAsGuestJoinsTheSecondDevicesRoomByItsCode()
+		{
+			BootToHome();
+			Click("HomeListItemLeague.OnClickLeague");
+			LeaguePageManager lgpm = Open<LeaguePageManager>(TransitMode.League_Top, 600);
+			Click("LeagueFriendBattleButton.OnClickFriendBattleButton");
+			string code = PlayerHost.Execute("device host").Substring("room code: ".Length);
+			lgpm.dataPageLeagueSelectFriendBattle.codeInput.value = code;
+			Click("LeaguePageManager.OnClickSelectFriendBattle_Guest");
+			Assert.True(RunUntil(Shown<BattlePageManager>, 3000), "no friend battle");
+			Assert.Equal("Kaito", ed.otherLeagueTeam.playerName);
+			Click("BattlePageManager.OnClickAuto");
+			Func<bool> result = Shown<LeagueResultPageManager>;
+			Assert.True(RunUntil(() => result() || sm.nowScene.to == (uint)TransitMode.Battle_ContinueConfirm, 3000), "no end of the friend battle");
+			if (!result())
+			{
+				Click("BattlePageManager.OnClickContineConfirmNo");
+				Assert.True(RunUntil(result, 3000), "no friend battle result");
+			}
+			Assert.Equal(TransitMode.LeagueResult_FriendBattle, (TransitMode)sm.nowScene.to);
+			AssertNoErrors();
+		}
 	}
 }
