@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// The arena's floor rewards: one row per floor, lowest first, with the points that reach it; the
-/// floors the player has reached are marked.
+/// The arena's floor rewards: one row per floor, lowest first, with the points that reach it (the
+/// end of the floor below); the floors the player has reached are marked.
 /// </summary>
 public class InfiniteScrollRewardFloorList : InfiniteScrollDataList<InfiniteScrollArenaRewardListItem, InfiniteScrollArenaRewardListItem.Reward>
 {
@@ -13,7 +13,7 @@ public class InfiniteScrollRewardFloorList : InfiniteScrollDataList<InfiniteScro
 		foreach (KeyValuePair<int, ArenaFloorReward> floor in _rewards.OrderBy(kv => kv.Key))
 		{
 			int point;
-			string pointText = _points != null && _points.TryGetValue(floor.Key, out point) ? point + ed.GetLanguageData(LanguageConfig.RewardFloorItem.PT) : string.Empty;
+			string pointText = _points != null && _points.TryGetValue(floor.Key - 1, out point) ? point + ed.GetLanguageData(LanguageConfig.RewardFloorItem.PT) : string.Empty;
 			rows.Add(new InfiniteScrollArenaRewardListItem.Reward(floor.Key + "F", pointText, floor.Value, floor.Key <= (int)_playerFloor));
 		}
 		SetDatas(rows);

@@ -81,6 +81,24 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// The floor the player's points stand on (each floor ends at its points): the top's floor and the floor rewards
+		// marked as reached.
+		[Fact]
+		public void ArenaTopAndFloorRewardsShowTheFloorOfThePlayersPoints()
+		{
+			BootToHome();
+			Click("HomeListItemPvP.OnClickPvP");
+			Assert.True(RunUntil(() => EngineHost.FindActive<ArenaPageManager>() != null && EngineHost.FindActive<ArenaPageManager>().transitMode == TransitMode.Arena_Top, 300));
+			Assert.Equal(1200u, ed.getPlayerPvPPoint);
+			Assert.Contains("floorNumber [label: 3]", Screen());
+			Click("ArenaPageManager.OnClickArenaTop_RewardButton");
+			EngineHost.Frames(30);
+			var rows = Object.FindObjectsOfType<InfiniteScrollArenaRewardListItem>().Where(r => r.gameObject.activeInHierarchy);
+			Assert.Equal(new[] { "2F 500 pt True", "3F 1000 pt True", "4F 1500 pt False", "5F 2000 pt False" },
+				rows.Select(r => r.titleLabel.text + " " + r.pointLabel.text + " " + r.achievedMark.activeSelf));
+			AssertNoErrors();
+		}
+
 		// The rows of the open friend list: name and rank.
 		string[] FriendRows()
 		{
