@@ -200,6 +200,7 @@ public class FriendPageManager : ScenePageManagerBase
 		if (friend != null)
 		{
 			friend.favorite_flag = (byte)(friend.favorite_flag == 0 ? 1 : 0);
+			friendDetail.ResetFavoriteButton();
 		}
 	}
 
