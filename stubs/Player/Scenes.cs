@@ -150,13 +150,16 @@ public static class Scenes
 		confirm.gashaNG.transform.Find("button").gameObject.AddComponent<TutorialEventDelete>();
 	}
 
-	// The battle's HUD camera, under the camera root. The tower's team carousel puts its items where its roll list
-	// counts them (one object in the prefab).
+	// The battle's HUD camera, under the camera root; each page's widgets on its page (the give-up window's on the
+	// give-up page). The tower's team carousel puts its items where its roll list counts them (one object in the prefab).
 	private static void BattleScene(GameObject root)
 	{
 		GameObject camera = Child(root.GetComponent<GameReferenceContainer>().CameraRoot.transform, "UICamera");
 		camera.AddComponent<Camera>();
 		camera.AddComponent<UICamera>();
+		BattlePageManager bpm = root.GetComponent<BattlePageManager>();
+		DataOnPages(bpm);
+		OnPage(bpm.rootPageBattleGiveUp, bpm.GUP_Labels);
 		BattleTowerManager btm = root.GetComponent<GameReferenceContainer>().battleTowerManager;
 		UnityEngine.Object.Destroy(btm.battleTowerListContents.gameObject);
 		btm.battleTowerListContents = btm.rollListAdviser.contents;
@@ -470,12 +473,15 @@ public static class Scenes
 		upm.dataPageTop.unitList.listItemPrefab.AddComponent<InfiniteScrollCommonUnitListItem>();
 	}
 
-	// The friend lists sit on the friend top page, the friend menu on the menu page.
+	// The friend lists sit on the friend top page, the friend menu on the menu page; the detail's request and remove
+	// buttons' settings in their buttons.
 	private static void FriendScene(GameObject root)
 	{
 		FriendPageManager fpm = root.GetComponent<FriendPageManager>();
 		Under(fpm.rootPageFriendTop, fpm.friendListGrid);
 		Under(fpm.rootPageFriendMenuTop, fpm.menuList);
+		Under(fpm.friendDetail.requestButton.transform, fpm.friendDetail.cbsRequestButton);
+		Under(fpm.friendDetail.removeButton.transform, fpm.friendDetail.cbsRemoveButton);
 	}
 
 	private static GameObject Child(Transform parent, string name)
