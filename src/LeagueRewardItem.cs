@@ -63,15 +63,15 @@ public class LeagueRewardItem : LanguageUtil
     // ジュエルのアイテムID
     private const uint ITEM_JEWEL_ID = 2;
     // ノーマルジェムのアイテムID
-    private const uint ITEM_GEM_NORMAL_ID = 3;
+    private const uint ITEM_GEM_NORMAL_ID = (uint)GameConfig.PresentItemType.Gem;
     // レアジェムのアイテムID
-    private const uint ITEM_GEM_RARE_ID = 4;
+    private const uint ITEM_GEM_RARE_ID = (uint)GameConfig.PresentItemType.Gem_Rare;
     // スペシャルジェムのアイテムID
-    private const uint ITEM_GEM_SPECIAL_ID = 5;
+    private const uint ITEM_GEM_SPECIAL_ID = (uint)GameConfig.PresentItemType.Gem_Special;
     // コインのアイテムID
-    private const uint ITEM_COIN_ID = 6;
+    private const uint ITEM_COIN_ID = (uint)GameConfig.PresentItemType.Coin;
     // FPのアイテムID
-    private const uint ITEM_FP_ID = 7;
+    private const uint ITEM_FP_ID = (uint)GameConfig.PresentItemType.FriendPoint;
     // ユニットアイコンベースリスト
     private List<UnitIconBase> unitIconBases = new List<UnitIconBase>();
     // アイテムアイコンベースリスト

@@ -460,6 +460,21 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// The title rewards name each reward by its kind, as its icon shows it.
+		[Fact]
+		public void LeagueTitleRewardsNameTheirRewardsByKind()
+		{
+			BootToHome();
+			Click("HomeListItemLeague.OnClickLeague");
+			LeaguePageManager lgpm = Open<LeaguePageManager>(TransitMode.League_Top, 600);
+			Click("LeaguePageManager.OnClickMenuReward");
+			Click("LeaguePageManager.OnClickSelectReward_Title");
+			EngineHost.Frames(5);
+			LeagueRewardItem genin = lgpm.dataPageLeagueRewardTitle.scrollList.GetComponentsInChildren<LeagueRewardItem>().First(r => r.rewardValue.text == "Genin");
+			Assert.Equal("Coins x1000", genin.rewardItemName[0].text);
+			AssertNoErrors();
+		}
+
 		// A wrong room code is refused with the game's message; as the host the game opens a room with a code, the
 		// second device joins it, and the battle against its team reaches the friend battle's result.
 		[Fact]
