@@ -383,6 +383,8 @@ public class CommonManager : SingleObject<CommonManager>
 
 	public void OpenTokkouCharaListWithStage()
 	{
+		// The list shows the gacha's bonus characters; from the unit menu, all of them with their stages.
+		ed.gashaTokkouCharas = ed.tokkouStageInChara;
 		pageManager.pageGashaTokkouCharaList.Open(TransitMode.Common_TokkouGashaCharaListWithStage, SelectGashaData.GashaType.None, 0u, true);
 	}
 

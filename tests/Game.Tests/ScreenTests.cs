@@ -158,6 +158,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BonusUnitsOfTheUnitMenuListEachBonusCharacter()
+		{
+			BootToHome();
+			Open<UnitMenuPageManager>(SceneList.SceneUnitMenu, TransitMode.UnitMenu_Top);
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.TokkouChara);
+			System.Func<string[]> rows = () => SingleObject<CommonManager>.instance.pageManager.rootPageGashaTokkouCharaList.GetComponentsInChildren<GashaTCharaListItem>().Select(r => r.nameLabel.text).ToArray();
+			Assert.True(RunUntil(() => rows().Length > 0, 300));
+			Assert.Equal(ed.GetTokkouStageInChara().Select(t => ed.GetLanguageData(t.unit.langId)).OrderBy(n => n), rows().OrderBy(n => n));
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void ChoosingAnotherLanguageLoadsThatLanguagesText()
 		{
 			BootWithData(dir => File.WriteAllText(Path.Combine(dir, "dl", "language", "language_ja.json"),
