@@ -346,7 +346,7 @@ namespace Game.Tests
 			Assert.Equal(44u, (uint)server["u_status"]["stamina"]);
 			Assert.Equal(29u, Jewels(server));
 			Assert.Equal(44u, ed.getStamina);
-			Assert.StartsWith("Restore Stamina: Stamina Recovery", Dialog());
+			Assert.Equal("Restore Stamina: " + ed.GetLanguageData(LanguageConfig.CommonManager.Stamina_Recovery_Message), Dialog());
 
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
 			EngineHost.Frames(5);
