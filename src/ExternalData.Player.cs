@@ -91,7 +91,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public uint getCharaListMax { get { return status == null ? 0 : status.chara_max; } }
 	public uint getCharaListLimit { get { return playerParamInfo.charaListLimit; } }
 	public uint getCharaListAddLimit { get { return getCharaListLimit > getCharaListMax ? (getCharaListLimit - getCharaListMax) / 5 : 0; } }
-	public uint getFriendListMax { get { return playerParamInfo.friendListMax; } }
+	public uint getFriendListMax { get { return status == null ? 0 : status.friend_max; } }
 	public uint getFriendListAddLimit { get { return nm.startUpData == null || nm.startUpData.friend_list_max_cap <= getFriendListMax ? 0 : (nm.startUpData.friend_list_max_cap - getFriendListMax) / 5; } }
 	public uint getPlayerCharaCount { get { return (uint)userCharas.Count; } }
 	public uint getPlayerAge { get { return (uint)PlayerPrefs.GetInt("PlayerAge", 20); } }

@@ -20,6 +20,7 @@ namespace Net
 		public uint pvp_energy;
 		public uint pvp_energy_max;
 		public uint chara_max;
+		public uint friend_max;
 		public uint stone_free;
 		public uint stone_purchase;
 		// Points of the point shops (nekobaa, trial, league).

@@ -358,6 +358,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FriendListExpansionWidensTheAccountsFriendList()
+		{
+			BootToHome();
+			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.FriendListExtend);
+			Assert.True(RunUntil(() => cm.pageManager.transitMode == TransitMode.Common_MultiselectWindow, 300), "the count was never asked");
+			cm.pageManager.rootPageMultiSelectWindow.GetComponentsInChildren<CommonButton>()[1].OnClick();
+			Assert.True(RunUntil(() => cm.pageManager.transitMode == TransitMode.Common_FrameWindow, 300), "the expansion was never confirmed");
+			Click("CommonPageManager.OnClickFrameWindowYes");
+			Assert.True(RunUntil(() => Dialog() != null, 60));
+
+			Assert.Equal(25u, (uint)Account()["u_status"]["friend_max"]);
+			Assert.Equal(25u, ed.getFriendListMax);
+			Assert.EndsWith(": " + string.Format(ed.GetLanguageData("dialog_ShopFriendListApply_body"), 25), Dialog());
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void FriendRequestIsSentOnceAndASecondOneIsToldAlreadyAsked()
 		{
 			BootToHome();
