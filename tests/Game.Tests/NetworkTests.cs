@@ -474,6 +474,10 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Kaito 1800", "Garan 1600", "Shinobi 1500", "Sayaka 1300" }, rows.Select(r => r.nameLabel.text + " " + r.playerRankPointLabel.text));
 			Assert.Equal(new[] { "Chunin 150", "Genin 80", "Genin 95", "Genin 40" }, rows.Select(r => r.GetComponentInChildren<LeagueLeaguePlate>().titleLabel.text + " " + r.titlePointLabel.text));
 			Assert.Contains("card_1001", rows[2].GetComponentsInChildren<UITexture>().Where(t => t.mainTexture != null).Select(t => t.mainTexture.name));
+			// A row's team detail shows the player as the server's detail gives him.
+			rows[0].OnClickTeamDetail();
+			EngineHost.Frames(5);
+			Assert.Equal("Kaito B200001", lgpm.teamDetail.userNameLabel.text + " " + lgpm.teamDetail.userIdLabel.text);
 			AssertNoErrors();
 		}
 
