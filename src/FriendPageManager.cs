@@ -165,7 +165,7 @@ public class FriendPageManager : ScenePageManagerBase
 	public void OnClickFriendRequest(Net.FriendData friendData)
 	{
 		SendAndReload(ExternalData.FriendListType.Request, TransitMode.Friend_Top_Request, CommonManager.ConfirmDialogType.FriendRequestApply,
-			callback => nm.Request(friendData.player_id, callback));
+			callback => nm.Request(friendData.player_id, callback), friendData.player_name);
 	}
 
 	public void OnClickFriendRequestCancel()
@@ -214,8 +214,8 @@ public class FriendPageManager : ScenePageManagerBase
 		{ StatusCode.FullPartnerFriendAcceptList, CommonManager.ConfirmDialogType.FullPartnerFriendRequestList },
 	};
 
-	// Sends the request; on success shows the notice (if any), then reloads and shows the list.
-	private void SendAndReload(ExternalData.FriendListType listType, TransitMode mode, CommonManager.ConfirmDialogType notice, System.Action<System.Action<Net.CommonData>> send)
+	// Sends the request; on success shows the notice (if any, its body filled with args), then reloads and shows the list.
+	private void SendAndReload(ExternalData.FriendListType listType, TransitMode mode, CommonManager.ConfirmDialogType notice, System.Action<System.Action<Net.CommonData>> send, params object[] args)
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		send((res) =>
@@ -241,7 +241,7 @@ public class FriendPageManager : ScenePageManagerBase
 			{
 				closeDialog();
 				OpenReloadFriendList(mode);
-			});
+			}, args);
 		});
 	}
 }

@@ -383,14 +383,14 @@ namespace Game.Tests
 
 			fpm.OnClickFriendRequest(other);
 			EngineHost.Frames(5);
-			Assert.StartsWith("Friend Request Apply:", Dialog());
+			Assert.Equal("Friend Request: A friend request was sent to Sayaka.", Dialog());
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
 			EngineHost.Frames(5);
 			Assert.Equal(2, nm.friendListData.friend_list["200002"].friend_status);
 
 			fpm.OnClickFriendRequest(other);
 			EngineHost.Frames(5);
-			Assert.StartsWith("Friend Already Request:", Dialog());
+			Assert.StartsWith("Friend Request: A friend request has already been sent", Dialog());
 			Assert.Equal(SceneList.SceneFriend.ToString(), sm.nowScene.scene);
 			AssertNoErrors();
 		}
