@@ -110,7 +110,7 @@ namespace Game.Tests
 			Assert.Contains("nextMissionButton [sprite: btn_orange]", Screen());
 			Click("BattleResultPageManager.OnClickPageBattleResultGuestReward");
 			// The first result asks for a store review; declined, the result goes on.
-			Assert.True(RunUntil(() => Screen().Contains("[label: Application Review Confirm]"), 300));
+			Assert.True(RunUntil(() => Screen().Contains("[label: Review]"), 300));
 			Click("CommonPageManager.OnClickFrameWindowNo");
 			Assert.True(RunUntil(Shown<MissionPageManager>, 300), "the result did not go back to the missions");
 			Assert.Equal(TransitMode.Mission_Story_Mission_Normal, (TransitMode)sm.nowScene.to);
