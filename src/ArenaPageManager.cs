@@ -1987,28 +1987,28 @@ public class ArenaPageManager : ManagerPageBase
                 {
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.Gem);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
-                    rewardText = mpb.ed.GetItemLanguage((uint)GameConfig.PresentItemType.Gem, 0u);
+                    rewardText = mpb.ed.GetItemLanguage(3u, 0u);
                     num = reward.gemNormal;
                 }
                 else if (reward.gemRare > 0)
                 {
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.Gem_Rare);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
-                    rewardText = mpb.ed.GetItemLanguage((uint)GameConfig.PresentItemType.Gem_Rare, 0u);
+                    rewardText = mpb.ed.GetItemLanguage(4u, 0u);
                     num = reward.gemRare;
                 }
                 else if (reward.gemSpecial > 0)
                 {
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.Gem_Special);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
-                    rewardText = mpb.ed.GetItemLanguage((uint)GameConfig.PresentItemType.Gem_Special, 0u);
+                    rewardText = mpb.ed.GetItemLanguage(5u, 0u);
                     num = reward.gemSpecial;
                 }
                 else if (reward.gem_limited_id > 0u)
                 {
                     RewardPresentIcon.EditItemData(new PresentItemData(GameConfig.PresentItemType.Gem_Limited, reward.gem_limited_id));
                     RewardUnitIcon.cachedGameObject.SetActive(false);
-                    rewardText = mpb.ed.GetItemLanguage((uint)GameConfig.PresentItemType.Gem_Limited, reward.gem_limited_id);
+                    rewardText = mpb.ed.GetItemLanguage(9u, reward.gem_limited_id);
                     num = (int)reward.gem_limited_num;
                 }
                 else if (reward.lottery_id > 0u)

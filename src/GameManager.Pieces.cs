@@ -86,7 +86,7 @@ public partial class GameManager : MonoBehaviour
 			for (int i = 0; i < gems.Length; ++i)
 			{
 				if (0 < gems[i])
-					CreateStatusLabel(string.Format("{0} x{1}", ed.GetLanguageData("common_item_" + (i + 7)), gems[i]), new Vector2(0f, 120f));
+					CreateStatusLabel(string.Format("{0} x{1}", ed.GetLanguageData("common_item_" + (i + 3)), gems[i]), new Vector2(0f, 120f));
 			}
 		}
 	}

@@ -63,15 +63,15 @@ public class LeagueRewardItem : LanguageUtil
     // ジュエルのアイテムID
     private const uint ITEM_JEWEL_ID = 2;
     // ノーマルジェムのアイテムID
-    private const uint ITEM_GEM_NORMAL_ID = (uint)GameConfig.PresentItemType.Gem;
+    private const uint ITEM_GEM_NORMAL_ID = 3;
     // レアジェムのアイテムID
-    private const uint ITEM_GEM_RARE_ID = (uint)GameConfig.PresentItemType.Gem_Rare;
+    private const uint ITEM_GEM_RARE_ID = 4;
     // スペシャルジェムのアイテムID
-    private const uint ITEM_GEM_SPECIAL_ID = (uint)GameConfig.PresentItemType.Gem_Special;
+    private const uint ITEM_GEM_SPECIAL_ID = 5;
     // コインのアイテムID
-    private const uint ITEM_COIN_ID = (uint)GameConfig.PresentItemType.Coin;
+    private const uint ITEM_COIN_ID = 6;
     // FPのアイテムID
-    private const uint ITEM_FP_ID = (uint)GameConfig.PresentItemType.FriendPoint;
+    private const uint ITEM_FP_ID = 7;
     // ユニットアイコンベースリスト
     private List<UnitIconBase> unitIconBases = new List<UnitIconBase>();
     // アイテムアイコンベースリスト

@@ -12,9 +12,9 @@ namespace Net
 	{
 		chara = 1,
 		jewel = 2,
-		coin = 3,
-		friend_point = 4,
-		g_ticket = 5,
-		jewel_limited = 6,
+		coin = 6,
+		friend_point = 7,
+		g_ticket = 8,
+		jewel_limited = 9,
 	}
 }

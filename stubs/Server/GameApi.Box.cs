@@ -47,16 +47,16 @@ public static partial class GameApi
 		{
 		case 1:
 			return Table("u_chara").Count + Math.Max(1, num) > U(Status, "chara_max", 100);
-		case 4:
-			return (long)U(Status, "friend_point") + num > U(limits, "friendPointLimit", 99999);
-		case 5:
-			return (long)U(Table("u_g_ticket")[U(gift, "g_ticket_id", U(gift, "id")).ToString()], "g_ticket_num") + num > U(limits, "gashaTicketLimit", 999);
-		case 6:
-			return (long)U(Table("u_jewel_limited")[U(gift, "jewel_limited_id", U(gift, "id")).ToString()], "num") + num > 99999999;
 		case 7:
+			return (long)U(Status, "friend_point") + num > U(limits, "friendPointLimit", 99999);
 		case 8:
+			return (long)U(Table("u_g_ticket")[U(gift, "g_ticket_id", U(gift, "id")).ToString()], "g_ticket_num") + num > U(limits, "gashaTicketLimit", 999);
 		case 9:
-			return (long)U(Status, PointFields[type - 7]) + num > 99999999;
+			return (long)U(Table("u_jewel_limited")[U(gift, "jewel_limited_id", U(gift, "id")).ToString()], "num") + num > 99999999;
+		case 3:
+		case 4:
+		case 5:
+			return (long)U(Status, PointFields[type - 3]) + num > 99999999;
 		}
 		return false;
 	}

@@ -182,7 +182,7 @@ public static partial class GameApi
 		startDrops = null;
 		foreach (JToken gem in startGems ?? new JArray())
 		{
-			Give(new JObject { ["type"] = 6, ["id"] = gem["jewel_limited_id"], ["num"] = gem["num"] }, 1);
+			Give(new JObject { ["type"] = 9, ["id"] = gem["jewel_limited_id"], ["num"] = gem["num"] }, 1);
 		}
 		startGems = null;
 		// The team's units get experience too.
@@ -259,7 +259,7 @@ public static partial class GameApi
 			uint normal = U(sets[i], "towerGemNormal"), rareGem = U(sets[i], "towerGemRare");
 			if (normal != 0 || rareGem != 0)
 			{
-				JToken gem = normal != 0 ? new JObject { ["type"] = 7, ["num"] = normal } : new JObject { ["type"] = 8, ["num"] = rareGem };
+				JToken gem = normal != 0 ? new JObject { ["type"] = 3, ["num"] = normal } : new JObject { ["type"] = 4, ["num"] = rareGem };
 				rare[rare.Count.ToString()] = new JObject { ["mission_id"] = mission, ["map_id"] = i + 1, ["info"] = new JObject { ["0"] = Reward(gem, 1) } };
 			}
 		}

@@ -254,8 +254,8 @@ public static partial class GameApi
 		return answer;
 	}
 
-	// Item types as the game's ItemStatusType / PresentItemType: 1 unit, 2 jewel, 3 coin, 4 friend point, 5 ticket,
-	// 6 limited jewel, 7 Nekobaa point, 8 trial point, 9 league point.
+	// Item types as the game's ItemStatusType / PresentItemType: 1 unit, 2 jewel, 3 Nekobaa point, 4 trial point,
+	// 5 league point, 6 coin, 7 friend point, 8 ticket, 9 limited jewel, 10 lottery ticket.
 	static readonly string[] PointFields = { "nekobaa_point", "trial_point", "league_point" };
 
 	static void Take(JToken item, uint count)
@@ -267,18 +267,18 @@ public static partial class GameApi
 		case 2:
 			PayStone(num);
 			break;
-		case 3:
+		case 6:
 			Pay("coin", num);
 			break;
-		case 4:
+		case 7:
 			Pay("friend_point", num);
 			break;
-		case 7:
-		case 8:
-		case 9:
-			Pay(PointFields[type - 7], num);
+		case 3:
+		case 4:
+		case 5:
+			Pay(PointFields[type - 3], num);
 			break;
-		case 6:
+		case 9:
 			JObject own = Table("u_jewel_limited")[U(item, "id").ToString()] as JObject;
 			if (own == null || U(own, "num") < num)
 			{
@@ -304,24 +304,24 @@ public static partial class GameApi
 		case 2:
 			Status["stone_free"] = U(Status, "stone_free") + num;
 			break;
-		case 3:
+		case 6:
 			Status["coin"] = U(Status, "coin") + num;
 			break;
-		case 4:
+		case 7:
 			Status["friend_point"] = U(Status, "friend_point") + num;
 			break;
-		case 6:
+		case 9:
 			Count(Held("u_jewel_limited", "jewel_limited_id", U(item, "jewel_limited_id", U(item, "id"))), num, "num", "total_num");
 			break;
 		case 10:
 			Count(Held("u_lottery", "lottery_id", U(item, "lottery_id", U(item, "id"))), num, "num");
 			break;
-		case 7:
-		case 8:
-		case 9:
-			Status[PointFields[U(item, "type") - 7]] = U(Status, PointFields[U(item, "type") - 7]) + num;
-			break;
+		case 3:
+		case 4:
 		case 5:
+			Status[PointFields[U(item, "type") - 3]] = U(Status, PointFields[U(item, "type") - 3]) + num;
+			break;
+		case 8:
 			Count(Held("u_g_ticket", "g_ticket_id", U(item, "g_ticket_id", U(item, "id"))), num, "g_ticket_num");
 			break;
 		}

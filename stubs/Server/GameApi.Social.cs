@@ -431,7 +431,7 @@ public static partial class GameApi
 			row["status"] = 2;
 			JToken reward = master.FirstOrDefault(a => U(a, "id").ToString() == id)?["rewardData"] ?? new JObject();
 			// The present types of the game's PresentItemType: jewel, coin, friend points, the three gem kinds.
-			foreach (var item in new[] { (2, "jewel"), (3, "coin"), (4, "fp"), (7, "gemNormal"), (8, "gemRare"), (9, "gemSpecial") })
+			foreach (var item in new[] { (2, "jewel"), (6, "coin"), (7, "fp"), (3, "gemNormal"), (4, "gemRare"), (5, "gemSpecial") })
 			{
 				if (U(reward, item.Item2) > 0)
 				{
@@ -440,7 +440,7 @@ public static partial class GameApi
 			}
 			if (U(reward, "g_ticket_num") > 0)
 			{
-				AddPresent(new JObject { ["type"] = 5, ["id"] = 0, ["g_ticket_id"] = U(reward, "g_ticket_id"), ["num"] = U(reward, "g_ticket_num"), ["message"] = "achievement " + id });
+				AddPresent(new JObject { ["type"] = 8, ["id"] = 0, ["g_ticket_id"] = U(reward, "g_ticket_id"), ["num"] = U(reward, "g_ticket_num"), ["message"] = "achievement " + id });
 			}
 			foreach (JToken unit in reward["units"] ?? new JArray())
 			{

@@ -52,7 +52,7 @@ namespace Game.Tests
 			JObject server = Account();
 			Assert.Equal(2, (int)server["u_achievement"]["3"]["status"]);
 			JToken gift = ((JObject)server["u_box"]).Properties().Last().Value;
-			Assert.Equal(new[] { 5u, 1u, 1u }, new[] { (uint)gift["type"], (uint)gift["g_ticket_id"], (uint)gift["num"] });
+			Assert.Equal(new[] { (uint)GameConfig.PresentItemType.GashaTicket, 1u, 1u }, new[] { (uint)gift["type"], (uint)gift["g_ticket_id"], (uint)gift["num"] });
 			AssertNoErrors();
 		}
 
