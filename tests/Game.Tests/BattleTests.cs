@@ -301,6 +301,28 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// A win that climbs a floor shows the floor's reward by its name and count.
+		[Fact]
+		public void ArenaWinThatClimbsAFloorShowsTheFloorsRewardByName()
+		{
+			BootWithData(dir =>
+			{
+				string file = System.IO.Path.Combine(dir, "account.json");
+				System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("\"pvp_point\": 1200", "\"pvp_point\": 1490"));
+			});
+			BootToHome();
+			Click("HomeListItemPvP.OnClickPvP");
+			Assert.True(RunUntil(() => Arena() != null && Arena().transitMode == TransitMode.Arena_Top, 300));
+			Click("ArenaPageManager.OnClickArenaTop_ConfirmButton");
+			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Confirm, 300));
+			Object.FindObjectsOfType<ArenaEnemyDeck>().First(d => d.nameLabel.text == "Sayaka").OnClickArenaConfirm_StartBattleButton();
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the arena battle never started");
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(() => Screen().Contains("titleLabel [label: " + ed.GetLanguageData("system_565") + "]"), 3000), "no floor reward");
+			Assert.Contains("bodyLabel [label: " + ed.GetGashaTicketName(1) + " x1", Screen());
+			AssertNoErrors();
+		}
+
 		[Fact]
 		public void ATowerBattleWithThreeTeamsPlaysToTheTowerResultPagesWithTheTowerRewards()
 		{
