@@ -746,11 +746,15 @@ public partial class ExternalData : SingleObject<ExternalData>
 		get { return getCurrentTeamCharaDatas.Where(c => c != null).ToList(); }
 	}
 
-	// The other players of the room who are not friends yet.
+	// The other players of the room who are not friends yet; in a solo mission, the helper.
 	public List<Net.FriendData> getFirstMeetingPlayerList
 	{
 		get
 		{
+			if (GetMissionPlayMode() == MissionPlayMode.Solo)
+			{
+				return new List<Net.FriendData> { userInfo.friendData };
+			}
 			List<Net.MultiJoinPlayerData> players = new List<Net.MultiJoinPlayerData>(multi_player_list.multi_guest.Values);
 			players.Add(multi_player_list.multi_host);
 			return players.Where(p => p != null && p.player_id != getPlayerId)

@@ -156,6 +156,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASoloHelperWhoIsNoFriendIsOfferedOnTheScoutPageAfterTheResult()
+		{
+			PickFirstStoryMission();
+			Click("UIManager.OnClickSoloMode");
+			Assert.True(RunUntil(Shown<FriendListItem>, 300), "no support list");
+			Click("FriendListItem[1].OnClickSelectFriend");
+			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
+			Click("UIManager.OnClickSelectMissionStageSolo");
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the auto battle never reached the result");
+			Click("BattleResultPageManager.OnClickPageBattleResult_MainReward");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_GetCharaExp, 300));
+			Click("BattleResultPageManager.OnClickPageBattleResultGetCharaExp");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_GuestReward, 300));
+			EngineHost.Frames(30);
+			Click("BattleResultPageManager.OnClickPageBattleResultGuestReward");
+			// The helper, Sayaka, is no friend: the scout page offers her, and her request reaches the server.
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.BattleResult_FirstMeeting, 300), "no scout page");
+			Assert.Contains("nameLabel [label: Sayaka]", Screen());
+			Click("FriendListItem.OnClickFriendRequest");
+			Click("CommonPageManager.OnClickFriendDialogYes");
+			Assert.True(RunUntil(() => Screen().Contains("[label: A friend request was sent to Sayaka.]"), 300), "no request notice");
+			Assert.Equal(2, (int)GameApi.Call("FriendList", new JObject())["friend_list"]["200002"]["friend_status"]);
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void AStoryBattleQuitMidwayGoesOnFromItsSaveAfterARestartAndItsResultIsAccepted()
 		{
 			PickFirstStoryMission();
