@@ -52,6 +52,13 @@ public class BootManager : MonoBehaviour
 		{
 			yield return null;
 		}
+		// The shop menu shows its point shops open only with their product lists (ShopMenuListItem.SetData).
+		bool isShopListed = false;
+		nm.JewelShopList((res) => nm.JewelShopLimitedList((limited) => isShopListed = true));
+		while (!isShopListed)
+		{
+			yield return null;
+		}
 		cm.ConnectClose();
 		// A restart gets here while the load of this scene is still finishing (a load asked for then is dropped).
 		while (sm.isTransiting)

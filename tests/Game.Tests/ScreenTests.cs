@@ -205,6 +205,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheShopMenusNekobaaRowOpensTheNekobaaShop()
+		{
+			BootToHome();
+			Open<ShopPageManager>(SceneList.SceneShop, TransitMode.Shop_MenuTop);
+			EngineHost.Frames(5);
+			Object.FindObjectsOfType<InfiniteScrollShopMenuListItem>().Single(r => r.menu.itemData.menuId == (int)UIManager.ShopMenuType.NekobaaShop).OnClickMenu();
+			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneNekobaa" && !sm.isTransiting, 300), "the Nekobaa row did nothing");
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void NekobaaShowsOneRowPerProductAndATabSwitchesShopAndHighlight()
 		{
 			BootToHome();
