@@ -188,6 +188,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void NekobaaStockLimitedProductShowsTheStockLeft()
+		{
+			BootToHome();
+			NekobaaPageManager nbpm = OpenNekobaa();
+			// shop.json: the ticket (5000 coins) is limited to 3.
+			Buy(nbpm, "5000");
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			Assert.Equal("2", nbpm.dataNowNekobaaContents.pageContents.GetComponentsInChildren<NekobaaListItem>().First(i => i.priceLabel.text == "5000").stockLabel.text);
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void TowerStartsWithItsTeam()
 		{
 			BootToHome();
