@@ -33,9 +33,10 @@ public class NekobaaListItem : LanguageUtil
 		}
 		nameLabel.text = product.itemName;
 		priceLabel.text = product.practicalNum.ToString();
-		bool soldOut = product.isLimitedNumber && product.stockNumber <= 0;
+		int remain = ed.GetRemainNekobaaItem(product);
+		bool soldOut = product.isLimitedNumber && remain <= 0;
 		stockLabel.gameObject.SetActive(product.isLimitedNumber);
-		stockLabel.text = product.stockNumber.ToString();
+		stockLabel.text = remain.ToString();
 		limitTimeLabel.gameObject.SetActive(product.isLimitedTime);
 		if (product.isLimitedTime)
 		{

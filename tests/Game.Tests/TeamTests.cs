@@ -107,6 +107,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheAlbumShowsEachUnitGotOnce()
+		{
+			BootToHome();
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Album);
+			Open<UnitPageManager>(TransitMode.Unit_Album_Top);
+			uint[] ids = EngineHost.FindActive<UnitPageManager>().dataPageTop.unitList.GetComponentsInChildren<UnitIconBase>().Select(i => i.id).ToArray();
+			Assert.Equal(ed.userCharas.Values.Select(c => c.chara_id).Distinct().OrderBy(id => id), ids.OrderBy(id => id));
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void TheDetailOfAUnitWithAnEffectLaysTheEffectOverItsPicture()
 		{
 			BootToHome();
