@@ -58,6 +58,12 @@ public class AchievementsPageManager : ScenePageManagerBase
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		Net.AchievementData data = ed.u_achievementList.Find(u => u.achievement_id == id);
 		ShinobiAchievementsData achievement = ed.achievementsDataList.Find(a => a.id == id);
+		// The beginner category (1) is a rank ladder: its window shows the ladder's step, as the home's opens it.
+		if (achievement.category == 1)
+		{
+			tm.OpenRankAchievementDialog(achievement.category);
+			return;
+		}
 		// Not yet begun: a daily one (category 5) is keyed by today's date, as the tutorial window keys it.
 		string date = data != null ? data.daily_date : achievement.category == 5 ? TimeUtility.GetNow().ToString("yyyy-MM-dd") : "0000-00-00";
 		tm.tpm.OpenAchievementWindow(achievement, new Net.AchievementKeyData(id, date), true);

@@ -38,6 +38,11 @@ namespace Game.Tests
 			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_2") }, AchievementRows(apm));
 			Click("AchievementsPageManager.OnClickListTab", "true");
 			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_1") }, AchievementRows(apm));
+			// A beginner row opens the ladder's window at its step (1 of 2).
+			EventDelegate.Execute(apm.achievementGrid.GetChildList()[0].GetComponent<UIButton>().onClick);
+			Assert.True(RunUntil(() => Screen().Contains("progressLabel [label: 1/2]"), 60));
+			Click("TutorialPageManager.OnClickBeginnerAchievementCancel");
+			EngineHost.Frames(30);
 
 			// Rank C's achieved row opens its window; its receive button sends the reward the master data names (a
 			// gacha ticket) to the present box and the reward confirm lists it.
