@@ -29,6 +29,12 @@ public class LocationPageManager : ScenePageManagerBase
 			{
 				((LocationPageManager)mpb).UpdateTeamIcons();
 			}
+			// The co-op host's room is made: the host's standby waits for the guests (its connecting ends).
+			if (isOn && mpb.transitMode == TransitMode.Location_Top_mission_Host_Setting && SingleObject<ExitGames.Client.MultiplayCode.MultiplayManager>.instance.CurrentPlayerState == ExitGames.Client.MultiplayCode.MultiplayPlayer.ActionStateCode.Entered)
+			{
+				cm.ConnectClose();
+				mpb.sm.TransitTo(TransitMode.Location_Top_mission_Host_standby);
+			}
 		}
 
 		public override bool isOnTransitMode(TransitMode transitMode)

@@ -235,6 +235,9 @@ namespace Game.Tests
 
 			StandInDevice guest = PlayerHost.SecondDevice(false);
 			Assert.True(RunUntil(() => ed.multi_player_list.multi_guest.ContainsKey(guest.UserId), 300), "the host never saw the guest");
+			// The room's standby, no longer connecting.
+			Assert.Equal(TransitMode.Location_Top_mission_Host_standby, (TransitMode)sm.nowScene.to);
+			Assert.False(SingleObject<CommonManager>.instance.pageManager.pageConnecting.isOn);
 			Click("UIManager.OnClickSelectMissionStageMultiHost");
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the battle never started");
 			Assert.Equal(GameConfig.BattleMode.Multi, GameManager.instance.battleMode);
@@ -267,6 +270,8 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => host.CurrentRoom != null, 60));
 			Click("LocationPageManager.OnClickStandbyOk");
 			Assert.True(RunUntil(() => um.isReceiveMissionData && !sm.isTransiting, 300), "the start data never came");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.Location_Top_mission_Guest_mode_standby && !sm.isTransiting, 300), "no guest standby");
+			Assert.False(SingleObject<CommonManager>.instance.pageManager.pageConnecting.isOn);
 			Assert.True(um.CheckReceiveMissionDataGuest());
 			Click("UIManager.OnClickSelectMissionStageMultiGuest");
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the guest's battle never started");
