@@ -213,9 +213,10 @@ public partial class ExternalData : SingleObject<ExternalData>
 			return playNewsCounts.GetValueOrDefault(newsId);
 		}
 
-		public int GetUnlockMissionCount(uint stageId, int defaultCount)
+		// The stage's missions opened since the notice last told of them (count: those open now).
+		public int GetUnlockMissionCount(uint stageId, int count)
 		{
-			return unlockMissionCounts.GetValueOrDefault(stageId, defaultCount);
+			return count - unlockMissionCounts.GetValueOrDefault(stageId);
 		}
 
 		public void SetUnlockMissionCount(uint stageId, int count)

@@ -68,6 +68,26 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		[Fact]
+		public void AnEventMissionOpenedByLimitedJewelsIsToldOfOnce()
+		{
+			BootWithAccount(a => a["u_jewel_limited"]["1"]["total_num"] = 32);
+			BootToHome();
+			EngineHost.FindActive<HomeBannerRollListAdviser>().banners.Single(b => b.data.scene.Contains("SceneMission")).OnClickHomeBanner();
+			Assert.True(RunUntil(Shown<InfiniteScrollStageListItem>, 300));
+			Click("InfiniteScrollStageListItem.OnClickSelectStage");
+			Assert.True(RunUntil(Shown<InfiniteScrollEventMissionListItem>, 300), "no event missions");
+			// Back on the stage's missions, as a result returns there: the Horde (open at 32 jewels) is told of, once.
+			for (int i = 0; i < 2; i++)
+			{
+				Open<FriendPageManager>(SceneList.SceneFriendMenu, TransitMode.Friend_Menu_Top);
+				Open<MissionPageManager>(SceneList.SceneMission, TransitMode.Mission_Event_Mission);
+				Assert.Equal(i == 0, Screen().Contains("Bandit Hunt: Horde\\nThis mission is now open."));
+				Click("CommonPageManager.OnClickConfirmDialogWindow");
+			}
+			AssertNoErrors();
+		}
+
 		// A give-up or a defeat sent its give-up: the battle's hash no longer gives a result.
 		static void AssertMissionClosed(string hash)
 		{
