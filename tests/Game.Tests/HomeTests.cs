@@ -131,7 +131,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ModeSliderSwitchesTheStoryStagesToHardAndWithoutHardStagesGoesHome()
+		public void ModeSliderSwitchesTheStoryStagesToHard()
 		{
 			BootToHome();
 			Click("HomeListItemStory.OnClickStoryMission");
@@ -144,10 +144,9 @@ namespace Game.Tests
 			Assert.True(slider.IsState);
 			Assert.Equal("05_switch_red", slider.Bg.spriteName);
 			Assert.Equal(ed.GetLanguageData("common_name_376"), slider.buttonLabel.text);
-			// The shipped data has no hard stage: a notice, then back home.
-			Assert.True(SingleObject<CommonManager>.instance.pageManager.pageConfirmDialogWindow.isOn);
-			Click("CommonPageManager.OnClickConfirmDialogWindow");
-			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneHome" && !sm.isTransiting, 300));
+			// The list shows the hard stages (the shipped data's one).
+			Assert.True(RunUntil(() => Screen().Contains("stageNameLabel [label: " + ed.GetLanguageData("stage_name_2") + "]"), 60));
+			Assert.False(SingleObject<CommonManager>.instance.pageManager.pageConfirmDialogWindow.isOn);
 			AssertNoErrors();
 		}
 	}
