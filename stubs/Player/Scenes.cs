@@ -215,10 +215,15 @@ public static class Scenes
 		}
 	}
 
-	// The purchase pages (prefab): the jewel pack's bonus text colours, for one present and for several.
+	// The purchase pages (prefab): the jewel pack's bonus text colours, for one present and for several; the pack list,
+	// the birthday entry and the birthday shown back sit on their pages.
 	private static void PurchasePages(GameObject prefab)
 	{
-		GameObject row = prefab.GetComponent<PurchasePageManager>().dataPageJewellPurchase.listItemPrefab;
+		PurchasePageManager ppm = prefab.GetComponent<PurchasePageManager>();
+		Under(ppm.rootPageJewellPurchase.transform, ppm.dataPageJewellPurchase);
+		Under(ppm.rootPageAgeConfirm.transform, ppm.inputBirthday);
+		Under(ppm.rootPageAgeReconfirm.transform, ppm.labelBirthday);
+		GameObject row = ppm.dataPageJewellPurchase.listItemPrefab;
 		JewellPurchaseListItem item = row.GetComponent<InfiniteScrollJewellPurchaseListItem>().prefab.GetComponent<JewellPurchaseListItem>();
 		item.bonusDetailLabelColorTop = new[] { Color.white, Color.yellow };
 		item.bonusDetailLabelColorBottom = new[] { new Color(0.8f, 0.8f, 0.8f), new Color(1f, 0.6f, 0f) };

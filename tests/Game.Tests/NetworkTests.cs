@@ -242,6 +242,7 @@ namespace Game.Tests
 				EngineHost.Frames(5);
 				Assert.Equal(35u, Jewels(Account()));
 				Click("CommonPageManager.OnClickConfirmDialogWindow");
+				Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().Any(i => i.jewel != null), 300));
 				UnityEngine.Object.FindObjectsOfType<InfiniteScrollJewellPurchaseListItem>().First(i => i.jewel != null && i.jewel.product.productId == "jewel_rookie").item.OnClickSelectPurchase();
 				EngineHost.Frames(5);
 				Click("CommonPageManager.OnClickConfirmDialogWindow");
