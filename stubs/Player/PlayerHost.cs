@@ -235,8 +235,8 @@ public static class PlayerHost
 		object[] args = arg != null ? new[] { Convert(arg, method.GetParameters()[0].ParameterType) }
 			: paramsOnly(method) ? new object[] { Array.CreateInstance(method.GetParameters()[0].ParameterType.GetElementType(), 0) } : new object[0];
 		// A tap reaches no object whose collider is off or whose UIButton is not enabled (the button sent with the
-		// method, else the component's own).
-		GameObject tapped = args.Length == 1 && args[0] is GameObject sent ? sent : component.gameObject;
+		// method, else the component's own; a common button's is on its setting, which greys it out).
+		GameObject tapped = args.Length == 1 && args[0] is GameObject sent ? sent : component is CommonButton button ? button.setting.gameObject : component.gameObject;
 		if (tapped.GetComponents<Collider>().Any(c => !c.enabled) || tapped.GetComponents<UIButton>().Any(b => !b.enabled))
 		{
 			Console.Error.WriteLine("click refused: " + target + " (" + Path(tapped.transform) + " is not enabled)");

@@ -272,6 +272,9 @@ public static class Scenes
 		OnPage(nbpm.rootPageNekobaaBuyConfirm, nbpm.dataPageNekobaaBuyConfirm);
 		UnityEngine.Object.Destroy(nbpm.dataPageNekobaaHeader.tabGrid.gameObject);
 		nbpm.dataPageNekobaaHeader.tabGrid = nbpm.dataPageNekobaaHeader.tabAnchor.gameObject.AddComponent<UIGrid>();
+		// The count slider tells its counter of a change (which then sets the count and greys out the exchange).
+		MultiSelectCounter counter = nbpm.dataPageNekobaaBuyConfirm.multiSelectCounter;
+		EventDelegate.Add(((UISlider)typeof(MultiSelectCounter).GetField("uiSlider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(counter)).onChange, counter.OnValueChangeOnSlider);
 	}
 
 	// Moves the widgets of a page's data set that sit on the scene's root onto the page.

@@ -57,7 +57,7 @@ namespace Game.Tests
 		{
 			nbpm.dataNowNekobaaContents.pageContents.GetComponentsInChildren<NekobaaListItem>().First(i => i.priceLabel.text == price).OnClickItem();
 			Open<NekobaaPageManager>(TransitMode.Shop_NekobaaBuyConfirm);
-			Click("NekobaaPageManager.OnClickBuyConfirmOk");
+			Click("CommonButton[rootPageNekobaaBuyConfirm/windowPrefab(Clone)/contents/buttonPrefab(Clone)].OnClick");
 			EngineHost.Frames(5);
 		}
 
@@ -333,6 +333,8 @@ namespace Game.Tests
 			int units = ed.userCharas.Count;
 			Buy(nbpm, "30");
 
+			// The exchange is greyed out: the tap is refused and the confirmation stays.
+			Assert.Equal(TransitMode.Shop_NekobaaBuyConfirm, nbpm.transitMode);
 			Assert.DoesNotContain("[label: Purchase complete]", Screen());
 			Assert.Equal(10u, ed.getPlayerNekobaaPoint);
 			Assert.Equal(units, ed.userCharas.Count);
