@@ -472,13 +472,16 @@ public static class Scenes
 		EventDelegate.Add(detail.tokkouTweenAlpha.onFinished, detail.TweenAlphaOnFinished);
 	}
 
-	// The unit list (its rows carry the row component) and its sort and filter buttons sit on the list page.
+	// The unit list (its rows carry the row component) and its sort and filter buttons sit on the list page; a unit
+	// icon takes its tap on its own collider.
 	private static void UnitScene(GameObject root)
 	{
 		UnitPageManager upm = root.GetComponent<UnitPageManager>();
 		Under(upm.rootPageUnitTop, upm.dataPageTop.unitList);
 		Under(upm.rootPageUnitTop, upm.dataPageTop.sortOrderManager);
-		upm.dataPageTop.unitList.listItemPrefab.AddComponent<InfiniteScrollCommonUnitListItem>();
+		InfiniteScrollCommonUnitListItem row = upm.dataPageTop.unitList.listItemPrefab.AddComponent<InfiniteScrollCommonUnitListItem>();
+		row.commonListItemPrefab.AddComponent<CommonUnitListItem>().unitIconBasePrefab.AddComponent<BoxCollider>();
+		upm.dataPageTop.unitIconPrefab.AddComponent<BoxCollider>();
 	}
 
 	// The friend lists sit on the friend top page, the friend menu on the menu page; the detail's request and remove

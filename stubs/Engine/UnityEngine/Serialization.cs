@@ -213,8 +213,8 @@ namespace UnityEngine
 		}
 
 		// Gives each unassigned serialized field of the game's own types a blank value: "" for strings, empty arrays
-		// and lists, for a component the object's own or a parent's of that type or else a child object holding one,
-		// an object outside the scene for prefabs, a blank asset.
+		// and lists, for a component the object's own or a parent's of that type (a collider: the object's own) or else a
+		// child object holding one, an object outside the scene for prefabs, a blank asset.
 		internal static void Fill(object target, GameObject owner, int depth)
 		{
 			foreach (FieldInfo f in Serial.Fields(target.GetType()))
@@ -258,8 +258,9 @@ namespace UnityEngine
 			bool prefab = owner == null || IsPrefabName(name) || t.Name == "UIAtlas" || t.Name == "UIFont";
 			if (!prefab && t != typeof(GameObject) && t != typeof(Transform))
 			{
-				// Scenes mostly point such fields at the object itself or a parent (a page at its page manager).
-				for (Transform p = owner.transform; p != null; p = p.parentT)
+				// Scenes mostly point such fields at the object itself or a parent (a page at its page manager); a collider
+				// field at the object's own collider (a list item's icon has its own), else a new one.
+				for (Transform p = owner.transform; p != null; p = typeof(Collider).IsAssignableFrom(t) ? null : p.parentT)
 				{
 					Component c = p.gameObject.GetComponentNoAdd(t);
 					if (c != null) return c;
