@@ -104,11 +104,16 @@ public class UnitPageManager : ScenePageManagerBase
 				? charas.OrderByDescending(c => SortValue(c, sf.sortType)).ThenByDescending(c => c.chara_no)
 				: charas.OrderBy(c => SortValue(c, sf.sortType)).ThenBy(c => c.chara_no);
 			data.unitList.Initialize(ed.units.Values.ToList(), charas.ToList());
+			// A unit in a team can be neither sold nor fused away: its icon is greyed and takes no tap.
+			HashSet<ulong> teamNos = new HashSet<ulong>(ed.missionTeams.Values.SelectMany(t => t.GetMembers()).Concat(ed.pvpTeams.Values.SelectMany(t => t.GetMembers())));
+			bool isTeamBlocked = mode == TransitMode.Unit_SellAddMulti || mode == TransitMode.Unit_MixAddMulti;
 			foreach (UnitIconBase icon in data.unitList.GetComponentsInChildren<UnitIconBase>())
 			{
 				icon.isDelete = false;
 				icon.locationId = locationId;
 				icon.selectMark.SetActive(ed.IsExistSelectChara(icon));
+				icon.SetDisableColor(isTeamBlocked && teamNos.Contains(icon.charaNo));
+				icon.boxCollider.enabled = !(isTeamBlocked && teamNos.Contains(icon.charaNo));
 			}
 			if (mode == TransitMode.Unit_Material || mode == TransitMode.Unit_MixAddMulti || mode == TransitMode.Unit_SellAddMulti)
 			{

@@ -182,6 +182,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TeamMemberCannotBePickedForSale()
+		{
+			BootToHome();
+			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Sell);
+			Open<UnitPageManager>(TransitMode.Unit_SellAddMulti);
+			int member = EngineHost.FindAllActive(typeof(UnitIconBase)).ToList().IndexOf(UnitIcon(1));
+			Click("UnitIconBase[" + member + "].OnClick");
+
+			Assert.False(ed.IsExistSelectChara(1));
+			Assert.False(UnitIcon(1).selectMark.activeSelf);
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void NekobaaPurchaseSpendsThePointsAndGivesTheItem()
 		{
 			BootToHome();
