@@ -241,7 +241,7 @@ public partial class LeaguePageManager
 		rankingTeamDetailItem = item;
 		// The player's id and last play come with the detail that the row's tap asked the server for.
 		Net.FriendData detail;
-		if (nm.friendListData.friend_list.TryGetValue(item.friendData.player_id.ToString(), out detail))
+		if (nm.friendDetailData.friend_list.TryGetValue(item.friendData.player_id.ToString(), out detail))
 		{
 			item.friendData.public_id = detail.public_id;
 			item.friendData.last_access_date = detail.last_access_date;

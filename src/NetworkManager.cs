@@ -127,6 +127,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	public PvPRankingListData rankingLogData;
 	public PvPLogListData rankingLogListData;
 	public ResFriendList friendListData;
+	public ResFriendList friendDetailData;
 	public List<FriendData> supportListData;
 	public List<PvPOopponentData> opponentListData;
 	public ResAndroidCheck androidCheckData;
@@ -833,7 +834,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 
 	public void Detail(ulong playerId, Action<CommonData> callback)
 	{
-		Send<ResFriendList>("Detail", Args("player_id", playerId), res => callback(res), null, res => friendListData = res);
+		Send<ResFriendList>("Detail", Args("player_id", playerId), res => callback(res), null, res => friendDetailData = res);
 	}
 
 	#endregion

@@ -482,6 +482,23 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// A ranking player's detail leaves the account's friend list: a player who is no friend is offered a request.
+		[Fact]
+		public void ARankingPlayersDetailLeavesTheFriendList()
+		{
+			BootToHome();
+			Open<FriendPageManager>(SceneList.SceneFriend, TransitMode.Friend_Top);
+			LeaguePageManager lgpm = Open<LeaguePageManager>(SceneList.SceneLeague, TransitMode.League_Top);
+			Click("LeaguePageManager.OnClickMenuRanking");
+			Click("LeaguePageManager.OnClickSelectRanking_World");
+			EngineHost.Frames(5);
+			lgpm.dataPageLeagueRanking.scrollList.GetComponentsInChildren<LeagueRankingItem>().Single(r => r.nameLabel.text == "Sayaka").OnClickTeamDetail();
+			EngineHost.Frames(5);
+			Assert.True(lgpm.teamDetail.requestButton.activeSelf);
+			Assert.Contains("200001", nm.friendListData.friend_list.Keys);
+			AssertNoErrors();
+		}
+
 		// The title rewards name each reward by its kind, as its icon shows it.
 		[Fact]
 		public void LeagueTitleRewardsNameTheirRewardsByKind()
