@@ -312,18 +312,23 @@ namespace Game.Tests
 			return EngineHost.FindActive<ArenaPageManager>();
 		}
 
+		// The arena top, its opponents and the start button of Sayaka's deck (the list's order is shuffled): her battle.
+		void ArenaBattleAgainstSayakaStarts()
+		{
+			Click("HomeListItemPvP.OnClickPvP");
+			Assert.True(RunUntil(() => Arena() != null && Arena().transitMode == TransitMode.Arena_Top, 300));
+			Click("ArenaPageManager.OnClickArenaTop_ConfirmButton");
+			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Confirm, 300));
+			Object.FindObjectsOfType<ArenaEnemyDeck>().First(d => d.nameLabel.text == "Sayaka").OnClickArenaConfirm_StartBattleButton();
+			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the arena battle never started");
+		}
+
 		[Fact]
 		public void ArenaBattleAgainstAnOpponentsTeamEndsInTheArenaResultWithTheServersPointsAndEnergy()
 		{
 			BootToHome();
 			JObject before = Account();
-			Click("HomeListItemPvP.OnClickPvP");
-			Assert.True(RunUntil(() => Arena() != null && Arena().transitMode == TransitMode.Arena_Top, 300));
-			Click("ArenaPageManager.OnClickArenaTop_ConfirmButton");
-			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Confirm, 300));
-			// The start button of Sayaka's deck (the list's order is shuffled).
-			Object.FindObjectsOfType<ArenaEnemyDeck>().First(d => d.nameLabel.text == "Sayaka").OnClickArenaConfirm_StartBattleButton();
-			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the arena battle never started");
+			ArenaBattleAgainstSayakaStarts();
 			// Her team stands on the field, by its places.
 			var team = ((JObject)GameApi.Call("OpponentList", new JObject())["opponent_list"].First(o => (string)o["player_name"] == "Sayaka")["u_chara"]).Properties();
 			Assert.Equal(team.Select(p => U(p.Value["chara_id"])), GameManager.instance.GetEmUnits().Select(u => u.unitInfo.id));
@@ -364,12 +369,7 @@ namespace Game.Tests
 				System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("\"pvp_point\": 1200", "\"pvp_point\": 1490"));
 			});
 			BootToHome();
-			Click("HomeListItemPvP.OnClickPvP");
-			Assert.True(RunUntil(() => Arena() != null && Arena().transitMode == TransitMode.Arena_Top, 300));
-			Click("ArenaPageManager.OnClickArenaTop_ConfirmButton");
-			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Confirm, 300));
-			Object.FindObjectsOfType<ArenaEnemyDeck>().First(d => d.nameLabel.text == "Sayaka").OnClickArenaConfirm_StartBattleButton();
-			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>(), 600), "the arena battle never started");
+			ArenaBattleAgainstSayakaStarts();
 			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(() => Screen().Contains("titleLabel [label: " + ed.GetLanguageData("system_565") + "]"), 3000), "no floor reward");
 			Assert.Contains("bodyLabel [label: " + ed.GetGashaTicketName(1) + " x1", Screen());

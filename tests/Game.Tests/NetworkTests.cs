@@ -536,19 +536,7 @@ namespace Game.Tests
 			PlayerHost.SecondDevice(false);
 			Assert.True(RunUntil(() => lgpm.dataPageLeagueMatchingFriendBattle.startButtonCollider.enabled, 300), "the guest never got ready");
 			Click("LeaguePageManager.OnClickMatchingFriendBattle_StartButton");
-			Assert.True(RunUntil(Shown<BattlePageManager>, 3000), "no friend battle");
-			Assert.Equal("Kaito", ed.otherLeagueTeam.playerName);
-			Click("BattlePageManager.OnClickAuto");
-			// Won, or lost (the continue declined): the friend battle's result.
-			Func<bool> result = Shown<LeagueResultPageManager>;
-			Assert.True(RunUntil(() => result() || sm.nowScene.to == (uint)TransitMode.Battle_ContinueConfirm, 3000), "no end of the friend battle");
-			if (!result())
-			{
-				Click("BattlePageManager.OnClickContineConfirmNo");
-				Assert.True(RunUntil(result, 3000), "no friend battle result");
-			}
-			Assert.Equal(TransitMode.LeagueResult_FriendBattle, (TransitMode)sm.nowScene.to);
-			AssertNoErrors();
+			FriendBattleAgainstKaitoReachesItsResult();
 		}
 	
 
@@ -563,6 +551,13 @@ namespace Game.Tests
 			string code = PlayerHost.Execute("device host").Substring("room code: ".Length);
 			lgpm.dataPageLeagueSelectFriendBattle.codeInput.value = code;
 			Click("LeaguePageManager.OnClickSelectFriendBattle_Guest");
+			FriendBattleAgainstKaitoReachesItsResult();
+		}
+
+		// The friend battle against the second device's player (Kaito), in auto: won, or lost (the continue declined),
+		// its result.
+		void FriendBattleAgainstKaitoReachesItsResult()
+		{
 			Assert.True(RunUntil(Shown<BattlePageManager>, 3000), "no friend battle");
 			Assert.Equal("Kaito", ed.otherLeagueTeam.playerName);
 			Click("BattlePageManager.OnClickAuto");
