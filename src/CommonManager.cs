@@ -304,8 +304,7 @@ public class CommonManager : SingleObject<CommonManager>
 			{
 				// A present reads as the present box shows it: its name and count.
 				Net.BoxData box = item as Net.BoxData;
-				body.AppendLine(box == null ? item.ToString() : ed.GetItemLanguage(box.type, box.chara_id != 0 ? box.chara_id : box.g_ticket_id != 0 ? box.g_ticket_id : box.jewel_limited_id != 0 ? box.jewel_limited_id : box.id)
-					+ " " + ed.GetLanguageData(LanguageConfig.RewardFloorItem.Multiply) + box.num);
+				body.AppendLine(box == null ? item.ToString() : ed.GetPresentText(box));
 			}
 		}
 		OpenFrame(title, body.ToString(), Text("ui_other_0053"), null, (close) =>

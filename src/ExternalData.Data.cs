@@ -608,6 +608,19 @@ public partial class ExternalData : SingleObject<ExternalData>
 		return GetLanguageData("common_item_" + _type);
 	}
 
+	// An item and its count, as the reward lists and the present box show it: "<name> x<num>".
+	public string GetItemCountText(uint _type, uint _id, long _num)
+	{
+		return GetItemLanguage(_type, _id) + " " + GetLanguageData(LanguageConfig.RewardFloorItem.Multiply) + _num;
+	}
+
+	// A present and its count: the unit, ticket or limited jewel it names, else its kind.
+	public string GetPresentText(Net.BoxData _box)
+	{
+		uint id = _box.chara_id != 0 ? _box.chara_id : _box.g_ticket_id != 0 ? _box.g_ticket_id : _box.jewel_limited_id != 0 ? _box.jewel_limited_id : _box.id;
+		return GetItemCountText(_box.type, id, _box.num);
+	}
+
 	#endregion
 
 	#region Time

@@ -69,6 +69,6 @@ public class InfiniteScrollArenaRewardListItem : InfiniteScrollDataListItem
 		{
 			return;
 		}
-		_lines.Add(ed.GetItemLanguage((uint)_type, _id) + " " + ed.GetLanguageData(LanguageConfig.RewardFloorItem.Multiply) + _num);
+		_lines.Add(ed.GetItemCountText((uint)_type, _id, _num));
 	}
 }

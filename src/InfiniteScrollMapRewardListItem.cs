@@ -7,7 +7,6 @@ public class InfiniteScrollMapRewardListItem : InfiniteScrollDataListItem
 
 	public void SetData(Net.EventInfoData _reward)
 	{
-		Net.BoxData box = new Net.BoxData(_reward);
-		nameLabel.text = ed.GetItemLanguage(box.type, box.chara_id != 0 ? box.chara_id : box.SeqId) + " " + ed.GetLanguageData(LanguageConfig.RewardFloorItem.Multiply) + box.num;
+		nameLabel.text = ed.GetPresentText(new Net.BoxData(_reward));
 	}
 }

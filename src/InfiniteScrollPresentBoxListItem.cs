@@ -28,8 +28,7 @@ public class InfiniteScrollPresentBoxListItem : InfiniteScrollDataListItem
 			icon = ResourceManager.CreateObject<PresentIconBase>(presentIconBasePrefab, iconAnchor);
 		}
 		icon.EditItemData(_boxData);
-		uint id = _boxData.chara_id != 0 ? _boxData.chara_id : _boxData.g_ticket_id != 0 ? _boxData.g_ticket_id : _boxData.jewel_limited_id != 0 ? _boxData.jewel_limited_id : _boxData.id;
-		nameLabel.text = ed.GetItemLanguage(_boxData.type, id) + " " + ed.GetLanguageData(LanguageConfig.RewardFloorItem.Multiply) + _boxData.num;
+		nameLabel.text = ed.GetPresentText(_boxData);
 		messageLabel.text = _boxData.message ?? string.Empty;
 		bool hasLimit = _boxData.expire_date != default(DateTime) && !ed.IsForeverTime(_boxData.expire_date);
 		limitLabel.gameObject.SetActive(hasLimit);

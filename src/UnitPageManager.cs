@@ -112,8 +112,9 @@ public class UnitPageManager : ScenePageManagerBase
 				icon.isDelete = false;
 				icon.locationId = locationId;
 				icon.selectMark.SetActive(ed.IsExistSelectChara(icon));
-				icon.SetDisableColor(isTeamBlocked && teamNos.Contains(icon.charaNo));
-				icon.boxCollider.enabled = !(isTeamBlocked && teamNos.Contains(icon.charaNo));
+				bool isBlocked = isTeamBlocked && teamNos.Contains(icon.charaNo);
+				icon.SetDisableColor(isBlocked);
+				icon.boxCollider.enabled = !isBlocked;
 			}
 			if (mode == TransitMode.Unit_Material || mode == TransitMode.Unit_MixAddMulti || mode == TransitMode.Unit_SellAddMulti)
 			{
