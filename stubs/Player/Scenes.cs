@@ -102,6 +102,10 @@ public static class Scenes
 		OnPage(cpm.rootPageIn, cpm.dataPageCommon.header);
 		HeaderStaminaInfo stamina = cpm.dataPageCommon.header.staminaInfo;
 		stamina.staminaLabel = Child(stamina.transform, "staminaLabel").AddComponent<UILabel>();
+		// The title's back button with its image (seen while the screen's header row shows it).
+		SceneLabelContents title = cpm.dataPageCommon.header.sceneLabelContents;
+		title.buttonBg = Child(title.transform, "buttonBg").AddComponent<UITexture>();
+		title.buttonBg.mainTexture = new Texture2D(2, 2) { name = "backButton" };
 		CommonPageManager.DataDescription help = cpm.dataDescription;
 		cpm.rootPageOtherMenuHelpDescription.gameObject.AddComponent<Tween>();
 		OnPage(cpm.rootPageOtherMenuHelpDescription, help);

@@ -35,6 +35,7 @@ namespace Game.Tests
 			// Beginner: step 2 is in progress, step 1 achieved (account.json); Rank C's achieved.
 			apm.categoryList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
 			EngineHost.Frame();
+			Assert.Equal("Legend", EngineHost.FindActive<SceneLabelContents>().label.text);
 			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_2") }, AchievementRows(apm));
 			Click("AchievementsPageManager.OnClickListTab", "true");
 			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_1") }, AchievementRows(apm));
@@ -69,6 +70,9 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => EngineHost.FindActive<ArenaPageManager>() != null && EngineHost.FindActive<ArenaPageManager>().transitMode == TransitMode.Arena_Top, 300));
 			Click("ArenaPageManager.OnClickArenaTop_RankingButton");
 			EngineHost.Frames(30);
+			// The ranking, a sub-page, has the arena's title and a back button in the header.
+			SceneLabelContents header = EngineHost.FindActive<SceneLabelContents>();
+			Assert.Equal(("Ninja Battle", true), (header.label.text, header.isBackButton));
 
 			var expected = ((JObject)GameApi.Call("RankingTotal", new JObject())["ranking_list"]).Properties()
 				.Select(p => "Rank " + p.Value["ranking"] + " " + p.Value["player_name"] + " " + p.Value["pvp_point"]);
