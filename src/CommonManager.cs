@@ -22,7 +22,7 @@ public class CommonManager : SingleObject<CommonManager>
 		LeaguNotCompleteJoinFinal, LeaguNotOpenFinal, LeagueConnectOut, LeagueFriendBattleDisconnectedFromOpponent, LeagueFriendBattleOpponentLeftFromRoom,
 		LeagueFriendBattleResultOpponentLeftFromRoom, LeagueNonperiodic, LeagueRefresh, LeagueWaitFinishPrelim, ShopCampaignUpdate, ShopCharaListApply,
 		ShopCharaListLimit, ShopFriendListApply, ShopFriendListLimit, ShopPurchaseCancel, ShopPurchaseError, ShopPurchaseSuccess, CloseRookieProduct,
-		ClosedJewelShopItem, NekobaaBuySuccess, NekobaaCloseItem,
+		ClosedJewelShopItem, NekobaaBuySuccess, NekobaaCloseItem, NothingSearchFriend, SearchMySelf,
 	}
 
 	public enum CommonDialogType
@@ -107,6 +107,8 @@ public class CommonManager : SingleObject<CommonManager>
 		{ ConfirmDialogType.CloseRookieProduct, new[] { LC.CloseRookieProductTitle, LC.CloseRookieProductText } },
 		{ ConfirmDialogType.NekobaaBuySuccess, new[] { LC.Confirmation, LC.NekobaaBuySuccess } },
 		{ ConfirmDialogType.NekobaaCloseItem, new[] { LC.Confirmation, LC.NekobaaCloseItem } },
+		{ ConfirmDialogType.NothingSearchFriend, new[] { LC.Confirmation, LanguageConfig.Friend.Nothing_Search_Friend } },
+		{ ConfirmDialogType.SearchMySelf, new[] { LC.Confirmation, LanguageConfig.Friend.Search_MySelf } },
 	};
 
 	// Yes/no dialogs whose text the language table names.

@@ -75,9 +75,10 @@ public class FriendPageManager : ScenePageManagerBase
 			fpm.friendListGrid.Reposition();
 		}
 
+		// The search page, and the detail of the player it found, show no list.
 		public override bool isOnTransitMode(TransitMode transitMode)
 		{
-			return transitMode > TransitMode.Friend_Menu_Top && transitMode <= TransitMode.Friend_HelperSetting_Location;
+			return transitMode > TransitMode.Friend_Menu_Top && transitMode <= TransitMode.Friend_HelperSetting_Location && !fpm.IsSearchMode(transitMode);
 		}
 	}
 
@@ -89,7 +90,7 @@ public class FriendPageManager : ScenePageManagerBase
 		{ ExternalData.FriendListType.Accept, Net.FriendStatus.None },
 	};
 
-	// The detail window of the player ed.selectPlayerId, with the buttons of the list he was picked from.
+	// The detail window of the player ed.selectPlayerId, with the buttons of the list he was picked from (or of the search).
 	public class PageFriendDetail : PageBase
 	{
 		public PageFriendDetail(ManagerPageBase mpb, Transform root) : base(mpb, root)
@@ -99,10 +100,11 @@ public class FriendPageManager : ScenePageManagerBase
 		public override void Start()
 		{
 			base.Start();
-			LeagueFriendDetail.Caller caller = ed.friendListType == ExternalData.FriendListType.Accept ? LeagueFriendDetail.Caller.AcceptList
+			LeagueFriendDetail.Caller caller = fpm.searchFriend != null ? LeagueFriendDetail.Caller.SerchId
+				: ed.friendListType == ExternalData.FriendListType.Accept ? LeagueFriendDetail.Caller.AcceptList
 				: ed.friendListType == ExternalData.FriendListType.Request ? LeagueFriendDetail.Caller.RequestList : LeagueFriendDetail.Caller.FriendList;
 			fpm.friendDetail.fpm = fpm;
-			fpm.friendDetail.SetFriendDetail(ed.GetFriendData(ed.selectPlayerId), caller);
+			fpm.friendDetail.SetFriendDetail(fpm.searchFriend ?? ed.GetFriendData(ed.selectPlayerId), caller);
 		}
 
 		public override bool isOnTransitMode(TransitMode transitMode)
@@ -117,6 +119,11 @@ public class FriendPageManager : ScenePageManagerBase
 	public UIGrid friendListGrid;
 	public GameObject friendListItemPrefab;
 	public LeagueFriendDetail friendDetail;
+	public Transform rootPageFriendSearch;
+	public UILabel searchDescriptionLabel;
+	public UIInput searchIdInput;
+	// The player the search found (his detail shows the search's buttons); none once a list's player is picked.
+	private Net.FriendData searchFriend;
 
 	protected override SceneList sceneName
 	{
@@ -135,6 +142,36 @@ public class FriendPageManager : ScenePageManagerBase
 			UIManager.FriendMenuType.MailBox, UIManager.FriendMenuType.HelperSetting }, menu => "friend_menu_" + (int)menu, menu => um.OnClickSelectFriendMenu((int)menu));
 		pages.AddPage(new PageFriendTop(this, rootPageFriendTop));
 		pages.AddPage(new PageFriendDetail(this, friendDetail.transform));
+		pages.AddPage(new ModePage(this, rootPageFriendSearch, IsSearchMode));
+		searchDescriptionLabel.text = ed.GetLanguageData(LanguageConfig.PageSerchFriend.InputDescription);
+	}
+
+	private bool IsSearchMode(TransitMode mode)
+	{
+		return mode == TransitMode.Friend_SearchFriend || mode == TransitMode.Friend_Detail && searchFriend != null;
+	}
+
+	// The search page's button: the player of the public id entered, looked up on the server, shows in his detail.
+	public void OnClickSearchFriend()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		string publicId = searchIdInput.value;
+		nm.Detail(publicId, (res) =>
+		{
+			if (!NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
+			{
+				return;
+			}
+			searchFriend = System.Linq.Enumerable.FirstOrDefault(nm.friendDetailData.friend_list.Values);
+			if (searchFriend == null)
+			{
+				cm.OpenConfirmDialog(publicId == ed.userInfo.playerData.u_status.public_id ? CommonManager.ConfirmDialogType.SearchMySelf
+					: CommonManager.ConfirmDialogType.NothingSearchFriend, null);
+				return;
+			}
+			ed.selectPlayerId = searchFriend.player_id;
+			sm.TransitTo(TransitMode.Friend_Detail);
+		});
 	}
 
 	// Reloads the friend lists from the server, then shows the given list.
@@ -162,7 +199,8 @@ public class FriendPageManager : ScenePageManagerBase
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
 		ed.selectPlayerId = friend.player_id;
-		TransitPage(TransitMode.Friend_Detail);
+		searchFriend = null;
+		sm.TransitTo(TransitMode.Friend_Detail);
 	}
 
 	// ---- the friend detail window (the friend is ed.selectPlayerId) ----
@@ -204,8 +242,15 @@ public class FriendPageManager : ScenePageManagerBase
 		Net.FriendData friend = ed.GetFriendData(ed.selectPlayerId);
 		if (friend != null)
 		{
-			friend.favorite_flag = (byte)(friend.favorite_flag == 0 ? 1 : 0);
-			friendDetail.ResetFavoriteButton();
+			byte flag = (byte)(friend.favorite_flag == 0 ? 1 : 0);
+			nm.Favorite(friend.player_id, flag, (res) =>
+			{
+				if (NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
+				{
+					friend.favorite_flag = flag;
+					friendDetail.ResetFavoriteButton();
+				}
+			});
 		}
 	}
 

@@ -837,6 +837,18 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		Send<ResFriendList>("Detail", Args("player_id", playerId), res => callback(res), null, res => friendDetailData = res);
 	}
 
+	// The player of this public id (the friend search); none in the answer's list when no player has it.
+	public void Detail(string publicId, Action<CommonData> callback)
+	{
+		Send<ResFriendList>("Detail", Args("public_id", publicId), res => callback(res), null, res => friendDetailData = res);
+	}
+
+	// Marks (1) or unmarks (0) a friend as a favourite; the friend lists carry it as his favorite_flag.
+	public void Favorite(ulong playerId, byte flag, Action<CommonData> callback)
+	{
+		Send<CommonData>("Favorite", Args("player_id", playerId, "favorite_flag", flag), callback);
+	}
+
 	#endregion
 
 	#region Achievements

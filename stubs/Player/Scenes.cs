@@ -488,13 +488,15 @@ public static class Scenes
 		upm.dataPageTop.unitIconPrefab.AddComponent<BoxCollider>();
 	}
 
-	// The friend lists sit on the friend top page, the friend menu on the menu page; the detail's request and remove
-	// buttons' settings in their buttons.
+	// The friend lists sit on the friend top page, the friend menu on the menu page, the id entry on the search page;
+	// the detail's request and remove buttons' settings in their buttons.
 	private static void FriendScene(GameObject root)
 	{
 		FriendPageManager fpm = root.GetComponent<FriendPageManager>();
 		Under(fpm.rootPageFriendTop, fpm.friendListGrid);
 		Under(fpm.rootPageFriendMenuTop, fpm.menuList);
+		Under(fpm.rootPageFriendSearch, fpm.searchDescriptionLabel);
+		Under(fpm.rootPageFriendSearch, fpm.searchIdInput);
 		Under(fpm.friendDetail.requestButton.transform, fpm.friendDetail.cbsRequestButton);
 		Under(fpm.friendDetail.removeButton.transform, fpm.friendDetail.cbsRemoveButton);
 	}

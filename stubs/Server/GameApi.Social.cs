@@ -56,7 +56,9 @@ public static partial class GameApi
 
 		routes["FriendList"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => IsFriend(p) || IsRequested(p) || In("accepts", p)).Select(Friend)) };
 		routes["SupportList"] = req => new JObject { ["support_list"] = new JArray(Others().Select(Friend)) };
-		routes["Detail"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => U(p, "player_id") == U(req, "player_id")).Select(Friend)) };
+		// A player by his player id, or by his public id (the friend search).
+		routes["Detail"] = req => new JObject { ["friend_list"] = ById(Others().Where(p => U(p, "player_id") == U(req, "player_id")
+			|| req["public_id"] != null && (string)p["public_id"] == (string)req["public_id"]).Select(Friend)) };
 		routes["Request"] = FriendRequest;
 		routes["Cancel"] = req =>
 		{
@@ -70,6 +72,18 @@ public static partial class GameApi
 					account[lists[i]] = new JArray((account[lists[i]] ?? new JArray()).Where(x => !ids.Contains(x.ToString())));
 				}
 			}
+			return new JObject();
+		};
+
+		// The account's favourite friends (favorite_flag 0 takes one off).
+		routes["Favorite"] = req =>
+		{
+			var ids = (account["favorites"] ?? new JArray()).Where(x => (uint)(long)x != U(req, "player_id")).ToList();
+			if (U(req, "favorite_flag") != 0)
+			{
+				ids.Add(U(req, "player_id"));
+			}
+			account["favorites"] = new JArray(ids);
 			return new JObject();
 		};
 
@@ -121,7 +135,8 @@ public static partial class GameApi
 		return list;
 	}
 
-	// A player as the friend lists show him; friend_status as the game's FriendStatus (1 friend, 2 asked; 0 none, or asking the player).
+	// A player as the friend lists show him; friend_status as the game's FriendStatus (1 friend, 2 asked; 0 none, or asking the player);
+	// favorite_flag 1 for a favourite.
 	static JObject Friend(JObject p)
 	{
 		var f = new JObject();
@@ -130,6 +145,7 @@ public static partial class GameApi
 			f[prop.Name] = prop.Value.DeepClone();
 		}
 		f["friend_status"] = IsFriend(p) ? 1 : IsRequested(p) ? 2 : 0;
+		f["favorite_flag"] = In("favorites", p) ? 1 : 0;
 		f["charas"] = p["team"] == null ? new JArray() : p["team"].DeepClone();
 		return f;
 	}

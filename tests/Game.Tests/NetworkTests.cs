@@ -571,5 +571,53 @@ namespace Game.Tests
 			Assert.Equal(TransitMode.LeagueResult_FriendBattle, (TransitMode)sm.nowScene.to);
 			AssertNoErrors();
 		}
+
+		// The friend search refuses an id no player has; a player found by his id shows with a request button, whose
+		// request reaches the server.
+		[Fact]
+		public void APlayerFoundByHisIdCanBeSentAFriendRequest()
+		{
+			BootToHome();
+			Open<FriendPageManager>(SceneList.SceneFriendMenu, TransitMode.Friend_Menu_Top);
+			um.OnClickSelectFriendMenu((int)UIManager.FriendMenuType.SerchFriend);
+			FriendPageManager fpm = Open<FriendPageManager>(TransitMode.Friend_SearchFriend);
+			fpm.searchIdInput.value = "B999999";
+			Click("FriendPageManager.OnClickSearchFriend");
+			EngineHost.Frames(5);
+			Assert.Equal("Confirm: No player has this ID.", Dialog());
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+
+			fpm.searchIdInput.value = "B200002";
+			Click("FriendPageManager.OnClickSearchFriend");
+			EngineHost.Frames(5);
+			Assert.Equal("Sayaka", fpm.friendDetail.userNameLabel.text);
+			Assert.True(fpm.friendDetail.requestButton.activeInHierarchy);
+			Click("LeagueFriendDetail.OnClickFriendRequest");
+			EngineHost.Frames(5);
+			Assert.Equal(2, (int)GameApi.Call("FriendList", new JObject())["friend_list"]["200002"]["friend_status"]);
+			AssertNoErrors();
+		}
+
+		// A friend's star is kept by the server: it is still on when the list is opened again; Back from his detail
+		// returns to the list.
+		[Fact]
+		public void AFavouriteFriendStaysOnWhenTheListIsOpenedAgain()
+		{
+			BootToHome();
+			FriendPageManager fpm = Open<FriendPageManager>(SceneList.SceneFriend, TransitMode.Friend_Top);
+			Click("FriendListItem.OnClickSelectFriend");
+			Click("LeagueFriendDetail.OnClickFriendFavorite");
+			EngineHost.Frames(5);
+			Click("SceneLabelContents.OnClickBackButton");
+			Open<FriendPageManager>(TransitMode.Friend_Top);
+
+			Open<HomeManager>(SceneList.SceneHome, TransitMode.Home_Home);
+			Open<FriendPageManager>(SceneList.SceneFriend, TransitMode.Friend_Top);
+			Click("FriendListItem.OnClickSelectFriend");
+			EngineHost.Frames(5);
+			Assert.Equal("Kaito", fpm.friendDetail.userNameLabel.text);
+			Assert.Equal("favo_friend_icon_on", fpm.friendDetail.userFavoriteSprite.spriteName);
+			AssertNoErrors();
+		}
 	}
 }
