@@ -56,7 +56,7 @@ public class AchievementsPageManager : ScenePageManagerBase
 	public void OnClickAchievement(uint id)
 	{
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
-		Net.AchievementData data = ed.u_achievementList.Find(u => u.achievement_id == id);
+		Net.AchievementData data = FindRow(id);
 		ShinobiAchievementsData achievement = ed.achievementsDataList.Find(a => a.id == id);
 		// The beginner category (1) is a rank ladder: its window shows the ladder's step, as the home's opens it.
 		if (achievement.category == 1)
@@ -71,8 +71,15 @@ public class AchievementsPageManager : ScenePageManagerBase
 
 	private bool IsAchieved(uint id)
 	{
-		Net.AchievementData data = ed.u_achievementList.Find(u => u.achievement_id == id);
+		Net.AchievementData data = FindRow(id);
 		return data != null && data.status > 0;
+	}
+
+	// The player's row of the achievement: a daily one's is today's (one row a day).
+	private Net.AchievementData FindRow(uint id)
+	{
+		bool daily = ed.GetAchievementCategory(id) == ShinobiAchievementsAsset.AchievementsCategory.Daily;
+		return ed.u_achievementList.Find(u => u.achievement_id == id && (!daily || u.daily_date == TimeUtility.GetNow().ToString("yyyy-MM-dd")));
 	}
 
 	// A category button of the menu: its achievements not yet achieved.

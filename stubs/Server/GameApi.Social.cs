@@ -431,7 +431,8 @@ public static partial class GameApi
 
 	// Takes the rewards of achieved achievements (keys: category -> key -> {achievement_id, daily_date}); each
 	// sends the reward its master entry (dl/master/achievements.json) names to the present box. One not achieved
-	// (status 0) or already taken (2) is refused.
+	// (status 0) or already taken (2) is refused. A daily (category 5) has a row per id and day ("id_date"): only
+	// today's is taken.
 	static JObject AchievementGet(JObject req)
 	{
 		JObject table = Table("u_achievement");
@@ -439,13 +440,15 @@ public static partial class GameApi
 		foreach (JToken key in (req["keys"] as JObject ?? new JObject()).Descendants().OfType<JObject>().Where(o => o["achievement_id"] != null))
 		{
 			string id = U(key, "achievement_id").ToString();
-			JObject row = table[id] as JObject;
-			if (row == null || U(row, "status") != 1)
+			JToken entry = master.FirstOrDefault(a => U(a, "id").ToString() == id);
+			string today = Now.ToString("yyyy-MM-dd");
+			JObject row = table[U(entry, "category") == 5 ? id + "_" + today : id] as JObject;
+			if (row == null || U(row, "status") != 1 || U(entry, "category") == 5 && (string)key["daily_date"] != today)
 			{
 				throw new Refusal(Conflict);
 			}
 			row["status"] = 2;
-			JToken reward = master.FirstOrDefault(a => U(a, "id").ToString() == id)?["rewardData"] ?? new JObject();
+			JToken reward = entry?["rewardData"] ?? new JObject();
 			// The present types of the game's PresentItemType: jewel, coin, friend points, the three gem kinds.
 			foreach (var item in new[] { (2, "jewel"), (6, "coin"), (7, "fp"), (3, "gemNormal"), (4, "gemRare"), (5, "gemSpecial") })
 			{

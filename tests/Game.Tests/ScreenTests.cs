@@ -23,7 +23,12 @@ namespace Game.Tests
 		[Fact]
 		public void AchievementListsShowTheOpenCategoriesTheirStepsByStateAndTakeAReward()
 		{
-			BootWithAccount(a => a["u_achievement"]["3"] = new JObject { ["achievement_id"] = 3, ["counter"] = 12, ["status"] = 1, ["daily_date"] = "0000-00-00" });
+			string yesterday = System.DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
+			BootWithAccount(a =>
+			{
+				a["u_achievement"]["3"] = new JObject { ["achievement_id"] = 3, ["counter"] = 12, ["status"] = 1, ["daily_date"] = "0000-00-00" };
+				a["u_achievement"]["4_" + yesterday] = new JObject { ["achievement_id"] = 4, ["counter"] = 1, ["status"] = 1, ["daily_date"] = yesterday };
+			});
 			BootToHome();
 			// The home's achievements button opens them.
 			Click("HomeManager.OnClickAchievement");
@@ -43,6 +48,16 @@ namespace Game.Tests
 			EventDelegate.Execute(apm.achievementGrid.GetChildList()[0].GetComponent<UIButton>().onClick);
 			Assert.True(RunUntil(() => Screen().Contains("progressLabel [label: 1/2]"), 60));
 			Click("TutorialPageManager.OnClickBeginnerAchievementCancel");
+			EngineHost.Frames(30);
+
+			// Yesterday's achieved daily is not today's: it lists as not achieved, its window with no receive button.
+			Click("AchievementsPageManager.OnClickBackButton");
+			Click("AchievementsPageManager.OnClickCategory", "5");
+			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_4") }, AchievementRows(apm));
+			EventDelegate.Execute(apm.achievementGrid.GetChildList()[0].GetComponent<UIButton>().onClick);
+			Assert.True(RunUntil(() => Screen().Contains("progressLabel [label: 0%]"), 60));
+			Assert.DoesNotContain("receiveButton\n", Screen());
+			Click("TutorialPageManager.OnClickRankAchievementClose");
 			EngineHost.Frames(30);
 
 			// Rank C's achieved row opens its window; its receive button sends the reward the master data names (a
