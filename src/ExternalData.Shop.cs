@@ -598,7 +598,10 @@ public partial class ExternalData : SingleObject<ExternalData>
 		List<Net.AchievementKeyData> list = new List<Net.AchievementKeyData>();
 		foreach (Net.AchievementData data in u_achievementList)
 		{
-			if (data.status == AchievementAchieved && announcedAchievements.Add(data.achievement_id + "_" + data.daily_date))
+			// A daily one is told of on its own day only (yesterday's can no longer be taken).
+			bool stale = GetAchievementCategory(data.achievement_id) == ShinobiAchievementsAsset.AchievementsCategory.Daily
+				&& data.daily_date != TimeUtility.GetNow().ToString("yyyy-MM-dd");
+			if (data.status == AchievementAchieved && !stale && announcedAchievements.Add(data.achievement_id + "_" + data.daily_date))
 			{
 				list.Add(new Net.AchievementKeyData(data.achievement_id, data.daily_date));
 			}
