@@ -161,16 +161,17 @@ public class SceneManager : SingleObject<SceneManager>
 		StartCoroutine(LoadSceneCoroutine(param, callback));
 	}
 
-	// Keeps the page left (in this scene too) for Back; going to the page kept last goes back to it.
+	// Keeps the page left (in this scene too) for Back; going to a kept page goes back to it, and the home starts anew.
 	private void AddHistory(TransitParam next)
 	{
 		if (nowScene == null || nowScene.Equals(next))
 		{
 			return;
 		}
-		if (history.Count > 0 && history[history.Count - 1].Equals(next))
+		int kept = (TransitMode)next.to == TransitMode.Home_Home ? 0 : history.FindIndex(next.Equals);
+		if (kept >= 0)
 		{
-			history.RemoveAt(history.Count - 1);
+			history.RemoveRange(kept, history.Count - kept);
 			return;
 		}
 		history.Add(new TransitParam(nowScene.scene, (TransitMode)nowScene.to, nowScene.data) { mode = nowScene.mode });
@@ -247,10 +248,10 @@ public class SceneManager : SingleObject<SceneManager>
 				yield return null;
 			}
 		}
-		// The common header shows or hides with the new scene.
+		// The common header shows or hides with the new scene (a scene without it leaves the common layer's none mode).
 		if (SingleObject<CommonManager>.isInstance && cm.pageManager != null)
 		{
-			cm.pageManager.TransitPage(cm.pageManager.transitMode);
+			cm.pageManager.TransitPage(IsUseCommonHeader() ? cm.pageManager.transitMode : TransitMode.Common_None);
 		}
 		isTransitBackButton = false;
 		isTransiting = false;
