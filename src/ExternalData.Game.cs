@@ -1030,6 +1030,15 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	public bool isEventNewsOpen { get { return newsList.Exists(n => n.transit_to == 0 && n.is_event && IsNewsUnseen(n)); } }
 
+	// The home's news list (or event news list) shows each open news of its kind: each is counted as seen.
+	public void SetPlayHomeNews(bool _isEvent)
+	{
+		foreach (Net.NewsData news in newsList.FindAll(n => n.transit_to == 0 && n.is_event == _isEvent && IsOpenDateTime(n.op_date, n.ed_date)))
+		{
+			userInfo.AddPlayNewsCount(news.news_id);
+		}
+	}
+
 	// False the first time it is asked on this device (the news then opens), true after.
 	public bool isFirstOpenWebview
 	{

@@ -213,6 +213,12 @@ public partial class ExternalData : SingleObject<ExternalData>
 			return playNewsCounts.GetValueOrDefault(newsId);
 		}
 
+		public void AddPlayNewsCount(uint newsId)
+		{
+			playNewsCounts[newsId] = GetPlayNewsCount(newsId) + 1;
+			Save();
+		}
+
 		// The stage's missions opened since the notice last told of them (count: those open now).
 		public int GetUnlockMissionCount(uint stageId, int count)
 		{

@@ -94,18 +94,23 @@ public class WebviewPageManager : ManagerPageBase
 	public void OnClickNewsButton()
 	{
 		webviewType = WebviewType.News;
+		ed.SetPlayHomeNews(false);
 		Open("webview/news/index.html");
 	}
 
 	public void OnClickEventNewsButton()
 	{
 		webviewType = WebviewType.EventNews;
+		ed.SetPlayHomeNews(true);
 		Open("webview/event/index.html");
 	}
 
+	// A news detail not opened by a transit is the home notice queue's news step: its close moves the queue on.
 	public void OpenNewsDetailWebview(uint newsId)
 	{
 		webviewType = WebviewType.News;
+		isPopup = !isOpenTransitWebview;
+		ed.userInfo.AddPlayNewsCount(newsId);
 		Open("webview/news/detail.html?news_id=" + newsId);
 	}
 
