@@ -1412,6 +1412,7 @@ public class BattlePageManager : ManagerPageBase
 					StatusCode statusCode = (StatusCode) res.status_code;
 					switch (statusCode) {
 					case StatusCode.OK:
+						BattleInterruptedData.Destroy ();
 						SingleObject<SceneManager>.instance.LoadScene (SceneList.SceneDownLoader, TransitMode.DownLoader_DownLoader, false);
 						break;
 					default:

@@ -34,6 +34,8 @@ public class HomeManager : ManagerPageBase
 			base.Start();
 			HomeManager hm = (HomeManager)mpb;
 			hm.UpdateHomePresentBoxButton();
+			hm.UpdateHomeBeginnerAchievementButton(hm.ed.getAchievementProgress(1));
+			hm.UpdateAchievementButton();
 			hm.um.POPUP_StartQueues();
 		}
 

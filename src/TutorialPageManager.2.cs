@@ -402,7 +402,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				}
 				else
 				{
-					this.dataBeginnerAchievement.progressLabel.text = string.Format("{0}%", progress * 100f);
+					this.dataBeginnerAchievement.progressLabel.text = string.Format("{0}%", Mathf.RoundToInt(progress * 100f));
 				}
 			}
 			this.dataBeginnerAchievement.progressSlider.value = progress;

@@ -51,6 +51,12 @@ namespace Game.Tests
 			EngineHost.Frames(100);
 			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Location);
 			Assert.Equal(new ulong[] { 1, 2, 3, 4, 5 }, Open<LocationPageManager>(TransitMode.Location_Top).teamIcons.Select(i => i.charaNo));
+			// A restart after the tutorial goes home, not into the first battle again.
+			PlayerHost.Shutdown();
+			PlayerHost.Boot();
+			PassTitle();
+			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null || EngineHost.FindActive<BattlePageManager>() != null, 900));
+			Assert.NotNull(EngineHost.FindActive<HomeManager>());
 			AssertNoErrors();
 		}
 
