@@ -67,6 +67,11 @@ namespace Game.Tests
 			Assert.Equal(units + 2, Account()["u_chara"].Count());
 			drawn = Account()["u_chara"].Children<JProperty>().Last().Value;
 			Assert.Equal(new[] { "Drop_" + drawn["chara_id"] }, EngineHost.FindActive<GashaResultPageManager>().dropView.GetDrops().Where(d => d != null).Select(d => d.name));
+			// The result closes to the draw's confirm, whose Back goes to the gacha top (not to the result).
+			Click("DropViewController.Close");
+			Open<GashaPageManager>(TransitMode.Gasha_RareGashaConfirm);
+			Click("UIManager.OnClickBackButton");
+			Open<GashaPageManager>(TransitMode.Gasha_Top);
 			AssertNoErrors();
 		}
 

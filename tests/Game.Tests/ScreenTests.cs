@@ -30,6 +30,8 @@ namespace Game.Tests
 				a["u_achievement"]["4_" + yesterday] = new JObject { ["achievement_id"] = 4, ["counter"] = 1, ["status"] = 1, ["daily_date"] = yesterday };
 			});
 			BootToHome();
+			// The home's beginner ladder label shows its step at the first arrival.
+			Assert.Contains("achievementProgressLabel [label: 1/2]", Screen());
 			// The home's achievements button opens them.
 			Click("HomeManager.OnClickAchievement");
 			AchievementsPageManager apm = Open<AchievementsPageManager>(TransitMode.Achievements_PageTopMenu);
