@@ -34,6 +34,7 @@ public class BattleItemManager
 	public class MileStone
 	{
 		public BattleItemPotion.MileStone[] potions = new BattleItemPotion.MileStone[0];
+		public int drops;
 	}
 
 	readonly List<BattleItemTypedPotion> items = new List<BattleItemTypedPotion>();
@@ -55,6 +56,12 @@ public class BattleItemManager
 		ItemStatus status = new ItemStatus();
 		status.potionType = (PotionType)(drops++ % Enum.GetValues(typeof(PotionType)).Length);
 		status.type = unit.isBoss ? 1 : 0;
+		Add(status, unit.mapPosition);
+		Roulette(status.potionType);
+	}
+
+	BattleItemTypedPotion Add(ItemStatus status, Vector2 position)
+	{
 		BattleItemTypedPotion potion = new BattleItemTypedPotion(status.potionType);
 		potion.Initialize();
 		potion.SetGrowthStage(3);
@@ -64,9 +71,32 @@ public class BattleItemManager
 		potion.SetUseCallback(t => Effect("PotionUse"));
 		potion.SetCommitCallback((s, level) => useCall(s.potionType, level));
 		potion.SetResultCallback((s, level, p) => getCall(s.potionType, level, p));
-		potion.SetStatus(status, unit.mapPosition);
+		potion.SetStatus(status, position);
 		items.Add(potion);
-		Roulette(status.potionType);
+		return potion;
+	}
+
+	// The potions not taken yet and the count of drops, as a saved battle keeps them, and back on its resume.
+	public MileStone Record()
+	{
+		MileStone saved = new MileStone();
+		saved.drops = drops;
+		saved.potions = items.Where(i => i.isUseItem()).Select(i =>
+		{
+			BattleItemPotion.MileStone potion = new BattleItemPotion.MileStone();
+			potion.Record(i);
+			return potion;
+		}).ToArray();
+		return saved;
+	}
+
+	public void Reflect(MileStone saved)
+	{
+		drops = saved.drops;
+		foreach (BattleItemPotion.MileStone potion in saved.potions)
+		{
+			potion.Reflect(Add(potion.status, new Vector2(potion.mapPosition_x, potion.mapPosition_y)));
+		}
 	}
 
 	// The draw spins the roulette over the potion kinds; it stops on the one drawn and shows while it turns.

@@ -403,6 +403,13 @@ public partial class ExternalData : SingleObject<ExternalData>
 			counts[type] = count + value;
 		}
 
+		// The counts as a saved battle keeps them, by condition type.
+		public void Record(int[] saved)
+		{
+			foreach (KeyValuePair<GameConfig.SubMissionConditionType, int> count in counts)
+				saved[(int)count.Key] = count.Value;
+		}
+
 		public List<uint> GetAchievements(List<SubMissionData> masters)
 		{
 			List<uint> achieved = new List<uint>();

@@ -209,17 +209,26 @@ public partial class GameManager : MonoBehaviour
 			data.isSelectedDeck = isSelectedDeck;
 			data.towerUsedTeams = ed.GetUsedTowerTeam().Split(',').Where(t => t != "").Select(uint.Parse).ToArray();
 			data.SetSelectBuddys(_deck);
+			ed.subMissionAchievementInfo.Record(data.subMissions);
+			data.drops = ed.userInfo.dropUnitsData.Select(d => (int)d.chara_id).ToArray();
+			data.dropsFloor = ed.userInfo.dropUnitsData.Select(d => (int)d.map_index).ToArray();
+			data.item = gm.itemMng.Record();
 			gm.process.InterruptedInternal(data);
 			data.Save();
 		}
 
 		// The saved battle's state back on the units: the team's life, each unit's chakra and place, the
-		// enemies' life (the beaten ones leave the field).
+		// enemies' life (the beaten ones leave the field); the sub-missions' counts, the drops and the potions.
 		void ReflectInterrupted()
 		{
 			Net.BattleInterruptedData data = gm.interruptedData;
 			_turn = data.turn;
 			maxCombo = data.maxCombo;
+			ed.subMissionAchievementInfo = new ExternalData.SubMissionAchievementInfo(ed.GetMissionInfo(gm.battleMissionId).subMission);
+			for (int i = 0; i < data.subMissions.Length; ++i)
+				ed.subMissionAchievementInfo.Add((GameConfig.SubMissionConditionType)i, data.subMissions[i]);
+			ed.userInfo.dropUnitsData = data.drops.Select((id, i) => new Net.DropUnitData { chara_id = (uint)id, map_index = (uint)data.dropsFloor[i] }).ToList();
+			gm.itemMng.Reflect(data.item);
 			for (int i = 0; i < _deck.Length && i < data.deck.Length; ++i)
 			{
 				if (!_deck[i].isFront)

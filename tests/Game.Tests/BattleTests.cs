@@ -228,6 +228,8 @@ namespace Game.Tests
 			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the resumed battle never reached the result");
 			Assert.True(RunUntil(() => Screen().Contains("expLabel [label: 20]"), 300), "no reward dialog");
 			Assert.Equal(1u, U(Account()["u_mission"]["100101"]["clear_count"]));
+			// The sub-missions reached before the quit are sent as an unbroken clear sends them.
+			Assert.Equal("[1,2,3]", Account()["u_mission"]["100101"]["sub_missions"].ToString(Newtonsoft.Json.Formatting.None));
 			// The result clears the save: the next start opens the home screen.
 			PlayerHost.Shutdown();
 			PlayerHost.Boot();
