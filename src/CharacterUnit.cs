@@ -55,6 +55,8 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	UseAttackType _attackType = UseAttackType.Attack;
 
 	public HpBar hpBar;
+	// The unit's own icon (its card picture, kept hidden on the unit), which the speed bar shows.
+	UITexture icon;
 
 	// Set by the gimmicks a unit stands in; these override its own skills.
 	public class GimmickResult
@@ -126,6 +128,10 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 		baseSpd = info.speed;
 		_attribute = (int)info.attr;
 		ExternalData ed = SingleObject<ExternalData>.instance;
+		icon = new GameObject("icon").AddComponent<UITexture>();
+		icon.cachedTransform.parent = cacheTrans;
+		icon.gameObject.SetActive(false);
+		ed.abrm.StartCoroutine(ed.abrm.LoadUnitCardTextureCoroutine(info.cardImageId, t => icon.mainTexture = t));
 		if (info.abilityScript != null)
 			_ability = new AbilityBuff(info.abilityScript);
 		if (0 < info.buddySkillId)
@@ -239,7 +245,7 @@ public partial class CharacterUnit : CharacterBase, ICalculateObject, GameBattle
 	public ComputeResult computeResult { get { return _computeResult; } }
 	public Vector2 push { get; set; }
 	public GameBattle.GameUtility.IModuleAccessor getModule { get { return this; } }
-	public UIWidget getIcon { get { return hpBar ? hpBar.icon : null; } }
+	public UIWidget getIcon { get { return icon; } }
 
 	// Recomputes the passive totals: own ability, buddy and the field buffs standing over the unit.
 	public void RefreshPassive()
