@@ -528,16 +528,16 @@ namespace Game.Tests
 			Click("HomeListItemLeague.OnClickLeague");
 			LeaguePageManager lgpm = Open<LeaguePageManager>(TransitMode.League_Top, 600);
 			Click("LeagueFriendBattleButton.OnClickFriendBattleButton");
-			lgpm.dataPageLeagueSelectFriendBattle.codeInput.value = "9999999";
+			lgpm.dataPageLeagueSelectFriendBattle.codeInput.value = "1199999";
 			Click("LeaguePageManager.OnClickSelectFriendBattle_Guest");
-			EngineHost.Frames(5);
-			Assert.Contains("bodyLabel [label: " + ed.GetLanguageData("system_534") + "]", Screen());
-			Assert.NotEqual(TransitMode.League_MatchingFriendBattle, lgpm.transitMode);
+			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: The room does not exist.]"), 300), "no room-does-not-exist refusal");
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			Assert.True(RunUntil(() => lgpm.transitMode == TransitMode.League_SelectFriendBattle, 60), "the refused guest stayed in the room page");
 
 			Click("LeagueFriendBattleButton.OnClickFriendBattleButton");
 			Click("LeaguePageManager.OnClickSelectFriendBattle_Host");
 			Assert.True(RunUntil(() => lgpm.dataPageLeagueMatchingFriendBattle.passLabel.text.Length == 7, 300), "no room code");
+			Assert.Contains("tips [label: Tell your friend the room code and wait for them to join.]", Screen());
 			PlayerHost.SecondDevice(false);
 			Assert.True(RunUntil(() => lgpm.dataPageLeagueMatchingFriendBattle.startButtonCollider.enabled, 300), "the guest never got ready");
 			Click("LeaguePageManager.OnClickMatchingFriendBattle_StartButton");

@@ -96,7 +96,11 @@ namespace ExitGames.Client.MultiplayCode
 
 		public int PlayerCountInRoom { get { return CurrentRoom == null ? 0 : CurrentRoom.PlayerCount; } }
 
-		public bool IsHost { get { return CurrentRoom != null && LocalPlayer.IsMasterClient; } }
+		// Before the room is made, the host is the one who chose to host (a friend battle's host).
+		public bool IsHost
+		{
+			get { return CurrentRoom != null ? LocalPlayer.IsMasterClient : SingleObject<UIManager>.instance.friendBattleMatchingMode == UIManager.FrienfBattleMatchingMode.Host; }
+		}
 
 		public MultiplayPlayer MasterPlayer { get { return CurrentRoom == null ? null : CurrentRoom.GetPlayer(CurrentRoom.MasterClientId) as MultiplayPlayer; } }
 
