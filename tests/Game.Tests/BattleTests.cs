@@ -339,14 +339,15 @@ namespace Game.Tests
 
 			Assert.True(RunUntil(() => Shown<ArenaPageManager>() && Arena().transitMode == TransitMode.Arena_Result, 3000), "no arena result");
 			JObject after = Account();
+			// The shipped schedule's point campaign (1.5) makes a win's 20 points 30.
 			uint points = U(before["u_pvp"]["pvp_point"]);
-			Assert.Equal(points + 20, U(after["u_pvp"]["pvp_point"]));
+			Assert.Equal(points + 30, U(after["u_pvp"]["pvp_point"]));
 			Assert.Equal(U(before["u_pvp"]["win_count"]) + 1, U(after["u_pvp"]["win_count"]));
 			Assert.Contains("resultTexture [texture: pvp_result_victory_txt]", Screen());
 			// The points count up to the server's, then the arena top shows them.
 			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Top, 600));
-			Assert.Contains("totalFloorPointLabel [label: " + (points + 20) + "]", Screen());
-			Assert.Contains("arenaPointValueLabel [label: " + (points + 20) + "]", Screen());
+			Assert.Contains("totalFloorPointLabel [label: " + (points + 30) + "]", Screen());
+			Assert.Contains("arenaPointValueLabel [label: " + (points + 30) + "]", Screen());
 
 			// The spent energy has its reminder pending; the PvP notice switched off in the settings removes it.
 			var reminders = SingleObject<LocalNotificationManager>.instance.notifications;
