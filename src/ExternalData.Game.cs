@@ -1154,7 +1154,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 
 	uint GetAbilityMax(Unit _unit)
 	{
-		return _unit == null ? 0 : (uint)_unit.abilityScript.Split(new char[] { ',', '/' }, StringSplitOptions.RemoveEmptyEntries).Length;
+		return _unit == null ? 0 : (uint)_unit.abilityScript.Split(new char[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Length;
 	}
 
 	public bool IsAbilityMax(ulong _charaNo)
