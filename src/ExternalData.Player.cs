@@ -234,9 +234,15 @@ public partial class ExternalData : SingleObject<ExternalData>
 		}
 	}
 
+	// Every picked unit (count 1) and the picked material stacks.
 	public List<Net.CharaMaterialData> selectMaterialCharaList
 	{
-		get { return selectMaterialNoList.Values.ToList(); }
+		get
+		{
+			return selectCharaList.Where(s => s.chara_no != 0)
+				.Select(s => new Net.CharaMaterialData { chara_no = s.chara_no, chara_id = s.chara_id, num = 1 })
+				.Concat(selectMaterialNoList.Values).ToList();
+		}
 	}
 
 	public List<Net.CharaMaterialData> GetSelectRareMaterials(uint _rare)

@@ -153,6 +153,8 @@ namespace Game.Tests
 			Assert.Equal(2000u, ed.getMixCost);
 
 			mix.OnClickMixStartButton();
+			Open<MixPageManager>(TransitMode.Mix_RareConfirm);
+			Click("CommonPageManager.OnClickMixRareConfirmOk");
 			Open<UnitDetailPageManager>(TransitMode.UnitDetail_Mix_UXView);
 
 			Assert.Equal(coin - 2000, ed.getPlayerCoin);
@@ -162,22 +164,33 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// The picked unit's icons in a confirmation's grid, as unit ids.
+		uint[] GridUnits(UIGrid grid)
+		{
+			return grid.GetComponentsInChildren<UnitIconBase>().Select(i => i.id).ToArray();
+		}
+
+		// A 5-star unit picked for sale opens the rare warning, then the sale's confirmation, each listing it.
 		[Fact]
-		public void SaleTakesTheUnitsAndPaysCoin()
+		public void SaleOfAFiveStarUnitWarnsListingItThenTakesItAndPaysCoin()
 		{
 			BootToHome();
 			uint coin = ed.getPlayerCoin;
 			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.Sell);
 			Open<UnitPageManager>(TransitMode.Unit_SellAddMulti);
-			Tap(UnitIcon(7));
+			Tap(UnitIcon(9));
 			um.OnClickSellAddMultiCommit();
+			Open<UnitPageManager>(TransitMode.Unit_SellRareConfirm);
+			Assert.Equal(new uint[] { 1001 }, GridUnits(SingleObject<CommonManager>.instance.pageManager.dataPageMixRareConfirm.grid));
+			Click("CommonPageManager.OnClickMixRareConfirmOk");
 			Open<UnitPageManager>(TransitMode.Unit_SellConfirm);
+			Assert.Equal(new uint[] { 1001 }, GridUnits(SingleObject<CommonManager>.instance.pageManager.dataPageCharaListConfirm.grid));
 			Click("CommonPageManager.OnClickCharaListConfirmOk");
 			Open<UnitPageManager>(TransitMode.Unit_SellAddMulti);
 
-			Assert.Equal(coin + 300, ed.getPlayerCoin);
-			Assert.Null(ed.GetPlayerCharaData(7));
-			Assert.DoesNotContain(EngineHost.FindActive<UnitPageManager>().rootPageUnitTop.GetComponentsInChildren<UnitIconBase>(), i => i.charaNo == 7);
+			Assert.Equal(coin + 100, ed.getPlayerCoin);
+			Assert.Null(ed.GetPlayerCharaData(9));
+			Assert.DoesNotContain(EngineHost.FindActive<UnitPageManager>().rootPageUnitTop.GetComponentsInChildren<UnitIconBase>(), i => i.charaNo == 9);
 			AssertNoErrors();
 		}
 
@@ -294,6 +307,8 @@ namespace Game.Tests
 			mix.OnClickMixStartButton();
 			EngineHost.Frames(5);
 			Click("CommonPageManager.OnClickFrameWindowYes");
+			Open<MixPageManager>(TransitMode.Mix_RareConfirm);
+			Click("CommonPageManager.OnClickMixRareConfirmOk");
 			Open<UnitDetailPageManager>(TransitMode.UnitDetail_Mix_UXView);
 			Assert.Equal(coin - 3000, ed.getPlayerCoin);
 			Assert.Equal(30u, ed.GetPlayerCharaData(8).chara_level);
