@@ -809,7 +809,19 @@ public class NekobaaPageManager : ManagerPageBase
         pages.AddPage(pageNekobaaBuyConfirm = new PageNekobaaBuyConfirm(this, rootPageNekobaaBuyConfirm));
         pages.AddPage(new PageNekobaaShopContents(this, rootPageNekobaaContentsMain, ContentsKind.Main));
         pages.AddPage(new PageNekobaaShopContents(this, rootPageNekobaaContentsSub, ContentsKind.Sub));
+        SetNowContents();
 
+        isUpdatingList = false;
+        cm.SceneFadeOut(() =>
+        {
+            TransitPage(CheckStartTransitMode(TransitMode.Shop_NekobaaTop, ed.transitParam));
+            isReady = true;
+        });
+    }
+
+    // The contents show the shop page asked (a limited shop's from the limited coins held).
+    private void SetNowContents()
+    {
         limitedCoinInfo = ed.nm.GetLimitedCoinDataList();
         limitedCoinInfo.Sort((lhs, rhs) => lhs.endTime.CompareTo(rhs.endTime));
 
@@ -838,19 +850,13 @@ public class NekobaaPageManager : ManagerPageBase
                 dataPageNekobaaShopContents[(int)nowKind].pageInfoData = pageInfos[i];
             }
         }
-
-        isUpdatingList = false;
-        cm.SceneFadeOut(() =>
-        {
-            TransitPage(CheckStartTransitMode(TransitMode.Shop_NekobaaTop, ed.transitParam));
-            isReady = true;
-        });
     }
 
     private void OnEnable()
     {
         if (SceneManager.isInitializeCommon)
         {
+            SetNowContents();
             cm.SceneFadeOut(() =>
             {
                 TransitPage(CheckStartTransitMode(TransitMode.Shop_NekobaaTop, ed.transitParam));
