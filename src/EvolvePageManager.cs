@@ -109,7 +109,8 @@ public class EvolvePageManager : ScenePageManagerBase
 		});
 	}
 
-	// The animation plays through its last part until the player's tap, then the evolved unit's detail opens.
+	// The animation plays through its last part until the player's tap, then the evolved unit's detail opens; the
+	// awakening's ends with its last part (BlazingUXManager then destroys it), which opens the detail too.
 	protected override void Update()
 	{
 		base.Update();
@@ -117,9 +118,10 @@ public class EvolvePageManager : ScenePageManagerBase
 		{
 			return;
 		}
-		bool tapped = uxPlayer.isEnd() && InputManager.getInstance.isTouch_End();
+		bool ended = uxPlayer.isEnd() && (InputManager.getInstance.isTouch_End()
+			|| uxPlayer == (MixUXcontroller.IUXPlayer)blazingUX && blazingUX.GetComponentInChildren<SpriteStudioForUnity.SSTRPlayer>().stop);
 		uxPlayer.PlayUpdate();
-		if (tapped)
+		if (ended)
 		{
 			uxPlayer.End();
 			uxPlayer = null;
