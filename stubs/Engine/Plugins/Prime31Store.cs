@@ -94,14 +94,22 @@ namespace Prime31.IAP
 
 		readonly Dictionary<string, KeyValuePair<IAPPurchase, Action<PurchaseStatus, IAPPurchase>>> pending = new Dictionary<string, KeyValuePair<IAPPurchase, Action<PurchaseStatus, IAPPurchase>>>();
 
-		// The store knows every id it is asked for, with no price.
+		// The store's prices (yen) of the products it sells.
+		static readonly Dictionary<string, long> prices = new Dictionary<string, long>
+		{
+			{ "jewel_005", 500 }, { "jewel_060", 4800 }, { "jewel_rookie", 1200 }, { "jewel_rookie2", 2400 },
+		};
+
+		// The store knows every id it is asked for, with its price from the table (none listed: 0).
 		public void RequestProductData(string[] productIds, Action<List<IAPProduct>> completionHandler)
 		{
 			standInLog.Add("RequestProductData " + string.Join(",", productIds));
 			var list = new List<IAPProduct>();
 			foreach (string id in productIds)
 			{
-				list.Add(new IAPProduct(id, id) { price = "0", currencyCode = "JPY", currencySymbol = "¥" });
+				long yen;
+				prices.TryGetValue(id, out yen);
+				list.Add(new IAPProduct(id, id) { price = "¥" + yen, priceAmountMicros = yen * 1000000, currencyCode = "JPY", currencySymbol = "¥" });
 			}
 			completionHandler(list);
 		}
