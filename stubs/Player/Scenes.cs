@@ -34,7 +34,7 @@ public static class Scenes
 		Add("SceneTitle", "TitlePageManager");
 		Add("SceneDownLoader", DownLoaderScene, "DownLoaderPageManager");
 		Add("SceneMission", MissionScene, "MissionPageManager");
-		Add("SceneUnitMenu", root => Under(root.GetComponent<UnitMenuPageManager>().rootPageUnitMenuTop, root.GetComponent<UnitMenuPageManager>().menuList), "UnitMenuPageManager");
+		Add("SceneUnitMenu", UnitMenuScene, "UnitMenuPageManager");
 		Add("SceneUnitDetail", "UnitDetailPageManager");
 		Add("SceneGashaView", "GashaViewPageManager");
 		Add("SceneEvolve", "EvolvePageManager");
@@ -228,9 +228,23 @@ public static class Scenes
 		Under(ppm.rootPageAgeConfirm.transform, ppm.inputBirthday);
 		Under(ppm.rootPageAgeReconfirm.transform, ppm.labelBirthday);
 		GameObject row = ppm.dataPageJewellPurchase.listItemPrefab;
-		JewellPurchaseListItem item = row.GetComponent<InfiniteScrollJewellPurchaseListItem>().prefab.GetComponent<JewellPurchaseListItem>();
+		// A row makes its pack widget in Awake from its prefab, and the list sets itself in (SetItem): no placeholders for them.
+		InfiniteScrollJewellPurchaseListItem listItem = row.GetComponent<InfiniteScrollJewellPurchaseListItem>();
+		UnityEngine.Object.Destroy(listItem.item.gameObject);
+		UnityEngine.Object.Destroy(listItem.scrollList.gameObject);
+		JewellPurchaseListItem item = listItem.prefab.GetComponent<JewellPurchaseListItem>();
 		item.bonusDetailLabelColorTop = new[] { Color.white, Color.yellow };
 		item.bonusDetailLabelColorBottom = new[] { new Color(0.8f, 0.8f, 0.8f), new Color(1f, 0.6f, 0f) };
+	}
+
+	// The unit menu's list on its page; a row makes its menu widget in Awake from its prefab, and the list sets itself in.
+	private static void UnitMenuScene(GameObject root)
+	{
+		UnitMenuPageManager umpm = root.GetComponent<UnitMenuPageManager>();
+		Under(umpm.rootPageUnitMenuTop, umpm.menuList);
+		InfiniteScrollListItem row = umpm.menuList.listItemPrefab.AddComponent<InfiniteScrollListItem>();
+		UnityEngine.Object.Destroy(row.item.gameObject);
+		UnityEngine.Object.Destroy(row.scrollList.gameObject);
 	}
 
 	// The home carousel's five mode entries, in the grid inside its scroll view, at their GameConfig.HomeReelButtonTypes index;
