@@ -21,13 +21,15 @@ public class EvolvePageManager : ScenePageManagerBase
 			base.Start();
 			EvolvePageManager epm = (EvolvePageManager)mpb;
 			epm.unitDetailInfo.Initialize(ed.selectCharaData, UnitDetailInfo.UnitDetailType.Normal);
-			// The materials the evolution uses up, one row each.
+			// The materials the evolution (or the limit break, from its own table) uses up, one row each.
 			foreach (Transform row in epm.materialParent)
 			{
 				Destroy(row.gameObject);
 			}
 			EvoAbilityTree.Entry evolved = epm.GetEvolvedEntry();
-			foreach (uint materialId in evolved == null ? new List<uint>() : evolved.treeIds)
+			List<uint> materialIds = epm.isExceedLimit ? epm.rm.exLimitMaterial.Find(ed.selectCharaData.chara_id)
+				: evolved == null ? new List<uint>() : evolved.treeIds;
+			foreach (uint materialId in materialIds)
 			{
 				ResourceManager.CreateObject<DescriptionEvolveMaterial>(epm.descriptionEvolveMaterialPrefab, epm.materialParent).SetMaterial(materialId);
 			}
@@ -67,10 +69,41 @@ public class EvolvePageManager : ScenePageManagerBase
 		return ed.selectCharaData == null ? null : rm.evoAbilityTree.tables.Find(t => t.treeIds.Contains(ed.selectCharaData.chara_id));
 	}
 
+	// The page breaks the unit's limit (else it evolves the unit).
+	public bool isExceedLimit
+	{
+		get { return transitMode == TransitMode.ExceedLimit_Top || transitMode == TransitMode.ExceedLimit_RareConfirm; }
+	}
+
+	// Breaks the selected unit's limit by one grade (one at its last grade is refused), then its detail opens.
+	private void ExceedLimit()
+	{
+		CharaData chara = ed.selectCharaData;
+		if (chara.exlimit_count >= ed.GetUnit(chara.chara_id).exLimitMax)
+		{
+			cm.OpenConfirmDialog(CommonManager.ConfirmDialogType.ExceedLimit, null);
+			return;
+		}
+		nm.CharaExLimit(chara.chara_no, (CommonData res) =>
+		{
+			if (NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
+			{
+				ed.SetSelectCharaData(chara.chara_no);
+				sm.LoadScene(SceneList.SceneUnitDetail, TransitMode.UnitDetail_Status, false);
+			}
+		});
+	}
+
 	// Evolves the selected unit with one of the player's other units of each material character, then
-	// plays the blazing animation (a blazing evolution or its revert) or the evolution animation.
+	// plays the blazing animation (a blazing evolution or its revert) or the evolution animation; the
+	// limit-break page breaks the unit's limit instead.
 	public void OnClickEvolve()
 	{
+		if (isExceedLimit)
+		{
+			ExceedLimit();
+			return;
+		}
 		EvoAbilityTree.Entry evolved = GetEvolvedEntry();
 		if (evolved == null || uxPlayer != null)
 		{

@@ -291,6 +291,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 			case "gashaticketlist": rm.gashaTicketList = Read<GashaTicketList>(asset); break;
 			case "gemlimitedlist": rm.gemLimitedList = Read<GemLimitedList>(asset); break;
 			case "evoabilitytree": rm.evoAbilityTree = Read<EvoAbilityTree>(asset); break;
+			case "exlimitmaterial": rm.exLimitMaterial = Read<EvoAbilityTree>(asset); break;
 			case "achievements": SetAchievementsMaster(Read<ShinobiAchievementsAsset>(asset)); break;
 			case "submission": subMissionDataList = Read<List<SubMissionData>>(asset); break;
 			case "descriptiondisplay": descriptionDisplayDataList = Read<List<DescriptionDisplayData>>(asset); break;

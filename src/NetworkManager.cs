@@ -787,6 +787,12 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		Send<CommonData>("CharaEvolve", Args("chara_no", baseCharaNo, "material_chara_nos", materialCharaNos), callback);
 	}
 
+	// Breaks a unit's limit by one grade, using up the material units its limit-break table names.
+	public void CharaExLimit(ulong charaNo, Action<CommonData> callback)
+	{
+		Send<CommonData>("CharaExLimit", Args("chara_no", charaNo), callback);
+	}
+
 	public void Sale(ulong[] charaNos, object materialCharas, uint coin, Action<CommonData> callback)
 	{
 		Send<CommonData>("Sale", Args("chara_nos", charaNos, "material_charas", materialCharas, "coin", coin), callback);

@@ -100,6 +100,11 @@ public class UnitPageManager : ScenePageManagerBase
 			}
 			// The album shows each unit the player ever got, once.
 			IEnumerable<Net.CharaData> charas = (mode == TransitMode.Unit_Album_Top ? ed.albumGetIds.Select(id => new Net.CharaData(id)) : ed.userCharas.Values).Where(c => ed.units.ContainsKey(c.chara_id) && sf.filterAttrs[ed.units[c.chara_id].attr - 1]);
+			// The limit break offers only the units that can break their limit.
+			if (mode == TransitMode.Unit_ExceedLimitSelect)
+			{
+				charas = charas.Where(c => ed.units[c.chara_id].IsExLimitEnabled());
+			}
 			charas = sf.sortOrder == (int)InfiniteScrollItemBase.SortOrder.down
 				? charas.OrderByDescending(c => SortValue(c, sf.sortType)).ThenByDescending(c => c.chara_no)
 				: charas.OrderBy(c => SortValue(c, sf.sortType)).ThenBy(c => c.chara_no);

@@ -46,6 +46,7 @@ public static partial class GameApi
 		routes["AndroidVerify"] = AndroidVerify;
 		routes["CharaGrowth"] = CharaGrowth;
 		routes["CharaEvolve"] = CharaEvolve;
+		routes["CharaExLimit"] = CharaExLimit;
 		routes["Sale"] = Sale;
 		routes["TeamMission"] = req =>
 		{
@@ -536,6 +537,29 @@ public static partial class GameApi
 		}
 		baseChara["chara_id"] = U(tree, "charaId");
 		return With("u_chara");
+	}
+
+	// Breaks a unit's limit: its grade (exlimit_count) rises by one, up to the unit's exLimitMax, and one material unit of
+	// each character its limit-break table (dl/master/exlimitmaterial.json) lists is used up from the material stacks.
+	static JObject CharaExLimit(JObject req)
+	{
+		JObject chara = Table("u_chara")[U(req, "chara_no").ToString()] as JObject;
+		JObject unit = chara == null ? null : UnitMaster(U(chara, "chara_id"));
+		JObject entry = unit == null ? null
+			: Read("dl/master/exlimitmaterial.json")["tables"].OfType<JObject>().FirstOrDefault(t => U(t, "charaId") == U(unit, "id"));
+		JObject stacks = Table("u_chara_material");
+		var needs = entry == null ? null : Ids(entry["treeIds"]).GroupBy(id => id.ToString()).ToList();
+		if (needs == null || U(chara, "exlimit_count") >= U(unit, "exLimitMax")
+			|| needs.Any(n => !(stacks[n.Key] is JObject own) || U(own, "num") < n.Count()))
+		{
+			throw new Refusal(Conflict);
+		}
+		foreach (var n in needs)
+		{
+			stacks[n.Key]["num"] = U((JObject)stacks[n.Key], "num") - (uint)n.Count();
+		}
+		chara["exlimit_count"] = U(chara, "exlimit_count") + 1;
+		return With("u_chara", "u_chara_material");
 	}
 
 	// The unit numbers of a request, each owned and in no team.

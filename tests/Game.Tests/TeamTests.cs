@@ -369,5 +369,32 @@ namespace Game.Tests
 			Assert.Equal(units, ed.userCharas.Count);
 			AssertNoErrors();
 		}
+
+		// The limit break offers only the units that can break; each break uses up the material its table names (a 1004)
+		// and raises the unit's grade and its level cap by 10, up to its last grade (2), past which it is refused.
+		[Fact]
+		public void LimitBreakRaisesTheGradeAndLevelCapAndUsesUpItsMaterials()
+		{
+			BootToHome();
+			foreach (string cap in new[] { "8/70", "8/80", null })
+			{
+				um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.ExceedLimit);
+				Open<UnitPageManager>(TransitMode.Unit_ExceedLimitSelect);
+				Assert.Equal(new ulong[] { 3 }, UnitRows());
+				Tap(UnitIcon(3));
+				EvolvePageManager epm = Open<EvolvePageManager>(TransitMode.ExceedLimit_Top);
+				Assert.Equal("Hikari Tsukishiro Dawn Medic ★3", EngineHost.FindActive<DescriptionEvolveMaterial>().unitNameLabel.text.Replace("[000000]", ""));
+				epm.OnClickEvolve();
+				if (cap != null)
+				{
+					Assert.Equal(cap, Open<UnitDetailPageManager>(TransitMode.UnitDetail_Status).unitDetailInfo.status.levelLabel.text);
+				}
+			}
+			EngineHost.Frames(5);
+			Assert.Contains("bodyLabel [label: Exceed Limit.]", Screen());
+			Assert.Equal(2u, (uint)Account()["u_chara"]["3"]["exlimit_count"]);
+			Assert.Equal(1u, (uint)Account()["u_chara_material"]["1004"]["num"]);
+			AssertNoErrors();
+		}
 	}
 }
