@@ -9,14 +9,13 @@ public class BattleTouchManager
 	// True while a unit icon is held (the icons take the touch).
 	public bool isSelectUnit { get; private set; }
 
-	// touchUnit: the unit the touch started on (GameManager's touchBuddyUnit). A touch that starts on
-	// a unit selects it and aims nowhere.
-	public void TouchUpdate(CharacterUnit touchUnit)
+	// A touch that starts on a unit (GameManager's touchBuddyUnit) selects it and aims nowhere.
+	public void TouchUpdate()
 	{
 		InputManager im = InputManager.getInstance;
 		if (im.Action == InputManager.TouchAction.Touch)
 			isSelectUnit = false;
-		else if (touchUnit != null)
+		else if (GameManager.instance.touchBuddyUnit != null)
 			isSelectUnit = true;
 		if (im.Action != InputManager.TouchAction.End || isSelectUnit)
 			return;

@@ -35,6 +35,8 @@ public class CommonDialogSetting
 	protected Action<Action> yesCallback;
 	protected Action<Action> noCallback;
 	protected bool useTitleBox;
+	// The labels of the window's buttons as they were made (read at the first UpdateUI).
+	protected string[] ownButtonTexts;
 	// Set by SetState until UpdateUI has shown the new state.
 	[NonSerialized]
 	public bool isStateChanged;
@@ -221,15 +223,19 @@ public class CommonDialogSetting
 			bodyLabel.ProcessText();
 			extra = Mathf.Max(0, bodyLabel.height - oneHeight);
 		}
-		// A dialog without yes/no texts keeps the labels its buttons were made with.
+		// A dialog without yes/no texts shows the labels its window's buttons were made with.
 		CommonButton[] buttons = windowObject.buttons;
-		if (buttons.Length > 0 && !string.IsNullOrEmpty(yesButtonText))
+		if (ownButtonTexts == null && buttons.Length > 0)
 		{
-			buttons[0].label.text = yesButtonText;
+			ownButtonTexts = Array.ConvertAll(buttons, button => button.label.text);
 		}
-		if (buttons.Length > 1 && !string.IsNullOrEmpty(noButtonText))
+		if (buttons.Length > 0)
 		{
-			buttons[1].label.text = noButtonText;
+			buttons[0].label.text = string.IsNullOrEmpty(yesButtonText) ? ownButtonTexts[0] : yesButtonText;
+		}
+		if (buttons.Length > 1)
+		{
+			buttons[1].label.text = string.IsNullOrEmpty(noButtonText) ? ownButtonTexts[1] : noButtonText;
 		}
 		windowBg.height = originalHeight + extra;
 		originalBg.height = windowBg.height;

@@ -40,7 +40,8 @@ public class FriendPageManager : ScenePageManagerBase
 			// A co-op guest in the host's room with its players: the guest's standby (its connecting ends).
 			if (isOn && (mpb.transitMode == TransitMode.Friend_MultiTop || mpb.transitMode == TransitMode.Friend_MultiTop_mode) && mpb.um.IsTransitToGuestStandby())
 			{
-				mpb.sm.LoadScene(SceneList.SceneLocation, mpb.transitMode == TransitMode.Friend_MultiTop ? TransitMode.Location_Top_mission_Guest_standby : TransitMode.Location_Top_mission_Guest_mode_standby, false);
+				mpb.sm.LoadScene(SceneList.SceneLocation, mpb.transitMode == TransitMode.Friend_MultiTop ? TransitMode.Location_Top_mission_Guest_standby
+					: TransitMode.Location_Top_mission_Guest_mode_standby, false);
 			}
 		}
 

@@ -71,7 +71,7 @@ public class GameConfig
 	}
 
 	// The item kinds of presents, rewards and shop prices: the type of a package or present entry
-	// (a unit is 1, as the present and point-shop lists read it; 1 to 6 as Net.ItemStatusType).
+	// (a unit is 1, as the present and point-shop lists read it; 1, 2 and 6 to 9 as Net.ItemStatusType).
 	public enum PresentItemType
 	{
 		None = 0,

@@ -107,7 +107,7 @@ public partial class GameManager : MonoBehaviour
 	float touchHoldTime;
 	float clearAutoWait = -1f;
 	Vector2 touchBuddyP;
-	CharacterUnit touchBuddyUnit;
+	internal CharacterUnit touchBuddyUnit;
 	int hitCount;
 	int renderQueue_unitPanel = 3000;
 	SpriteEffectController chainHitEf;

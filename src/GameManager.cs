@@ -20,7 +20,7 @@ public partial class GameManager : MonoBehaviour
 		bool detail = ed.isBattleCharaDetail;
 		if (!detail)
 		{
-			touchMng.TouchUpdate(touchBuddyUnit);
+			touchMng.TouchUpdate();
 		}
 		UnderInputUpdate();
 		if (process.selector)

@@ -160,7 +160,7 @@ public class GashaCharaDetail : LanguageUtil
 		StartCoroutine(ed.abrm.LoadUnitCardTextureCoroutine(this.unit.cardImageId,
 															(Texture2D textrue)=>{
 			if(this.unitCardBase != null){
-				this.unitCardBase.Initialize(textrue, this.unit.id);
+				this.unitCardBase.Initialize(textrue);
 				this.unitCardBase.ReflectTrimming(trimming);
 	            this.unitCardBase.cardTexture.depth = 10;
 			}

@@ -130,6 +130,19 @@ public class GashaListItem : LanguageUtil
 		return 0;
 	}
 
+	// The list is kept while the scene is: shown again after a draw, a row reads the tickets held and the step reached now.
+	void OnEnable()
+	{
+		if (ticketData != null)
+		{
+			singlePriceLabel.text = string.Format("{0} / {1}", 1, ed.GetGashaTicketPossess(ticketData.g_ticket_id));
+		}
+		else if (stepupData != null)
+		{
+			singlePriceLabel.text = StepPrice(stepupData).ToString();
+		}
+	}
+
 	public void CreatePartition()
 	{
 		partitionObject.SetActive(true);
@@ -175,9 +188,10 @@ public class GashaListItem : LanguageUtil
 		}
 	}
 
+	// A daily free draw's day closes once it is drawn (the top page then builds its list anew).
 	public bool IsOpenDateTime()
 	{
-		return ed.IsOpenDateTime(opDate, edDate);
+		return ed.IsOpenDateTime(opDate, edDate) && (freeData == null || ed.isPlayFreeGasha((int)gashaId));
 	}
 
 	public void OnClickSingle()

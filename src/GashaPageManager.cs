@@ -1485,16 +1485,12 @@ public class GashaPageManager : ManagerPageBase
 
     /// <summary>
     /// On the first enable the common scene has not initialised yet, so Start does the setup. Later
-    /// enables rebuild the list as it is now, fade in and transit, keeping the built pages.
+    /// enables only fade in and transit, keeping the built pages.
     /// </summary>
     private void OnEnable()
     {
         if (SceneManager.isInitializeCommon)
         {
-            // The list and its banners: the gachas and counts of now (tickets held, steps reached).
-            SetGashaData();
-            dataPageGashaTop.bannerRollListAdviser.ResetListItems();
-            SetBannerGashaData();
             // コミュニティページからはじめて戻ってきたときは、pagesのリセットをする必要は無いと判断し、全体の初期化処理などを行わない
             cm.SceneFadeOut(delegate ()
             {

@@ -157,7 +157,7 @@ public class HomeManager : ManagerPageBase
 
 	public void UpdateBeginnerAchievementPopup(ExternalData.AchievementProgress progress)
 	{
-		if (progress == null)
+		if (progress == null || progress.max == 0)
 		{
 			achievementProgressLabel.text = string.Empty;
 			return;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using ExitGames.Client.MultiplayCode;
 using UnityEngine;
 
 /// <summary>
@@ -30,7 +31,8 @@ public class LocationPageManager : ScenePageManagerBase
 				((LocationPageManager)mpb).UpdateTeamIcons();
 			}
 			// The co-op host's room is made: the host's standby waits for the guests (its connecting ends).
-			if (isOn && mpb.transitMode == TransitMode.Location_Top_mission_Host_Setting && SingleObject<ExitGames.Client.MultiplayCode.MultiplayManager>.instance.CurrentPlayerState == ExitGames.Client.MultiplayCode.MultiplayPlayer.ActionStateCode.Entered)
+			if (isOn && mpb.transitMode == TransitMode.Location_Top_mission_Host_Setting
+				&& SingleObject<MultiplayManager>.instance.CurrentPlayerState == MultiplayPlayer.ActionStateCode.Entered)
 			{
 				cm.ConnectClose();
 				mpb.sm.TransitTo(TransitMode.Location_Top_mission_Host_standby);

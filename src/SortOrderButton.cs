@@ -23,12 +23,6 @@ public class SortOrderButton : SortFilter
 		m_CacheColor = m_ButtonText.color;
 	}
 
-	public void SetEvent(Order order, GameObject target, string funcName)
-	{
-		SetId(order);
-		SetFunc(target, funcName);
-	}
-
 	public bool IsReverse()
 	{
 		return CheckType(1);

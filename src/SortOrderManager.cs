@@ -11,13 +11,12 @@ public class SortOrderManager : MonoBehaviour
 	private SortOrderButton m_OrderDescending;
 
 	/// <summary>
-	/// Call before SetSelect so both buttons have ids and cached text colours; a click on either
-	/// sends funcName to target.
+	/// Call before SetSelect so both buttons have ids and cached text colours.
 	/// </summary>
-	public void Initialize(GameObject target, string funcName)
+	public void Initialize()
 	{
-		m_OrderAscending.SetEvent(SortOrderButton.Order.Ascending, target, funcName);
-		m_OrderDescending.SetEvent(SortOrderButton.Order.Descending, target, funcName);
+		m_OrderAscending.SetId(SortOrderButton.Order.Ascending);
+		m_OrderDescending.SetId(SortOrderButton.Order.Descending);
 	}
 
 	public void SetSelect(bool isReverse)

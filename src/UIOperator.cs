@@ -2,9 +2,10 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Moves its object between two local positions: Open plays the motion in (from -> to over
-/// animeTimeIn) and then calls the enable callback. The out settings and the disable callback
-/// belong to the closing motion, which nothing plays.
+/// Moves its object between two local positions: Open plays the motion (from -> to over
+/// animeTimeIn) and then calls the enable callback and the disable callback (the gacha list's
+/// slide out gives its rebuild as the latter). The out settings belong to a closing motion, which
+/// nothing plays.
 /// </summary>
 public class UIOperator : MonoBehaviour
 {
@@ -32,6 +33,7 @@ public class UIOperator : MonoBehaviour
 	private Vector3 from;
 	private Vector3 to;
 	private Action enableCallback;
+	private Action disableCallback;
 	private float time = -1f;
 
 	public void Initialize(eAnime _anime, Vector3 _from, Vector3 _to, Action _enableCallback, Action _disableCallback = null)
@@ -40,6 +42,7 @@ public class UIOperator : MonoBehaviour
 		from = _from;
 		to = _to;
 		enableCallback = _enableCallback;
+		disableCallback = _disableCallback;
 		time = -1f;
 	}
 
@@ -65,6 +68,10 @@ public class UIOperator : MonoBehaviour
 			if (enableCallback != null)
 			{
 				enableCallback();
+			}
+			if (disableCallback != null)
+			{
+				disableCallback();
 			}
 		}
 	}

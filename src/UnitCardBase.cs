@@ -19,12 +19,13 @@ public class UnitCardBase : LanguageUtil
 		return root;
 	}
 
-	// The picture of the unit id, with the unit's card effect layered over it.
-	public void Initialize(Texture2D texture, uint id)
+	// The unit's card picture, with its card effect (named by the picture's number: card_1001) layered over it.
+	public void Initialize(Texture2D texture)
 	{
 		cardTexture.mainTexture = texture;
 		cardTexture.material = ResourceManager.CreateMaterial(texture);
 		cardTexture.SetDimensions(texture.width, texture.height);
+		uint id = uint.Parse(texture.name.Substring(texture.name.LastIndexOf('_') + 1));
 		SingleObject<MIROVIA.NGUI.Effect.Resource.NGUIEffectResourceManager>.instance.SetCardEffect(id, cardTexture);
 	}
 

@@ -51,7 +51,7 @@ public class UnitPageManager : ScenePageManagerBase
 			DataPageTop data = ((UnitPageManager)mpb).dataPageTop;
 			if (data.attributeFilters.Count == 0)
 			{
-				data.sortOrderManager.Initialize(mpb.gameObject, "OnClickSortOrder");
+				data.sortOrderManager.Initialize();
 				for (int i = 0; i < GameConfig.UNIT_ATTRIBUTE_MAX; i++)
 				{
 					SortFilterIcon filter = ResourceManager.CreateObject<SortFilterIconAttribute>(data.attributeFilterPrefab, data.sortOrderManager.transform);
@@ -99,7 +99,8 @@ public class UnitPageManager : ScenePageManagerBase
 				if (sf.filterAttrs[i]) data.attributeFilters[i].Select(); else data.attributeFilters[i].UnSelect();
 			}
 			// The album shows each unit the player ever got, once.
-			IEnumerable<Net.CharaData> charas = (mode == TransitMode.Unit_Album_Top ? ed.albumGetIds.Select(id => new Net.CharaData(id)) : ed.userCharas.Values).Where(c => ed.units.ContainsKey(c.chara_id) && sf.filterAttrs[ed.units[c.chara_id].attr - 1]);
+			IEnumerable<Net.CharaData> charas = (mode == TransitMode.Unit_Album_Top ? ed.albumGetIds.Select(id => new Net.CharaData(id)) : ed.userCharas.Values)
+				.Where(c => ed.units.ContainsKey(c.chara_id) && sf.filterAttrs[ed.units[c.chara_id].attr - 1]);
 			// The limit break offers only the units that can break their limit.
 			if (mode == TransitMode.Unit_ExceedLimitSelect)
 			{

@@ -14,6 +14,8 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 public static class PlayerHost
 {
 	public static int serverPort;
+	// The code of the second device's last friend battle room.
+	static string roomCode;
 
 	// Starts the server stand-in on a free port (or GAME_SERVER_PORT), registers the scenes and loads SceneBoot.
 	public static void Boot(string firstScene = "SceneBoot")
@@ -74,7 +76,7 @@ public static class PlayerHost
 		case "device":
 			SecondDevice(words[1] == "host");
 			// A league friend battle room's code, for the game's guest to enter.
-			return words[1] == "host" && EngineHost.FindActive<LeaguePageManager>() != null ? "room code: " + SingleObject<ExternalData>.instance.friendBattleInputId : null;
+			return words[1] == "host" && EngineHost.FindActive<LeaguePageManager>() != null ? "room code: " + roomCode : null;
 		}
 		return "unknown command: " + words[0];
 	}
@@ -121,16 +123,18 @@ public static class PlayerHost
 		Hashtable properties = new Hashtable { [MultiplayPlayer.ParamsKey] = player.ToString(Formatting.None) };
 		MultiplayManager mm = SingleObject<MultiplayManager>.instance;
 		string lobby = mm.Client == null || mm.Client.CurrentLobby == null ? null : mm.Client.CurrentLobby.Name;
-		// On the league's pages the host opens a friend battle room, whose code (as the game's host page shows it) the
-		// game's guest enters: the code is the display form of the room's "_fb" id.
+		// On the league's pages the host opens a friend battle room, whose code (as a host's page shows it) the game's
+		// guest enters: the code is the display form of the room's "_fb" id, which is a 0 and the code's digits 1, 3, 5, 2, 4, 6.
 		bool league = host && EngineHost.FindActive<LeaguePageManager>() != null;
+		string room = null;
 		if (league)
 		{
-			ed.friendBattleInputId = "11" + (ulong.Parse(id) % 100000).ToString("D5");
+			roomCode = "11" + (ulong.Parse(id) % 100000).ToString("D5");
+			room = "_fb=0" + roomCode[1] + roomCode[3] + roomCode[5] + roomCode[2] + roomCode[4] + roomCode[6];
 			lobby = "_FB" + ed.getMatcingIdOffset;
 		}
 		StandInDevice device = !host ? new StandInDevice(id, properties, null, null, lobby)
-			: new StandInDevice(id, properties, league ? "_fb=" + SingleObject<UIManager>.instance.GetOriginalPW() : "_id=" + id + "_" + Environment.TickCount + "|_st=" + ed.stageId + "|_mi=" + ed.missionId,
+			: new StandInDevice(id, properties, league ? room : "_id=" + id + "_" + Environment.TickCount + "|_st=" + ed.stageId + "|_mi=" + ed.missionId,
 				new RoomOptions { MaxPlayers = (byte)(league ? 2 : 3), CustomRoomProperties = new Hashtable { ["cp"] = id } }, lobby);
 		device.aim = () =>
 		{

@@ -490,13 +490,20 @@ public static class Scenes
 		EventDelegate.Add(detail.tokkouTweenAlpha.onFinished, detail.TweenAlphaOnFinished);
 	}
 
-	// The unit list (its rows carry the row component) and its sort and filter buttons sit on the list page; a unit
-	// icon takes its tap on its own collider.
+	// The unit list (its rows carry the row component) and its sort and filter buttons sit on the list page, the order
+	// buttons sending OnClickSortOrder to the page manager; a unit icon takes its tap on its own collider.
 	private static void UnitScene(GameObject root)
 	{
 		UnitPageManager upm = root.GetComponent<UnitPageManager>();
 		Under(upm.rootPageUnitTop, upm.dataPageTop.unitList);
 		Under(upm.rootPageUnitTop, upm.dataPageTop.sortOrderManager);
+		foreach (SortOrderButton button in upm.dataPageTop.sortOrderManager.GetComponentsInChildren<SortOrderButton>(true))
+		{
+			UIButtonMessage message = Child(button.transform, "m_ButtonMessage").AddComponent<UIButtonMessage>();
+			typeof(SortFilter).GetField("m_ButtonMessage", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(button, message);
+			message.target = root;
+			message.functionName = "OnClickSortOrder";
+		}
 		InfiniteScrollCommonUnitListItem row = upm.dataPageTop.unitList.listItemPrefab.AddComponent<InfiniteScrollCommonUnitListItem>();
 		row.commonListItemPrefab.AddComponent<CommonUnitListItem>().unitIconBasePrefab.AddComponent<BoxCollider>();
 		upm.dataPageTop.unitIconPrefab.AddComponent<BoxCollider>();

@@ -328,6 +328,11 @@ namespace Game.Tests
 		[Fact]
 		public void ArenaBattleAgainstAnOpponentsTeamEndsInTheArenaResultWithTheServersPointsAndEnergy()
 		{
+			BootWithData(dir =>
+			{
+				string file = System.IO.Path.Combine(dir, "account.json");
+				System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("\"pvp_point\": 1200", "\"pvp_point\": 1490"));
+			});
 			BootToHome();
 			JObject before = Account();
 			ArenaBattleAgainstSayakaStarts();
@@ -344,6 +349,10 @@ namespace Game.Tests
 			Assert.Equal(points + 30, U(after["u_pvp"]["pvp_point"]));
 			Assert.Equal(U(before["u_pvp"]["win_count"]) + 1, U(after["u_pvp"]["win_count"]));
 			Assert.Contains("resultTexture [texture: pvp_result_victory_txt]", Screen());
+			// The win climbs a floor (1500): the floor's reward shows by its name and count.
+			Assert.True(RunUntil(() => Screen().Contains("titleLabel [label: Rewards]"), 600), "no floor reward");
+			Assert.Contains("bodyLabel [label: Summon Ticket x1", Screen());
+			Click("CommonPageManager.OnClickFrameWindowYes");
 			// The points count up to the server's, then the arena top shows them.
 			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Top, 600));
 			Assert.Contains("totalFloorPointLabel [label: " + (points + 30) + "]", Screen());
@@ -359,23 +368,6 @@ namespace Game.Tests
 			Click("CommonPageManager.OnClickSettingOk");
 			Assert.False(reminders.ContainsKey(LocalNotificationDefine.NotificationCategory.PvPEnagyMax));
 			Assert.False(ed.userInfo.isLocalPush);
-			AssertNoErrors();
-		}
-
-		// A win that climbs a floor shows the floor's reward by its name and count.
-		[Fact]
-		public void ArenaWinThatClimbsAFloorShowsTheFloorsRewardByName()
-		{
-			BootWithData(dir =>
-			{
-				string file = System.IO.Path.Combine(dir, "account.json");
-				System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("\"pvp_point\": 1200", "\"pvp_point\": 1490"));
-			});
-			BootToHome();
-			ArenaBattleAgainstSayakaStarts();
-			Click("BattlePageManager.OnClickAuto");
-			Assert.True(RunUntil(() => Screen().Contains("titleLabel [label: " + ed.GetLanguageData("system_565") + "]"), 3000), "no floor reward");
-			Assert.Contains("bodyLabel [label: " + ed.GetGashaTicketName(1) + " x1", Screen());
 			AssertNoErrors();
 		}
 

@@ -32,7 +32,7 @@ namespace Game.Tests
 			// It rests on the entry the game asks for (the open arena), off the league, which is open but locked
 			// until the beginner achievements are done.
 			Assert.Equal((int)GameConfig.HomeReelButtonTypes.PvP, carousel.target);
-			Assert.Contains("stateLabel [label: " + ((HomeListItemPvP)carousel.homeListItems[1]).stateLabel.text + "]", screen);
+			Assert.Matches(@"stateLabel \[label: Open now: \d+d \d+h left\]", screen);
 			Assert.Equal(ed.GetLanguageData("system_941"), ((HomeListItemLeague)carousel.homeListItems[3]).lockStateLabel.text);
 			Assert.DoesNotContain("lockStateLabel [label: ", screen);
 

@@ -156,7 +156,7 @@ namespace Game.Tests
 			AssertNoErrors();
 
 			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
-			Assert.DoesNotContain(gpm.dataPageGashaTop.gashaListItem, i => i.gashaRareType == SelectGashaData.GashaType.DailyFree);
+			Assert.True(RunUntil(() => gpm.dataPageGashaTop.gashaListItem.All(i => i.gashaRareType != SelectGashaData.GashaType.DailyFree), 30));
 		}
 
 		// The drawn unit's detail lays the unit's card effect (unit 1001 ships one, its first blend and its blur on) over
@@ -194,6 +194,10 @@ namespace Game.Tests
 			Draw(SelectGashaData.GashaType.Stepup, TransitMode.Gasha_EventGashaConfirm, "OnClickGashaStart", "5");
 			Assert.Equal(22u, Jewels(Account()));
 			Assert.Equal(22u, ed.getPlayerJewel);
+			// Back on the list, the ticket row counts the ticket left and the step-up row prices the step reached.
+			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
+			Assert.Equal(new[] { "1 / 1", "8" }, new[] { SelectGashaData.GashaType.Ticket, SelectGashaData.GashaType.Stepup }
+				.Select(type => gpm.dataPageGashaTop.gashaListItem.First(i => i.gashaRareType == type).singlePriceLabel.text));
 			AssertNoErrors();
 		}
 
@@ -460,13 +464,13 @@ namespace Game.Tests
 
 		// The record menu's season list shows the server's log of the player's past cycles; the world ranking lists
 		// the server's players and the player by league points, each row with its player's title and title points, the
-		// player's row with his leader.
+		// player's row with his leader; a player's team detail leaves the account's friend list (loaded first) as it is.
 		[Fact]
 		public void LeagueSeasonRecordsAndWorldRankingListTheServersRows()
 		{
 			BootToHome();
-			Click("HomeListItemLeague.OnClickLeague");
-			LeaguePageManager lgpm = Open<LeaguePageManager>(TransitMode.League_Top, 600);
+			Open<FriendPageManager>(SceneList.SceneFriend, TransitMode.Friend_Top);
+			LeaguePageManager lgpm = Open<LeaguePageManager>(SceneList.SceneLeague, TransitMode.League_Top);
 
 			Click("LeaguePageManager.OnClickMenuRecord");
 			Click("LeaguePageManager.OnClickRecordSeason");
@@ -481,23 +485,13 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Chunin 150", "Genin 80", "Genin 95", "Genin 40" }, rows.Select(r => r.GetComponentInChildren<LeagueLeaguePlate>().titleLabel.text + " " + r.titlePointLabel.text));
 			Assert.Contains("card_1001", rows[2].GetComponentsInChildren<UITexture>().Where(t => t.mainTexture != null).Select(t => t.mainTexture.name));
 			// A row's team detail shows the player as the server's detail gives him.
+			TransitMode ranking = lgpm.transitMode;
 			rows[0].OnClickTeamDetail();
 			EngineHost.Frames(5);
 			Assert.Equal("Kaito B200001", lgpm.teamDetail.userNameLabel.text + " " + lgpm.teamDetail.userIdLabel.text);
-			AssertNoErrors();
-		}
-
-		// A ranking player's detail leaves the account's friend list: a player who is no friend is offered a request.
-		[Fact]
-		public void ARankingPlayersDetailLeavesTheFriendList()
-		{
-			BootToHome();
-			Open<FriendPageManager>(SceneList.SceneFriend, TransitMode.Friend_Top);
-			LeaguePageManager lgpm = Open<LeaguePageManager>(SceneList.SceneLeague, TransitMode.League_Top);
-			Click("LeaguePageManager.OnClickMenuRanking");
-			Click("LeaguePageManager.OnClickSelectRanking_World");
-			EngineHost.Frames(5);
-			lgpm.dataPageLeagueRanking.scrollList.GetComponentsInChildren<LeagueRankingItem>().Single(r => r.nameLabel.text == "Sayaka").OnClickTeamDetail();
+			// Back on the ranking (as the back key goes), Sayaka, no friend, is offered a request; Kaito (200001) stays a friend.
+			sm.TransitTo(ranking);
+			rows[3].OnClickTeamDetail();
 			EngineHost.Frames(5);
 			Assert.True(lgpm.teamDetail.requestButton.activeSelf);
 			Assert.Contains("200001", nm.friendListData.friend_list.Keys);
@@ -543,7 +537,6 @@ namespace Game.Tests
 			Click("LeaguePageManager.OnClickMatchingFriendBattle_StartButton");
 			FriendBattleAgainstKaitoReachesItsResult();
 		}
-	
 
 		// As the guest the game enters the code of the second device's room and plays the friend battle to its result.
 		[Fact]

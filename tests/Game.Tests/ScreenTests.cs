@@ -191,7 +191,7 @@ namespace Game.Tests
 			um.OnClickSelectUnitMenu((int)UIManager.UnitMenuType.TokkouChara);
 			System.Func<string[]> rows = () => SingleObject<CommonManager>.instance.pageManager.rootPageGashaTokkouCharaList.GetComponentsInChildren<GashaTCharaListItem>().Select(r => r.nameLabel.text).ToArray();
 			Assert.True(RunUntil(() => rows().Length > 0, 300));
-			Assert.Equal(ed.GetTokkouStageInChara().Select(t => ed.GetLanguageData(t.unit.langId)).OrderBy(n => n), rows().OrderBy(n => n));
+			Assert.Equal(new[] { "Homura Akagi" }, rows());
 			AssertNoErrors();
 		}
 
