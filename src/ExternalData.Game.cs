@@ -758,7 +758,8 @@ public partial class ExternalData : SingleObject<ExternalData>
 			List<Net.MultiJoinPlayerData> players = new List<Net.MultiJoinPlayerData>(multi_player_list.multi_guest.Values);
 			players.Add(multi_player_list.multi_host);
 			return players.Where(p => p != null && p.player_id != getPlayerId)
-				.Select(p => new Net.FriendData { player_id = p.player_id, player_name = p.player_name, player_rank = p.player_rank, charas = p.team.ToArray() }).ToList();
+				.Select(p => new Net.FriendData { player_id = p.player_id, player_name = p.player_name, player_rank = p.player_rank,
+					charas = p.team.ToArray() }).ToList();
 		}
 	}
 

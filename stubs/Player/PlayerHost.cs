@@ -117,7 +117,8 @@ public static class PlayerHost
 		string id = (string)other["player_id"];
 		// The player as the co-op room reads him, and as the league reads him (ExternalData.LeagueTeam, in the season
 		// the game plays).
-		JObject player = new JObject { ["player_id"] = other["player_id"], ["player_name"] = other["player_name"], ["player_rank"] = other["player_rank"], ["team"] = other["team"],
+		JObject player = new JObject { ["player_id"] = other["player_id"], ["player_name"] = other["player_name"],
+			["player_rank"] = other["player_rank"], ["team"] = other["team"],
 			["playerID"] = other["player_id"], ["playerName"] = other["player_name"], ["playerRank"] = other["player_rank"], ["titleId"] = other["rtpvp2_title_id"],
 			["frameId"] = other["rtpvp2_frame_id"], ["rankPoint"] = other["rtpvp2_ranking_pt"], ["seasonId"] = ed.getCurrentLeagueSeasonId, ["teamCharacters"] = other["team"] };
 		Hashtable properties = new Hashtable { [MultiplayPlayer.ParamsKey] = player.ToString(Formatting.None) };

@@ -99,7 +99,11 @@ namespace ExitGames.Client.MultiplayCode
 		// Before the room is made, the host is the one who chose to host (a friend battle's host).
 		public bool IsHost
 		{
-			get { return CurrentRoom != null ? LocalPlayer.IsMasterClient : SingleObject<UIManager>.instance.friendBattleMatchingMode == UIManager.FrienfBattleMatchingMode.Host; }
+			get
+			{
+				return CurrentRoom != null ? LocalPlayer.IsMasterClient
+					: SingleObject<UIManager>.instance.friendBattleMatchingMode == UIManager.FrienfBattleMatchingMode.Host;
+			}
 		}
 
 		public MultiplayPlayer MasterPlayer { get { return CurrentRoom == null ? null : CurrentRoom.GetPlayer(CurrentRoom.MasterClientId) as MultiplayPlayer; } }
