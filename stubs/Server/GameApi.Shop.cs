@@ -485,6 +485,11 @@ public static partial class GameApi
 		}
 		Pay("coin", count * 100 * Math.Max(1, U(baseChara, "chara_level")));
 		uint exp = 0;
+		// Each material of the same character (its sameId) opens one more ability, up to the unit's abilities (joined by '&').
+		JObject unit = UnitMaster(U(baseChara, "chara_id"));
+		uint same = (uint)materials.Count(m => U(UnitMaster(U(charas[m], "chara_id")), "sameId") == U(unit, "sameId"));
+		uint abilities = (uint)((string)unit["abilityScript"] ?? "").Split('&', StringSplitOptions.RemoveEmptyEntries).Length;
+		baseChara["ability_count"] = Math.Min(U(baseChara, "ability_count") + same, abilities);
 		foreach (string m in materials)
 		{
 			exp += U(charas[m], "chara_level") * 20 + 10;

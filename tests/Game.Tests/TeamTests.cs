@@ -284,6 +284,29 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// Unit 1003 has two abilities ('&'): with one open, a second 1003 opens the other with no "at their max" question.
+		[Fact]
+		public void GrowthWithTheSameUnitOpensItsNextAbility()
+		{
+			BootWithAccount(account =>
+			{
+				account["u_chara"]["3"]["ability_count"] = 1;
+				var twin = (Newtonsoft.Json.Linq.JObject)account["u_chara"]["3"].DeepClone();
+				twin["chara_no"] = 10;
+				twin["ability_count"] = 0;
+				account["u_chara"]["10"] = twin;
+			});
+			BootToHome();
+			MixPageManager mix = OpenMix(3, 10);
+			mix.OnClickMixStartButton();
+			Open<MixPageManager>(TransitMode.Mix_RareConfirm);
+			Click("CommonPageManager.OnClickMixRareConfirmOk");
+			Open<UnitDetailPageManager>(TransitMode.UnitDetail_Mix_UXView);
+			Assert.Equal(2u, (uint)Account()["u_chara"]["3"]["ability_count"]);
+			Assert.Null(ed.GetPlayerCharaData(10));
+			AssertNoErrors();
+		}
+
 		[Fact]
 		public void GrowthAsksFirstForAMaxLevelBaseOrAFavouriteMaterialAndStopsAtTheCap()
 		{
