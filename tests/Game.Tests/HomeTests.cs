@@ -33,7 +33,7 @@ namespace Game.Tests
 			// until the beginner achievements are done.
 			Assert.Equal((int)GameConfig.HomeReelButtonTypes.PvP, carousel.target);
 			Assert.Matches(@"stateLabel \[label: Open now: \d+d \d+h left\]", screen);
-			Assert.Equal(ed.GetLanguageData("system_941"), ((HomeListItemLeague)carousel.homeListItems[3]).lockStateLabel.text);
+			Assert.Equal("Clear the beginner achievements to unlock.", ((HomeListItemLeague)carousel.homeListItems[3]).lockStateLabel.text);
 			Assert.DoesNotContain("lockStateLabel [label: ", screen);
 
 			// One banner per home banner of the start-up data, in its order, each with its downloaded image.

@@ -604,6 +604,8 @@ namespace Game.Tests
 			BootToHome();
 			FriendPageManager fpm = Open<FriendPageManager>(SceneList.SceneFriend, TransitMode.Friend_Top);
 			Click("FriendListItem.OnClickSelectFriend");
+			SceneLabelContents header = EngineHost.FindActive<SceneLabelContents>();
+			Assert.Equal(("Player Details", true), (header.label.text, header.isBackButton));
 			Click("LeagueFriendDetail.OnClickFriendFavorite");
 			EngineHost.Frames(5);
 			Click("SceneLabelContents.OnClickBackButton");
