@@ -419,5 +419,19 @@ namespace Game.Tests
 			Assert.Equal(1u, (uint)Account()["u_chara_material"]["1004"]["num"]);
 			AssertNoErrors();
 		}
+
+		// The point shops' scene is kept between visits: the trial coin shop opened after the Nekobaa shop lists its own products.
+		[Fact]
+		public void TheTrialShopOpenedAfterNekobaaListsItsProducts()
+		{
+			BootToHome();
+			OpenNekobaa();
+			Open<ShopPageManager>(SceneList.SceneShop, TransitMode.Shop_MenuTop);
+			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.TrialCoinShop);
+			NekobaaPageManager nbpm = Open<NekobaaPageManager>(TransitMode.Shop_TrialCoinTop);
+			Assert.Equal(new[] { "Kage Yamiyo 20" }, nbpm.dataNowNekobaaContents.pageContents.scrollList.table.GetComponentsInChildren<InfiniteScrollNekobaaListItem>()
+				.Select(r => r.item.nameLabel.text + " " + r.item.priceLabel.text));
+			AssertNoErrors();
+		}
 	}
 }
