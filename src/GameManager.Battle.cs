@@ -176,6 +176,8 @@ public partial class GameManager : MonoBehaviour
 			Debug.LogWarning("GameManager: no mission selected");
 			yield break;
 		}
+		// The touch handlers hand the field to a held unit's detail.
+		_bpMng = FindObjectOfType<BattlePageManager>();
 		clearMng.Initialize();
 		changeMng.Initialize();
 		// After the defeat effect the player chooses: continue, or end the battle.

@@ -444,6 +444,28 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// The speed bar's icons (their units' card pictures), in the dump's order.
+		string[] SpeedBar()
+		{
+			return Screen().Split('\n').Where(l => l.Contains("icon(Clone) [texture: "))
+				.Select(l => l.Trim().Substring(22).TrimEnd(']')).ToArray();
+		}
+
+		// A unit held opens its detail; once it is closed the unit aims and acts.
+		[Fact]
+		public void HoldingAUnitOpensItsDetailAndTheBattleGoesOnAfterItCloses()
+		{
+			PickFirstStoryMission();
+			StartSolo();
+			Assert.True(RunUntil(() => Screen().Contains("Aim at one enemy."), 300));
+			PlayerHost.Execute("touch Player_1001 15");
+			Assert.Equal("Hayate Kazami", EngineHost.FindActive<BattleCharaDetail>().charaName.text);
+			Click("BattlePageManager.OnClickCloseCharaDetail");
+			PlayerHost.Execute("touch mapInCharaRoot/Enemy_9001");
+			Assert.True(RunUntil(() => SpeedBar().SequenceEqual(new[] { "card_1003", "card_1002" }), 300));
+			AssertNoErrors();
+		}
+
 		[Fact]
 		public void SkillWaitsItsTurnsBeforeAndAfterEachUse()
 		{
