@@ -8,7 +8,7 @@ using GameBattle;
 public partial class GameManager : MonoBehaviour
 {
 	readonly Dictionary<CharacterUnit, BattleComboSphere> comboSpheres = new Dictionary<CharacterUnit, BattleComboSphere>();
-	readonly Dictionary<CharacterUnit, BattleSpeedIcon> speedIcons = new Dictionary<CharacterUnit, BattleSpeedIcon>();
+	readonly Dictionary<BuddyUnit, BattleSpeedIcon> speedIcons = new Dictionary<BuddyUnit, BattleSpeedIcon>();
 	List<HitCountBonusData> hitCountBonus;
 	BattleSpeedViewer speedViewer;
 	BattleFieldSpot fieldSpot;
@@ -91,7 +91,8 @@ public partial class GameManager : MonoBehaviour
 		}
 	}
 
-	// The speed viewer shows the round's turn order; an icon leaves it when its unit has acted.
+	// The speed viewer shows the round's turn order; a pair's icon (of its front unit at the round's start, kept
+	// through a swap) leaves it when the pair has acted.
 	void OpenSpeedViewer(List<BuddyUnit> order)
 	{
 		CloseSpeedViewer();
@@ -102,26 +103,26 @@ public partial class GameManager : MonoBehaviour
 			icon.SetIcon(order[i].front, i);
 			speedViewer.AddSpeedIcon(icon);
 			icon.SetSide(order.Count < 2 ? 0f : (float)i / (order.Count - 1), speedViewer.getIconWidth, speedViewer.getOffset);
-			speedIcons[order[i].front] = icon;
+			speedIcons[order[i]] = icon;
 		}
 		speedViewer.Open();
 	}
 
-	void RemoveSpeedIcon(CharacterUnit unit)
+	void RemoveSpeedIcon(BuddyUnit buddy)
 	{
 		BattleSpeedIcon icon;
-		if (unit && speedIcons.TryGetValue(unit, out icon))
+		if (buddy != null && speedIcons.TryGetValue(buddy, out icon))
 		{
-			speedIcons.Remove(unit);
+			speedIcons.Remove(buddy);
 			speedViewer.RemoveSpeedIcon(icon);
 		}
 	}
 
 	void CloseSpeedViewer()
 	{
-		foreach (CharacterUnit unit in speedIcons.Keys.ToArray())
+		foreach (BuddyUnit buddy in speedIcons.Keys.ToArray())
 		{
-			RemoveSpeedIcon(unit);
+			RemoveSpeedIcon(buddy);
 		}
 		speedViewer.Close();
 	}

@@ -140,7 +140,7 @@ public partial class GameManager : MonoBehaviour
 					continue;
 				b.frame = UnitBattleGuageFrame.Create(b, gm.container ? gm.container.panelHudRoot : gm.cachedGameObject.transform);
 				b.frontIconP = new Vector3(-0.6f + 0.4f * buddies.Count, -0.8f, 0f);
-				b.backIconP = b.frontIconP + new Vector3(0.15f, 0.15f, 0f);
+				b.backIconP = b.frontIconP + new Vector3(0.15f, -0.15f, 0f);
 				b.front.currentBuddy = b;
 				b.front.cacheTrans.localPosition = b.frontIconP;
 				if (b.isBack)
@@ -567,7 +567,7 @@ public partial class GameManager : MonoBehaviour
 			if (currentBuddy != null && currentBuddy.isFront)
 			{
 				currentBuddy.front.TurnUpdate();
-				gm.RemoveSpeedIcon(currentBuddy.front);
+				gm.RemoveSpeedIcon(currentBuddy);
 			}
 			if (isSaved)
 				SaveInterrupted();

@@ -35,7 +35,7 @@ public static class PlayerHost
 	}
 
 	// Runs one typed command: frames N, click Type.Method [arg], scene Name, dump, server stop|start,
-	// device join|host, touch X Y|Name [frames].
+	// device join|host, touch X Y|Name [to X Y|Name] [frames].
 	public static string Execute(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -82,19 +82,34 @@ public static class PlayerHost
 	}
 
 	// A touch through the Input stand-in: the finger down at a screen point (pixels from the bottom left), or at the
-	// place of the battle unit on the object of that name or path, held for some frames (1 if not given), then lifted
-	// for a frame.
+	// place of the battle unit on the object of that name or path, (after "to": moved after a frame to a second such
+	// place, a drag) held for some frames (1 if not given), then lifted for a frame.
 	public static void Touch(string[] args)
 	{
-		float x = 0f, y = 0f;
-		bool atPoint = args.Length > 1 && float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-			& float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
-		Vector2 point = atPoint ? new Vector2(x, y) : ScreenPointOf(GameObject.Find(args[0]).GetComponent<CharacterUnit>());
-		int rest = atPoint ? 2 : 1;
-		Input.StandInPress(point);
-		EngineHost.Frames(args.Length > rest ? int.Parse(args[rest]) : 1);
+		int at = 0;
+		Input.StandInPress(PointAt(args, ref at));
+		if (args.Length > at && args[at] == "to")
+		{
+			EngineHost.Frame();
+			at++;
+			Input.StandInPress(PointAt(args, ref at));
+		}
+		EngineHost.Frames(args.Length > at ? int.Parse(args[at]) : 1);
 		Input.StandInRelease();
 		EngineHost.Frame();
+	}
+
+	// The screen point or the unit's name at args[at]; at moves past it.
+	static Vector2 PointAt(string[] args, ref int at)
+	{
+		float x = 0f, y = 0f;
+		bool atPoint = args.Length > at + 1
+			&& float.TryParse(args[at], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+			& float.TryParse(args[at + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+		Vector2 point = atPoint ? new Vector2(x, y)
+			: ScreenPointOf(GameObject.Find(args[at]).GetComponent<CharacterUnit>());
+		at += atPoint ? 2 : 1;
+		return point;
 	}
 
 	// Where a unit stands on the screen: its view place is measured from the screen centre in virtual-screen units. A

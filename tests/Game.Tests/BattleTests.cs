@@ -466,6 +466,24 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// The back unit's icon dragged onto its front one's swaps the pair; the unit now in front acts and the pair's
+		// icon (its old front's picture) leaves the speed bar.
+		[Fact]
+		public void DraggingABackIconOntoItsFrontSwapsThePairWhoseIconLeavesTheSpeedBarWhenItActs()
+		{
+			PickFirstStoryMission();
+			StartSolo();
+			Assert.True(RunUntil(() => Screen().Contains("Aim at one enemy."), 300));
+			PlayerHost.Execute("touch Player_1004 to Player_1001");
+			CharacterUnit unit = GameObject.Find("Player_1004").GetComponent<CharacterUnit>();
+			Assert.Same(unit, unit.currentBuddy.front);
+			EngineHost.Frames(60);
+			PlayerHost.Execute("touch mapInCharaRoot/Enemy_9001");
+			Assert.True(RunUntil(() => SpeedBar().SequenceEqual(new[] { "card_1003", "card_1002" }), 300));
+			Assert.Equal(1, unit.chakra);
+			AssertNoErrors();
+		}
+
 		[Fact]
 		public void SkillWaitsItsTurnsBeforeAndAfterEachUse()
 		{
