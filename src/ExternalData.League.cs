@@ -635,9 +635,9 @@ public partial class ExternalData : SingleObject<ExternalData>
 	// (its log holds the cycle's seasons by season id).
 	Net.RtPvP2LogPastData GetPastDetailData(bool isFinal)
 	{
-		if (nm.rtPvP2Data != null && nm.rtPvP2Data.log_past != null)
+		if (nm.rtPvP2LogPastDetailData != null && nm.rtPvP2LogPastDetailData.log_past != null)
 		{
-			foreach (KeyValuePair<string, Net.RtPvP2LogPastData> log in nm.rtPvP2Data.log_past)
+			foreach (KeyValuePair<string, Net.RtPvP2LogPastData> log in nm.rtPvP2LogPastDetailData.log_past)
 			{
 				RTPvPChampCycleData cycle = GetLeagueCycleData(log.Value.rtpvp2_id);
 				if (cycle != null && log.Key == (isFinal ? cycle.seasonId_f : cycle.seasonId_p).ToString())

@@ -134,6 +134,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	public ResJewelShopList jewelShopListData;
 	public ResJewelShopList jewelShopLimitedListData;
 	public ResRtPvP2 rtPvP2Data;
+	public ResRtPvP2 rtPvP2LogPastDetailData;
 	public ResDrop dropData;
 	public List<Prime31.IAPProduct> storeProductList = new List<Prime31.IAPProduct>();
 	public uint achievement_badge_count;
@@ -661,7 +662,8 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 
 	public void RtPvP2LogPastDetail(uint seasonId, Action<CommonData> callback)
 	{
-		Send<ResRtPvP2>("RtPvP2LogPastDetail", Args("season_id", seasonId), res => callback(res), null, res => rtPvP2Data = res);
+		Send<ResRtPvP2>("RtPvP2LogPastDetail", Args("season_id", seasonId),
+			res => callback(res), null, res => rtPvP2LogPastDetailData = res);
 	}
 
 	#endregion

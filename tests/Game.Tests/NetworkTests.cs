@@ -476,6 +476,14 @@ namespace Game.Tests
 			Click("LeaguePageManager.OnClickRecordSeason");
 			EngineHost.Frames(5);
 			Assert.Equal(new[] { "Season 2", "Season 1" }, lgpm.dataPageLeagueRecordSeason.scrollList.GetComponentsInChildren<LeagueSeasonRecordItem>().Select(r => r.nameValueLabel.text));
+			// A season's My Record shows its prelim and final; Back leaves the list of both seasons as it was.
+			Click("InfiniteScrollLeagueSeasonRecordListItem[1].OnClickMyRecordButtonCallback");
+			EngineHost.Frames(5);
+			Assert.Contains("rankLabel [label: Rank 6]", Screen());
+			Click("SceneLabelContents.OnClickBackButton");
+			Open<LeaguePageManager>(TransitMode.League_RecordSeason);
+			Assert.Equal(new[] { "Season 2", "Season 1" }, lgpm.dataPageLeagueRecordSeason.scrollList
+				.GetComponentsInChildren<LeagueSeasonRecordItem>().Select(r => r.nameValueLabel.text));
 
 			Click("LeaguePageManager.OnClickMenuRanking");
 			Click("LeaguePageManager.OnClickSelectRanking_World");
