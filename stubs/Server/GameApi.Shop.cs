@@ -39,7 +39,11 @@ public static partial class GameApi
 		routes["JewelShopList"] = req => new JObject { ["m_jewel_shop"] = shop["m_jewel_shop"] == null ? new JObject() : shop["m_jewel_shop"].DeepClone() };
 		routes["JewelShopLimitedList"] = req => new JObject { ["m_jewel_shop_limited"] = shop["m_jewel_shop_limited"] == null ? new JObject() : shop["m_jewel_shop_limited"].DeepClone() };
 		routes["JewelShop"] = req => JewelShop((JObject)(shop["m_jewel_shop"] ?? new JObject())[U(req, "jewel_shop_id").ToString()], "u_jewel_shop", U(req, "jewel_shop_id"), U(req, "count"));
-		routes["JewelShopLimited"] = req => JewelShop((JObject)(shop["m_jewel_shop_limited"] ?? new JObject())[U(req, "jewel_shop_limited_id").ToString()], "u_jewel_shop_limited", U(req, "jewel_shop_limited_id"), U(req, "count"));
+		// The client counts a limited product's purchases in u_jewel_shop under its limited id (shop.json keeps those
+		// ids apart from the regular products').
+		routes["JewelShopLimited"] = req => JewelShop(
+			(JObject)(shop["m_jewel_shop_limited"] ?? new JObject())[U(req, "jewel_shop_limited_id").ToString()],
+			"u_jewel_shop", U(req, "jewel_shop_limited_id"), U(req, "count"));
 		// The player's purchase state that the jewel list reads.
 		routes["Productcheck"] = req => With("u_status", "u_product_rookie", "u_product_sale");
 		routes["AndroidCheck"] = AndroidCheck;

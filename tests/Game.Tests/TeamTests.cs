@@ -53,10 +53,10 @@ namespace Game.Tests
 		}
 
 		// Taps the shown product of that price and buys one.
-		void Buy(NekobaaPageManager nbpm, string price)
+		void Buy(NekobaaPageManager nbpm, string price, TransitMode confirm = TransitMode.Shop_NekobaaBuyConfirm)
 		{
 			nbpm.dataNowNekobaaContents.pageContents.GetComponentsInChildren<NekobaaListItem>().First(i => i.priceLabel.text == price).OnClickItem();
-			Open<NekobaaPageManager>(TransitMode.Shop_NekobaaBuyConfirm);
+			Open<NekobaaPageManager>(confirm);
 			Click("CommonButton[rootPageNekobaaBuyConfirm/windowPrefab(Clone)/contents/buttonPrefab(Clone)].OnClick");
 			EngineHost.Frames(5);
 		}
@@ -234,6 +234,26 @@ namespace Game.Tests
 			Buy(nbpm, "5000");
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
 			Assert.Equal("2", nbpm.dataNowNekobaaContents.pageContents.GetComponentsInChildren<NekobaaListItem>().First(i => i.priceLabel.text == "5000").stockLabel.text);
+			AssertNoErrors();
+		}
+
+		// shop.json: the limited coin shop's unit (10 Leaf coins) is limited to 2; two buys spend 20 of the 30 coins
+		// and sell it out.
+		[Fact]
+		public void LimitedCoinShopProductSellsOutAfterItsStock()
+		{
+			BootToHome();
+			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.LimitedCoinShop);
+			NekobaaPageManager nbpm = Open<NekobaaPageManager>(TransitMode.Shop_LimitedCoinFirst);
+			for (int i = 0; i < 2; i++)
+			{
+				Buy(nbpm, "10", TransitMode.Shop_LimitedCoinConfirm);
+				Click("CommonPageManager.OnClickConfirmDialogWindow");
+			}
+			NekobaaListItem item = EngineHost.FindActive<NekobaaListItem>();
+			Assert.Equal("0", item.stockLabel.text);
+			Assert.True(item.soldOutObject.activeSelf);
+			Assert.Equal("10", nbpm.dataNowNekobaaContents.pageContents.activeInfoObject.pointLabel.text);
 			AssertNoErrors();
 		}
 
