@@ -23,7 +23,7 @@ namespace Game.Tests
 		[Fact]
 		public void AchievementListsShowTheOpenCategoriesTheirStepsByStateAndTakeAReward()
 		{
-			string yesterday = System.DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
+			string yesterday = TimeUtility.GetNow().AddDays(-1).ToString("yyyy-MM-dd");
 			BootWithAccount(a =>
 			{
 				a["u_achievement"]["3"] = new JObject { ["achievement_id"] = 3, ["counter"] = 12, ["status"] = 1, ["daily_date"] = "0000-00-00" };
