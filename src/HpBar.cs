@@ -5,7 +5,6 @@ using UnityEngine;
 public class HpBar : MonoBehaviour
 {
 	public UISprite bar;
-	public UISprite icon;
 	public UILabel label;
 	float flash;
 
