@@ -1034,7 +1034,8 @@ public partial class ExternalData : SingleObject<ExternalData>
 	// The home's news list (or event news list) shows each open news of its kind: each is counted as seen.
 	public void SetPlayHomeNews(bool _isEvent)
 	{
-		foreach (Net.NewsData news in newsList.FindAll(n => n.transit_to == 0 && n.is_event == _isEvent && IsOpenDateTime(n.op_date, n.ed_date)))
+		foreach (Net.NewsData news in newsList.FindAll(n => n.transit_to == 0 && n.is_event == _isEvent
+			&& IsOpenDateTime(n.op_date, n.ed_date)))
 		{
 			userInfo.AddPlayNewsCount(news.news_id);
 		}

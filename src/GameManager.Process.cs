@@ -227,7 +227,8 @@ public partial class GameManager : MonoBehaviour
 			ed.subMissionAchievementInfo = new ExternalData.SubMissionAchievementInfo(ed.GetMissionInfo(gm.battleMissionId).subMission);
 			for (int i = 0; i < data.subMissions.Length; ++i)
 				ed.subMissionAchievementInfo.Add((GameConfig.SubMissionConditionType)i, data.subMissions[i]);
-			ed.userInfo.dropUnitsData = data.drops.Select((id, i) => new Net.DropUnitData { chara_id = (uint)id, map_index = (uint)data.dropsFloor[i] }).ToList();
+			ed.userInfo.dropUnitsData = data.drops.Select((id, i) =>
+				new Net.DropUnitData { chara_id = (uint)id, map_index = (uint)data.dropsFloor[i] }).ToList();
 			gm.itemMng.Reflect(data.item);
 			for (int i = 0; i < _deck.Length && i < data.deck.Length; ++i)
 			{

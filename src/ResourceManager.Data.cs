@@ -53,7 +53,8 @@ public partial class ResourceManager
 	public GashaTicketList gashaTicketList = new GashaTicketList();
 	public GemLimitedList gemLimitedList = new GemLimitedList();
 	public EvoAbilityTree evoAbilityTree = new EvoAbilityTree();
-	// The limit break's materials, in the ability tree's form: each character with the material characters a break uses up.
+	// The limit break's materials, in the ability tree's form: each character with the material
+	// characters a break uses up.
 	public EvoAbilityTree exLimitMaterial = new EvoAbilityTree();
 
 	readonly Dictionary<TextureNamesType, SortedDictionary<int, string>> textureNames = new Dictionary<TextureNamesType, SortedDictionary<int, string>>();

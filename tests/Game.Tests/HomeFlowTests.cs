@@ -25,13 +25,16 @@ namespace Game.Tests
 		public void TheNewsQueueMovesOnToTheNextNoticeWhenANewsPageCloses()
 		{
 			BootWithData(dir => File.WriteAllText(Path.Combine(dir, "dl", "master", "news.json"),
-				"[{\"news_id\": 7, \"count\": 0, \"transit_to\": 1100, \"op_date\": \"2020-01-01T00:00:00\", \"ed_date\": \"2099-01-01T00:00:00\"}]"));
+				"[{\"news_id\": 7, \"count\": 0, \"transit_to\": 1100, "
+				+ "\"op_date\": \"2020-01-01T00:00:00\", \"ed_date\": \"2099-01-01T00:00:00\"}]"));
 			BootToHome();
 			Assert.Contains("webview/news/index.html]", Screen());
 			Click("WebviewPageManager.OnClickClose");
-			Assert.True(RunUntil(() => Screen().Contains("webview/news/detail.html?news_id=7]") && Screen().Contains("rootPageWebview"), 60));
+			Assert.True(RunUntil(() => Screen().Contains("webview/news/detail.html?news_id=7]")
+				&& Screen().Contains("rootPageWebview"), 60));
 			Click("WebviewPageManager.OnClickClose");
-			Assert.True(RunUntil(() => Screen().Contains("rootPageDescriptionDisplay"), 60), "the home's description never followed the news");
+			Assert.True(RunUntil(() => Screen().Contains("rootPageDescriptionDisplay"), 60),
+				"the home's description never followed the news");
 
 			PlayerHost.Shutdown();
 			PlayerHost.Boot();

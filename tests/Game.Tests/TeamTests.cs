@@ -426,7 +426,8 @@ namespace Game.Tests
 				Assert.Equal(new ulong[] { 3 }, UnitRows());
 				Tap(UnitIcon(3));
 				EvolvePageManager epm = Open<EvolvePageManager>(TransitMode.ExceedLimit_Top);
-				Assert.Equal("Hikari Tsukishiro Dawn Medic ★3", EngineHost.FindActive<DescriptionEvolveMaterial>().unitNameLabel.text.Replace("[000000]", ""));
+				Assert.Equal("Hikari Tsukishiro Dawn Medic ★3",
+					EngineHost.FindActive<DescriptionEvolveMaterial>().unitNameLabel.text.Replace("[000000]", ""));
 				epm.OnClickEvolve();
 				if (cap != null)
 				{
@@ -449,7 +450,8 @@ namespace Game.Tests
 			Open<ShopPageManager>(SceneList.SceneShop, TransitMode.Shop_MenuTop);
 			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.TrialCoinShop);
 			NekobaaPageManager nbpm = Open<NekobaaPageManager>(TransitMode.Shop_TrialCoinTop);
-			Assert.Equal(new[] { "Kage Yamiyo 20" }, nbpm.dataNowNekobaaContents.pageContents.scrollList.table.GetComponentsInChildren<InfiniteScrollNekobaaListItem>()
+			Assert.Equal(new[] { "Kage Yamiyo 20" }, nbpm.dataNowNekobaaContents.pageContents.scrollList.table
+				.GetComponentsInChildren<InfiniteScrollNekobaaListItem>()
 				.Select(r => r.item.nameLabel.text + " " + r.item.priceLabel.text));
 			AssertNoErrors();
 		}
