@@ -175,14 +175,14 @@ public class FriendPageManager : ScenePageManagerBase
 		});
 	}
 
-	// Reloads the friend lists from the server, then shows the given list.
+	// Reloads the friend lists from the server, then shows the given list (back to its kept entry: Back leaves it).
 	public void OpenReloadFriendList(TransitMode mode)
 	{
 		nm.FriendList((res) =>
 		{
 			if (NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
 			{
-				TransitPage(mode);
+				sm.TransitTo(mode);
 			}
 		});
 	}

@@ -144,12 +144,15 @@ namespace Game.Tests
 
 			// Garan asks to be a friend (account.json): the accept list shows him; accepting him in his detail makes him a friend.
 			um.OnClickSelectFriendMenu((int)UIManager.FriendMenuType.AcceptList);
-			Assert.True(RunUntil(() => FriendRows().SequenceEqual(new[] { "Garan 25" }), 300));
+			Assert.True(RunUntil(() => !sm.isTransiting && FriendRows().SequenceEqual(new[] { "Garan 25" }), 300));
 			Click("FriendListItem.OnClickSelectFriend");
 			Click("LeagueFriendDetail.OnClickFriendAcceptOk");
 			EngineHost.Frames(5);
 			Assert.Equal(1, (int)GameApi.Call("FriendList", new JObject())["friend_list"]["200003"]["friend_status"]);
 			Assert.Empty(FriendRows());
+			// The first Back leaves the list, for the friend list it was opened from.
+			Click("SceneLabelContents.OnClickBackButton");
+			Assert.True(RunUntil(() => !sm.isTransiting && sm.nowScene.to == (uint)TransitMode.Friend_Top, 300));
 			AssertNoErrors();
 		}
 
