@@ -163,13 +163,14 @@ public class HomeManager : ManagerPageBase
 			return;
 		}
 		achievementProgressLabel.text = string.Format("{0}{1}{2}", progress.now, ed.GetLanguageData("comnon_name_464"), progress.max - 1);
-		achievementBadge.gameObject.SetActive(progress.state == 3);
+		achievementBadge.gameObject.SetActive(progress.state == 3 || nm.achievement_badge_count > 0u);
 	}
 
-	// The achievements button's badge: rewards not yet received.
+	// The achievements button's badge: rewards not yet received (the beginner ladder's step waiting too).
 	public void UpdateAchievementButton()
 	{
-		achievementBadge.gameObject.SetActive(nm.achievement_badge_count > 0u);
+		achievementBadge.gameObject.SetActive(nm.achievement_badge_count > 0u
+			|| ed.getAchievementProgress(1).state == 3);
 	}
 
 	// The achievements button: the achievements screen, after the list is loaded.

@@ -30,8 +30,9 @@ namespace Game.Tests
 				a["u_achievement"]["4_" + yesterday] = new JObject { ["achievement_id"] = 4, ["counter"] = 1, ["status"] = 1, ["daily_date"] = yesterday };
 			});
 			BootToHome();
-			// The home's beginner ladder label shows its step at the first arrival.
+			// The home's beginner ladder label shows its step at the first arrival, and the badge its reward waiting.
 			Assert.Contains("achievementProgressLabel [label: 1/2]", Screen());
+			Assert.Contains("achievementBadge [sprite: ", Screen());
 			// The home's achievements button opens them.
 			Click("HomeManager.OnClickAchievement");
 			AchievementsPageManager apm = Open<AchievementsPageManager>(TransitMode.Achievements_PageTopMenu);
