@@ -80,6 +80,9 @@ public static class Scenes
 			return Child(button.transform, ((UIManager.FooterType)i).ToString()).AddComponent<UISprite>();
 		}).ToArray();
 		DataOnPages(cpm);
+		// The shared count window's slider likewise (on its prefab, of which each window is a clone): the window's
+		// body follows the count that Initialize resets.
+		JoinSlider(cpm.dataPageMultiSelectWindow.windowPrefab.multiSelectCounter);
 		// The settings window's modes (their tabs in the mode switch): the volumes and switch rows in the system one, the
 		// language list in the other; each row's switches in its row.
 		CommonPageManager.DataPageOtherMenuSetting setting = cpm.dataPageOtherMenuSetting;
@@ -291,8 +294,20 @@ public static class Scenes
 		UnityEngine.Object.Destroy(nbpm.dataPageNekobaaHeader.tabGrid.gameObject);
 		nbpm.dataPageNekobaaHeader.tabGrid = nbpm.dataPageNekobaaHeader.tabAnchor.gameObject.AddComponent<UIGrid>();
 		// The count slider tells its counter of a change (which then sets the count and greys out the exchange).
-		MultiSelectCounter counter = nbpm.dataPageNekobaaBuyConfirm.multiSelectCounter;
-		EventDelegate.Add(((UISlider)typeof(MultiSelectCounter).GetField("uiSlider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(counter)).onChange, counter.OnValueChangeOnSlider);
+		JoinSlider(nbpm.dataPageNekobaaBuyConfirm.multiSelectCounter);
+	}
+
+	// A count slider tells its counter of a change, by target and method as a prefab's wiring does (a clone's slider
+	// tells the clone's counter); a prefab's counter, left blank at the depth bound, gets its slider now.
+	private static void JoinSlider(MultiSelectCounter counter)
+	{
+		FieldInfo field = counter.GetType().GetField("uiSlider", BindingFlags.NonPublic | BindingFlags.Instance);
+		UISlider slider = (UISlider)field.GetValue(counter);
+		if (slider == null)
+		{
+			field.SetValue(counter, slider = Child(counter.transform, "uiSlider").AddComponent<UISlider>());
+		}
+		EventDelegate.Add(slider.onChange, new EventDelegate(counter, "OnValueChangeOnSlider"));
 	}
 
 	// Moves the widgets of a page's data set that sit on the scene's root onto the page.
