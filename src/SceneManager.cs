@@ -248,10 +248,10 @@ public class SceneManager : SingleObject<SceneManager>
 				yield return null;
 			}
 		}
-		// The common header shows or hides with the new scene (a scene without it leaves the common layer's none mode).
+		// The common header shows or hides with the new scene.
 		if (SingleObject<CommonManager>.isInstance && cm.pageManager != null)
 		{
-			cm.pageManager.TransitPage(IsUseCommonHeader() ? cm.pageManager.transitMode : TransitMode.Common_None);
+			cm.pageManager.TransitPage(cm.pageManager.transitMode);
 		}
 		isTransitBackButton = false;
 		isTransiting = false;

@@ -159,11 +159,15 @@ namespace Game.Tests
 			Assert.True(RunUntil(Shown<MissionPageManager>, 300));
 			AssertMissionClosed(hash);
 
-			// The give-up from the battle menu while the battle waits for the player's aim.
+			// The give-up from the battle menu while the battle waits for the player's aim (its Settings closed first leave
+			// the common header off).
 			um.SetSelectMissionData(100101);
 			StartSolo();
 			Assert.True(RunUntil(() => GameManager.instance.IsSetGamePause(), 300));
 			Click("BattlePageManager.OnClickMenuOpen");
+			Click("BattlePageManager.OnClickOptionButton");
+			Click("CommonPageManager.OnClickSettingOk");
+			Assert.DoesNotContain("rootPageIn", Screen());
 			Click("BattlePageManager.OnClickGiveUpButton");
 			Click("BattlePageManager.OnClickGiveUpYesButton");
 			Assert.True(RunUntil(Shown<MissionPageManager>, 300), "the give-up did not end the battle");
