@@ -191,4 +191,17 @@ public class HomeManager : ManagerPageBase
 	{
 		presentBoxBadge.gameObject.SetActive(ed.getPresentBoxCount > 0);
 	}
+
+	// The story top's buttons: the story stages, the side story stages.
+	public void OnClickStoryMission()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		sm.LoadScene(SceneList.SceneMission, TransitMode.Mission_Story_Stage_Normal, false);
+	}
+
+	public void OnClickSideStoryMission()
+	{
+		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, ed.getSEVolume);
+		sm.LoadScene(SceneList.SceneMission, TransitMode.Mission_Story_Stage_SideStoryNormal, false);
+	}
 }

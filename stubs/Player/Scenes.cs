@@ -267,6 +267,11 @@ public static class Scenes
 			carousel.homeListItems.Add((HomeListItem)item.AddComponent(type));
 		}
 		carousel.max = carousel.homeListItems.Count;
+		// The story top's two buttons on its page, to the story stages and to the side story stages.
+		HomeManager hm = root.GetComponent<HomeManager>();
+		Transform top = hm.rootPageMissionStoryCommonTop;
+		EventDelegate.Add(Child(top, "storyButton").AddComponent<UIButton>().onClick, hm.OnClickStoryMission);
+		EventDelegate.Add(Child(top, "sideStoryButton").AddComponent<UIButton>().onClick, hm.OnClickSideStoryMission);
 	}
 
 	// The point shop's two content pages (main and sub, swapped on a tab change), each with the point

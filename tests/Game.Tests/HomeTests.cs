@@ -107,6 +107,39 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// Side stories open and one begun: the story tile opens the story top, which leads to the side story stages and,
+		// after Back, to the story stages.
+		[Fact]
+		public void TheStoryTopLeadsToTheSideStoryStagesAndTheStoryStages()
+		{
+			BootWithData(dir =>
+			{
+				void Edit(string path, System.Action<JObject> edit)
+				{
+					JObject data = JObject.Parse(File.ReadAllText(Path.Combine(dir, path)));
+					edit(data);
+					File.WriteAllText(Path.Combine(dir, path), data.ToString());
+				}
+				Edit("dl/master/playerparaminfo.json", d => d["isOverseasSideStory"] = true);
+				Edit("dl/stagedata/stagedata.json", d => ((JArray)d["stages"]).Add(new JObject
+					{ ["id"] = 701, ["category"] = 7, ["langStageNameId"] = "stage_name_1", ["missionList"] = new JArray(700101) }));
+				Edit("account.json", d => d["u_mission"] = new JObject { ["700101"] = new JObject { ["mission_id"] = 700101, ["clear_count"] = 1 } });
+			});
+			BootToHome();
+			Click("HomeListItemStory.OnClickStoryMission");
+			Open<HomeManager>(TransitMode.Home_MissionStoryCommonTop);
+			SceneLabelContents header = EngineHost.FindActive<SceneLabelContents>();
+			Assert.Equal(("Mission Top", true), (header.label.text, header.isBackButton));
+			Click("UIButton[sideStoryButton].OnClick");
+			Open<MissionPageManager>(TransitMode.Mission_Story_Stage_SideStoryNormal);
+			Assert.Equal(("Side Stories", true), (header.label.text, header.isBackButton));
+			Click("SceneLabelContents.OnClickBackButton");
+			Open<HomeManager>(TransitMode.Home_MissionStoryCommonTop);
+			Click("UIButton[storyButton].OnClick");
+			Open<MissionPageManager>(TransitMode.Mission_Story_Stage_Normal);
+			AssertNoErrors();
+		}
+
 		[Fact]
 		public void CarouselCentresTheNearestEntryAfterAScrollAndLoopsAtItsEnds()
 		{
