@@ -159,8 +159,8 @@ namespace Game.Tests
 			Assert.True(RunUntil(Shown<MissionPageManager>, 300));
 			AssertMissionClosed(hash);
 
-			// The give-up from the battle menu while the battle waits for the player's aim (its Settings closed first leave
-			// the common header off).
+			// The give-up from the battle menu while the battle waits for the player's aim (its Settings closed first
+			// leave the common header off).
 			um.SetSelectMissionData(100101);
 			StartSolo();
 			Assert.True(RunUntil(() => GameManager.instance.IsSetGamePause(), 300));

@@ -121,9 +121,10 @@ namespace Game.Tests
 					File.WriteAllText(Path.Combine(dir, path), data.ToString());
 				}
 				Edit("dl/master/playerparaminfo.json", d => d["isOverseasSideStory"] = true);
-				Edit("dl/stagedata/stagedata.json", d => ((JArray)d["stages"]).Add(new JObject
-					{ ["id"] = 701, ["category"] = 7, ["langStageNameId"] = "stage_name_1", ["missionList"] = new JArray(700101) }));
-				Edit("account.json", d => d["u_mission"] = new JObject { ["700101"] = new JObject { ["mission_id"] = 700101, ["clear_count"] = 1 } });
+				// A side story stage whose mission is cleared.
+				Edit("dl/stagedata/stagedata.json", d => ((JArray)d["stages"]).Add(
+					JObject.Parse("{'id': 701, 'category': 7, 'langStageNameId': 'stage_name_1', 'missionList': [7001]}")));
+				Edit("account.json", d => d["u_mission"] = JObject.Parse("{'7001': {'mission_id': 7001, 'clear_count': 1}}"));
 			});
 			BootToHome();
 			Click("HomeListItemStory.OnClickStoryMission");
