@@ -210,10 +210,19 @@ namespace Game.Tests
 		[Fact]
 		public void AStoryBattleQuitMidwayGoesOnFromItsSaveAfterARestartAndItsResultIsAccepted()
 		{
-			PickFirstStoryMission();
+			// A lone unit against the third story mission falls once; the player continues (a jewel) before the quit.
+			BootToHome();
+			ed.RemoveAllCurrentTeamCharaNos();
+			ed.SetMissionTeamLocation(1, 1);
+			um.SetSelectMissionData(100103);
 			StartSolo();
 			Click("BattlePageManager.OnClickAuto");
-			Assert.True(RunUntil(() => GameManager.instance == null || GameManager.instance.getTurn == 1, 1500) && GameManager.instance != null, "the battle never reached its second round");
+			Assert.True(RunUntil(() => sm.nowScene.to == (uint)TransitMode.Battle_ContinueConfirm, 3000), "no defeat");
+			Click("BattlePageManager.OnClickContineConfirmYes");
+			Click("BattlePageManager.OnClickContineYes");
+			int turn = GameManager.instance.getTurn + 1;
+			Assert.True(RunUntil(() => GameManager.instance == null || GameManager.instance.getTurn == turn, 1500)
+				&& GameManager.instance != null, "the battle never went on after the continue");
 			int map = GameManager.instance.mapIndex;
 			string life = Screen().Split('\n').First(l => l.Contains("lifeLabel"));
 			int enemies = GameManager.instance.GetEmUnits().Count();
@@ -223,17 +232,17 @@ namespace Game.Tests
 			PlayerHost.Boot();
 			PassTitle();
 			Assert.True(RunUntil(() => GameManager.instance != null && Shown<BattlePageManager>() && GameManager.instance.IsSetGamePause(), 900), "the saved battle was not resumed");
-			Assert.Equal(1, GameManager.instance.getTurn);
+			Assert.Equal(turn, GameManager.instance.getTurn);
 			Assert.Equal(map, GameManager.instance.mapIndex);
 			Assert.Contains(life, Screen());
 			Assert.Equal(enemies, GameManager.instance.GetEmUnits().Count());
 
 			Click("BattlePageManager.OnClickAuto");
 			Assert.True(RunUntil(Shown<BattleResultPageManager>, 3000), "the resumed battle never reached the result");
-			Assert.True(RunUntil(() => Screen().Contains("expLabel [label: 20]"), 300), "no reward dialog");
-			Assert.Equal(1u, U(Account()["u_mission"]["100101"]["clear_count"]));
-			// The sub-missions reached before the quit are sent as an unbroken clear sends them.
-			Assert.Equal("[1,2,3]", Account()["u_mission"]["100101"]["sub_missions"].ToString(Newtonsoft.Json.Formatting.None));
+			Assert.True(RunUntil(() => Screen().Contains("expLabel [label: 45]"), 300), "no reward dialog");
+			Assert.Equal(1u, U(Account()["u_mission"]["100103"]["clear_count"]));
+			// The continue before the quit costs the no-continue sub-mission (2); the others are sent.
+			Assert.Equal("[1,3]", Account()["u_mission"]["100103"]["sub_missions"].ToString(Newtonsoft.Json.Formatting.None));
 			// The result clears the save: the next start opens the home screen.
 			PlayerHost.Shutdown();
 			PlayerHost.Boot();
