@@ -3461,16 +3461,6 @@ public class UIManager : SingleObject<UIManager>
 	private void LeagueFriendBattleLobbyGuest (MultiplayClient client)
 	{
 		Dictionary<string, RoomInfo> availableRoomList = GetRoomList (client);
-		// No room of the code once the retries ran out, or a join the room refused: the guest is told why.
-		if (notFountTargetRoom) {
-			client.lastLeaveCause = MultiplayClient.LeaveCause.NotExist;
-		}
-		if (client.lastLeaveCause >= MultiplayClient.LeaveCause.Full) {
-			mm.SetUpdateCallback (null);
-			mm.ConnectStop ();
-			FailedJoinRoom (client.lastLeaveCause, () => sm.TransitTo (TransitMode.League_SelectFriendBattle));
-			return;
-		}
 		if (availableRoomList == null || availableRoomList.Count == 0) {
 			//Error or Wait
 			return;

@@ -546,6 +546,23 @@ namespace Game.Tests
 			FriendBattleAgainstKaitoReachesItsResult();
 		}
 
+		// A co-op guest who finds no room is refused with the same message, and stops connecting.
+		[Fact]
+		public void MultiGuestWhoFindsNoRoomIsRefused()
+		{
+			BootToHome();
+			um.SetSelectMissionData(100101);
+			Click("UIManager.OnClickMultiGuestMode");
+			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
+			Click("LocationPageManager.OnClickStandbyOk");
+			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: The room does not exist.]"), 300), "no room-does-not-exist refusal");
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			Assert.False(cm.pageManager.pageConnecting.isOn);
+			Assert.Equal(ExitGames.Client.Photon.LoadBalancing.ClientState.Disconnected,
+				SingleObject<ExitGames.Client.MultiplayCode.MultiplayManager>.instance.CurrentClientState);
+			AssertNoErrors();
+		}
+
 		// As the guest the game enters the code of the second device's room and plays the friend battle to its result.
 		[Fact]
 		public void LeagueFriendBattleAsGuestJoinsTheSecondDevicesRoomByItsCode()

@@ -289,8 +289,25 @@ namespace ExitGames.Client.MultiplayCode
 		// The multi mission's own room handling once in the lobby: the host makes its room, a guest joins one.
 		void AutoRoom()
 		{
-			if (IsLeagueLobby(connectLobby) || Client.State != ClientState.JoinedLobby || isFailed)
+			if (Client.State != ClientState.JoinedLobby || isFailed)
 			{
+				return;
+			}
+			if (IsLeagueLobby(connectLobby))
+			{
+				UIManager um = SingleObject<UIManager>.instance;
+				// A friend battle's guest: no room of the code once the retries ran out, or a join the room refused.
+				if (um.friendBattleMatchingMode == UIManager.FrienfBattleMatchingMode.Guest)
+				{
+					if (um.notFountTargetRoom)
+					{
+						Client.lastLeaveCause = MultiplayClient.LeaveCause.NotExist;
+					}
+					if (Client.lastLeaveCause >= MultiplayClient.LeaveCause.Full)
+					{
+						FailedJoin(() => SingleObject<SceneManager>.instance.TransitTo(TransitMode.League_SelectFriendBattle));
+					}
+				}
 				return;
 			}
 			ExternalData ed = SingleObject<ExternalData>.instance;
@@ -301,9 +318,11 @@ namespace ExitGames.Client.MultiplayCode
 			else if (Client.gotRoomList)
 			{
 				RoomInfo room = Client.RoomInfoList.Values.FirstOrDefault(r => r.IsOpen && (string.IsNullOrEmpty(connectLobby) ? r.IsVisible : GetRoomInfoValue(r.Name, "_id") == connectLobby));
+				// No room to join: the guest stops and is told so.
 				if (room == null)
 				{
 					Client.lastLeaveCause = MultiplayClient.LeaveCause.NotExist;
+					FailedJoin(null);
 					return;
 				}
 				Client.OpJoinRoom(room.Name);
@@ -313,6 +332,14 @@ namespace ExitGames.Client.MultiplayCode
 				return;
 			}
 			connectStartTime = Time.realtimeSinceStartup;
+		}
+
+		// Stops connecting; the game's dialog of the cause is the way back.
+		void FailedJoin(Action callBack)
+		{
+			SetUpdateCallback(null);
+			ConnectStop();
+			SingleObject<UIManager>.instance.FailedJoinRoom(Client.lastLeaveCause, callBack);
 		}
 
 		void CreateRoom(string name, byte maxPlayers, bool isVisible)
