@@ -532,7 +532,8 @@ namespace Game.Tests
 			Click("LeagueFriendBattleButton.OnClickFriendBattleButton");
 			lgpm.dataPageLeagueSelectFriendBattle.codeInput.value = "1199999";
 			Click("LeaguePageManager.OnClickSelectFriendBattle_Guest");
-			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: The room does not exist.]"), 300), "no room-does-not-exist refusal");
+			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: The room does not exist.]"), 300),
+				"no room-does-not-exist refusal");
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
 			Assert.True(RunUntil(() => lgpm.transitMode == TransitMode.League_SelectFriendBattle, 60), "the refused guest stayed in the room page");
 
@@ -555,7 +556,8 @@ namespace Game.Tests
 			Click("UIManager.OnClickMultiGuestMode");
 			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
 			Click("LocationPageManager.OnClickStandbyOk");
-			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: The room does not exist.]"), 300), "no room-does-not-exist refusal");
+			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: The room does not exist.]"), 300),
+				"no room-does-not-exist refusal");
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
 			Assert.False(cm.pageManager.pageConnecting.isOn);
 			Assert.Equal(ExitGames.Client.Photon.LoadBalancing.ClientState.Disconnected,
