@@ -64,12 +64,15 @@ namespace Game.Tests
 		// Boots again on a copy of the server's data whose account the edit changes.
 		protected void BootWithAccount(Action<Newtonsoft.Json.Linq.JObject> edit)
 		{
-			BootWithData(dir =>
-			{
-				Newtonsoft.Json.Linq.JObject account = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(dir, "account.json")));
-				edit(account);
-				File.WriteAllText(Path.Combine(dir, "account.json"), account.ToString());
-			});
+			BootWithData(dir => EditJson(dir, "account.json", edit));
+		}
+
+		// Changes a JSON file of a data copy (its path in the copy's folder).
+		protected static void EditJson(string dir, string path, Action<Newtonsoft.Json.Linq.JObject> edit)
+		{
+			Newtonsoft.Json.Linq.JObject data = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(dir, path)));
+			edit(data);
+			File.WriteAllText(Path.Combine(dir, path), data.ToString());
 		}
 
 		// The server stand-in's account as its log-in answer hands it out.

@@ -114,17 +114,12 @@ namespace Game.Tests
 		{
 			BootWithData(dir =>
 			{
-				void Edit(string path, System.Action<JObject> edit)
-				{
-					JObject data = JObject.Parse(File.ReadAllText(Path.Combine(dir, path)));
-					edit(data);
-					File.WriteAllText(Path.Combine(dir, path), data.ToString());
-				}
-				Edit("dl/master/playerparaminfo.json", d => d["isOverseasSideStory"] = true);
+				EditJson(dir, "dl/master/playerparaminfo.json", d => d["isOverseasSideStory"] = true);
 				// A side story stage whose mission is cleared.
-				Edit("dl/stagedata/stagedata.json", d => ((JArray)d["stages"]).Add(
+				EditJson(dir, "dl/stagedata/stagedata.json", d => ((JArray)d["stages"]).Add(
 					JObject.Parse("{'id': 701, 'category': 7, 'langStageNameId': 'stage_name_1', 'missionList': [7001]}")));
-				Edit("account.json", d => d["u_mission"] = JObject.Parse("{'7001': {'mission_id': 7001, 'clear_count': 1}}"));
+				EditJson(dir, "account.json",
+					d => d["u_mission"] = JObject.Parse("{'7001': {'mission_id': 7001, 'clear_count': 1}}"));
 			});
 			BootToHome();
 			Click("HomeListItemStory.OnClickStoryMission");

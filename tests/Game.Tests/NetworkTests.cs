@@ -164,13 +164,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheDrawnUnitsCardPictureGetsItsCardEffect()
 		{
-			BootWithData(dir =>
-			{
-				string file = System.IO.Path.Combine(dir, "startup.json");
-				JObject startUp = JObject.Parse(System.IO.File.ReadAllText(file));
-				startUp["m_gasha_rare"]["1"]["chara_ids"] = new JArray(1001);
-				System.IO.File.WriteAllText(file, startUp.ToString());
-			});
+			BootWithData(dir => EditJson(dir, "startup.json",
+				startUp => startUp["m_gasha_rare"]["1"]["chara_ids"] = new JArray(1001)));
 			BootToHome();
 			Draw(SelectGashaData.GashaType.Rare, TransitMode.Gasha_RareGashaConfirm, "OnClickGashaStart", "5");
 			Click("DropViewController.OnClickDrop", "Drop_1001");
@@ -412,14 +407,9 @@ namespace Game.Tests
 		[Fact]
 		public void LeagueBattleAgainstTheCpuFallbackEndsWithItsResultOnTheServer()
 		{
-			BootWithData(dir =>
-			{
-				string file = System.IO.Path.Combine(dir, "dl", "master", "playerparaminfo.json");
-				JObject info = JObject.Parse(System.IO.File.ReadAllText(file));
+			BootWithData(dir => EditJson(dir, "dl/master/playerparaminfo.json", info =>
 				info["league"] = new JObject { ["leagueMatchingTime"] = 40, ["leagueMatchingHostPhaseInterval_min"] = 31, ["leagueMatchingHostPhaseInterval_max"] = 31,
-					["leagueMatchingGuestPhaseInterval_min"] = 3, ["leagueMatchingGuestPhaseInterval_max"] = 6 };
-				System.IO.File.WriteAllText(file, info.ToString());
-			});
+					["leagueMatchingGuestPhaseInterval_min"] = 3, ["leagueMatchingGuestPhaseInterval_max"] = 6 }));
 			BootToHome();
 			Click("HomeListItemLeague.OnClickLeague");
 			Open<LeaguePageManager>(TransitMode.League_Top, 600);
