@@ -291,7 +291,8 @@ public static partial class GameApi
 		JToken season = Read("dl/master/schedule.json")["pvp"].FirstOrDefault(p => D(p, "op_date", Now) <= Now && Now < D(p, "ed_date", Now));
 		JToken rate = season == null ? null : season["campaigns"]["GetPointCampaign"];
 		uint win = (uint)Math.Round(Rule("pvp_win_point", 20) * (rate == null ? 1 : (double)rate));
-		pvp["pvp_point"] = won ? U(pvp, "pvp_point") + win : (uint)Math.Max(0, (long)U(pvp, "pvp_point") - Rule("pvp_lose_point", 10));
+		// A loss takes no points.
+		pvp["pvp_point"] = won ? U(pvp, "pvp_point") + win : U(pvp, "pvp_point");
 		pvp[won ? "win_count" : "lose_count"] = U(pvp, won ? "win_count" : "lose_count") + 1;
 		pvp["ranking"] = Rank(null);
 		account["u_pvp"] = pvp;

@@ -385,6 +385,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALostArenaBattleLeavesThePointsAsTheyWere()
+		{
+			BootToHome();
+			uint points = U(Account()["u_pvp"]["pvp_point"]);
+			// A lone level 1 unit in the arena team: Sayaka's team wins.
+			ed.RemoveAllCurrentPvPTeamCharaNos();
+			ed.SetPvPTeamLocation(6, 1);
+			ArenaBattleAgainstSayakaStarts();
+			Click("BattlePageManager.OnClickAuto");
+			Assert.True(RunUntil(() => Shown<ArenaPageManager>() && Arena().transitMode == TransitMode.Arena_Result, 3000), "no arena result");
+			Assert.Equal(points, U(Account()["u_pvp"]["pvp_point"]));
+			Assert.Contains("resultTexture [texture: pvp_result_defeat_txt]", Screen());
+			// The points before the battle, and after it once the result has counted: no gain.
+			Assert.Contains("totalFloorPointLabel [label: " + points + "]", Screen());
+			EngineHost.Frames(300);
+			Assert.Contains("resultFloorPointLabel [label: 0]", Screen());
+			Assert.Contains("totalFloorPointLabel [label: " + points + "]", Screen());
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void ATowerBattleWithThreeTeamsPlaysToTheTowerResultPagesWithTheTowerRewards()
 		{
 			BootToHome();
