@@ -394,7 +394,8 @@ namespace Game.Tests
 			ed.SetPvPTeamLocation(6, 1);
 			ArenaBattleAgainstSayakaStarts();
 			Click("BattlePageManager.OnClickAuto");
-			Assert.True(RunUntil(() => Shown<ArenaPageManager>() && Arena().transitMode == TransitMode.Arena_Result, 3000), "no arena result");
+			Assert.True(RunUntil(() => Shown<ArenaPageManager>() && Arena().transitMode == TransitMode.Arena_Result, 3000),
+				"no arena result");
 			Assert.Equal(points, U(Account()["u_pvp"]["pvp_point"]));
 			Assert.Contains("resultTexture [texture: pvp_result_defeat_txt]", Screen());
 			// The points before the battle, and after it once the result has counted: no gain.
