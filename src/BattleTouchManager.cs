@@ -6,17 +6,23 @@ public class BattleTouchManager
 	bool hasPoint;
 	Vector2 point;
 
-	// True while a unit icon is held (the icons take the touch).
-	public bool isSelectUnit { get; private set; }
+	bool selectUnit;
+
+	// True while a unit icon is held (the icons take the touch). A touch's first frame reads false, also while a
+	// detail view is open and GameManager does not call TouchUpdate.
+	public bool isSelectUnit
+	{
+		get { return selectUnit && InputManager.getInstance.Action != InputManager.TouchAction.Touch; }
+	}
 
 	// A touch that starts on a unit (GameManager's touchBuddyUnit) selects it and aims nowhere.
 	public void TouchUpdate()
 	{
 		InputManager im = InputManager.getInstance;
 		if (im.Action == InputManager.TouchAction.Touch)
-			isSelectUnit = false;
+			selectUnit = false;
 		else if (GameManager.instance.touchBuddyUnit != null)
-			isSelectUnit = true;
+			selectUnit = true;
 		if (im.Action != InputManager.TouchAction.End || isSelectUnit)
 			return;
 		// Screen to map: the map's y grows downwards from the screen centre.
@@ -39,6 +45,6 @@ public class BattleTouchManager
 	public void Reset()
 	{
 		hasPoint = false;
-		isSelectUnit = false;
+		selectUnit = false;
 	}
 }

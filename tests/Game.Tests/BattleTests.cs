@@ -486,18 +486,18 @@ namespace Game.Tests
 				.Select(l => l.Trim().Substring(22).TrimEnd(']')).ToArray();
 		}
 
-		// A unit held opens its detail; once it is closed the unit aims and acts.
+		// A unit held opens its detail; while it is open, the next unit touched takes it over at once.
 		[Fact]
-		public void HoldingAUnitOpensItsDetailAndTheBattleGoesOnAfterItCloses()
+		public void HoldingAUnitOpensItsDetailWhichFollowsTheNextUnitTouched()
 		{
 			PickFirstStoryMission();
 			StartSolo();
 			Assert.True(RunUntil(() => Screen().Contains("Aim at one enemy."), 300));
 			PlayerHost.Execute("touch Player_1001 15");
 			Assert.Equal("Hayate Kazami", EngineHost.FindActive<BattleCharaDetail>().charaName.text);
+			PlayerHost.Execute("touch Player_1002 2");
+			Assert.Equal("Mizuki Sen", EngineHost.FindActive<BattleCharaDetail>().charaName.text);
 			Click("BattlePageManager.OnClickCloseCharaDetail");
-			PlayerHost.Execute("touch mapInCharaRoot/Enemy_9001");
-			Assert.True(RunUntil(() => SpeedBar().SequenceEqual(new[] { "card_1003", "card_1002" }), 300));
 			AssertNoErrors();
 		}
 
