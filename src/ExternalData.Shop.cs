@@ -493,6 +493,26 @@ public partial class ExternalData : SingleObject<ExternalData>
 	{
 		achievementsDataList = asset.achievements;
 		achievementsCategoryDataList = asset.categories;
+		// The home's badge counts by category, which the log-in's answer came without.
+		nm.achievement_badge_count = CountNoReceiveAchievements();
+	}
+
+	// The achievements achieved and not yet taken, the beginner ladder's left out: the home's badge, counted as
+	// UIManager.OpenRankAchievement counts it.
+	public uint CountNoReceiveAchievements()
+	{
+		uint count = 0;
+		foreach (Net.AchievementData data in u_achievementList)
+		{
+			ShinobiAchievementsAsset.AchievementsCategory? category = GetAchievementCategory(data.achievement_id);
+			Net.AchievementKeyData key = new Net.AchievementKeyData(data.achievement_id, data.daily_date);
+			if (category != null && category != ShinobiAchievementsAsset.AchievementsCategory.Tutorial
+				&& IsCompleteAchievement(key) && !IsReceiveAchievement(key))
+			{
+				count++;
+			}
+		}
+		return count;
 	}
 
 	public ShinobiAchievementsAsset.AchievementsCategory? GetAchievementCategory(uint achievementId)

@@ -246,6 +246,11 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 				}
 			}
 		}
+		// The home's achievement badge follows the player's achievements as the server last sent them.
+		if (answer.u_achievement != null)
+		{
+			achievement_badge_count = ed.CountNoReceiveAchievements();
+		}
 		// The header shows the player's status as the server last sent it.
 		if (answer.u_status != null && SingleObject<CommonManager>.isInstance && SingleObject<CommonManager>.instance.pageManager != null)
 		{

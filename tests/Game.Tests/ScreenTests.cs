@@ -63,9 +63,23 @@ namespace Game.Tests
 			Click("TutorialPageManager.OnClickRankAchievementClose");
 			EngineHost.Frames(30);
 
+			// A fresh data folder and account: the beginner step taken, no daily; Rank C's achieved row lights the home's
+			// badge.
+			AssertNoErrors();
+			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR",
+				Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N")));
+			BootWithAccount(a =>
+			{
+				a["u_achievement"]["1"]["status"] = 2;
+				((JObject)a["u_achievement"]).Remove("4_" + yesterday);
+			});
+			BootToHome();
+			Assert.Contains("achievementBadge [sprite: ", Screen());
+			Click("HomeManager.OnClickAchievement");
+			apm = Open<AchievementsPageManager>(TransitMode.Achievements_PageTopMenu);
+
 			// Rank C's achieved row opens its window; its receive button sends the reward the master data names (a
 			// gacha ticket) to the present box and the reward confirm lists it.
-			Click("AchievementsPageManager.OnClickBackButton");
 			apm.categoryList.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 1).OnClickSelectMenu();
 			Click("AchievementsPageManager.OnClickListTab", "true");
 			Assert.Equal(new[] { ed.GetLanguageData("achievement_title_3") }, AchievementRows(apm));
@@ -77,6 +91,12 @@ namespace Game.Tests
 			Assert.Equal(2, (int)server["u_achievement"]["3"]["status"]);
 			JToken gift = ((JObject)server["u_box"]).Properties().Last().Value;
 			Assert.Equal(new[] { (uint)GameConfig.PresentItemType.GashaTicket, 1u, 1u }, new[] { (uint)gift["type"], (uint)gift["g_ticket_id"], (uint)gift["num"] });
+			// Taken, the home's badge goes.
+			Click("TutorialPageManager.OnClickAchievementRewardConfirm");
+			Click("AchievementsPageManager.OnClickBackButton");
+			Click("AchievementsPageManager.OnClickBackButton");
+			Open<HomeManager>(TransitMode.Home_Home);
+			Assert.DoesNotContain("achievementBadge [sprite: ", Screen());
 			AssertNoErrors();
 		}
 
