@@ -537,7 +537,8 @@ namespace Game.Tests
 			FriendBattleAgainstKaitoReachesItsResult();
 		}
 
-		// A co-op guest who finds no room is refused with the same message, and stops connecting.
+		// A co-op guest searching for any room finds none after the retries, is told no mission is recruiting, and
+		// stops connecting.
 		[Fact]
 		public void MultiGuestWhoFindsNoRoomIsRefused()
 		{
@@ -546,8 +547,8 @@ namespace Game.Tests
 			Click("UIManager.OnClickMultiGuestMode");
 			Assert.True(RunUntil(Shown<LocationPageManager>, 300));
 			Click("LocationPageManager.OnClickStandbyOk");
-			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: The room does not exist.]"), 300),
-				"no room-does-not-exist refusal");
+			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: No missions are recruiting now.]"), 300),
+				"no no-mission-recruiting dialog");
 			Click("CommonPageManager.OnClickConfirmDialogWindow");
 			Assert.False(cm.pageManager.pageConnecting.isOn);
 			Assert.Equal(ExitGames.Client.Photon.LoadBalancing.ClientState.Disconnected,

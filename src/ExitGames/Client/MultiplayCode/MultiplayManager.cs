@@ -318,8 +318,17 @@ namespace ExitGames.Client.MultiplayCode
 			else if (Client.gotRoomList)
 			{
 				RoomInfo room = Client.RoomInfoList.Values.FirstOrDefault(r => r.IsOpen && (string.IsNullOrEmpty(connectLobby) ? r.IsVisible : GetRoomInfoValue(r.Name, "_id") == connectLobby));
-				// No room to join: the guest stops and is told so.
-				if (room == null)
+				// Any open room: UIManager.CheckRoomList waits through its retries; its dialog's OK stops connecting.
+				if (string.IsNullOrEmpty(connectLobby))
+				{
+					UIManager um = SingleObject<UIManager>.instance;
+					if (!um.CheckRoomList(() => { SetUpdateCallback(null); ConnectStop(); isFailed = false; }) || room == null)
+					{
+						return;
+					}
+				}
+				// No room of the id: the guest stops and is told so.
+				else if (room == null)
 				{
 					Client.lastLeaveCause = MultiplayClient.LeaveCause.NotExist;
 					FailedJoin(null);
