@@ -362,12 +362,22 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		// The shared count window, left from the unit list's expansion at 2, asks the friend list's from 1.
 		[Fact]
 		public void FriendListExpansionWidensTheAccountsFriendList()
 		{
 			BootToHome();
+			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.UnitListExtend);
+			Assert.True(RunUntil(() => cm.pageManager.transitMode == TransitMode.Common_MultiselectWindow, 300));
+			EngineHost.Frames(5);
+			Click("MultiSelectCounter.IncreaseCnt");
+			EngineHost.Frames(5);
+			cm.pageManager.rootPageMultiSelectWindow.GetComponentsInChildren<CommonButton>()[0].OnClick();
+			EngineHost.Frames(5);
 			um.OnClickSelectShopMenu((int)UIManager.ShopMenuType.FriendListExtend);
 			Assert.True(RunUntil(() => cm.pageManager.transitMode == TransitMode.Common_MultiselectWindow, 300), "the count was never asked");
+			EngineHost.Frames(5);
+			Assert.Contains("bodyLabel [label: Use 1 jewel(s) to expand your friend list from 20 to 25.]", Screen());
 			cm.pageManager.rootPageMultiSelectWindow.GetComponentsInChildren<CommonButton>()[1].OnClick();
 			Assert.True(RunUntil(() => cm.pageManager.transitMode == TransitMode.Common_FrameWindow, 300), "the expansion was never confirmed");
 			Click("CommonPageManager.OnClickFrameWindowYes");
