@@ -175,14 +175,16 @@ public class FriendPageManager : ScenePageManagerBase
 		});
 	}
 
-	// Reloads the friend lists from the server, then shows the given list (back to its kept entry: Back leaves it).
+	// Reloads the friend lists from the server, then shows the given list in place of the detail and the list or search
+	// that opened it: Back leaves it for the page before them (the friend menu), as from a list opened there.
 	public void OpenReloadFriendList(TransitMode mode)
 	{
 		nm.FriendList((res) =>
 		{
 			if (NetworkManager.IsConflictResponseOk((StatusCode)res.status_code))
 			{
-				sm.TransitTo(mode);
+				sm.DropLastHistory();
+				sm.TransitTo(mode, true);
 			}
 		});
 	}

@@ -161,6 +161,12 @@ public class SceneManager : SingleObject<SceneManager>
 		StartCoroutine(LoadSceneCoroutine(param, callback));
 	}
 
+	// Back forgets the page left last (the one this page was opened from).
+	public void DropLastHistory()
+	{
+		history.RemoveAt(history.Count - 1);
+	}
+
 	// Keeps the page left (in this scene too) for Back; going to a kept page goes back to it, and the home starts anew.
 	private void AddHistory(TransitParam next)
 	{

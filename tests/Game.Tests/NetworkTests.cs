@@ -599,7 +599,7 @@ namespace Game.Tests
 		}
 
 		// The friend search refuses an id no player has; a player found by his id shows with a request button, whose
-		// request reaches the server.
+		// request reaches the server; after its notice the request list shows, and one Back reaches the friend menu.
 		[Fact]
 		public void APlayerFoundByHisIdCanBeSentAFriendRequest()
 		{
@@ -621,6 +621,10 @@ namespace Game.Tests
 			Click("LeagueFriendDetail.OnClickFriendRequest");
 			EngineHost.Frames(5);
 			Assert.Equal(2, (int)GameApi.Call("FriendList", new JObject())["friend_list"]["200002"]["friend_status"]);
+			Click("CommonPageManager.OnClickConfirmDialogWindow");
+			Open<FriendPageManager>(TransitMode.Friend_Top_Request);
+			Click("SceneLabelContents.OnClickBackButton");
+			Open<FriendPageManager>(TransitMode.Friend_Menu_Top);
 			AssertNoErrors();
 		}
 
