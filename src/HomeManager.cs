@@ -115,7 +115,10 @@ public class HomeManager : ManagerPageBase
 		{
 			rollListAdviser.homeListItems[i].Initialize(rollListAdviser, this);
 		}
+		// It is on the home page: its Start and first LateUpdate come in the frame after the page first shows.
+		yield return new WaitUntil(() => rollListAdviser.gameObject.activeInHierarchy);
 		yield return null;
+		yield return new WaitForEndOfFrame();
 		rollListAdviser.SetIListItem();
 	}
 

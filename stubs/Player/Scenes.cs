@@ -272,6 +272,9 @@ public static class Scenes
 		Transform top = hm.rootPageMissionStoryCommonTop;
 		EventDelegate.Add(Child(top, "storyButton").AddComponent<UIButton>().onClick, hm.OnClickStoryMission);
 		EventDelegate.Add(Child(top, "sideStoryButton").AddComponent<UIButton>().onClick, hm.OnClickSideStoryMission);
+		// The carousel and the banner strip are the home page's: they go with it, so the story top shows neither.
+		Under(hm.rootPageHome, carousel);
+		Under(hm.rootPageHome, hm.bannerRollListAdviser);
 	}
 
 	// The point shop's two content pages (main and sub, swapped on a tab change), each with the point

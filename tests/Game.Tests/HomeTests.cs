@@ -107,8 +107,8 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
-		// Side stories open and one begun: the story tile opens the story top, which leads to the side story stages and,
-		// after Back, to the story stages.
+		// Side stories open and one begun: the story tile opens the story top (without the home's carousel), which leads
+		// to the side story stages and, after Back, to the story stages.
 		[Fact]
 		public void TheStoryTopLeadsToTheSideStoryStagesAndTheStoryStages()
 		{
@@ -126,6 +126,8 @@ namespace Game.Tests
 			Open<HomeManager>(TransitMode.Home_MissionStoryCommonTop);
 			SceneLabelContents header = EngineHost.FindActive<SceneLabelContents>();
 			Assert.Equal(("Mission Top", true), (header.label.text, header.isBackButton));
+			// The home's carousel and banner strip (rollListAdviser, bannerRollListAdviser) go with the home's page.
+			Assert.DoesNotContain("rollListAdviser", Screen());
 			Click("UIButton[sideStoryButton].OnClick");
 			Open<MissionPageManager>(TransitMode.Mission_Story_Stage_SideStoryNormal);
 			Assert.Equal(("Side Stories", true), (header.label.text, header.isBackButton));
