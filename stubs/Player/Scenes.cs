@@ -385,12 +385,20 @@ public static class Scenes
 		}
 	}
 
-	// The arena confirm page's three opponent deck slots; the location row and the opponent team item (prefabs), each
-	// with its three unit slots, which the row and its tab both hold.
+	// Each arena page's widgets on its page; the confirm page's three opponent deck slots on it; the position change
+	// mask on the change-position page (whose Start and End show and hide it); the location row and the opponent team
+	// item (prefabs), each with its three unit slots, which the row and its tab both hold.
 	private static void ArenaScene(GameObject root)
 	{
+		ArenaPageManager apm = root.GetComponent<ArenaPageManager>();
+		DataOnPages(apm);
+		Under(apm.rootPageArenaLocationTopChangePosition, apm.dataPageArenaLocation.positionChangeMask.transform);
+		// The result's waits (seconds): before its points count up, and after them before the arena top shows again.
+		apm.dataPageArenaResult.StartWaitTime = 1f;
+		apm.dataPageArenaResult.EndWaitLimitTime = 3f;
 		ArenaPageManager.DataPageArenaConfirm confirm = root.GetComponent<ArenaPageManager>().dataPageArenaConfirm;
-		confirm.arenaEnemyDeck = Enumerable.Range(0, 3).Select(i => Child(root.transform, "arenaEnemyDeck" + i).AddComponent<ArenaEnemyDeck>()).ToArray();
+		confirm.arenaEnemyDeck = Enumerable.Range(0, 3)
+			.Select(i => Child(apm.rootPageArenaConfirm, "arenaEnemyDeck" + i).AddComponent<ArenaEnemyDeck>()).ToArray();
 		foreach (GameObject row in new[] { root.GetComponent<ArenaPageManager>().dataPageArenaLocation.arenalocationListItemPrefab,
 			root.GetComponent<ArenaPageManager>().dataPageArenaOpponentTeamConfirm.arenalocationListItemPrefab })
 		{

@@ -366,10 +366,11 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Screen().Contains("titleLabel [label: Rewards]"), 600), "no floor reward");
 			Assert.Contains("bodyLabel [label: Summon Ticket x1", Screen());
 			Click("CommonPageManager.OnClickFrameWindowYes");
-			// The points count up to the server's, then the arena top shows them.
-			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Top, 600));
+			// The points count up to the server's, then the arena top shows them, without the result's widgets.
 			Assert.Contains("totalFloorPointLabel [label: " + (points + 30) + "]", Screen());
+			Assert.True(RunUntil(() => Arena().transitMode == TransitMode.Arena_Top, 600));
 			Assert.Contains("arenaPointValueLabel [label: " + (points + 30) + "]", Screen());
+			Assert.DoesNotContain("totalFloorPointLabel", Screen());
 
 			// The spent energy has its reminder pending; the PvP notice switched off in the settings removes it.
 			var reminders = SingleObject<LocalNotificationManager>.instance.notifications;
@@ -398,9 +399,10 @@ namespace Game.Tests
 				"no arena result");
 			Assert.Equal(points, U(Account()["u_pvp"]["pvp_point"]));
 			Assert.Contains("resultTexture [texture: pvp_result_defeat_txt]", Screen());
-			// The points before the battle, and after it once the result has counted: no gain.
+			// The points before the battle, and after it once the result has counted (past its start wait, before
+			// its end wait is over): no gain.
 			Assert.Contains("totalFloorPointLabel [label: " + points + "]", Screen());
-			EngineHost.Frames(300);
+			EngineHost.Frames(60);
 			Assert.Contains("resultFloorPointLabel [label: 0]", Screen());
 			Assert.Contains("totalFloorPointLabel [label: " + points + "]", Screen());
 			AssertNoErrors();
