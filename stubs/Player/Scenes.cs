@@ -396,11 +396,11 @@ public static class Scenes
 		// The result's waits (seconds): before its points count up, and after them before the arena top shows again.
 		apm.dataPageArenaResult.StartWaitTime = 1f;
 		apm.dataPageArenaResult.EndWaitLimitTime = 3f;
-		ArenaPageManager.DataPageArenaConfirm confirm = root.GetComponent<ArenaPageManager>().dataPageArenaConfirm;
+		ArenaPageManager.DataPageArenaConfirm confirm = apm.dataPageArenaConfirm;
 		confirm.arenaEnemyDeck = Enumerable.Range(0, 3)
 			.Select(i => Child(apm.rootPageArenaConfirm, "arenaEnemyDeck" + i).AddComponent<ArenaEnemyDeck>()).ToArray();
-		foreach (GameObject row in new[] { root.GetComponent<ArenaPageManager>().dataPageArenaLocation.arenalocationListItemPrefab,
-			root.GetComponent<ArenaPageManager>().dataPageArenaOpponentTeamConfirm.arenalocationListItemPrefab })
+		foreach (GameObject row in new[] { apm.dataPageArenaLocation.arenalocationListItemPrefab,
+			apm.dataPageArenaOpponentTeamConfirm.arenalocationListItemPrefab })
 		{
 			ArenaListItem item = row.AddComponent<ArenaListItem>();
 			for (int i = 0; i < item.itemUnits.Length; i++)

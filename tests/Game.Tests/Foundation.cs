@@ -14,7 +14,7 @@ namespace Game.Tests
 	{
 		protected EngineTest()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+			NewDataDir();
 			EngineHost.Reset();
 			EngineHost.Errors.Clear();
 		}
@@ -22,6 +22,13 @@ namespace Game.Tests
 		public virtual void Dispose()
 		{
 			EngineHost.Reset();
+		}
+
+		// The game's data folder (a device's own): a new empty one.
+		protected static void NewDataDir()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR",
+				Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		}
 	}
 

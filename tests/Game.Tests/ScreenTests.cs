@@ -66,8 +66,7 @@ namespace Game.Tests
 			// A fresh data folder and account: the beginner step taken, no daily; Rank C's achieved row lights the home's
 			// badge.
 			AssertNoErrors();
-			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR",
-				Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N")));
+			NewDataDir();
 			BootWithAccount(a =>
 			{
 				a["u_achievement"]["1"]["status"] = 2;
