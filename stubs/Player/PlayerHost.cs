@@ -255,8 +255,14 @@ public static class PlayerHost
 		object[] args = arg != null ? new[] { Convert(arg, method.GetParameters()[0].ParameterType) }
 			: paramsOnly(method) ? new object[] { Array.CreateInstance(method.GetParameters()[0].ParameterType.GetElementType(), 0) } : new object[0];
 		// A tap reaches no object whose collider is off or whose UIButton is not enabled (the button sent with the
-		// method, else the component's own; a common button's is on its setting, which greys it out).
-		GameObject tapped = args.Length == 1 && args[0] is GameObject sent ? sent : component is CommonButton button ? button.setting.gameObject : component.gameObject;
+		// method, else the one it names, as OnClickCautionButton its cautionButton, else the component's button where
+		// its buttonCollider sits, else the component's own; a common button's is on its setting, which greys it out).
+		Func<string, object> field = name =>
+			type.GetFields().FirstOrDefault(f => f.Name.ToLower() == name.ToLower())?.GetValue(component);
+		GameObject tapped = args.Length == 1 && args[0] is GameObject sent ? sent
+			: component is CommonButton button ? button.setting.gameObject
+			: field(methodName.StartsWith("OnClick") ? methodName.Substring(7) : "") as GameObject
+			?? (field("buttonCollider") as Collider)?.gameObject ?? component.gameObject;
 		if (tapped.GetComponents<Collider>().Any(c => !c.enabled) || tapped.GetComponents<UIButton>().Any(b => !b.enabled))
 		{
 			Console.Error.WriteLine("click refused: " + target + " (" + Path(tapped.transform) + " is not enabled)");

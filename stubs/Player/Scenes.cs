@@ -367,13 +367,16 @@ public static class Scenes
 		menu.GetComponent<ShopMenuListItem>().badge.Add(Child(menu.transform, "badge"));
 	}
 
-	// The league pages' widgets on their pages; the reward rows (prefabs) with the five item slots of their reward
-	// display.
+	// The league pages' widgets on their pages (the record tabs on the record header, the violate marks on the team
+	// page); the reward rows (prefabs) with the five item slots of their reward display.
 	private static void LeagueScene(GameObject root)
 	{
 		LeaguePageManager lgpm = root.GetComponent<LeaguePageManager>();
 		DataOnPages(lgpm);
 		OnPage(lgpm.rootPageLeagueFriendBattleRecordMatching, lgpm.dataPageLeagueFriendBattleMatchingRecord);
+		Under(lgpm.rootPageLeagueRecordHeader, lgpm.recordMatchingTab);
+		Under(lgpm.rootPageLeagueRecordHeader, lgpm.recordFriendBattleTab);
+		Under(lgpm.rootPageLeagueBrigadeTeam, lgpm.violateAnimation.transform);
 		Under(lgpm.rootPageLeagueTeamDetail, lgpm.teamDetail);
 		foreach (InfiniteScrollLeagueRewardListItemBase row in new InfiniteScrollLeagueRewardListItemBase[] {
 			lgpm.dataPageLeagueRewardRanking.scrollList.listItemPrefab.AddComponent<InfiniteScrollLeagueRankingRewardListItem>(),

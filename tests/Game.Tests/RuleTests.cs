@@ -54,12 +54,19 @@ namespace Game.Tests
 			ed.SetLeagueTeamLocation(6, 6);	// chara 6 is a second unit 1004 beside chara 4
 			Assert.True(rule.IsViolate());
 
-			// The season being played has this rule: the league top holds the battle button with the rule's caution.
+			// The season being played has this rule: the league top holds the battle button with the rule's caution,
+			// switched off: a tap on it starts no matching. The top shows neither the record header's tabs nor the team
+			// page's violate marks.
 			Click("HomeListItemLeague.OnClickLeague");
 			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueConfirmButton>() != null, 600), "no league top");
 			EngineHost.Frames(5);
 			Assert.True(EngineHost.FindActive<LeagueConfirmButton>().cautionButton.activeInHierarchy);
 			Assert.False(EngineHost.FindActive<LeagueConfirmButton>().buttonCollider.enabled);
+			Click("LeagueConfirmButton.OnClickLeagueConfirm");
+			EngineHost.Frames(30);
+			Assert.Equal(TransitMode.League_Top, EngineHost.FindActive<LeaguePageManager>().transitMode);
+			Assert.DoesNotContain("recordMatchingTab", Screen());
+			Assert.DoesNotContain("violateAnimation", Screen());
 
 			ed.SetLeagueTeamLocation(2, 6);
 			Assert.False(rule.IsViolate());
