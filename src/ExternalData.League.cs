@@ -563,14 +563,12 @@ public partial class ExternalData : SingleObject<ExternalData>
 		}
 	}
 
-	// The frame the player's title gives.
+	// The frame last seen, kept with the user info; UserInfo.UpdateLeagueFrameId moves it to the title's frame.
 	public Net.FrameInfoData getFrameInfoData
 	{
 		get
 		{
-			Net.RtPvP2Data data = nm.rtPvP2Data == null ? null : nm.rtPvP2Data.u_rtpvp2;
-			RTPvPChampTitleData title = data == null ? null : GetLeagueTitleData(data.title_id);
-			return new Net.FrameInfoData { frame_id = title == null ? 0 : title.frameId, title_id = title == null ? 0 : title.titleId };
+			return userInfo.leagueFrame;
 		}
 	}
 

@@ -53,7 +53,7 @@ public partial class ExternalData : SingleObject<ExternalData>
 		public Dictionary<string, bool[]> pointShopFilter = new Dictionary<string, bool[]>();
 		public List<CharaTeamMissionData> towerTeams = new List<CharaTeamMissionData>();
 		public List<CharaTeamMissionData> leagueTeams = new List<CharaTeamMissionData>();
-		public uint leagueFrameId;
+		public Net.FrameInfoData leagueFrame = new Net.FrameInfoData();
 
 		public List<uint> newMissionIds = new List<uint>();
 		public List<ulong> newCharaNos = new List<ulong>();
@@ -309,14 +309,18 @@ public partial class ExternalData : SingleObject<ExternalData>
 			return Mathf.Max(0, (int)(status.pvp_energy_recovery_date - now).TotalSeconds);
 		}
 
-		// True when the league frame changed since it was last seen.
+		// Moves the kept frame to the one the league title gives, when the league data is loaded; true when it changed.
 		public bool UpdateLeagueFrameId(Net.FrameInfoData frame)
 		{
-			if (frame == null || leagueFrameId == frame.frame_id)
+			NetworkManager.ResRtPvP2 league = SingleObject<NetworkManager>.instance.rtPvP2Data;
+			RTPvPChampTitleData title = league == null || league.u_rtpvp2 == null ? null
+				: SingleObject<ExternalData>.instance.GetLeagueTitleData(league.u_rtpvp2.title_id);
+			if (frame == null || title == null || frame.frame_id == title.frameId)
 			{
 				return false;
 			}
-			leagueFrameId = frame.frame_id;
+			frame.frame_id = title.frameId;
+			frame.title_id = title.titleId;
 			Save();
 			return true;
 		}

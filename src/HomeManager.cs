@@ -9,7 +9,8 @@ using UnityEngine;
 /// </summary>
 public class HomeManager : ManagerPageBase
 {
-	// A home window that can be closed (the beginner achievements popup).
+	// A home window that can be closed (the beginner achievements popup); the scene gives its root.
+	[System.Serializable]
 	public class HomePopup
 	{
 		public GameObject root;

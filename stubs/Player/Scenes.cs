@@ -272,9 +272,14 @@ public static class Scenes
 		Transform top = hm.rootPageMissionStoryCommonTop;
 		EventDelegate.Add(Child(top, "storyButton").AddComponent<UIButton>().onClick, hm.OnClickStoryMission);
 		EventDelegate.Add(Child(top, "sideStoryButton").AddComponent<UIButton>().onClick, hm.OnClickSideStoryMission);
-		// The carousel and the banner strip are the home page's: they go with it, so the story top shows neither.
+		// The carousel, the banner strip, the achievement and present badges, the beginner ladder's label and popup are the
+		// home page's: they go with it, so the story top shows none of them.
 		Under(hm.rootPageHome, carousel);
 		Under(hm.rootPageHome, hm.bannerRollListAdviser);
+		Under(hm.rootPageHome, hm.achievementProgressLabel);
+		Under(hm.rootPageHome, hm.achievementBadge);
+		Under(hm.rootPageHome, hm.presentBoxBadge);
+		Under(hm.rootPageHome, hm.beginnerAchievementsPopup.root.transform);
 	}
 
 	// The point shop's two content pages (main and sub, swapped on a tab change), each with the point

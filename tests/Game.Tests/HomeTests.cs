@@ -126,8 +126,11 @@ namespace Game.Tests
 			Open<HomeManager>(TransitMode.Home_MissionStoryCommonTop);
 			SceneLabelContents header = EngineHost.FindActive<SceneLabelContents>();
 			Assert.Equal(("Mission Top", true), (header.label.text, header.isBackButton));
-			// The home's carousel and banner strip (rollListAdviser, bannerRollListAdviser) go with the home's page.
-			Assert.DoesNotContain("rollListAdviser", Screen());
+			// The home's carousel and banner strip (rollListAdviser, bannerRollListAdviser), its achievement and present
+			// badges and its beginner ladder's label and popup go with the home's page.
+			Assert.All(new[] { "rollListAdviser", "achievementProgressLabel", "achievementBadge", "presentBoxBadge" },
+				name => Assert.DoesNotContain(name, Screen()));
+			Assert.False(EngineHost.FindActive<HomeManager>().beginnerAchievementsPopup.root.activeInHierarchy);
 			Click("UIButton[sideStoryButton].OnClick");
 			Open<MissionPageManager>(TransitMode.Mission_Story_Stage_SideStoryNormal);
 			Assert.Equal(("Side Stories", true), (header.label.text, header.isBackButton));

@@ -413,7 +413,8 @@ namespace Game.Tests
 		// Alone in the lobby, the search runs out and the game's CPU fallback starts the battle against the player's own
 		// league team; played with auto to its end, the result reaches the server, and the result page leads back to
 		// the league top, which shows the new points. The room offered first outlasts the connect time-out (30 s): giving
-		// it up for the guest phase is no lost connection.
+		// it up for the guest phase is no lost connection. The win's new title (1 -> 2) has another frame: the home opens
+		// the frame window once, which League and Back before it (also on a second start) never opened.
 		[Fact]
 		public void LeagueBattleAgainstTheCpuFallbackEndsWithItsResultOnTheServer()
 		{
@@ -421,6 +422,19 @@ namespace Game.Tests
 				info["league"] = new JObject { ["leagueMatchingTime"] = 40, ["leagueMatchingHostPhaseInterval_min"] = 31, ["leagueMatchingHostPhaseInterval_max"] = 31,
 					["leagueMatchingGuestPhaseInterval_min"] = 3, ["leagueMatchingGuestPhaseInterval_max"] = 6 }));
 			BootToHome();
+			// League and Back: the home opens no frame window for the first frame (from 0), nor on a second start.
+			bool LeagueAndBackShowsTheFrameWindow()
+			{
+				Click("HomeListItemLeague.OnClickLeague");
+				Open<LeaguePageManager>(TransitMode.League_Top, 600);
+				Click("SceneLabelContents.OnClickBackButton");
+				return RunUntil(() => Screen().Contains("bodyLabel [label: Your frame has changed.]"), 100);
+			}
+			Assert.False(LeagueAndBackShowsTheFrameWindow());
+			PlayerHost.Shutdown();
+			PlayerHost.Boot();
+			BootToHome();
+			Assert.False(LeagueAndBackShowsTheFrameWindow());
 			Click("HomeListItemLeague.OnClickLeague");
 			Open<LeaguePageManager>(TransitMode.League_Top, 600);
 			EngineHost.Frames(5);
@@ -459,6 +473,11 @@ namespace Game.Tests
 			Open<LeaguePageManager>(TransitMode.League_Top, 600);
 			EngineHost.Frames(5);
 			Assert.Contains("currentPoint [label: 105 pt]", Screen());
+			// The title's rise (1 -> 2) moved the frame (1 -> 2): back at the home its window opens, once.
+			Click("SceneLabelContents.OnClickBackButton");
+			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: Your frame has changed.]"), 100), "no frame window");
+			Click("CommonPageManager.OnClickFrameWindowYes");
+			Assert.False(LeagueAndBackShowsTheFrameWindow());
 			AssertNoErrors();
 		}
 
