@@ -1189,36 +1189,13 @@ public partial class ExternalData : SingleObject<ExternalData>
 				u_pvp = pvp,
 				team = pvpBattleTeam,
 			};
-			// The rewards of the floors the battle climbed to.
-			uint before = GetPvPFloorOf(pvpPointBeforeBattle);
-			for (uint floor = before + 1; gain > 0 && floor <= getPlayerPvPFloorCount; floor++)
+			// The rewards of the floors the battle reached, as the server put them in the present box.
+			if (nm.pvpResultRes != null)
 			{
-				Dictionary<int, ArenaFloorReward> rewards;
-				ArenaFloorReward reward;
-				if (PvPFloorRewards.TryGetValue(getOpenPvPId, out rewards) && rewards.TryGetValue((int)floor, out reward))
-				{
-					result.pvp_floor_event_dict[floor] = FloorRewardBox(reward);
-				}
+				result.pvp_floor_event_dict = nm.pvpResultRes.pvp_floor_event_dict;
 			}
 			return result;
 		}
-	}
-
-	// The present a floor reward sends, by its first kind.
-	static Net.BoxData FloorRewardBox(ArenaFloorReward r)
-	{
-		Net.BoxData box = new Net.BoxData { create_date = TimeUtility.GetNow() };
-		if (r.jewel > 0) { box.type = (uint)GameConfig.PresentItemType.Jewel; box.num = (uint)r.jewel; }
-		else if (r.coin > 0) { box.type = (uint)GameConfig.PresentItemType.Coin; box.num = (uint)r.coin; }
-		else if (r.fp > 0) { box.type = (uint)GameConfig.PresentItemType.FriendPoint; box.num = (uint)r.fp; }
-		else if (r.g_ticket_id > 0) { box.type = (uint)GameConfig.PresentItemType.GashaTicket; box.g_ticket_id = r.g_ticket_id; box.num = r.g_ticket_num; }
-		else if (r.gemNormal > 0) { box.type = (uint)GameConfig.PresentItemType.Gem; box.num = (uint)r.gemNormal; }
-		else if (r.gemRare > 0) { box.type = (uint)GameConfig.PresentItemType.Gem_Rare; box.num = (uint)r.gemRare; }
-		else if (r.gemSpecial > 0) { box.type = (uint)GameConfig.PresentItemType.Gem_Special; box.num = (uint)r.gemSpecial; }
-		else if (r.gem_limited_id > 0) { box.type = (uint)GameConfig.PresentItemType.Gem_Limited; box.jewel_limited_id = r.gem_limited_id; box.num = r.gem_limited_num; }
-		else if (r.lottery_id > 0) { box.type = (uint)GameConfig.PresentItemType.LotteryTicket; box.id = r.lottery_id; box.num = r.lottery_num; }
-		else if (r.units.Length > 0 && r.units[0] != null) { box.type = (uint)GameConfig.PresentItemType.Chara; box.chara_id = r.units[0].unitId; box.num = (uint)Math.Max(1, r.units[0].unitNum); }
-		return box;
 	}
 
 	#endregion

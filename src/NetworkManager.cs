@@ -70,6 +70,14 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 		public Dictionary<string, MapEventInfoData> rare_map_event_info;
 	}
 
+	// The arena result: the present box and the floor rewards the points reached, by floor.
+	[Serializable]
+	public class ResPvPResult : CommonData
+	{
+		public BoxListData box;
+		public Dictionary<uint, BoxData> pvp_floor_event_dict;
+	}
+
 	[Serializable]
 	public class ResLogin : CommonData
 	{
@@ -136,6 +144,7 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	public ResRtPvP2 rtPvP2Data;
 	public ResRtPvP2 rtPvP2LogPastDetailData;
 	public ResDrop dropData;
+	public ResPvPResult pvpResultRes;
 	public List<Prime31.IAPProduct> storeProductList = new List<Prime31.IAPProduct>();
 	public uint achievement_badge_count;
 	public bool isRookieProductRelease;
@@ -510,7 +519,12 @@ public partial class NetworkManager : SingleObject<NetworkManager>
 	// kind 1: fought to the end, 2: gave up.
 	public void Result(string hash, uint kind, int playerHp, int enemyHp, Action<CommonData> callback)
 	{
-		Send<CommonData>("Result", Args("hash", hash, "kind", kind, "player_hp", playerHp, "enemy_hp", enemyHp), callback);
+		var args = Args("hash", hash, "kind", kind, "player_hp", playerHp, "enemy_hp", enemyHp);
+		Send<ResPvPResult>("Result", args, res => callback(res), null, res =>
+		{
+			pvpResultRes = res;
+			ed.userInfo.boxListData = res.box;
+		});
 	}
 
 	// Refills the arena energy for a jewel.

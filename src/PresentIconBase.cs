@@ -73,6 +73,7 @@ public class PresentIconBase : LanguageUtil
 
 	private void Show(GameConfig.PresentItemType type, uint id, uint num, bool isShowNum)
 	{
+		cachedGameObject.SetActive(true);
 		SetFrame();
 		string name = "present_icon_" + type.ToString().ToLower();
 		bool hasId = type == GameConfig.PresentItemType.Gem_Limited || type == GameConfig.PresentItemType.GashaTicket || type == GameConfig.PresentItemType.LotteryTicket;

@@ -2,6 +2,7 @@
 // players come from data/players.json.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -280,7 +281,8 @@ public static partial class GameApi
 		return answer;
 	}
 
-	// kind 1: the battle was won (the client sends it from its clear), 2: lost.
+	// kind 1: the battle was won (the client sends it from its clear), 2: lost. The rewards of the floors the points
+	// reached go to the present box; the answer holds the box and those rewards by floor (the result's dialog).
 	static JObject PvPResult(JObject req)
 	{
 		CheckHash(req);
@@ -291,12 +293,38 @@ public static partial class GameApi
 		JToken season = Read("dl/master/schedule.json")["pvp"].FirstOrDefault(p => D(p, "op_date", Now) <= Now && Now < D(p, "ed_date", Now));
 		JToken rate = season == null ? null : season["campaigns"]["GetPointCampaign"];
 		uint win = (uint)Math.Round(Rule("pvp_win_point", 20) * (rate == null ? 1 : (double)rate));
+		uint before = U(pvp, "pvp_point");
 		// A loss takes no points.
 		pvp["pvp_point"] = won ? U(pvp, "pvp_point") + win : U(pvp, "pvp_point");
 		pvp[won ? "win_count" : "lose_count"] = U(pvp, won ? "win_count" : "lose_count") + 1;
 		pvp["ranking"] = Rank(null);
 		account["u_pvp"] = pvp;
-		return With("u_pvp", "u_status");
+		JObject answer = With("u_pvp", "u_status");
+		answer["pvp_floor_event_dict"] = FloorRewards(season, before, U(pvp, "pvp_point"));
+		answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };
+		return answer;
+	}
+
+	// Puts into the present box the reward of each floor of the season (dl/pvpdata/pvplist.json, as the client reads
+	// it) that the points from before to now reached (a floor is reached at the points that end the floor below it);
+	// by floor, the first present of each (the one the result's dialog shows).
+	static JObject FloorRewards(JToken season, uint before, uint now)
+	{
+		var floors = new JObject();
+		string file = Path.Combine(dataDir, "dl/pvpdata/pvplist.json");
+		JToken arena = season == null || !File.Exists(file) ? null : JArray.Parse(File.ReadAllText(file))
+			.FirstOrDefault(a => U(a["arenaData"], "PvPId") == U(season, "pvp_id"));
+		foreach (JToken reward in arena?["arenaFloorRewards"] ?? new JArray())
+		{
+			JToken end = arena["arenaPoints"].FirstOrDefault(p => U(p, "floor") + 1 == U(reward, "floor"));
+			List<JObject> presents = RewardPresents(reward, "arena floor " + U(reward, "floor"));
+			if (end != null && before < U(end, "apt") && U(end, "apt") <= now && presents.Count > 0)
+			{
+				presents.ForEach(AddPresent);
+				floors[U(reward, "floor").ToString()] = presents.FirstOrDefault();
+			}
+		}
+		return floors;
 	}
 
 	// A league host names the battle's hash (the guest has it from the room): the battle goes by that one.
@@ -453,26 +481,25 @@ public static partial class GameApi
 				throw new Refusal(Conflict);
 			}
 			row["status"] = 2;
-			JToken reward = entry?["rewardData"] ?? new JObject();
-			// The present types of the game's PresentItemType: jewel, coin, friend points, the three gem kinds.
-			foreach (var item in new[] { (2, "jewel"), (6, "coin"), (7, "fp"), (3, "gemNormal"), (4, "gemRare"), (5, "gemSpecial") })
-			{
-				if (U(reward, item.Item2) > 0)
-				{
-					AddPresent(new JObject { ["type"] = item.Item1, ["id"] = 0, ["num"] = U(reward, item.Item2), ["message"] = "achievement " + id });
-				}
-			}
-			if (U(reward, "g_ticket_num") > 0)
-			{
-				AddPresent(new JObject { ["type"] = 8, ["id"] = 0, ["g_ticket_id"] = U(reward, "g_ticket_id"), ["num"] = U(reward, "g_ticket_num"), ["message"] = "achievement " + id });
-			}
-			foreach (JToken unit in reward["units"] ?? new JArray())
-			{
-				AddPresent(new JObject { ["type"] = 1, ["id"] = 0, ["chara_id"] = U(unit, "unitId"), ["num"] = U(unit, "unitNum"), ["message"] = "achievement " + id });
-			}
+			RewardPresents(entry?["rewardData"] ?? new JObject(), "achievement " + id).ForEach(AddPresent);
 		}
 		JObject answer = With("u_achievement");
 		answer["box"] = new JObject { ["u_box"] = Table("u_box").DeepClone() };
 		return answer;
+	}
+
+	// The presents of a reward entry (an achievement's or an arena floor's) by the game's PresentItemType: each kind's
+	// count and id in the reward and the present's field for the id; a present for each unit.
+	static List<JObject> RewardPresents(JToken reward, string message)
+	{
+		var kinds = new[] { (2, "jewel", "", "id"), (6, "coin", "", "id"), (7, "fp", "", "id"),
+			(3, "gemNormal", "", "id"), (4, "gemRare", "", "id"), (5, "gemSpecial", "", "id"),
+			(8, "g_ticket_num", "g_ticket_id", "g_ticket_id"), (10, "lottery_num", "lottery_id", "id"),
+			(9, "gem_limited_num", "gem_limited_id", "jewel_limited_id") };
+		var unit = (1, "unitNum", "unitId", "chara_id");
+		var units = (reward["units"] ?? new JArray()).Select(u => (kind: unit, from: u));
+		return kinds.Select(k => (kind: k, from: reward)).Concat(units).Where(p => U(p.from, p.kind.Item2) > 0)
+			.Select(p => new JObject { ["type"] = p.kind.Item1, ["id"] = 0, [p.kind.Item4] = U(p.from, p.kind.Item3),
+				["num"] = U(p.from, p.kind.Item2), ["message"] = message }).ToList();
 	}
 }

@@ -362,9 +362,16 @@ namespace Game.Tests
 			Assert.Equal(points + 30, U(after["u_pvp"]["pvp_point"]));
 			Assert.Equal(U(before["u_pvp"]["win_count"]) + 1, U(after["u_pvp"]["win_count"]));
 			Assert.Contains("resultTexture [texture: pvp_result_victory_txt]", Screen());
-			// The win climbs a floor (1500): the floor's reward shows by its name and count.
+			// The next floor's reward (floor 4's summon ticket) shows by its item icon.
+			Assert.Contains("ItemSprite [sprite: present_icon_gashaticket_1]", Screen());
+			// The win climbs a floor (1500): the floor's reward shows by its name and count, and is in the present box
+			// (the server's and the game's).
 			Assert.True(RunUntil(() => Screen().Contains("titleLabel [label: Rewards]"), 600), "no floor reward");
 			Assert.Contains("bodyLabel [label: Summon Ticket x1", Screen());
+			JObject box = (JObject)after["box"]["u_box"];
+			Assert.Equal(new[] { "8 1 1" }, box.Properties().Where(p => before["box"]["u_box"][p.Name] == null)
+				.Select(p => U(p.Value["type"]) + " " + U(p.Value["g_ticket_id"]) + " " + U(p.Value["num"])));
+			Assert.Equal(box.Properties().Select(p => p.Name), ed.userInfo.boxListData.u_box.Keys);
 			Click("CommonPageManager.OnClickFrameWindowYes");
 			// The points count up to the server's, then the arena top shows them, without the result's widgets.
 			Assert.Contains("totalFloorPointLabel [label: " + (points + 30) + "]", Screen());
