@@ -72,8 +72,10 @@ public class TitlePageManager : ScenePageManagerBase
 			});
 			yield break;
 		}
-		// A story or tower battle left midway goes on from its save (cleared at its result or give-up).
-		if (Net.BattleInterruptedData.CheckVersion())
+		// A story or tower battle left midway goes on from its save (cleared at its result or give-up); the league's
+		// save, which hands its battle the two teams, is not one.
+		if ((ExternalData.MissionPlayMode)ed.userInfo.missionMode <= ExternalData.MissionPlayMode.Tower
+			&& Net.BattleInterruptedData.CheckVersion())
 		{
 			ed.SetMissionPlayMode((ExternalData.MissionPlayMode)ed.userInfo.missionMode);
 			ed.battleMode = ed.GetMissionPlayMode() == ExternalData.MissionPlayMode.Tower ? GameConfig.BattleMode.Tower : GameConfig.BattleMode.Normal;

@@ -478,6 +478,10 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: Your frame has changed.]"), 100), "no frame window");
 			Click("CommonPageManager.OnClickFrameWindowYes");
 			Assert.False(LeagueAndBackShowsTheFrameWindow());
+			// A new start goes to the home: the league's save of its teams is no battle left midway.
+			PlayerHost.Shutdown();
+			PlayerHost.Boot();
+			BootToHome();
 			AssertNoErrors();
 		}
 
