@@ -74,11 +74,12 @@ public class TitlePageManager : ScenePageManagerBase
 		}
 		// A story or tower battle left midway goes on from its save (cleared at its result or give-up); the league's
 		// save, which hands its battle the two teams, is not one.
-		if ((ExternalData.MissionPlayMode)ed.userInfo.missionMode <= ExternalData.MissionPlayMode.Tower
-			&& Net.BattleInterruptedData.CheckVersion())
+		ExternalData.MissionPlayMode mode = (ExternalData.MissionPlayMode)ed.userInfo.missionMode;
+		if (mode <= ExternalData.MissionPlayMode.Tower && Net.BattleInterruptedData.CheckVersion())
 		{
-			ed.SetMissionPlayMode((ExternalData.MissionPlayMode)ed.userInfo.missionMode);
-			ed.battleMode = ed.GetMissionPlayMode() == ExternalData.MissionPlayMode.Tower ? GameConfig.BattleMode.Tower : GameConfig.BattleMode.Normal;
+			ed.SetMissionPlayMode(mode);
+			ed.battleMode = mode == ExternalData.MissionPlayMode.Tower
+				? GameConfig.BattleMode.Tower : GameConfig.BattleMode.Normal;
 			sm.LoadScene(SceneList.SceneBattle, TransitMode.Battle_Main, false, false, null);
 			yield break;
 		}

@@ -1,7 +1,6 @@
 // Stand-in for the game server: the log-in and the mission requests (story, multi, tower) with their results.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -314,8 +313,7 @@ public static partial class GameApi
 	// A mission's row of the master data (dl/missiondata), null for one it lacks.
 	static JToken MissionRow(uint mission)
 	{
-		string file = Path.Combine(dataDir, "dl", "missiondata", "missiondatalist.json");
-		return File.Exists(file) ? JArray.Parse(File.ReadAllText(file)).FirstOrDefault(m => U(m, "missionId") == mission) : null;
+		return ReadArray("dl/missiondata/missiondatalist.json").FirstOrDefault(m => U(m, "missionId") == mission);
 	}
 
 	static bool IsInMainTeam(JObject chara)

@@ -607,8 +607,7 @@ public static partial class GameApi
 	{
 		if (unitMaster == null)
 		{
-			string file = System.IO.Path.Combine(dataDir, "dl", "unitdata", "unitlist.json");
-			unitMaster = System.IO.File.Exists(file) ? JArray.Parse(System.IO.File.ReadAllText(file)) : new JArray();
+			unitMaster = ReadArray("dl/unitdata/unitlist.json");
 		}
 		return unitMaster.OfType<JObject>().FirstOrDefault(u => U(u, "id") == id);
 	}

@@ -2,7 +2,6 @@
 // players come from data/players.json.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -311,9 +310,8 @@ public static partial class GameApi
 	static JObject FloorRewards(JToken season, uint before, uint now)
 	{
 		var floors = new JObject();
-		string file = Path.Combine(dataDir, "dl/pvpdata/pvplist.json");
-		JToken arena = season == null || !File.Exists(file) ? null : JArray.Parse(File.ReadAllText(file))
-			.FirstOrDefault(a => U(a["arenaData"], "PvPId") == U(season, "pvp_id"));
+		JToken arena = season == null ? null
+			: ReadArray("dl/pvpdata/pvplist.json").FirstOrDefault(a => U(a["arenaData"], "PvPId") == U(season, "pvp_id"));
 		foreach (JToken reward in arena?["arenaFloorRewards"] ?? new JArray())
 		{
 			JToken end = arena["arenaPoints"].FirstOrDefault(p => U(p, "floor") + 1 == U(reward, "floor"));
@@ -489,17 +487,18 @@ public static partial class GameApi
 	}
 
 	// The presents of a reward entry (an achievement's or an arena floor's) by the game's PresentItemType: each kind's
-	// count and id in the reward and the present's field for the id; a present for each unit.
+	// count and id in the reward (a kind without an id reads none, 0) and the present's field for the id; a present for
+	// each unit.
 	static List<JObject> RewardPresents(JToken reward, string message)
 	{
-		var kinds = new[] { (2, "jewel", "", "id"), (6, "coin", "", "id"), (7, "fp", "", "id"),
-			(3, "gemNormal", "", "id"), (4, "gemRare", "", "id"), (5, "gemSpecial", "", "id"),
+		var kinds = new (int type, string num, string id, string field)[] { (2, "jewel", "", "id"), (6, "coin", "", "id"),
+			(7, "fp", "", "id"), (3, "gemNormal", "", "id"), (4, "gemRare", "", "id"), (5, "gemSpecial", "", "id"),
 			(8, "g_ticket_num", "g_ticket_id", "g_ticket_id"), (10, "lottery_num", "lottery_id", "id"),
 			(9, "gem_limited_num", "gem_limited_id", "jewel_limited_id") };
-		var unit = (1, "unitNum", "unitId", "chara_id");
+		var unit = (type: 1, num: "unitNum", id: "unitId", field: "chara_id");
 		var units = (reward["units"] ?? new JArray()).Select(u => (kind: unit, from: u));
-		return kinds.Select(k => (kind: k, from: reward)).Concat(units).Where(p => U(p.from, p.kind.Item2) > 0)
-			.Select(p => new JObject { ["type"] = p.kind.Item1, ["id"] = 0, [p.kind.Item4] = U(p.from, p.kind.Item3),
-				["num"] = U(p.from, p.kind.Item2), ["message"] = message }).ToList();
+		return kinds.Select(k => (kind: k, from: reward)).Concat(units).Where(p => U(p.from, p.kind.num) > 0)
+			.Select(p => new JObject { ["type"] = p.kind.type, ["id"] = 0, [p.kind.field] = U(p.from, p.kind.id),
+				["num"] = U(p.from, p.kind.num), ["message"] = message }).ToList();
 	}
 }

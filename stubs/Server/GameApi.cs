@@ -64,6 +64,13 @@ public static partial class GameApi
 		return File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
 	}
 
+	// A master list of the data folder (as the client downloads it); empty where the folder lacks it.
+	static JArray ReadArray(string name)
+	{
+		string file = Path.Combine(dataDir, name);
+		return File.Exists(file) ? JArray.Parse(File.ReadAllText(file)) : new JArray();
+	}
+
 	// The state as it stands (the player's account, shop, other players and the mission under way) is kept in a
 	// file of the data folder ($GAME_DATA_DIR, as the game's), so that it outlives the run as a real server's does;
 	// a folder without one starts from data/.
