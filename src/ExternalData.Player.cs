@@ -26,7 +26,14 @@ public partial class ExternalData : SingleObject<ExternalData>
 	public ulong helperCharaNo;
 	public int selectDescriptionIndex;
 	public int selectHelpSubIndex;
-	public PresentIconType presentIconType = PresentIconType.Normal;
+	// The black frame goes to the icons filled in the frame it is asked for (the jewel shop's
+	// product, the arena result's reward), not to the icons shown later.
+	int blackFrameFrame = -1;
+	public PresentIconType presentIconType
+	{
+		get { return blackFrameFrame == Time.frameCount ? PresentIconType.Black_Frame : PresentIconType.Normal; }
+		set { blackFrameFrame = value == PresentIconType.Black_Frame ? Time.frameCount : -1; }
+	}
 	MissionPlayMode missionPlayMode = MissionPlayMode.None;
 
 	public uint missionId { get { return userInfo.missionId; } set { userInfo.missionId = value; } }

@@ -11,6 +11,7 @@ public class PresentIconBase : LanguageUtil
 	public UILabel numLabel;
 
 	private static readonly Color GrayColor = new Color(0.3137255f, 0.3137255f, 0.3137255f);
+	private bool isBlackFrame;
 
 	public GameObject cachedGameObject { get { return gameObject; } }
 
@@ -81,9 +82,11 @@ public class PresentIconBase : LanguageUtil
 		numLabel.text = isShowNum && num > 0 ? "x" + num : string.Empty;
 	}
 
+	// An icon given the black frame keeps it when it is filled again (the arena result's floors).
 	private void SetFrame()
 	{
-		frameSprite.spriteName = ed.presentIconType == ExternalData.PresentIconType.Black_Frame ? "present_frame_black" : "present_frame";
+		isBlackFrame |= ed.presentIconType == ExternalData.PresentIconType.Black_Frame;
+		frameSprite.spriteName = isBlackFrame ? "present_frame_black" : "present_frame";
 	}
 
 	// The id within the item's type (the ticket or the limited gem).

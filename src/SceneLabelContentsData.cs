@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
-// The screen headers by transit mode (master/scenelabelcontents.json). A mode with no entry gets
-// an empty header: no title and no back button.
+// The screen headers by transit mode (master/scenelabelcontents.json). A mode with no entry has
+// no data (null): the header stays as the page it was opened from left it.
 public class SceneLabelContentsData
 {
 	static readonly Dictionary<string, SceneLabelContentsAsset> table = new Dictionary<string, SceneLabelContentsAsset>();
@@ -18,6 +18,6 @@ public class SceneLabelContentsData
 	public SceneLabelContentsAsset GetData(TransitMode mode)
 	{
 		SceneLabelContentsAsset data;
-		return table.TryGetValue(mode.ToString(), out data) ? data : new SceneLabelContentsAsset();
+		return table.TryGetValue(mode.ToString(), out data) ? data : null;
 	}
 }

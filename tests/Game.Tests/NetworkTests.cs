@@ -283,6 +283,13 @@ namespace Game.Tests
 			int units = Account()["u_chara"].Count();
 			Draw(SelectGashaData.GashaType.Rare, TransitMode.Gasha_RareGashaConfirm, "OnClickGashaStart", "5");
 			Assert.Equal(units + 1, Account()["u_chara"].Count());
+			// The packs' black frame stays with the packs: the present box opened after has the plain one.
+			Click("UIButtonMessage[footer/0].OnClick");
+			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null, 300));
+			Click("HomeManager.OnClickPresentBox");
+			Assert.True(RunUntil(() => EngineHost.FindActive<PresentBoxPageManager>() != null && EngineHost.FindActive<PresentBoxPageManager>().isReady && !sm.isTransiting, 300));
+			EngineHost.Frames(5);
+			Assert.Equal(new[] { "present_frame" }, EngineHost.FindActive<PresentBoxPageManager>().scrollList.table.GetComponentsInChildren<PresentIconBase>().Select(i => i.frameSprite.spriteName).Distinct());
 			AssertNoErrors();
 		}
 

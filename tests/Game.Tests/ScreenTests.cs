@@ -186,6 +186,13 @@ namespace Game.Tests
 			Assert.Equal(9, Rows(menu).Length);
 			menu.table.GetComponentsInChildren<InfiniteScrollListItem>().First(r => r.listNo == 0).OnClickSelectMenu();
 			Assert.True(RunUntil(() => sm.nowScene.scene == "SceneUnit" && !sm.isTransiting, 300));
+			// A unit's detail has no header row of its own: it keeps the list's, whose Back returns to the list.
+			TransitMode unitList = (TransitMode)sm.nowScene.to;
+			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<UnitIconBase>().Length > 3, 300));
+			Click("UnitIconBase[3].OnClick");
+			Assert.True(RunUntil(() => (TransitMode)sm.nowScene.to == TransitMode.UnitDetail_Status && !sm.isTransiting, 300));
+			Click("SceneLabelContents.OnClickBackButton");
+			Assert.True(RunUntil(() => (TransitMode)sm.nowScene.to == unitList && !sm.isTransiting, 300), "Back did not return to the unit list");
 
 			Open<OtherMenuPageManager>(SceneList.SceneOtherMenu, TransitMode.OtherMenu_Top);
 			OtherMenuPageManager ompm = EngineHost.FindActive<OtherMenuPageManager>();
