@@ -141,6 +141,15 @@ namespace Game.Tests
 			EngineHost.Frames(60);
 		}
 
+		// The home's present box button, and the box once its list shows.
+		protected PresentBoxPageManager OpenPresentBox()
+		{
+			Click("HomeManager.OnClickPresentBox");
+			Assert.True(RunUntil(() => EngineHost.FindActive<PresentBoxPageManager>() != null && EngineHost.FindActive<PresentBoxPageManager>().isReady && !sm.isTransiting, 300));
+			EngineHost.Frames(5);
+			return EngineHost.FindActive<PresentBoxPageManager>();
+		}
+
 		// What a button wired to Type.Method does.
 		protected void Click(string target, string arg = null)
 		{

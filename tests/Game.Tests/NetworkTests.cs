@@ -286,10 +286,7 @@ namespace Game.Tests
 			// The packs' black frame stays with the packs: the present box opened after has the plain one.
 			Click("UIButtonMessage[footer/0].OnClick");
 			Assert.True(RunUntil(() => EngineHost.FindActive<HomeManager>() != null, 300));
-			Click("HomeManager.OnClickPresentBox");
-			Assert.True(RunUntil(() => EngineHost.FindActive<PresentBoxPageManager>() != null && EngineHost.FindActive<PresentBoxPageManager>().isReady && !sm.isTransiting, 300));
-			EngineHost.Frames(5);
-			Assert.Equal(new[] { "present_frame" }, EngineHost.FindActive<PresentBoxPageManager>().scrollList.table.GetComponentsInChildren<PresentIconBase>().Select(i => i.frameSprite.spriteName).Distinct());
+			Assert.Equal(new[] { "present_frame" }, OpenPresentBox().scrollList.table.GetComponentsInChildren<PresentIconBase>().Select(i => i.frameSprite.spriteName).Distinct());
 			AssertNoErrors();
 		}
 

@@ -298,10 +298,7 @@ namespace Game.Tests
 		{
 			BootToHome();
 			JObject before = Account();
-			Click("HomeManager.OnClickPresentBox");
-			Assert.True(RunUntil(() => EngineHost.FindActive<PresentBoxPageManager>() != null && EngineHost.FindActive<PresentBoxPageManager>().isReady && !sm.isTransiting, 300));
-			EngineHost.Frames(5);
-			PresentBoxPageManager pbm = EngineHost.FindActive<PresentBoxPageManager>();
+			PresentBoxPageManager pbm = OpenPresentBox();
 			System.Func<string[]> rows = () => pbm.scrollList.table.GetComponentsInChildren<InfiniteScrollPresentBoxListItem>().OrderBy(r => r.listNo).Select(r => r.messageLabel.text).ToArray();
 			// account.json: jewels, coins, a unit, tickets and friend points, newest first.
 			Assert.Equal(((JObject)before["box"]["u_box"]).Properties().Select(p => p.Value).OrderByDescending(b => (System.DateTime)b["create_date"]).ThenBy(b => (int)b["box_no"]).Select(b => (string)b["message"]), rows());
