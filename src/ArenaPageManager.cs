@@ -988,9 +988,9 @@ public class ArenaPageManager : ManagerPageBase
             switch (apm.ed.arenaDeckType)
             {
                 case ExternalData.ArenaDeckType.Location:
-                    // In Location mode, the roll list is disabled while already in Arena_Location.
+                    // In Location mode, the roll list is enabled only while in Arena_Location.
                     // Other decks hide the edit buttons and lock the list.
-                    apm.SetRollListEnable(apm.transitMode != TransitMode.Arena_Location);
+                    apm.SetRollListEnable(apm.transitMode == TransitMode.Arena_Location);
                     apm.dataPageArenaLocation.UnitMemberAllChageButton.SetActive(true);
                     break;
                 case ExternalData.ArenaDeckType.Ohter:
