@@ -319,7 +319,7 @@ public class BattlePageManager : ManagerPageBase
 
 			isTransited = false;
 			elapsedTime = 0f;
-			isOpen      = false;
+			isOpen      = true;
 
 			// The label text is built when the page starts, from the BossBoost that Open stored.
 			battleBossBoost.bossBoostDetailLabel.text = string.Format (mpb.ed.GetLanguageData ("{0}\n{1}"), mpb.ed.GetLanguageData ("system_751"), mpb.ed.GetBossBoostText (bossBoost, true));
@@ -370,7 +370,7 @@ public class BattlePageManager : ManagerPageBase
 			}
 			bossBoost = _bossBoost;
 			// IsOpen becomes true before the transition, so callers see it open at once. Start
-			// resets it to false.
+			// keeps it true.
 			isOpen    = true;
 
 			mpb.sm.TransitTo (TransitMode.Battle_BossBoost, false);
@@ -1344,11 +1344,6 @@ public class BattlePageManager : ManagerPageBase
 
 	public void OnClickMenuOpen ()
 	{
-		// The menu opens only if the pause succeeds. A false result leaves everything unchanged.
-		if (!GameManager.instance.SetGamePause (true)) {
-			return;
-		}
-
 		// The menu can be opened only from the main or menu page. Dialogs and other pages ignore
 		// the button.
 		switch ((TransitMode)ed.transitParam.to) {
@@ -1356,6 +1351,11 @@ public class BattlePageManager : ManagerPageBase
 		case TransitMode.Battle_Menu:
 			break;
 		default:
+			return;
+		}
+
+		// The menu opens only if the pause succeeds. A false result leaves everything unchanged.
+		if (!GameManager.instance.SetGamePause (true)) {
 			return;
 		}
 
