@@ -38,13 +38,13 @@ public class CommonLabelSetting : MonoBehaviour
         {
             // A size of 0 is left as it is. Otherwise the label is fitted to the smaller of the
             // frame and the set size: a frame width of 200 with a width of 150 gives 140.
-            if (label.width != 0)
+            if (width != 0)
             {
                 int num = Mathf.Min(frame.width, width);
                 label.width = Mathf.Max(1, num + Margin);
             }
 
-            if (label.height != 0)
+            if (height != 0)
             {
                 int num2 = Mathf.Min(frame.height, height);
                 label.height = Mathf.Max(1, num2 + Margin);
