@@ -239,13 +239,13 @@ public partial class CommonPageManager : ManagerPageBase
 			if(charaListFullDialogWindow.window == null)
 			{
 				charaListFullDialogWindow.CreateWindow(cpm.rootPageCharaListFullDialogWindow);
-				// onConfirmCallback is read at the moment the window is first built. Open must
-				// therefore assign it before TransitPage starts this page.
+				// onConfirmCallback is read when the confirm button is pressed, so each Open's
+				// latest handler is used.
 				charaListFullDialogWindow.CreateButtons(
 					onClickFulldialogDel,
 					onClickFulldialogExt,
 					onClickFulldialogMix,
-					onConfirmCallback
+					() => onConfirmCallback()
 				);
 			}
 			charaListFullDialogWindow.UpdateUI();
@@ -297,6 +297,7 @@ public partial class CommonPageManager : ManagerPageBase
 
 		public void onClickFulldialogDel()
 		{
+			SingleObject<SceneManager>.instance.ClearBackKeyCallback();
 			if(onDelCallback != null)
 			{
 				SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, SingleObject<ExternalData>.instance.getSEVolume);
@@ -308,6 +309,7 @@ public partial class CommonPageManager : ManagerPageBase
 		}
 		public void onClickFulldialogExt()
 		{
+			SingleObject<SceneManager>.instance.ClearBackKeyCallback();
 			if(onExtCallback != null)
 			{
 				SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, SingleObject<ExternalData>.instance.getSEVolume);
@@ -317,6 +319,7 @@ public partial class CommonPageManager : ManagerPageBase
 		}
 		public void onClickFulldialogMix()
 		{
+			SingleObject<SceneManager>.instance.ClearBackKeyCallback();
 			if(onMixCallback != null)
 			{
 				SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, SingleObject<ExternalData>.instance.getSEVolume);
