@@ -751,9 +751,9 @@ public partial class CommonPageManager : ManagerPageBase
 			string[]     tDelimiter = new string[] { "]" };
 			// The piece before the first "[(2D)" is the leading text, so it is skipped and the
 			// scan starts at index 1. Each later piece is cut at its first "]" to get the name.
-			// With RemoveEmptyEntries, text that begins with a marker loses its first name to this
-			// skip, and a piece such as "]" yields an empty array, which makes [0] throw.
-			string[] texTextSplit = text.Split( delimiter, StringSplitOptions.RemoveEmptyEntries );
+			// With RemoveEmptyEntries on the inner split, a piece such as "]" yields an empty
+			// array, which makes [0] throw.
+			string[] texTextSplit = text.Split( delimiter, StringSplitOptions.None );
 			for( int i = 1; i < texTextSplit.Length; i++ )
 			{
 				string texName = texTextSplit[i].Split( tDelimiter, StringSplitOptions.RemoveEmptyEntries )[0];
@@ -828,7 +828,7 @@ public partial class CommonPageManager : ManagerPageBase
 			// When the collider heights add up to less than the panel's clip height, every
 			// BoxCollider is destroyed, so there is nothing left to drag and the list cannot
 			// scroll.
-			if (itemSizeSum < dataDescription.rootParent.GetComponent<UIPanel>().baseClipRegion.y)
+			if (itemSizeSum < dataDescription.rootParent.GetComponent<UIPanel>().baseClipRegion.w)
 			{
 				// 全部のオブジェクトがパネルの大きさより小さかったらコライダーを削除して
 				// スクロールを不可能にする
