@@ -2049,6 +2049,9 @@ public class GashaPageManager : ManagerPageBase
 
         // On a confirmation page the chosen draw is checked; on the top page it is the draw at
         // beforeTarget.
+        if (!ed.isViewConfirmPage && beforeTarget >= dataPageGashaTop.gashaListItem.Count) {
+            return;
+        }
         SelectGashaData.GashaType type = ed.isViewConfirmPage ? ed.selectGashaData.gasha_type :  dataPageGashaTop.gashaListItem[beforeTarget].gashaRareType;
         uint gachaId = ed.isViewConfirmPage ? ed.selectGashaData.gasha_id : dataPageGashaTop.gashaListItem[beforeTarget].gashaId;
 
