@@ -120,7 +120,7 @@ public class GimmickSymbolManager : LanguageUtil
             }
             float x = num2 - num + (float)gimmickIcons[0].Texture.width;
             float y = num4 - num3 + (float)gimmickIcons[0].Texture.height;
-            gimmickCollider.center = Vector3.zero;
+            gimmickCollider.center = new Vector3((num + num2) / 2f, (num3 + num4) / 2f, 0f);
             gimmickCollider.size = new Vector3(x, y, gimmickCollider.size.z);
         }
         else
