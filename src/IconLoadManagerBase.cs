@@ -123,7 +123,7 @@ public abstract class IconLoadManagerBase<T> : SingleObject<T> where T : IconLoa
         else if (this.loadings.Contains(imageId))
         {
             return State.Loading;
-        }else if (this.queue.Contains(new IconLoadQueue(imageId)))
+        }else if (this.queue.Any(q => q.imageId == imageId))
         {
             return State.Loading;
         }
@@ -137,7 +137,7 @@ public abstract class IconLoadManagerBase<T> : SingleObject<T> where T : IconLoa
     /// <param name="imageId"></param>
     public void LoadRequest(int imageId)
     {
-        // Only ids in state None are queued; ids queued but not yet started still read as None.
+        // Only ids in state None are queued; ids queued but not yet started read as Loading.
         if( GetState(imageId) == State.None )
         {
             this.queue.Enqueue(new IconLoadQueue( imageId) );
