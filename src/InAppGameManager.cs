@@ -515,7 +515,7 @@ public class InAppGameManager : SingleObject<InAppGameManager> {
 			yield return null;
 		}
 
-		// If loading fails, this empty array is still saved to the cache under the bundle's name.
+		// This stays empty if loading fails, and an empty result is not saved to the cache.
 		byte[] data = new byte[0];
 		var isRequest = true;
 
@@ -548,7 +548,10 @@ public class InAppGameManager : SingleObject<InAppGameManager> {
 
 		// The entry is stored under asset_name with the hash and CRC taken from loadData, which
 		// CreateCacheList may already have replaced with the cached values.
-		SaveToCache(loadData.asset_name, Hash128.Parse(loadData.hash), loadData.crc, data);
+		if (data.Length > 0)
+		{
+			SaveToCache(loadData.asset_name, Hash128.Parse(loadData.hash), loadData.crc, data);
+		}
 
 		if(callback != null)
 		{
@@ -682,9 +685,12 @@ public class InAppGameManager : SingleObject<InAppGameManager> {
 		inAppGameAssetBundles.Clear();
 		// Entries are copied so that later edits to crc or hash do not alter the deserialized
 		// array.
-		foreach (var data in dataList)
+		if (dataList != null)
 		{
-			inAppGameAssetBundles.Add(new AssetBundleAssetData(data.asset_path, data.asset_name, data.hash, data.version, data.crc, data.utc, data.size));
+			foreach (var data in dataList)
+			{
+				inAppGameAssetBundles.Add(new AssetBundleAssetData(data.asset_path, data.asset_name, data.hash, data.version, data.crc, data.utc, data.size));
+			}
 		}
 
 		nm.SetAssetConvertData(inAppGameAssetBundles);
@@ -961,7 +967,8 @@ public class InAppGameManager : SingleObject<InAppGameManager> {
 		}
 		if (crcList == null)
 		{
-			// Each early exit below ends the coroutine without invoking the callback.
+			// Each early exit below invokes the callback before ending the coroutine.
+			if (callback != null) callback();
 			yield break;
 		}
 
@@ -993,6 +1000,7 @@ public class InAppGameManager : SingleObject<InAppGameManager> {
 		}
 		if (unitData == null)
 		{
+			if (callback != null) callback();
 			yield break;
 		}
 
@@ -1009,6 +1017,7 @@ public class InAppGameManager : SingleObject<InAppGameManager> {
 		}
 		if (loadCache == null)
 		{
+			if (callback != null) callback();
 			yield break;
 		}
 
