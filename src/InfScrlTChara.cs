@@ -216,10 +216,12 @@ public abstract class InfScrlTCharaListBase : InfiniteScrollBase {
         // The scroll bar is shown only when the content, including the offset, is taller than the
         // panel.
         if(table.totalHeight <= Panel.height) {
-            this.ScrollBarClass.gameObject.SetActive(false);
-        } else {
-            this.ScrollBarClass.gameObject.SetActive(true);
             if(this.ScrollBarClass != null) {
+                this.ScrollBarClass.gameObject.SetActive(false);
+            }
+        } else {
+            if(this.ScrollBarClass != null) {
+                this.ScrollBarClass.gameObject.SetActive(true);
                 this.state = PageMenuSlideIn.State.Start;
                 this.ScrollBarClass.Initalize(table, Panel.height);
                 this.ScrollBarClass.NobPosReset();
