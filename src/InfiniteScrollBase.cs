@@ -434,7 +434,7 @@ public class InfiniteScrollBase : MonoBehaviour
 		// Measured from the bottom: e.g. with 10 items, index 7 lies 2 rows above the end, so
 		// target = height - 2*contentsHeight.
 		float target = height - contentsHeight * (maxDiff - _index);
-		table.MovePositionPress( Mathf.Clamp01(target / height), 0.2f);
+		table.MovePositionPress( Mathf.Clamp01((height > 0f) ? (target / height) : 0f), 0.2f);
 	}
 
 	public void MoveWindowCenter(int _index)
