@@ -44,9 +44,7 @@ public class InfiniteScrollEventMissionList : InfiniteScrollMissionListBase
 			List< GameObject > instanceList = new List< GameObject >();
 			List< InfiniteScrollEventMissionListItem.Mission > nextOpenJewelLimitedMissionList = new List< InfiniteScrollEventMissionListItem.Mission >();
 			uint nextOpenMissionId = 0;
-			// missionCount advances for every sorted entry whose id is in missionInfoList,
-			// including skipped ones, so listNo can skip numbers while the missions list stays
-			// dense.
+			// missionCount counts only the rows added, so listNo equals the index in missions.
 			foreach (KeyValuePair< int, bool > missionInfo in SortByMissionList(_missionList, _sortType))
 			{
 				uint missionId = ( uint )missionInfo.Key;
@@ -119,8 +117,8 @@ public class InfiniteScrollEventMissionList : InfiniteScrollMissionListBase
 					GameObject instance = SetItem(setMission, missionCount, eventCategory, isOpenMission);
 					missions.Add(setMission);
 					instanceList.Add(instance);
+					missionCount++;
 				}
-				missionCount++;
 			}
 
 			// The unlock dialog is only shown when arriving through the event mission transition.
@@ -156,6 +154,7 @@ public class InfiniteScrollEventMissionList : InfiniteScrollMissionListBase
 				}
 			}
 
+			max = missions.Count;
 			offsetHeight = 50;
 			SetItemSizeParameter(max);
 		
@@ -282,8 +281,7 @@ public class InfiniteScrollEventMissionList : InfiniteScrollMissionListBase
 			bool isHit = false;
 			foreach (InfiniteScrollEventMissionListItem item in items)
 			{
-				// Compared by listNo, which can differ from i when rows were skipped during
-				// Initialize.
+				// listNo equals i, since Initialize numbers only the rows it adds.
 				if (item.listNo == mission.listNo)
 				{
 					isHit = true;
