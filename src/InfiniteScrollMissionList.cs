@@ -47,6 +47,7 @@ public class InfiniteScrollMissionList : InfiniteScrollMissionListBase
 				}
 			}
 
+			max = missionCount;
 			offsetHeight = 50;
 			SetItemSizeParameter(max);
 		}catch(UnityException e){
@@ -101,7 +102,7 @@ public class InfiniteScrollMissionList : InfiniteScrollMissionListBase
 		for (int i = pos; i < pos + _count; i++)
 		{	
 			if (i < 0) continue;
-			// max counts every entry in _missionList, so unknown ids can push i past
+			// max counts only the known missions, so i stays within
 			// missions.Count.
 			if (i > max - 1) continue;
 			InfiniteScrollMissionListItem.Mission mission = missions[i];
