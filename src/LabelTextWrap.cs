@@ -13,6 +13,8 @@ public class LabelTextWrap : MonoBehaviour
 
     private string _text = string.Empty;
 
+    private string _sourceText;
+
     private System.Action _changeWrapCallback;
 
     private bool _forcedUpdate;
@@ -50,6 +52,11 @@ public class LabelTextWrap : MonoBehaviour
 
     private void SetLabelWrap()
     {
+        if (_sourceText == null || _label.text != _text)
+        {
+            _sourceText = _label.text;
+        }
+        _label.text = _sourceText;
         UILabelWrap(_label);
         _width = _label.width;
         _fontSize = _label.fontSize;
