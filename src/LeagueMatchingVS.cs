@@ -169,7 +169,7 @@ public class LeagueMatchingVS : MonoBehaviour {
 		if(!myPlayer.anchor.gameObject.activeSelf){
 			myPlayer.anchor.gameObject.SetActive(true);
 		}
-		if(otherPlayer.anchor.gameObject.activeSelf){
+		if(!otherPlayer.anchor.gameObject.activeSelf){
 			otherPlayer.anchor.gameObject.SetActive(true);
 		}
 		
