@@ -228,11 +228,13 @@ public partial class LeaguePageManager : ManagerPageBase {
 			bool existOpenData   = (this.openData != null);
 
 			// 開催情報
-			this.cycleData	 = ed.GetLeagueCycleData(this.openData.rtpvp2_id);
+			this.cycleData	 = existOpenData ? ed.GetLeagueCycleData(this.openData.rtpvp2_id) : null;
 			this.rtpvpData	 = ed.GetLeagueInfo(this.cycleData);
 
 			// シーズンごとのUI設定
-			SetUIBySeason();
+			if (existOpenData) {
+				SetUIBySeason();
+			}
 
 			// 挑戦の卵メッセージに表示するボタン設定
 			if (this.confirmButton == null) {
@@ -566,7 +568,7 @@ public partial class LeaguePageManager : ManagerPageBase {
 		}
 
 		private void UpdateFinalGuerrillaTime() {
-			if (this.ed.selectedSeasonType != RTPvPChampSeasonData.SeasonType.Final) {
+			if (this.ed.selectedSeasonType != RTPvPChampSeasonData.SeasonType.Final || this.openData == null) {
 				return;
 			}
 			bool isOpened = false;
