@@ -322,6 +322,7 @@ namespace MIROVIA.NGUI.Effect
 				clone.blink	= blink.Clone;
 				clone.u	= u.Clone;
 				clone.v	= v.Clone;
+				clone.efTrans	= efTrans.Clone;
 			}
 		}
 
@@ -1073,6 +1074,7 @@ namespace MIROVIA.NGUI.Effect
 					diff.blend1	!= blend1	||
 					diff.blend2	!= blend2	||
 					diff.blur		!= blur		||
+					diff.blend3	!= blend3	||
 					diff.param	.Diff(param);
 		}
 		// default parameter is stored in the dictionary of a default
