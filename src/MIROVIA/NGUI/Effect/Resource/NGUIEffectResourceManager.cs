@@ -143,6 +143,11 @@ namespace MIROVIA.NGUI.Effect.Resource {
 					return true;
 				}
 
+				// A texture handed in while this load is still pending belongs to another cache.
+				if (this.texture == null && texture != null) {
+					return false;
+				}
+
 				// Release before the load finished; drops queued requests once none remain.
 				eventCount--;
 				if (eventCount <= 0) {
