@@ -30,7 +30,10 @@ public class Popup : LanguageUtil
         Title.text = _title;
         Des.text = _text;
         // The decoration is detached from its anchor so the manual position set at the end holds.
-        Dec.leftAnchor.target = null;
+        if (Dec != null)
+        {
+            Dec.leftAnchor.target = null;
+        }
 
         // テキストサイズ
         var titleSize = Title.printedSize;
