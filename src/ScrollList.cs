@@ -37,8 +37,8 @@ public class ScrollList : MonoBehaviour
 		}
 
 		// The scroll limit counts at most max rows beyond the first max, minus 60 units. For
-		// example, count 10 with max 6 gives 4*size - 60.
-		float _yMax = (Mathf.Clamp(this.count - max, 0, max) * size) - 60;
+		// example, count 10 with max 6 gives 4*size - 60, never below 0.
+		float _yMax = Mathf.Max((Mathf.Clamp(this.count - max, 0, max) * size) - 60, 0f);
 		if (m_transform.localPosition.y > _yMax) {
 			m_transform.localPosition = new Vector3(0f, _yMax, 0f);
 			panel.clipOffset = (Vector2)(new Vector3(0f, -_yMax, 0f));
