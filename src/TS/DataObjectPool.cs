@@ -165,7 +165,9 @@ public class DataObjectPoolList<T> where T : DataObjectPool
 		}
 
 		// 空きがなければ複製して返す.
-		return AddObjectEntity( m_ObjectPoolList[0] );
+		T newEntity = AddObjectEntity( m_ObjectPoolList[0] );
+		newEntity.IsUse = true;
+		return newEntity;
 	}
 
 	/// <summary>
