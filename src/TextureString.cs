@@ -173,21 +173,25 @@ public class TextureString : MonoBehaviour
         	//素材データのロード
         	else{
 				// The callback runs later, so fileName may have changed by then; the texture is
-				// applied and cached under the name current at callback time.
+				// cached under the name it was loaded for and applied only if that name is still current.
+				string loadName = fileName;
 				GlobalCoroutine.Go (SingleObject<ABRManager>.instance.LoadStringTextureCoroutine (fileName, delegate(Texture2D target) {
 						if (target != null){
 								RefTexture refTexture = new RefTexture(target);
-								SetTexture(refTexture, format);
+								if(loadName == fileName)
+								{
+									SetTexture(refTexture, format);
+								}
 								// Two loads for the same name can both finish; the later one
 								// overwrites the entry and the earlier RefTexture is never
 								// unloaded by the cache.
-								if(container.ContainsKey(fileName))
+								if(container.ContainsKey(loadName))
 								{
-									container[fileName] = refTexture;
+									container[loadName] = refTexture;
 								}
 								else
 								{
-									container.Add(fileName, refTexture);
+									container.Add(loadName, refTexture);
 								}
 						}
 						return;
