@@ -351,7 +351,7 @@ public class TokkouStageRollListAdviser : MonoBehaviour
 
 		// Advances after 300 frames or the time those frames take at the target frame rate,
 		// whichever comes first; at 60 fps that is 5 seconds.
-		if (pageTimer >= 300 || pageTimerF >= 300 / (float)Application.targetFrameRate)
+		if (pageTimer >= 300 || (Application.targetFrameRate > 0 && pageTimerF >= 300 / (float)Application.targetFrameRate))
 		{
 			SetActiveNextItem(true, autoTweenDuration);
 			ResetTimer();
@@ -463,8 +463,11 @@ public class TokkouStageRollListAdviser : MonoBehaviour
 	/// </summary>
 	private void FinishedActiveOff(GameObject _out)
 	{
-		_out.gameObject.SetActive(false);
 		isPlayAnim = false;
+		if (_out != null)
+		{
+			_out.gameObject.SetActive(false);
+		}
 	}
 
 	public void SetTweenPosition(GameObject _out, float _offset, float _dur)
