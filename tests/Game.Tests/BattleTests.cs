@@ -506,7 +506,11 @@ namespace Game.Tests
 			Assert.Equal("Hayate Kazami", EngineHost.FindActive<BattleCharaDetail>().charaName.text);
 			PlayerHost.Execute("touch Player_1002 2");
 			Assert.Equal("Mizuki Sen", EngineHost.FindActive<BattleCharaDetail>().charaName.text);
+			// The menu button does nothing while the detail shows: the battle goes on once it closes.
+			Click("BattlePageManager.OnClickMenuOpen");
 			Click("BattlePageManager.OnClickCloseCharaDetail");
+			EngineHost.Frames(10);
+			Assert.False(GameManager.instance.isOpenMenuWindow);
 			AssertNoErrors();
 		}
 

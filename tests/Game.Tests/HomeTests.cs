@@ -42,6 +42,10 @@ namespace Game.Tests
 			HomeBannerRollListAdviser strip = EngineHost.FindActive<HomeBannerRollListAdviser>();
 			Assert.Equal(homeBanners, strip.banners.Select(b => b.data.banner_id));
 			Assert.All(strip.banners, b => Assert.Equal(b.data.banner_id.ToString(), b.uiTexture.mainTexture.name));
+
+			// The header's help button on a menu page: its label's style sets no size, so the label keeps its own.
+			Open<UnitMenuPageManager>(SceneList.SceneUnitMenu, TransitMode.UnitMenu_Top);
+			Assert.Equal(100, EngineHost.FindActive<SceneLabelContents>().helpButton.GetComponent<UILabel>().width);
 			AssertNoErrors();
 		}
 

@@ -142,6 +142,13 @@ namespace Game.Tests
 			var rows = Object.FindObjectsOfType<InfiniteScrollArenaRewardListItem>().Where(r => r.gameObject.activeInHierarchy);
 			Assert.Equal(new[] { "2F 500 pt True", "3F 1000 pt True", "4F 1500 pt False", "5F 2000 pt False" },
 				rows.Select(r => r.titleLabel.text + " " + r.pointLabel.text + " " + r.achievedMark.activeSelf));
+			// The top's team button: the team page's roll list scrolls.
+			Click("SceneLabelContents.OnClickBackButton");
+			Assert.True(RunUntil(() => EngineHost.FindActive<ArenaPageManager>().transitMode == TransitMode.Arena_Top && !sm.isTransiting, 300));
+			Click("ArenaPageManager.OnClickArenaTop_EditDeckButton");
+			EngineHost.Frames(20);
+			Assert.Equal(TransitMode.Arena_Location, EngineHost.FindActive<ArenaPageManager>().transitMode);
+			Assert.True(EngineHost.FindActive<ArenaPageManager>().dataPageArenaLocation.rollListAdviserCollider.enabled);
 			AssertNoErrors();
 		}
 
