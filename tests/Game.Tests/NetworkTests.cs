@@ -143,7 +143,8 @@ namespace Game.Tests
 			EngineHost.Frames(60);
 		}
 
-		// The daily free draw costs nothing; back on the gacha, the list (built anew) no longer offers it that day.
+		// The daily free draw costs nothing; back on the gacha, the list (built anew) no longer offers it that day. With
+		// every draw ended, the gacha lists none.
 		[Fact]
 		public void DailyFreeDrawIsFreeOnceADay()
 		{
@@ -157,6 +158,21 @@ namespace Game.Tests
 
 			GashaPageManager gpm = Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
 			Assert.True(RunUntil(() => gpm.dataPageGashaTop.gashaListItem.All(i => i.gashaRareType != SelectGashaData.GashaType.DailyFree), 30));
+
+			// With every draw ended, the gacha opened from the footer lists none.
+			BootWithData(dir => EditJson(dir, "startup.json", startUp =>
+			{
+				foreach (JValue end in startUp.Properties().Where(p => p.Name.StartsWith("m_gasha")).SelectMany(p => p.Value.SelectTokens("$..ed_date")))
+				{
+					end.Value = "2001-01-01T00:00:00";
+				}
+			}));
+			BootToHome();
+			Click("UIButtonMessage[footer/2].OnClick");
+			gpm = Open<GashaPageManager>(TransitMode.Gasha_Top);
+			EngineHost.Frames(60);
+			Assert.Empty(gpm.dataPageGashaTop.gashaListItem);
+			AssertNoErrors();
 		}
 
 		// The drawn unit's detail lays the unit's card effect (unit 1001 ships one, its first blend and its blur on) over
@@ -450,6 +466,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => EngineHost.FindActive<LeagueMatchingPlayer>() != null && EngineHost.FindActive<LeagueMatchingPlayer>().IsFinished(), 300), "no own team intro");
 			LeagueMatchingVS vs = null;
 			Assert.True(RunUntil(() => (vs = EngineHost.FindActive<LeagueMatchingVS>()) != null && vs.vsAnchor.gameObject.activeSelf, 3000), "no VS intro");
+			Assert.True(vs.otherPlayer.anchor.gameObject.activeSelf, "the opponent's panel is hidden");
 			Assert.Equal(new[] { ed.myLeagueTeam.playerName, "CPU" }, new[] { vs.myPlayer.playerNameLabel.text, vs.otherPlayer.playerNameLabel.text });
 			Assert.Null(EngineHost.FindActive<BattlePageManager>());
 			Assert.True(RunUntil(Shown<BattlePageManager>, 3000), "the league never started a battle");
@@ -486,6 +503,10 @@ namespace Game.Tests
 			PlayerHost.Shutdown();
 			PlayerHost.Boot();
 			BootToHome();
+			// Once the league's period has ended (as a league result's Next finds it), its top runs with no season open.
+			ed.schedule.league.Clear();
+			Open<LeaguePageManager>(SceneList.SceneLeague, TransitMode.League_Top);
+			EngineHost.Frames(200);
 			AssertNoErrors();
 		}
 
