@@ -81,8 +81,8 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			_tm.maskAlpha = _tutorialData.focusMaskAlpha;
 			// Only x goes through the pivot conversion. focusPosY is used as authored.
-			float x = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
-			_tm.SetMask(this.contents, new Rect(x, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight), _tutorialData.focusMaskAlpha);
+			float maskX = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
+			_tm.SetMask(this.contents, new Rect(maskX, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight), _tutorialData.focusMaskAlpha);
 		}
 		else
 		{
@@ -96,21 +96,21 @@ public partial class TutorialPageManager : ManagerPageBase
 			// The offset is set only when a main focus exists. focusList entries inherit whatever
 			// value was left from before.
 			_tm.offset = 35f;
-			float x2 = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
-			_tm.SetFocus(this.contents, new Rect(x2, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight), 0);
+			float focusX = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
+			_tm.SetFocus(this.contents, new Rect(focusX, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight), 0);
 		}
 		// Extra focus rects come straight from GetRect() and skip the pivot conversion. Their x
 		// must already be in centre-based coordinates.
-		foreach (FocusDataParam current in _tutorialData.focusList)
+		foreach (FocusDataParam focusData in _tutorialData.focusList)
 		{
-			_tm.SetFocus(this.contents, current.GetRect(), current.emphasis);
+			_tm.SetFocus(this.contents, focusData.GetRect(), focusData.emphasis);
 		}
 		// Only category 3 gets a tap collider over the focus rect. Every other category removes
 		// any existing collider.
 		if (_tutorialData.category == 3)
 		{
-			float x3 = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
-			_tm.SetCollider(this.contents, new Rect(x3, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight));
+			float colliderX = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
+			_tm.SetCollider(this.contents, new Rect(colliderX, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight));
 		}
 		else
 		{
@@ -145,18 +145,18 @@ public partial class TutorialPageManager : ManagerPageBase
 	{
 		// Max keeps the virtual aspect as a floor. On screens narrower than the virtual layout,
 		// edges are measured as if the screen had the virtual ratio.
-		float num = Mathf.Max((float)Screen.width / (float)Screen.height, SystemConfig.virtualScreenWidth / SystemConfig.virtualScreenHeight);
+		float aspect = Mathf.Max((float)Screen.width / (float)Screen.height, SystemConfig.virtualScreenWidth / SystemConfig.virtualScreenHeight);
 		float result = tutorialX;
 		// Half the visible width in virtual units. For example, with virtualScreenHeight 640 and a
 		// 2:1 screen this is 640, so a Left pivot with x = 100 gives -540.
-		float num2 = SystemConfig.virtualScreenHeight * num / 2f;
+		float halfWidth = SystemConfig.virtualScreenHeight * aspect / 2f;
 		switch (pivot)
 		{
 		case TutorialDataAsset.FocusPivot.Left:
-			result = -num2 + tutorialX;
+			result = -halfWidth + tutorialX;
 			break;
 		case TutorialDataAsset.FocusPivot.Right:
-			result = num2 + tutorialX;
+			result = halfWidth + tutorialX;
 			break;
 		}
 		return result;
@@ -380,18 +380,18 @@ public partial class TutorialPageManager : ManagerPageBase
 	/// </summary>
 	public static bool IsOpenDescriptionState2(DescriptionDisplayData data, TransitMode _mode, bool isOpen, bool _isInfinite, bool _isSave = true)
 	{
-		ExternalData instance = SingleObject<ExternalData>.instance;
+		ExternalData ed = SingleObject<ExternalData>.instance;
 		if (data.isTransitMode(_mode) && data.enabled)
 		{
-			int playDescriptionCount = instance.userInfo.GetPlayDescriptionCount(data.id);
+			int playDescriptionCount = ed.userInfo.GetPlayDescriptionCount(data.id);
 			// count 0 means show once. A positive count allows that many showings. A negative
 			// count sets no limit.
-			bool flag = data.count == 0;
-			bool flag2 = data.count > 0;
+			bool isShowOnce = data.count == 0;
+			bool hasCountLimit = data.count > 0;
 			// Runs before the count, country and version checks. Its save side effect, controlled
 			// by _isSave, can happen for entries that are then rejected.
 			// IsOpenNowDescriptionWindow passes false.
-			if (data.dayLimit > 0 && !instance.userInfo.UpdatePlayDescriptionDate(data.id, data.dayLimit, data.dayofweek, _isSave))
+			if (data.dayLimit > 0 && !ed.userInfo.UpdatePlayDescriptionDate(data.id, data.dayLimit, data.dayofweek, _isSave))
 			{
 				return false;
 			}
@@ -399,11 +399,11 @@ public partial class TutorialPageManager : ManagerPageBase
 			if (!_isInfinite)
 			{
 				// Example: count 3 with 3 recorded plays is rejected, and with 2 plays it passes.
-				if (flag2 && playDescriptionCount >= data.count)
+				if (hasCountLimit && playDescriptionCount >= data.count)
 				{
 					return false;
 				}
-				if (flag && playDescriptionCount >= 1)
+				if (isShowOnce && playDescriptionCount >= 1)
 				{
 					return false;
 				}
@@ -426,18 +426,18 @@ public partial class TutorialPageManager : ManagerPageBase
 				}
 				break;
 			}
-			if (!instance.IsDescriptionOpen(data.id))
+			if (!ed.IsDescriptionOpen(data.id))
 			{
 				return false;
 			}
-			Net.RtPvP2Data selectedLeaguePlayerLeagueData = instance.selectedLeaguePlayerLeagueData;
+			Net.RtPvP2Data selectedLeaguePlayerLeagueData = ed.selectedLeaguePlayerLeagueData;
 			// With no selected league data, title points count as 0.
-			uint num = 0u;
+			uint titlePoint = 0u;
 			if (selectedLeaguePlayerLeagueData != null)
 			{
-				num = selectedLeaguePlayerLeagueData.title_pt;
+				titlePoint = selectedLeaguePlayerLeagueData.title_pt;
 			}
-			if (!data.IsSubState(instance.getPlayerRank, instance.GetLeagueTitleID(num), (int)instance.selectedSeasonType, isOpen, _isInfinite))
+			if (!data.IsSubState(ed.getPlayerRank, ed.GetLeagueTitleID(titlePoint), (int)ed.selectedSeasonType, isOpen, _isInfinite))
 			{
 				return false;
 			}
@@ -449,12 +449,12 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				return false;
 			}
-			string transitParamScene = instance.transitParamScene;
+			string transitParamScene = ed.transitParamScene;
 			if (transitParamScene != null)
 			{
 				// On the league scene, entries are suppressed while a league season change is
 				// pending.
-				if (transitParamScene == "SceneLeague" && instance.isChangeLeagueSeason)
+				if (transitParamScene == "SceneLeague" && ed.isChangeLeagueSeason)
 				{
 					return false;
 				}
@@ -476,8 +476,8 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			while (enumerator.MoveNext())
 			{
-				DescriptionDisplayData current = enumerator.Current;
-				if (this.IsOpenDescriptionState(current, _mode, false, true))
+				DescriptionDisplayData data = enumerator.Current;
+				if (this.IsOpenDescriptionState(data, _mode, false, true))
 				{
 					return true;
 				}
@@ -499,22 +499,22 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			while (enumerator.MoveNext())
 			{
-				DescriptionDisplayData current = enumerator.Current;
+				DescriptionDisplayData data = enumerator.Current;
 				// Destination 1100 skips every entry, so this overload never opens anything there.
 				if (_transitParam.to == 1100u)
 				{
 					continue;
 				}
-				if (this.IsOpenDescriptionState(current, (TransitMode)_transitParam.to, true, true))
+				if (this.IsOpenDescriptionState(data, (TransitMode)_transitParam.to, true, true))
 				{
-					if (this.previousDescription.noList.Contains(current.id))
+					if (this.previousDescription.noList.Contains(data.id))
 					{
 						continue;
 					}
 					// The id is recorded before opening, so a later call on the same destination
 					// moves on to the next entry.
-					this.previousDescription.noList.Add(current.id);
-					descriptionDisplayData = current;
+					this.previousDescription.noList.Add(data.id);
+					descriptionDisplayData = data;
 					break;
 				}
 			}
@@ -535,13 +535,13 @@ public partial class TutorialPageManager : ManagerPageBase
 		if (this.ed.GetNewsId((uint)_mode) > 0 && data != null)
 		{
 			int playNewsCount = this.ed.userInfo.GetPlayNewsCount(data.news_id);
-			bool flag = data.count == 0;
-			bool flag2 = data.count > 0;
-			if (flag2 && playNewsCount >= data.count)
+			bool isShowOnce = data.count == 0;
+			bool hasCountLimit = data.count > 0;
+			if (hasCountLimit && playNewsCount >= data.count)
 			{
 				return false;
 			}
-			if (flag && playNewsCount >= 1)
+			if (isShowOnce && playNewsCount >= 1)
 			{
 				return false;
 			}
@@ -555,21 +555,21 @@ public partial class TutorialPageManager : ManagerPageBase
 	}
 	public bool OpenNewsWindow(TransitParam _transitParam)
 	{
-		Net.NewsData newsData = null;
+		Net.NewsData openedNews = null;
 		this.previousNews.CheckTransitAndClear((TransitMode)_transitParam.to);
-		Net.NewsData newsData2 = this.ed.GetNewsData(_transitParam.to);
-		// Short-circuit order matters. newsData2.news_id is read only after IsOpenNewsState has
+		Net.NewsData newsData = this.ed.GetNewsData(_transitParam.to);
+		// Short-circuit order matters. newsData.news_id is read only after IsOpenNewsState has
 		// confirmed it is non-null.
-		if (this.IsOpenNewsState(newsData2, (TransitMode)_transitParam.to) && !this.previousNews.noList.Contains((int)newsData2.news_id))
+		if (this.IsOpenNewsState(newsData, (TransitMode)_transitParam.to) && !this.previousNews.noList.Contains((int)newsData.news_id))
 		{
-			this.previousNews.noList.Add((int)newsData2.news_id);
-			newsData = newsData2;
+			this.previousNews.noList.Add((int)newsData.news_id);
+			openedNews = newsData;
 		}
-		if (newsData == null)
+		if (openedNews == null)
 		{
 			return false;
 		}
-		SingleObject<WebViewManager>.instance.wvpm.OpenNewsAppealWebview(newsData.news_id);
+		SingleObject<WebViewManager>.instance.wvpm.OpenNewsAppealWebview(openedNews.news_id);
 		return true;
 	}
 	/// <summary>
@@ -584,10 +584,10 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				while (enumerator.MoveNext())
 				{
-					DescriptionDisplayData current = enumerator.Current;
-					if (current.isTransitMode((TransitMode)this.ed.transitParam.to))
+					DescriptionDisplayData data = enumerator.Current;
+					if (data.isTransitMode((TransitMode)this.ed.transitParam.to))
 					{
-						if (!this.ed.userInfo.playDescriptionNo.Contains(current.id))
+						if (!this.ed.userInfo.playDescriptionNo.Contains(data.id))
 						{
 							return false;
 						}
@@ -612,22 +612,22 @@ public partial class TutorialPageManager : ManagerPageBase
 	/// </summary>
 	public void OpenNowNewsWindow()
 	{
-		Net.NewsData newsData = null;
+		Net.NewsData openedNews = null;
 		this.previousNews.CheckTransitAndClear((TransitMode)this.ed.transitParam.to);
-		Net.NewsData newsData2 = this.ed.GetNewsData(this.ed.transitParam.to);
-		if (this.IsOpenNewsState(newsData2, (TransitMode)this.ed.transitParam.to) && !this.previousNews.noList.Contains((int)newsData2.news_id))
+		Net.NewsData newsData = this.ed.GetNewsData(this.ed.transitParam.to);
+		if (this.IsOpenNewsState(newsData, (TransitMode)this.ed.transitParam.to) && !this.previousNews.noList.Contains((int)newsData.news_id))
 		{
-			this.previousNews.noList.Add((int)newsData2.news_id);
-			newsData = newsData2;
+			this.previousNews.noList.Add((int)newsData.news_id);
+			openedNews = newsData;
 		}
-		if (newsData == null)
+		if (openedNews == null)
 		{
 			// Must be called on the empty path. Otherwise nothing moves the popup queue past this
 			// step.
 			this.um.DequeuePOPUP_Action();
 			return;
 		}
-		SingleObject<WebViewManager>.instance.wvpm.OpenNewsDetailWebview(newsData.news_id);
+		SingleObject<WebViewManager>.instance.wvpm.OpenNewsDetailWebview(openedNews.news_id);
 	}
 	/// <summary>
 	/// Probe only. It saves nothing, ignores previousDescription, and leaves subState 7 entries to
@@ -639,8 +639,8 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			while (enumerator.MoveNext())
 			{
-				DescriptionDisplayData current = enumerator.Current;
-				if (current.subState != 7 && this.IsOpenDescriptionState(current, (TransitMode)this.ed.transitParam.to, true, false))
+				DescriptionDisplayData data = enumerator.Current;
+				if (data.subState != 7 && this.IsOpenDescriptionState(data, (TransitMode)this.ed.transitParam.to, true, false))
 				{
 					return true;
 				}
@@ -656,21 +656,21 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			while (enumerator.MoveNext())
 			{
-				DescriptionDisplayData current = enumerator.Current;
+				DescriptionDisplayData data = enumerator.Current;
 				// subState 7 entries are handled only by OpenNowDailyOnceDescriptionWindow, so the
 				// two queue steps never open the same entry.
-				if (current.subState == 7)
+				if (data.subState == 7)
 				{
 					continue;
 				}
-				if (this.IsOpenDescriptionState(current, (TransitMode)this.ed.transitParam.to, true, true))
+				if (this.IsOpenDescriptionState(data, (TransitMode)this.ed.transitParam.to, true, true))
 				{
-					if (this.previousDescription.noList.Contains(current.id))
+					if (this.previousDescription.noList.Contains(data.id))
 					{
 						continue;
 					}
-					this.previousDescription.noList.Add(current.id);
-					descriptionDisplayData = current;
+					this.previousDescription.noList.Add(data.id);
+					descriptionDisplayData = data;
 					break;
 				}
 			}
@@ -690,20 +690,20 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			while (enumerator.MoveNext())
 			{
-				DescriptionDisplayData current = enumerator.Current;
+				DescriptionDisplayData data = enumerator.Current;
 				// The mirror of OpenNowDescriptionWindow: only subState 7 entries pass.
-				if (current.subState != 7)
+				if (data.subState != 7)
 				{
 					continue;
 				}
-				if (this.IsOpenDescriptionState(current, (TransitMode)this.ed.transitParam.to, true, true))
+				if (this.IsOpenDescriptionState(data, (TransitMode)this.ed.transitParam.to, true, true))
 				{
-					if (this.previousDescription.noList.Contains(current.id))
+					if (this.previousDescription.noList.Contains(data.id))
 					{
 						continue;
 					}
-					this.previousDescription.noList.Add(current.id);
-					descriptionDisplayData = current;
+					this.previousDescription.noList.Add(data.id);
+					descriptionDisplayData = data;
 					break;
 				}
 			}
@@ -1108,18 +1108,18 @@ public partial class TutorialPageManager : ManagerPageBase
 				{
 					return;
 				}
-				bool flag2;
+				bool isOpened;
 				HomeManager homeManager = (HomeManager)this.sm.GetSceneCache(SceneList.SceneHome);
 				if (this.rankAchievementProgress.now == this.rankAchievementProgress.max)
 				{
 					// Returns false when nothing was opened. That case falls into the completion
 					// dialog when the league tutorial battle is not yet complete.
-					flag2 = this.pageBeginnerDescription.OpenRankAchievement(false);
+					isOpened = this.pageBeginnerDescription.OpenRankAchievement(false);
 					if (homeManager != null && this.ed.beginnerPopupState == ExternalData.AchievementPopupState.opened)
 					{
 						homeManager.beginnerAchievementsPopup.Close();
 					}
-					if (!flag2 && !this.ed.isCompleteLeagueTutorialBattle)
+					if (!isOpened && !this.ed.isCompleteLeagueTutorialBattle)
 					{
 						this.cm.OpenCommonExDialog(CommonManager.CommonDialogType.BeginnerAchievementComplete, delegate(System.Action closeDialogYes)
 						{
@@ -1134,7 +1134,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				}
 				else
 				{
-					flag2 = this.pageBeginnerAchievement.OpenRankAchievement(true);
+					isOpened = this.pageBeginnerAchievement.OpenRankAchievement(true);
 					if (homeManager != null)
 					{
 						homeManager.UpdateBeginnerAchievementPopup(this.rankAchievementProgress);
@@ -1142,7 +1142,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				}
 				// When no page opened, the system collider is released so the screen does not stay
 				// blocked.
-				if (!flag2)
+				if (!isOpened)
 				{
 					this.cm.pageManager.dataPageCommon.SystemColliderEnable(false);
 				}
@@ -1193,13 +1193,13 @@ public partial class TutorialPageManager : ManagerPageBase
 			return;
 		}
 		SingleObject<AudioManager>.instance.SE_UI_play(AudioManager.SE_Type.SE_SELECT, SingleObject<ExternalData>.instance.getSEVolume, false);
-		List<Net.AchievementKeyData> list = new List<Net.AchievementKeyData>();
+		List<Net.AchievementKeyData> keyList = new List<Net.AchievementKeyData>();
 		// The user entry is dereferenced without a null check. The key being claimed must exist in
 		// u_achievementList.
 		Net.AchievementData achievementData = this.ed.u_achievementList.Find((Net.AchievementData data) => data.achievement_id == this.dataPageBeginnerAchievement.achievementKeyData.achievement_id && data.daily_date == this.dataPageBeginnerAchievement.achievementKeyData.daily_date);
 		Net.AchievementKeyData achievementKeyData = new Net.AchievementKeyData(achievementData.achievement_id, achievementData.daily_date);
-		list.Add(achievementKeyData);
-		Dictionary<string, Dictionary<string, Net.AchievementKeyData>> param = this.ed.ConvertAchievementKeyListToDictionary(list);
+		keyList.Add(achievementKeyData);
+		Dictionary<string, Dictionary<string, Net.AchievementKeyData>> param = this.ed.ConvertAchievementKeyListToDictionary(keyList);
 		this.nm.AchievementGet(param, delegate(Net.CommonData getRes)
 		{
 			if (NetworkManager.IsConflictResponseOk((StatusCode)getRes.status_code))
@@ -1211,8 +1211,8 @@ public partial class TutorialPageManager : ManagerPageBase
 					// labels. Rank entries (category 1) just close.
 					if (this.dataPageBeginnerAchievement.achievementData.category != 1)
 					{
-						string text = beginnerAchievementPage.rewardString + this.ed.GetLanguageData("system_564");
-						this.pageAchievementRewardConfirm.Open(text, beginnerAchievementPage.receiveRewards, null);
+						string rewardMessage = beginnerAchievementPage.rewardString + this.ed.GetLanguageData("system_564");
+						this.pageAchievementRewardConfirm.Open(rewardMessage, beginnerAchievementPage.receiveRewards, null);
 					}
 					else
 					{
@@ -1259,9 +1259,9 @@ public partial class TutorialPageManager : ManagerPageBase
 		}
 		// List enumeration throws if the list changes during the loop. Listeners must not add or
 		// remove here from inside a callback.
-		foreach (System.Action current in this.achievementListInitEvents)
+		foreach (System.Action initEvent in this.achievementListInitEvents)
 		{
-			current();
+			initEvent();
 		}
 	}
 	public void PlayStampSE()
@@ -1448,8 +1448,8 @@ public partial class TutorialPageManager : ManagerPageBase
 			int j = 1;
 			while (j < this.reserveAchievementTelop.Count)
 			{
-				ShinobiAchievementsData shinobiAchievementsData2 = this.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == (long)((ulong)this.reserveAchievementTelop[j].achievement_id));
-				if (shinobiAchievementsData2.category != 1)
+				ShinobiAchievementsData laterAchievementsData = this.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == (long)((ulong)this.reserveAchievementTelop[j].achievement_id));
+				if (laterAchievementsData.category != 1)
 				{
 					this.pageAchievementTelop.Open(this.reserveAchievementTelop[j]);
 					this.reserveAchievementTelop.RemoveAt(j);
