@@ -81,8 +81,8 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			_tm.maskAlpha = _tutorialData.focusMaskAlpha;
 			// Only x goes through the pivot conversion. focusPosY is used as authored.
-			float maskX = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
-			_tm.SetMask(this.contents, new Rect(maskX, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight), _tutorialData.focusMaskAlpha);
+			float maskX = this.SetTutorialPivot(_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
+			_tm.SetMask(this.contents, new Rect(maskX, _tutorialData.focusPosY, _tutorialData.focusWidth, _tutorialData.focusHeight), _tutorialData.focusMaskAlpha);
 		}
 		else
 		{
@@ -96,8 +96,8 @@ public partial class TutorialPageManager : ManagerPageBase
 			// The offset is set only when a main focus exists. focusList entries inherit whatever
 			// value was left from before.
 			_tm.offset = 35f;
-			float focusX = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
-			_tm.SetFocus(this.contents, new Rect(focusX, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight), 0);
+			float focusX = this.SetTutorialPivot(_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
+			_tm.SetFocus(this.contents, new Rect(focusX, _tutorialData.focusPosY, _tutorialData.focusWidth, _tutorialData.focusHeight), 0);
 		}
 		// Extra focus rects come straight from GetRect() and skip the pivot conversion. Their x
 		// must already be in centre-based coordinates.
@@ -109,8 +109,8 @@ public partial class TutorialPageManager : ManagerPageBase
 		// any existing collider.
 		if (_tutorialData.category == 3)
 		{
-			float colliderX = this.SetTutorialPivot((float)_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
-			_tm.SetCollider(this.contents, new Rect(colliderX, (float)_tutorialData.focusPosY, (float)_tutorialData.focusWidth, (float)_tutorialData.focusHeight));
+			float colliderX = this.SetTutorialPivot(_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
+			_tm.SetCollider(this.contents, new Rect(colliderX, _tutorialData.focusPosY, _tutorialData.focusWidth, _tutorialData.focusHeight));
 		}
 		else
 		{
@@ -124,9 +124,9 @@ public partial class TutorialPageManager : ManagerPageBase
 			_tm.movingRangeY = 40f * TutorialDataAsset.CursorDirectionY(_tutorialData.cursorPos);
 			// Both cursor end points share the step's focusPivot, so they move together when the
 			// screen is wider than the virtual layout.
-			float from = this.SetTutorialPivot((float)_tutorialData.cursorFromX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
-			float to = this.SetTutorialPivot((float)_tutorialData.cursorToX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
-			_tm.SetCursor(this.contents, new Vector2(from, (float)_tutorialData.cursorFromY), new Vector2(to, (float)_tutorialData.cursorToY), TutorialDataAsset.CursorRotation(_tutorialData.cursorPos));
+			float from = this.SetTutorialPivot(_tutorialData.cursorFromX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
+			float to = this.SetTutorialPivot(_tutorialData.cursorToX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
+			_tm.SetCursor(this.contents, new Vector2(from, _tutorialData.cursorFromY), new Vector2(to, _tutorialData.cursorToY), TutorialDataAsset.CursorRotation(_tutorialData.cursorPos));
 		}
 		else
 		{
@@ -145,7 +145,7 @@ public partial class TutorialPageManager : ManagerPageBase
 	{
 		// Max keeps the virtual aspect as a floor. On screens narrower than the virtual layout,
 		// edges are measured as if the screen had the virtual ratio.
-		float aspect = Mathf.Max((float)Screen.width / (float)Screen.height, SystemConfig.virtualScreenWidth / SystemConfig.virtualScreenHeight);
+		float aspect = Mathf.Max((float)Screen.width / Screen.height, SystemConfig.virtualScreenWidth / SystemConfig.virtualScreenHeight);
 		float result = tutorialX;
 		// Half the visible width in virtual units. For example, with virtualScreenHeight 640 and a
 		// 2:1 screen this is 640, so a Left pivot with x = 100 gives -540.
@@ -408,10 +408,9 @@ public partial class TutorialPageManager : ManagerPageBase
 					return false;
 				}
 			}
-			int country = data.country;
 			// country 1 is shown only on the Japan ROM and country 2 only outside it. Any other
 			// value has no region limit.
-			switch (country)
+			switch (data.country)
 			{
 			case 1:
 				if (!SystemConfig.isJapanRom)
@@ -442,10 +441,9 @@ public partial class TutorialPageManager : ManagerPageBase
 				return false;
 			}
 			string version = VersionInfo.Load().Version;
-			string appVersion = data.appVersion;
 			// Version gate passed through to VersionUtility.CompareTo. The entry is hidden when
 			// that call returns false.
-			if (!VersionUtility.CompareTo(appVersion, version, 3))
+			if (!VersionUtility.CompareTo(data.appVersion, version, 3))
 			{
 				return false;
 			}
@@ -972,8 +970,7 @@ public partial class TutorialPageManager : ManagerPageBase
 	/// </summary>
 	private void CheckDrawDescriptionPage()
 	{
-		TransitMode transit = (TransitMode)this.ed.transitParam.to;
-		if (transit != TransitMode.Home_Home)
+		if ((TransitMode)this.ed.transitParam.to != TransitMode.Home_Home)
 		{
 			SingleObject<TutorialManager>.instance.PlayDescriptionDisplayEvent();
 		}
@@ -1197,8 +1194,7 @@ public partial class TutorialPageManager : ManagerPageBase
 		// The user entry is dereferenced without a null check. The key being claimed must exist in
 		// u_achievementList.
 		Net.AchievementData achievementData = this.ed.u_achievementList.Find((Net.AchievementData data) => data.achievement_id == this.dataPageBeginnerAchievement.achievementKeyData.achievement_id && data.daily_date == this.dataPageBeginnerAchievement.achievementKeyData.daily_date);
-		Net.AchievementKeyData achievementKeyData = new Net.AchievementKeyData(achievementData.achievement_id, achievementData.daily_date);
-		keyList.Add(achievementKeyData);
+		keyList.Add(new Net.AchievementKeyData(achievementData.achievement_id, achievementData.daily_date));
 		Dictionary<string, Dictionary<string, Net.AchievementKeyData>> param = this.ed.ConvertAchievementKeyListToDictionary(keyList);
 		this.nm.AchievementGet(param, delegate(Net.CommonData getRes)
 		{
@@ -1211,8 +1207,7 @@ public partial class TutorialPageManager : ManagerPageBase
 					// labels. Rank entries (category 1) just close.
 					if (this.dataPageBeginnerAchievement.achievementData.category != 1)
 					{
-						string rewardMessage = beginnerAchievementPage.rewardString + this.ed.GetLanguageData("system_564");
-						this.pageAchievementRewardConfirm.Open(rewardMessage, beginnerAchievementPage.receiveRewards, null);
+						this.pageAchievementRewardConfirm.Open(beginnerAchievementPage.rewardString + this.ed.GetLanguageData("system_564"), beginnerAchievementPage.receiveRewards, null);
 					}
 					else
 					{
@@ -1426,7 +1421,7 @@ public partial class TutorialPageManager : ManagerPageBase
 		}
 		// Find returns null for ids missing from achievementsDataList. The category read below
 		// assumes the head is known.
-		ShinobiAchievementsData shinobiAchievementsData = this.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == (long)((ulong)this.reserveAchievementTelop[0].achievement_id));
+		ShinobiAchievementsData shinobiAchievementsData = this.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == this.reserveAchievementTelop[0].achievement_id);
 		// Category 1 at the head opens the beginner popup instead of a banner, except on battle
 		// result, unit detail or league result, or when disabled.
 		if (shinobiAchievementsData.category == 1)
@@ -1448,7 +1443,7 @@ public partial class TutorialPageManager : ManagerPageBase
 			int j = 1;
 			while (j < this.reserveAchievementTelop.Count)
 			{
-				ShinobiAchievementsData laterAchievementsData = this.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == (long)((ulong)this.reserveAchievementTelop[j].achievement_id));
+				ShinobiAchievementsData laterAchievementsData = this.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == this.reserveAchievementTelop[j].achievement_id);
 				if (laterAchievementsData.category != 1)
 				{
 					this.pageAchievementTelop.Open(this.reserveAchievementTelop[j]);
