@@ -107,7 +107,7 @@ public partial class TutorialPageManager : ManagerPageBase
 		}
 		// Only category 3 gets a tap collider over the focus rect. Every other category removes
 		// any existing collider.
-		if (_tutorialData.category == 3)
+		if (_tutorialData.category == (int)TutorialDataAsset.Categorys.FocusEvent)
 		{
 			float colliderX = this.SetTutorialPivot(_tutorialData.focusPosX, (TutorialDataAsset.FocusPivot)_tutorialData.focusPivot);
 			_tm.SetCollider(this.contents, new Rect(colliderX, _tutorialData.focusPosY, _tutorialData.focusWidth, _tutorialData.focusHeight));
@@ -360,13 +360,13 @@ public partial class TutorialPageManager : ManagerPageBase
 	{
 		this.touchMaskCollider.enabled = false;
 		// Category 4 turns the tap collider off. Category 2 is the only one that turns it on.
-		if (_tutorialData.category == 4)
+		if (_tutorialData.category == (int)TutorialDataAsset.Categorys.Wait)
 		{
 			this.touchEventCollider.enabled = false;
 		}
 		else
 		{
-			this.touchEventCollider.enabled = (_tutorialData.category == 2);
+			this.touchEventCollider.enabled = (_tutorialData.category == (int)TutorialDataAsset.Categorys.TouchEvent);
 		}
 		this.SetTutorialData(this.tutorial, _tutorialData);
 		this.SetTutorialProgressText();
@@ -499,7 +499,7 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				DescriptionDisplayData data = enumerator.Current;
 				// Destination 1100 skips every entry, so this overload never opens anything there.
-				if (_transitParam.to == 1100u)
+				if (_transitParam.to == (uint)TransitMode.Home_Home)
 				{
 					continue;
 				}
@@ -1290,7 +1290,7 @@ public partial class TutorialPageManager : ManagerPageBase
 			return;
 		}
 		// Destinations below 1100 never show banners.
-		if (this.ed.transitParam.to < 1100u)
+		if (this.ed.transitParam.to < (uint)TransitMode.Home_Home)
 		{
 			return;
 		}
@@ -1347,47 +1347,47 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 1301u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Mix_Top)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 1302u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Mix_RareConfirm)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 1303u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Mix_FavoriteConfirm)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 1304u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Evolve_Top)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 1305u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Evolve_RareConfirm)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 1611u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Friend_MultiTop)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 3508u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Arena_Result)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 3703u)
+		if (this.ed.transitParam.to == (uint)TransitMode.League_Matching)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 3736u)
+		if (this.ed.transitParam.to == (uint)TransitMode.League_MatchingFriendBattle)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 90049u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Tutorial_DescriptionDisplay)
 		{
 			return;
 		}
-		if (this.ed.transitParam.to == 90048u)
+		if (this.ed.transitParam.to == (uint)TransitMode.Tutorial_AchievementTelop)
 		{
 			return;
 		}
