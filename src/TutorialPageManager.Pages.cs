@@ -1503,38 +1503,38 @@ public partial class TutorialPageManager : ManagerPageBase
 		/// </summary>
 		protected void StringToDescriptionObjectList(string descriptionText)
 		{
-			string text = "(2D)";
-			string text2 = "(LABEL)";
-			string text3 = "(BUTTON)";
-			string text4 = "(EXTENSION)";
-			string text5 = "(SPACE)";
-			string text6 = "(MULTIBUTTONS)";
-			string text7 = "(CHARAICON)";
-			string text8 = "(ITEMICON)";
-			string text9 = "(SPRULE)";
-			string text10 = "(TEXT)";
-			string text11 = "(EVOLVEMATERIALICON)";
-			string text12 = "(TICKETICONS)";
-			string text13 = "(LIMITEDGEMICONS)";
-			string text14 = "(YESBUTTON)";
-			string text15 = "(YESORNOBUTTON)";
-			string text16 = "(LINK)";
-			string text17 = "(/LINK)";
-			string text18 = "(COLOR)";
-			string text19 = "(/COLOR)";
-			string text20 = "(B)";
-			string text21 = "(I)";
-			string text22 = "(U)";
-			string text23 = "(S)";
-			string text24 = "(SUB)";
-			string text25 = "(SUP)";
-			string text26 = "(/B)";
-			string text27 = "(/I)";
-			string text28 = "(/U)";
-			string text29 = "(/S)";
-			string text30 = "(/SUB)";
-			string text31 = "(/SUP)";
-			List<string> list = ArrayExtention.ToList<string>(descriptionText.Split(new string[]
+			string tag2D = "(2D)";
+			string tagLabel = "(LABEL)";
+			string tagButton = "(BUTTON)";
+			string tagExtension = "(EXTENSION)";
+			string tagSpace = "(SPACE)";
+			string tagMultiButtons = "(MULTIBUTTONS)";
+			string tagCharaIcon = "(CHARAICON)";
+			string tagItemIcon = "(ITEMICON)";
+			string tagSpRule = "(SPRULE)";
+			string tagText = "(TEXT)";
+			string tagEvolveMaterialIcon = "(EVOLVEMATERIALICON)";
+			string tagTicketIcons = "(TICKETICONS)";
+			string tagLimitedGemIcons = "(LIMITEDGEMICONS)";
+			string tagYesButton = "(YESBUTTON)";
+			string tagYesOrNoButton = "(YESORNOBUTTON)";
+			string tagLink = "(LINK)";
+			string tagLinkEnd = "(/LINK)";
+			string tagColor = "(COLOR)";
+			string tagColorEnd = "(/COLOR)";
+			string tagBold = "(B)";
+			string tagItalic = "(I)";
+			string tagUnderlined = "(U)";
+			string tagStrikethrough = "(S)";
+			string tagSubscript = "(SUB)";
+			string tagSuperscript = "(SUP)";
+			string tagBoldEnd = "(/B)";
+			string tagItalicEnd = "(/I)";
+			string tagUnderlinedEnd = "(/U)";
+			string tagStrikethroughEnd = "(/S)";
+			string tagSubscriptEnd = "(/SUB)";
+			string tagSuperscriptEnd = "(/SUP)";
+			List<string> pieces = ArrayExtention.ToList<string>(descriptionText.Split(new string[]
 			{
 				"[",
 				"]"
@@ -1542,43 +1542,43 @@ public partial class TutorialPageManager : ManagerPageBase
 			string[] paramScripts = null;
 			string linkScripts = null;
 			Color objectColor = Color.clear;
-			int num = 0;
-			int num2 = 0;
-			List<TutorialPageManager.PageDescriptionBase.DescriptionObject> list2 = new List<TutorialPageManager.PageDescriptionBase.DescriptionObject>();
+			int openScripts = 0;
+			int closeScripts = 0;
+			List<TutorialPageManager.PageDescriptionBase.DescriptionObject> objectList = new List<TutorialPageManager.PageDescriptionBase.DescriptionObject>();
 			// Tags are found with Contains, and the first matching branch wins. A piece with text
 			// around a tag is still taken as that tag.
-			foreach (string current in list)
+			foreach (string piece in pieces)
 			{
 				TutorialPageManager.PageDescriptionBase.DescriptionObject item = new TutorialPageManager.PageDescriptionBase.DescriptionObject();
-				if (current.Contains(text))
+				if (piece.Contains(tag2D))
 				{
-					int num3 = current.IndexOf(text);
+					int tagIndex = piece.IndexOf(tag2D);
 					// "(2D)" is followed by an optional bracketed parameter list and the file
 					// name. "(left,down)icon" gives params left and down with file icon; "icon"
 					// alone gives no params.
-					string[] array = current.Remove(num3, "(2D)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, "(2D)".Length).Split(new string[]
 					{
 						"(",
 						")"
 					}, StringSplitOptions.RemoveEmptyEntries);
-					string[] paramScripts2;
+					string[] textureParams;
 					string fileName;
-					if (array.Length > 1)
+					if (parts.Length > 1)
 					{
-						paramScripts2 = array[0].Split(new string[]
+						textureParams = parts[0].Split(new string[]
 						{
 							","
 						}, StringSplitOptions.RemoveEmptyEntries);
-						fileName = array[1];
+						fileName = parts[1];
 					}
 					else
 					{
-						paramScripts2 = null;
-						fileName = array[0];
+						textureParams = null;
+						fileName = parts[0];
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.Texture;
 					item.fileName = fileName;
-					item.paramScripts = paramScripts2;
+					item.paramScripts = textureParams;
 					item.linkScripts = linkScripts;
 					// Textures with no pending colour are drawn white.
 					if (objectColor != Color.clear)
@@ -1594,39 +1594,39 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text3))
+				else if (piece.Contains(tagButton))
 				{
-					int num4 = current.IndexOf(text3);
-					string[] array2 = current.Remove(num4, "(BUTTON)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagButton);
+					string[] parts = piece.Remove(tagIndex, "(BUTTON)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					string labelString = array2[0];
-					if (array2.Length > 1)
+					string labelString = parts[0];
+					if (parts.Length > 1)
 					{
-						string[] array3 = new string[array2.Length - 1];
-						Array.Copy(array2, 1, array3, 0, array3.Length);
+						string[] properties = new string[parts.Length - 1];
+						Array.Copy(parts, 1, properties, 0, properties.Length);
 						// The Link property becomes the button's link. All other properties become
 						// params, with the first one read as the colour.
-						Dictionary<string, string> tagProperty = CommonDescriptionTagScript.GetTagProperty(array3);
-						List<string> list3 = new List<string>();
-						foreach (KeyValuePair<string, string> current2 in tagProperty)
+						Dictionary<string, string> tagProperty = CommonDescriptionTagScript.GetTagProperty(properties);
+						List<string> buttonParams = new List<string>();
+						foreach (KeyValuePair<string, string> property in tagProperty)
 						{
-							if (current2.Key == "Link")
+							if (property.Key == "Link")
 							{
-								linkScripts = current2.Value;
+								linkScripts = property.Value;
 							}
 							else
 							{
-								list3.Add(current2.Value);
+								buttonParams.Add(property.Value);
 							}
 						}
-						if (list3.Count > 0)
+						if (buttonParams.Count > 0)
 						{
-							paramScripts = list3.ToArray();
+							paramScripts = buttonParams.ToArray();
 						}
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.Button;
@@ -1637,77 +1637,77 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text4))
+				else if (piece.Contains(tagExtension))
 				{
-					int num5 = current.IndexOf(text4);
-					string[] array4 = current.Remove(num5, "(EXTENSION)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagExtension);
+					string[] parts = piece.Remove(tagIndex, "(EXTENSION)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					string fileName2 = array4[0];
-					if (array4.Length > 1)
+					string fileName = parts[0];
+					if (parts.Length > 1)
 					{
-						paramScripts = new string[array4.Length - 1];
-						Array.Copy(array4, 1, paramScripts, 0, paramScripts.Length);
+						paramScripts = new string[parts.Length - 1];
+						Array.Copy(parts, 1, paramScripts, 0, paramScripts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.External;
-					item.fileName = fileName2;
+					item.fileName = fileName;
 					item.paramScripts = paramScripts;
 					item.linkScripts = linkScripts;
 					item.objectColor = objectColor;
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text5))
+				else if (piece.Contains(tagSpace))
 				{
-					int num6 = current.IndexOf(text5);
-					string[] array5 = current.Remove(num6, "(SPACE)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagSpace);
+					string[] parts = piece.Remove(tagIndex, "(SPACE)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					if (array5.Length > 0)
+					if (parts.Length > 0)
 					{
-						paramScripts = new string[array5.Length];
-						Array.Copy(array5, 0, paramScripts, 0, paramScripts.Length);
+						paramScripts = new string[parts.Length];
+						Array.Copy(parts, 0, paramScripts, 0, paramScripts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.Space;
 					item.paramScripts = paramScripts;
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text6))
+				else if (piece.Contains(tagMultiButtons))
 				{
 					// "{A},{B}" splits into A, "," and B, and the bare commas are dropped. Fewer
 					// than two pieces leaves paramScripts unset.
-					int num7 = current.IndexOf("(MULTIBUTTONS)");
-					string[] array6 = current.Remove(num7, "(MULTIBUTTONS)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf("(MULTIBUTTONS)");
+					string[] parts = piece.Remove(tagIndex, "(MULTIBUTTONS)".Length).Split(new string[]
 					{
 						"{",
 						"}"
 					}, StringSplitOptions.RemoveEmptyEntries);
-					if (array6.Length > 1)
+					if (parts.Length > 1)
 					{
-						List<string> list4 = new List<string>();
-						for (int i = 0; i < array6.Length; i++)
+						List<string> buttonLabels = new List<string>();
+						for (int i = 0; i < parts.Length; i++)
 						{
-							string text32 = array6[i].Trim();
-							if (text32 != ",")
+							string buttonLabel = parts[i].Trim();
+							if (buttonLabel != ",")
 							{
-								list4.Add(text32);
+								buttonLabels.Add(buttonLabel);
 							}
 						}
-						if (list4.Count > 0)
+						if (buttonLabels.Count > 0)
 						{
-							paramScripts = list4.ToArray();
+							paramScripts = buttonLabels.ToArray();
 						}
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.MultiButtons;
@@ -1715,32 +1715,32 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text14))
+				else if (piece.Contains(tagYesButton))
 				{
-					int num8 = current.IndexOf(text14);
+					int tagIndex = piece.IndexOf(tagYesButton);
 					// Same scheme as MULTIBUTTONS, with '<' and '>' as delimiters.
-					string[] array7 = current.Remove(num8, "(YESBUTTON)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, "(YESBUTTON)".Length).Split(new string[]
 					{
 						"<",
 						">"
 					}, StringSplitOptions.RemoveEmptyEntries);
-					if (array7.Length > 1)
+					if (parts.Length > 1)
 					{
-						List<string> list5 = new List<string>();
-						for (int j = 0; j < array7.Length; j++)
+						List<string> buttonLabels = new List<string>();
+						for (int j = 0; j < parts.Length; j++)
 						{
-							string text33 = array7[j].Trim();
-							if (text33 != ",")
+							string buttonLabel = parts[j].Trim();
+							if (buttonLabel != ",")
 							{
-								list5.Add(text33);
+								buttonLabels.Add(buttonLabel);
 							}
 						}
-						if (list5.Count > 0)
+						if (buttonLabels.Count > 0)
 						{
-							paramScripts = list5.ToArray();
+							paramScripts = buttonLabels.ToArray();
 						}
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.YesButton;
@@ -1748,31 +1748,31 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text15))
+				else if (piece.Contains(tagYesOrNoButton))
 				{
-					int num9 = current.IndexOf(text15);
-					string[] array8 = current.Remove(num9, "(YESORNOBUTTON)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagYesOrNoButton);
+					string[] parts = piece.Remove(tagIndex, "(YESORNOBUTTON)".Length).Split(new string[]
 					{
 						"<",
 						">"
 					}, StringSplitOptions.RemoveEmptyEntries);
-					if (array8.Length > 1)
+					if (parts.Length > 1)
 					{
-						List<string> list6 = new List<string>();
-						for (int k = 0; k < array8.Length; k++)
+						List<string> buttonLabels = new List<string>();
+						for (int k = 0; k < parts.Length; k++)
 						{
-							string text34 = array8[k].Trim();
-							if (text34 != ",")
+							string buttonLabel = parts[k].Trim();
+							if (buttonLabel != ",")
 							{
-								list6.Add(text34);
+								buttonLabels.Add(buttonLabel);
 							}
 						}
-						if (list6.Count > 0)
+						if (buttonLabels.Count > 0)
 						{
-							paramScripts = list6.ToArray();
+							paramScripts = buttonLabels.ToArray();
 						}
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.YesOrNoButton;
@@ -1780,20 +1780,20 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text7))
+				else if (piece.Contains(tagCharaIcon))
 				{
-					int num10 = current.IndexOf(text7);
-					string[] array9 = current.Remove(num10, "(CHARAICON)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagCharaIcon);
+					string[] parts = piece.Remove(tagIndex, "(CHARAICON)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					paramScripts = new string[array9.Length];
-					if (array9.Length > 0)
+					paramScripts = new string[parts.Length];
+					if (parts.Length > 0)
 					{
-						Array.Copy(array9, paramScripts, array9.Length);
+						Array.Copy(parts, paramScripts, parts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.CharaIcon;
 					item.fileName = string.Empty;
@@ -1803,20 +1803,20 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text12))
+				else if (piece.Contains(tagTicketIcons))
 				{
-					int num11 = current.IndexOf(text12);
-					string[] array10 = current.Remove(num11, "(TICKETICONS)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagTicketIcons);
+					string[] parts = piece.Remove(tagIndex, "(TICKETICONS)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					paramScripts = new string[array10.Length];
-					if (array10.Length > 0)
+					paramScripts = new string[parts.Length];
+					if (parts.Length > 0)
 					{
-						Array.Copy(array10, paramScripts, array10.Length);
+						Array.Copy(parts, paramScripts, parts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.TicketIcons;
 					item.fileName = string.Empty;
@@ -1826,20 +1826,20 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text11))
+				else if (piece.Contains(tagEvolveMaterialIcon))
 				{
-					int num12 = current.IndexOf(text11);
-					string[] array11 = current.Remove(num12, "(EVOLVEMATERIALICON)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagEvolveMaterialIcon);
+					string[] parts = piece.Remove(tagIndex, "(EVOLVEMATERIALICON)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					paramScripts = new string[array11.Length];
-					if (array11.Length > 0)
+					paramScripts = new string[parts.Length];
+					if (parts.Length > 0)
 					{
-						Array.Copy(array11, paramScripts, array11.Length);
+						Array.Copy(parts, paramScripts, parts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.EvolveMaterialIcon;
 					item.fileName = string.Empty;
@@ -1849,20 +1849,20 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text8))
+				else if (piece.Contains(tagItemIcon))
 				{
-					int num13 = current.IndexOf(text8);
-					string[] array12 = current.Remove(num13, "(ITEMICON)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagItemIcon);
+					string[] parts = piece.Remove(tagIndex, "(ITEMICON)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					paramScripts = new string[array12.Length];
-					if (array12.Length > 0)
+					paramScripts = new string[parts.Length];
+					if (parts.Length > 0)
 					{
-						Array.Copy(array12, paramScripts, array12.Length);
+						Array.Copy(parts, paramScripts, parts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.ItemIcon;
 					item.fileName = string.Empty;
@@ -1872,20 +1872,20 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text13))
+				else if (piece.Contains(tagLimitedGemIcons))
 				{
-					int num14 = current.IndexOf(text13);
-					string[] array13 = current.Remove(num14, text13.Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagLimitedGemIcons);
+					string[] parts = piece.Remove(tagIndex, tagLimitedGemIcons.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					paramScripts = new string[array13.Length];
-					if (array13.Length > 0)
+					paramScripts = new string[parts.Length];
+					if (parts.Length > 0)
 					{
-						Array.Copy(array13, paramScripts, array13.Length);
+						Array.Copy(parts, paramScripts, parts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.LimitedGemIcons;
 					item.fileName = string.Empty;
@@ -1895,20 +1895,20 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text9))
+				else if (piece.Contains(tagSpRule))
 				{
-					int num15 = current.IndexOf(text9);
-					string[] array14 = current.Remove(num15, "(SPRULE)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagSpRule);
+					string[] parts = piece.Remove(tagIndex, "(SPRULE)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					paramScripts = new string[array14.Length];
-					if (array14.Length > 0)
+					paramScripts = new string[parts.Length];
+					if (parts.Length > 0)
 					{
-						Array.Copy(array14, paramScripts, array14.Length);
+						Array.Copy(parts, paramScripts, parts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.SPRule;
 					item.fileName = string.Empty;
@@ -1918,20 +1918,20 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains(text10))
+				else if (piece.Contains(tagText))
 				{
-					int num16 = current.IndexOf(text10);
-					string[] array15 = current.Remove(num16, "(TEXT)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagText);
+					string[] parts = piece.Remove(tagIndex, "(TEXT)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					paramScripts = new string[array15.Length];
-					if (array15.Length > 0)
+					paramScripts = new string[parts.Length];
+					if (parts.Length > 0)
 					{
-						Array.Copy(array15, paramScripts, array15.Length);
+						Array.Copy(parts, paramScripts, parts.Length);
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.Text;
 					item.fileName = string.Empty;
@@ -1941,231 +1941,231 @@ public partial class TutorialPageManager : ManagerPageBase
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				else if (current.Contains("(STYLE)"))
+				else if (piece.Contains("(STYLE)"))
 				{
-					int num17 = current.IndexOf("(STYLE)");
-					string[] array16 = current.Remove(num17, "(STYLE)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf("(STYLE)");
+					string[] parts = piece.Remove(tagIndex, "(STYLE)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
-					this.SetDiscriptionStyle(array16);
+					this.SetDiscriptionStyle(parts);
 					continue;
 				}
-				else if (current.Contains(text2))
+				else if (piece.Contains(tagLabel))
 				{
-					int num18 = current.IndexOf(text2);
-					paramScripts = current.Remove(num18, "(LABEL)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagLabel);
+					paramScripts = piece.Remove(tagIndex, "(LABEL)".Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
 					continue;
 				}
-				else if (current == text20)
+				else if (piece == tagBold)
 				{
-					// Opening modifiers set bits in num and closing ones in num2. Both are turned
-					// into NGUI tags on the next plain-text piece.
-					num |= 1;
+					// Opening modifiers set bits in openScripts and closing ones in closeScripts. Both are
+					// turned into NGUI tags on the next plain-text piece.
+					openScripts |= 1;
 					continue;
 				}
-				else if (current == text21)
+				else if (piece == tagItalic)
 				{
-					num |= 2;
+					openScripts |= 2;
 					continue;
 				}
-				else if (current == text22)
+				else if (piece == tagUnderlined)
 				{
-					num |= 4;
+					openScripts |= 4;
 					continue;
 				}
-				else if (current == text23)
+				else if (piece == tagStrikethrough)
 				{
-					num |= 8;
+					openScripts |= 8;
 					continue;
 				}
-				else if (current == text24)
+				else if (piece == tagSubscript)
 				{
-					num |= 16;
+					openScripts |= 16;
 					continue;
 				}
-				else if (current == text25)
+				else if (piece == tagSuperscript)
 				{
-					num |= 32;
+					openScripts |= 32;
 					continue;
 				}
-				else if (current.Contains(text18))
+				else if (piece.Contains(tagColor))
 				{
-					num |= 64;
-					int num19 = current.IndexOf(text18);
-					string text35 = current.Remove(num19, "(COLOR)".Length);
+					openScripts |= 64;
+					int tagIndex = piece.IndexOf(tagColor);
+					string colorCode = piece.Remove(tagIndex, "(COLOR)".Length);
 					// Expects an HTML colour such as #FF0000. The label later writes it back as a
 					// [RRGGBB] tag.
-					ColorUtility.TryParseHtmlString(text35, out objectColor);
+					ColorUtility.TryParseHtmlString(colorCode, out objectColor);
 					continue;
 				}
-				else if (current.Contains(text16))
+				else if (piece.Contains(tagLink))
 				{
-					num |= 128;
-					int num20 = current.IndexOf(text16);
-					linkScripts = current.Remove(num20, "(LINK)".Length);
+					openScripts |= 128;
+					int tagIndex = piece.IndexOf(tagLink);
+					linkScripts = piece.Remove(tagIndex, "(LINK)".Length);
 					continue;
 				}
-				else if (current == text26)
+				else if (piece == tagBoldEnd)
 				{
-					num2 |= 1;
+					closeScripts |= 1;
 					continue;
 				}
-				else if (current == text27)
+				else if (piece == tagItalicEnd)
 				{
-					num2 |= 2;
+					closeScripts |= 2;
 					continue;
 				}
-				else if (current == text28)
+				else if (piece == tagUnderlinedEnd)
 				{
-					num2 |= 4;
+					closeScripts |= 4;
 					continue;
 				}
-				else if (current == text29)
+				else if (piece == tagStrikethroughEnd)
 				{
-					num2 |= 8;
+					closeScripts |= 8;
 					continue;
 				}
-				else if (current == text30)
+				else if (piece == tagSubscriptEnd)
 				{
-					num2 |= 16;
+					closeScripts |= 16;
 					continue;
 				}
-				else if (current == text31)
+				else if (piece == tagSuperscriptEnd)
 				{
-					num2 |= 32;
+					closeScripts |= 32;
 					continue;
 				}
-				else if (current.Contains(text19))
+				else if (piece.Contains(tagColorEnd))
 				{
-					num2 |= 64;
+					closeScripts |= 64;
 					continue;
 				}
-				else if (current.Contains(text17))
+				else if (piece.Contains(tagLinkEnd))
 				{
-					num2 |= 128;
+					closeScripts |= 128;
 					continue;
 				}
 				else
 				{
 					// Closing tags are written before opening ones, so "[(B)]bold[(/B)] plain"
 					// yields "[b]bold" and then "[/b] plain".
-					string text36 = string.Empty;
-					if ((num2 & 1) > 0)
+					string tagPrefix = string.Empty;
+					if ((closeScripts & 1) > 0)
 					{
-						text36 += "[/b]";
+						tagPrefix += "[/b]";
 					}
-					if ((num2 & 2) > 0)
+					if ((closeScripts & 2) > 0)
 					{
-						text36 += "[/i]";
+						tagPrefix += "[/i]";
 					}
-					if ((num2 & 4) > 0)
+					if ((closeScripts & 4) > 0)
 					{
-						text36 += "[/u]";
+						tagPrefix += "[/u]";
 					}
-					if ((num2 & 8) > 0)
+					if ((closeScripts & 8) > 0)
 					{
-						text36 += "[/s]";
+						tagPrefix += "[/s]";
 					}
-					if ((num2 & 16) > 0)
+					if ((closeScripts & 16) > 0)
 					{
-						text36 += "[/sub]";
+						tagPrefix += "[/sub]";
 					}
-					if ((num2 & 32) > 0)
+					if ((closeScripts & 32) > 0)
 					{
-						text36 += "[/sup]";
+						tagPrefix += "[/sup]";
 					}
-					if ((num2 & 64) > 0)
+					if ((closeScripts & 64) > 0)
 					{
-						text36 += "[-]";
+						tagPrefix += "[-]";
 					}
-					if ((num2 & 128) > 0)
+					if ((closeScripts & 128) > 0)
 					{
-						text36 += "[/u][/url]";
+						tagPrefix += "[/u][/url]";
 					}
-					if ((num & 1) > 0)
+					if ((openScripts & 1) > 0)
 					{
-						text36 += "[b]";
+						tagPrefix += "[b]";
 					}
-					if ((num & 2) > 0)
+					if ((openScripts & 2) > 0)
 					{
-						text36 += "[i]";
+						tagPrefix += "[i]";
 					}
-					if ((num & 4) > 0)
+					if ((openScripts & 4) > 0)
 					{
-						text36 += "[u]";
+						tagPrefix += "[u]";
 					}
-					if ((num & 8) > 0)
+					if ((openScripts & 8) > 0)
 					{
-						text36 += "[s]";
+						tagPrefix += "[s]";
 					}
-					if ((num & 16) > 0)
+					if ((openScripts & 16) > 0)
 					{
-						text36 += "[sub]";
+						tagPrefix += "[sub]";
 					}
-					if ((num & 32) > 0)
+					if ((openScripts & 32) > 0)
 					{
-						text36 += "[sup]";
+						tagPrefix += "[sup]";
 					}
-					if ((num & 64) > 0)
+					if ((openScripts & 64) > 0)
 					{
-						text36 = string.Concat(new string[]
+						tagPrefix = string.Concat(new string[]
 						{
-							text36,
+							tagPrefix,
 							"[",
 							ColorUtility.ToHtmlStringRGB(objectColor),
 							"]"
 						});
 					}
-					if ((num & 128) > 0)
+					if ((openScripts & 128) > 0)
 					{
-						text36 = text36 + "[url=" + linkScripts + "][u]";
+						tagPrefix = tagPrefix + "[url=" + linkScripts + "][u]";
 					}
 					item.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.Label;
-					item.labelString = text36 + current;
+					item.labelString = tagPrefix + piece;
 					item.paramScripts = paramScripts;
 					item.linkScripts = linkScripts;
 					item.objectColor = objectColor;
 					paramScripts = null;
 					linkScripts = null;
 					objectColor = Color.clear;
-					num = 0;
-					num2 = 0;
+					openScripts = 0;
+					closeScripts = 0;
 				}
-				list2.Add(item);
+				objectList.Add(item);
 			}
 			this.descriptionObjectList.Clear();
-			for (int l = 0; l < list2.Count; l++)
+			for (int l = 0; l < objectList.Count; l++)
 			{
-				TutorialPageManager.PageDescriptionBase.DescriptionObject descriptionObject = list2[l];
+				TutorialPageManager.PageDescriptionBase.DescriptionObject descriptionObject = objectList[l];
 				if (descriptionObject.objectType == TutorialPageManager.PageDescriptionBase.ObjectType.Label)
 				{
 					// Consecutive labels without params merge into one object. A label carrying
 					// (LABEL) params starts a new one.
-					for (int m = l + 1; m < list2.Count; m++)
+					for (int m = l + 1; m < objectList.Count; m++)
 					{
-						TutorialPageManager.PageDescriptionBase.DescriptionObject descriptionObject2 = list2[m];
-						if (descriptionObject2.objectType != TutorialPageManager.PageDescriptionBase.ObjectType.Label || descriptionObject2.paramScripts != null)
+						TutorialPageManager.PageDescriptionBase.DescriptionObject nextObject = objectList[m];
+						if (nextObject.objectType != TutorialPageManager.PageDescriptionBase.ObjectType.Label || nextObject.paramScripts != null)
 						{
 							break;
 						}
-						descriptionObject.labelString += descriptionObject2.labelString;
+						descriptionObject.labelString += nextObject.labelString;
 						l++;
 					}
-					string text37 = descriptionObject.labelString;
+					string labelString = descriptionObject.labelString;
 					// With RemoveIndention "true", surrounding whitespace is trimmed. A label left
 					// empty after trimming is dropped.
 					if (this.isDescriptionStyleContainsKey(TutorialPageManager.PageDescriptionBase.StyleIndention) && this.DescriptionStyleValue(TutorialPageManager.PageDescriptionBase.StyleIndention) == "true")
 					{
-						text37 = descriptionObject.labelString.Trim();
+						labelString = descriptionObject.labelString.Trim();
 					}
-					if (string.IsNullOrEmpty(text37))
+					if (string.IsNullOrEmpty(labelString))
 					{
 						continue;
 					}
@@ -2173,7 +2173,7 @@ public partial class TutorialPageManager : ManagerPageBase
 					// Wrapped in black, so label text defaults to black unless its own tags change
 					// the colour.
 					builderInstance.Append("[000000]");
-					builderInstance.Append(text37);
+					builderInstance.Append(labelString);
 					builderInstance.Append("[-]");
 					descriptionObject.labelString = builderInstance.ToString();
 				}
