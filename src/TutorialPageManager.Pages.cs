@@ -69,13 +69,13 @@ public partial class TutorialPageManager : ManagerPageBase
 		public void Open(string text, List<AchievementsDescriptionRewards.ReceiveRewards> rewards, System.Action callBack)
 		{
 			List<Transform> childList = this.dataRewardConfirm.iconGrid.GetChildList();
-			foreach (Transform current in childList)
+			foreach (Transform child in childList)
 			{
-				this.dataRewardConfirm.iconGrid.RemoveChild(current);
+				this.dataRewardConfirm.iconGrid.RemoveChild(child);
 				// Detaching before Destroy matters because Destroy is deferred to the end of the
 				// frame. Without it, Reposition below would still lay out the old icons.
-				current.parent = null;
-				UnityEngine.Object.Destroy(current.gameObject);
+				child.parent = null;
+				UnityEngine.Object.Destroy(child.gameObject);
 			}
 			for (int i = 0; i < rewards.Count; i++)
 			{
@@ -604,15 +604,15 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				this.dataDescription.windowBg.height = this.windowHeight;
 			}
-			UIPanel componentInChildren = this.dataDescription.rootParent.GetComponentInChildren<UIPanel>();
+			UIPanel scrollPanel = this.dataDescription.rootParent.GetComponentInChildren<UIPanel>();
 			int? num = this.scrollViewTop;
 			if (!num.HasValue)
 			{
-				this.scrollViewTop = new int?(componentInChildren.topAnchor.absolute);
+				this.scrollViewTop = new int?(scrollPanel.topAnchor.absolute);
 			}
 			else
 			{
-				componentInChildren.topAnchor.absolute = this.scrollViewTop.Value;
+				scrollPanel.topAnchor.absolute = this.scrollViewTop.Value;
 			}
 			// Tweens stay paused while text and textures load. The callback resumes them once
 			// content is built.
@@ -665,10 +665,10 @@ public partial class TutorialPageManager : ManagerPageBase
 		protected override void InitDescriptionObject()
 		{
 			base.InitDescriptionObject();
-			UIPanel component = this.dataDescription.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = this.dataDescription.rootParent.GetComponent<UIPanel>();
 			// The panel stays invisible until ResizeDescriptionObject has positioned everything
 			// and sets alpha back to 1.
-			component.alpha = 0f;
+			panel.alpha = 0f;
 			this.dataDescription.DestoryChildObjects();
 		}
 
@@ -723,11 +723,11 @@ public partial class TutorialPageManager : ManagerPageBase
 			this.tlpm.sceneString = null;
 			if (this.mpb.nm.startUpData.m_achievement_open != null)
 			{
-				foreach (Net.AchievementOpenData current in this.mpb.nm.startUpData.m_achievement_open.Values)
+				foreach (Net.AchievementOpenData openData in this.mpb.nm.startUpData.m_achievement_open.Values)
 				{
-					if (current.achievement_id == _achievementData.id)
+					if (openData.achievement_id == _achievementData.id)
 					{
-						this.tlpm.sceneString = current.scene;
+						this.tlpm.sceneString = openData.scene;
 						break;
 					}
 				}
@@ -819,24 +819,24 @@ public partial class TutorialPageManager : ManagerPageBase
 		/// </summary>
 		protected void SetRewards(ShinobiAchievementsReward reward, GameObject rewardsPrefab, Transform rewardsParent)
 		{
-			bool flag = false;
+			bool hasRewards = false;
 			if (reward != null)
 			{
 				if (this.rewardsItem == null)
 				{
 					this.rewardsItem = ResourceManager.CreateObject<AchievementsDescriptionRewards>(rewardsPrefab, rewardsParent);
 				}
-				int num = this.rewardsItem.SetRewardItem(reward);
-				if (num > 0)
+				int rowCount = this.rewardsItem.SetRewardItem(reward);
+				if (rowCount > 0)
 				{
-					flag = true;
+					hasRewards = true;
 					// Example: base 500, 3 rows with cellHeight 80 gives 500 + 240 + 60 = 800.
-					this.dataDescription.windowBg.height = this.windowHeight + num * (int)this.rewardsItem.rewardGrid.cellHeight + 60;
+					this.dataDescription.windowBg.height = this.windowHeight + rowCount * (int)this.rewardsItem.rewardGrid.cellHeight + 60;
 				}
 			}
 			if (this.rewardsItem != null)
 			{
-				this.rewardsItem.gameObject.SetActive(flag);
+				this.rewardsItem.gameObject.SetActive(hasRewards);
 			}
 		}
 
@@ -863,8 +863,8 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			if (string.IsNullOrEmpty(title))
 			{
-				UIPanel componentInChildren = this.dataDescription.rootParent.GetComponentInChildren<UIPanel>();
-				componentInChildren.topAnchor.absolute = this.scrollViewTop.Value + (int)this.dataDescription.headerLabel.localSize.y;
+				UIPanel scrollPanel = this.dataDescription.rootParent.GetComponentInChildren<UIPanel>();
+				scrollPanel.topAnchor.absolute = this.scrollViewTop.Value + (int)this.dataDescription.headerLabel.localSize.y;
 			}
 		}
 	}
@@ -937,11 +937,11 @@ public partial class TutorialPageManager : ManagerPageBase
 			}
 			// Hold-position objects are parented outside rootParent, so DestroyChildren misses
 			// them and they are tracked here.
-			foreach (GameObject current in this.holdPositionObjCaches)
+			foreach (GameObject cachedObject in this.holdPositionObjCaches)
 			{
-				if (current)
+				if (cachedObject)
 				{
-					Transform transform = current.transform;
+					Transform transform = cachedObject.transform;
 					if (isPlaying)
 					{
 						if (transform)
@@ -1310,10 +1310,10 @@ public partial class TutorialPageManager : ManagerPageBase
 				case TutorialPageManager.PageDescriptionBase.ObjectType.SPRule:
 					continue;
 				}
-				CommonDescriptionTagScript component = this.descriptionObjectList[i].gameObject.GetComponent<CommonDescriptionTagScript>();
-				if (component != null)
+				CommonDescriptionTagScript tagScript = this.descriptionObjectList[i].gameObject.GetComponent<CommonDescriptionTagScript>();
+				if (tagScript != null)
 				{
-					component.Destroy();
+					tagScript.Destroy();
 				}
 			}
 			if (this.descriptionStyle != null)
@@ -1351,10 +1351,10 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			if (this.isSetDescriptionObject && this.isOpenWindow && !this.isReseedtScrollView && this.descriptionScrollView != null && NGUITools.GetActive(this.descriptionScrollView))
 			{
-				SpringPanel component = this.descriptionScrollView.GetComponent<SpringPanel>();
-				if (component != null)
+				SpringPanel springPanel = this.descriptionScrollView.GetComponent<SpringPanel>();
+				if (springPanel != null)
 				{
-					component.enabled = false;
+					springPanel.enabled = false;
 				}
 				this.descriptionScrollView.ResetPosition();
 				this.isReseedtScrollView = true;
@@ -1387,14 +1387,14 @@ public partial class TutorialPageManager : ManagerPageBase
 			this.headerText = string.Empty;
 			if (!string.IsNullOrEmpty(titleLangId))
 			{
-				string text = this.mpb.ed.GetDescriptionDataText(titleLangId);
-				if (string.IsNullOrEmpty(text))
+				string titleFormat = this.mpb.ed.GetDescriptionDataText(titleLangId);
+				if (string.IsNullOrEmpty(titleFormat))
 				{
-					text = this.mpb.ed.GetLanguageData(titleLangId);
+					titleFormat = this.mpb.ed.GetLanguageData(titleLangId);
 				}
 				// Reads dataBeginnerAchievement.achievementData whenever a title is given, so that
 				// data must be set.
-				this.headerText = string.Format(text, this.dataBeginnerAchievement.achievementData.value1, this.dataBeginnerAchievement.achievementData.value2);
+				this.headerText = string.Format(titleFormat, this.dataBeginnerAchievement.achievementData.value1, this.dataBeginnerAchievement.achievementData.value2);
 			}
 			string descriptionDataText = this.mpb.ed.GetDescriptionDataText(textLangId);
 			if (string.IsNullOrEmpty(descriptionDataText))
@@ -2256,72 +2256,72 @@ public partial class TutorialPageManager : ManagerPageBase
 			gameObject.transform.localScale = Vector3.one;
 			if (!string.IsNullOrEmpty(description.linkScripts))
 			{
-				DescriptionClickURL component = gameObject.GetComponent<DescriptionClickURL>();
-				if (component != null)
+				DescriptionClickURL clickUrl = gameObject.GetComponent<DescriptionClickURL>();
+				if (clickUrl != null)
 				{
-					component.SetUrlText(description.linkScripts, false);
+					clickUrl.SetUrlText(description.linkScripts, false);
 				}
 			}
-			UIPanel component2 = dataPageBase.rootParent.GetComponent<UIPanel>();
-			UILabel component3 = gameObject.GetComponent<UILabel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UILabel label = gameObject.GetComponent<UILabel>();
 			if (description.paramScripts != null)
 			{
 				labelParameter = this.SetLabelWidget(description.paramScripts);
 			}
-			string text = string.Empty;
+			string formattedText = string.Empty;
 			try
 			{
 				// Only positioned labels are formatted with value1. A malformed format string
 				// leaves the text empty rather than throwing.
-				text = string.Format(description.labelString, this.dataBeginnerAchievement.achievementData.value1);
+				formattedText = string.Format(description.labelString, this.dataBeginnerAchievement.achievementData.value1);
 			}
 			catch (Exception)
 			{
 			}
 			if (labelParameter != null && this.baseObject != null)
 			{
-				component3.transform.localPosition = labelParameter.position;
-				component3.width = labelParameter.width;
+				label.transform.localPosition = labelParameter.position;
+				label.width = labelParameter.width;
 				// Positioned labels use a fixed size of 22 and line spacing of 10, unless a
 				// FontSize style overrides them.
-				component3.fontSize = 22;
-				component3.spacingY = 10;
-				component3.text = text;
+				label.fontSize = 22;
+				label.spacingY = 10;
+				label.text = formattedText;
 			}
 			else
 			{
-				component3.transform.localPosition = new Vector3(component2.finalClipRegion.x, 0f);
-				component3.width = (int)component2.width;
-				component3.text = description.labelString;
+				label.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+				label.width = (int)panel.width;
+				label.text = description.labelString;
 			}
 			if (this.isDescriptionStyleContainsKey(TutorialPageManager.PageDescriptionBase.StyleAlignment))
 			{
-				string text2 = this.descriptionStyle[TutorialPageManager.PageDescriptionBase.StyleAlignment];
-				if (text2 != null)
+				string alignment = this.descriptionStyle[TutorialPageManager.PageDescriptionBase.StyleAlignment];
+				if (alignment != null)
 				{
-					if (!(text2 == "Left"))
+					if (!(alignment == "Left"))
 					{
-						if (!(text2 == "Center"))
+						if (!(alignment == "Center"))
 						{
-							if (text2 == "Right")
+							if (alignment == "Right")
 							{
-								component3.alignment = NGUIText.Alignment.Right;
+								label.alignment = NGUIText.Alignment.Right;
 							}
 						}
 						else
 						{
-							component3.alignment = NGUIText.Alignment.Center;
+							label.alignment = NGUIText.Alignment.Center;
 						}
 					}
 					else
 					{
-						component3.alignment = NGUIText.Alignment.Left;
+						label.alignment = NGUIText.Alignment.Left;
 					}
 				}
 			}
 			if (this.isDescriptionStyleContainsKey(TutorialPageManager.PageDescriptionBase.StyleFontSize))
 			{
-				component3.fontSize = this.intDescriptionStyleValue(TutorialPageManager.PageDescriptionBase.StyleFontSize);
+				label.fontSize = this.intDescriptionStyleValue(TutorialPageManager.PageDescriptionBase.StyleFontSize);
 			}
 			return gameObject;
 		}
@@ -2338,88 +2338,88 @@ public partial class TutorialPageManager : ManagerPageBase
 			gameObject.transform.localScale = Vector3.one;
 			if (!string.IsNullOrEmpty(description.linkScripts))
 			{
-				DescriptionClickURL component = gameObject.GetComponent<DescriptionClickURL>();
-				if (component != null)
+				DescriptionClickURL clickUrl = gameObject.GetComponent<DescriptionClickURL>();
+				if (clickUrl != null)
 				{
-					component.SetUrlText(description.linkScripts, false);
+					clickUrl.SetUrlText(description.linkScripts, false);
 				}
 			}
-			string text = null;
-			string text2 = null;
-			string text3 = null;
-			string text4 = null;
+			string colorParam = null;
+			string fontSizeParam = null;
+			string alignmentParam = null;
+			string replaceText = null;
 			if (description.paramScripts != null)
 			{
 				if (description.paramScripts.Length > 0)
 				{
-					text = description.paramScripts[0];
+					colorParam = description.paramScripts[0];
 				}
 				if (description.paramScripts.Length > 1)
 				{
-					text2 = description.paramScripts[1];
+					fontSizeParam = description.paramScripts[1];
 				}
 				if (description.paramScripts.Length > 2)
 				{
-					text3 = description.paramScripts[2];
+					alignmentParam = description.paramScripts[2];
 				}
 				if (description.paramScripts.Length > 3)
 				{
-					text4 = description.paramScripts[3];
+					replaceText = description.paramScripts[3];
 				}
 			}
-			UIPanel component2 = dataPageBase.rootParent.GetComponent<UIPanel>();
-			UILabel component3 = gameObject.GetComponent<UILabel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UILabel label = gameObject.GetComponent<UILabel>();
 			if (description.paramScripts != null)
 			{
 				labelParameter = this.SetLabelWidget(description.paramScripts);
 			}
 			if (labelParameter != null && this.baseObject != null)
 			{
-				component3.transform.localPosition = labelParameter.position;
-				component3.width = labelParameter.width;
-				component3.fontSize = 22;
-				component3.spacingY = 10;
-				component3.text = string.Format(description.labelString, this.dataBeginnerAchievement.achievementData.value1);
+				label.transform.localPosition = labelParameter.position;
+				label.width = labelParameter.width;
+				label.fontSize = 22;
+				label.spacingY = 10;
+				label.text = string.Format(description.labelString, this.dataBeginnerAchievement.achievementData.value1);
 			}
 			else
 			{
-				component3.transform.localPosition = new Vector3(component2.finalClipRegion.x, 0f);
-				component3.width = (int)component2.width;
-				component3.text = description.labelString;
+				label.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+				label.width = (int)panel.width;
+				label.text = description.labelString;
 			}
-			if (!string.IsNullOrEmpty(text4))
+			if (!string.IsNullOrEmpty(replaceText))
 			{
-				component3.text = text4;
+				label.text = replaceText;
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(colorParam))
 			{
-				component3.color = text.ToColor();
+				label.color = colorParam.ToColor();
 			}
 			int fontSize = 22;
 			// A null or non-numeric size leaves the prefab's font size.
-			if (int.TryParse(text2, out fontSize))
+			if (int.TryParse(fontSizeParam, out fontSize))
 			{
-				component3.fontSize = fontSize;
+				label.fontSize = fontSize;
 			}
-			if (!string.IsNullOrEmpty(text3) && text3 != null)
+			if (!string.IsNullOrEmpty(alignmentParam) && alignmentParam != null)
 			{
-				if (!(text3 == "Left"))
+				if (!(alignmentParam == "Left"))
 				{
-					if (!(text3 == "Center"))
+					if (!(alignmentParam == "Center"))
 					{
-						if (text3 == "Right")
+						if (alignmentParam == "Right")
 						{
-							component3.alignment = NGUIText.Alignment.Right;
+							label.alignment = NGUIText.Alignment.Right;
 						}
 					}
 					else
 					{
-						component3.alignment = NGUIText.Alignment.Center;
+						label.alignment = NGUIText.Alignment.Center;
 					}
 				}
 				else
 				{
-					component3.alignment = NGUIText.Alignment.Left;
+					label.alignment = NGUIText.Alignment.Left;
 				}
 			}
 			return gameObject;
@@ -2434,25 +2434,25 @@ public partial class TutorialPageManager : ManagerPageBase
 			TutorialPageManager.PageDescriptionBase.LabelParameter labelParameter = new TutorialPageManager.PageDescriptionBase.LabelParameter();
 			if (this.baseObject != null)
 			{
-				int num = this.baseObject.GetComponent<UIWidget>().width;
+				int baseWidth = this.baseObject.GetComponent<UIWidget>().width;
 				if (param.Length > 2)
 				{
 					int.TryParse(param[2], out labelParameter.width);
 				}
 				else
 				{
-					labelParameter.width = num;
+					labelParameter.width = baseWidth;
 				}
 				if (param.Length > 1)
 				{
-					float num2;
+					float offsetX;
 					// Example: base width 600 at x 0, width 300 and x offset 20 give 150 - 300 +
 					// 20 = -130.
-					float num3 = (float)(labelParameter.width / 2) - (float)(num / 2) + this.baseObject.transform.localPosition.x;
-					float num4 = (!float.TryParse(param[0], out num2)) ? num3 : (num3 + num2);
-					float num5;
-					float y = (!float.TryParse(param[1], out num5)) ? 0f : (-num5);
-					labelParameter.position = new Vector3(num4, y);
+					float alignedX = (float)(labelParameter.width / 2) - (float)(baseWidth / 2) + this.baseObject.transform.localPosition.x;
+					float x = (!float.TryParse(param[0], out offsetX)) ? alignedX : (alignedX + offsetX);
+					float offsetY;
+					float y = (!float.TryParse(param[1], out offsetY)) ? 0f : (-offsetY);
+					labelParameter.position = new Vector3(x, y);
 				}
 				else
 				{
@@ -2476,24 +2476,24 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				this.baseObject = gameObject;
 			}
-			string text = null;
-			string text2 = null;
+			string horizontal = null;
+			string vertical = null;
 			if (description.paramScripts != null)
 			{
 				// Non-null params need at least two entries: horizontal, then vertical.
-				text = description.paramScripts[0];
-				text2 = description.paramScripts[1];
+				horizontal = description.paramScripts[0];
+				vertical = description.paramScripts[1];
 			}
 			if (!string.IsNullOrEmpty(description.linkScripts))
 			{
-				DescriptionClickURL component = gameObject.GetComponent<DescriptionClickURL>();
-				if (component != null)
+				DescriptionClickURL clickUrl = gameObject.GetComponent<DescriptionClickURL>();
+				if (clickUrl != null)
 				{
-					component.SetUrlText(description.linkScripts, false);
+					clickUrl.SetUrlText(description.linkScripts, false);
 				}
 			}
-			UIPanel component2 = dataPageBase.rootParent.GetComponent<UIPanel>();
-			UITexture component3 = gameObject.GetComponent<UITexture>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UITexture uiTexture = gameObject.GetComponent<UITexture>();
 			Texture2D texture2D = null;
 			// ExceedLimit has no texture source, so its texture stays empty.
 			switch (kind)
@@ -2510,56 +2510,56 @@ public partial class TutorialPageManager : ManagerPageBase
 			}
 			if (texture2D != null)
 			{
-				component3.mainTexture = texture2D;
-				component3.material = ResourceManager.CreateMaterial(texture2D);
-				component3.width = texture2D.width;
-				component3.height = texture2D.height;
-				component3.color = description.objectColor;
+				uiTexture.mainTexture = texture2D;
+				uiTexture.material = ResourceManager.CreateMaterial(texture2D);
+				uiTexture.width = texture2D.width;
+				uiTexture.height = texture2D.height;
+				uiTexture.color = description.objectColor;
 			}
-			if (this.baseObject != null && text != null && text2 != null)
+			if (this.baseObject != null && horizontal != null && vertical != null)
 			{
-				UIWidget component4 = this.baseObject.GetComponent<UIWidget>();
-				float num = component2.finalClipRegion.x;
+				UIWidget baseWidget = this.baseObject.GetComponent<UIWidget>();
+				float x = panel.finalClipRegion.x;
 				// Matching is case-insensitive and by substring, and later checks override earlier
 				// ones. Example: base 600x400, texture 200x100, "right" and "down" give x = clip +
 				// 200 and y = -300.
-				if (text.IndexOf("left", StringComparison.OrdinalIgnoreCase) >= 0)
+				if (horizontal.IndexOf("left", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					num -= (float)component4.localSize.x / 2f - (float)(texture2D.width / 2);
+					x -= (float)baseWidget.localSize.x / 2f - (float)(texture2D.width / 2);
 				}
-				if (text.IndexOf("right", StringComparison.OrdinalIgnoreCase) >= 0)
+				if (horizontal.IndexOf("right", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					num += (float)component4.localSize.x / 2f - (float)(texture2D.width / 2);
+					x += (float)baseWidget.localSize.x / 2f - (float)(texture2D.width / 2);
 				}
-				float num2 = 0f;
-				if (text2.IndexOf("up", StringComparison.OrdinalIgnoreCase) >= 0)
+				float y = 0f;
+				if (vertical.IndexOf("up", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					num2 = 0f;
+					y = 0f;
 				}
-				if (text2.IndexOf("down", StringComparison.OrdinalIgnoreCase) >= 0)
+				if (vertical.IndexOf("down", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					num2 = -component4.localSize.y + (float)texture2D.height;
+					y = -baseWidget.localSize.y + (float)texture2D.height;
 				}
-				if (text2.IndexOf("center", StringComparison.OrdinalIgnoreCase) >= 0)
+				if (vertical.IndexOf("center", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					num2 = -(component4.localSize.y / 2f) + (float)(texture2D.height / 2);
+					y = -(baseWidget.localSize.y / 2f) + (float)(texture2D.height / 2);
 				}
-				gameObject.transform.localPosition = new Vector3(num, num2);
+				gameObject.transform.localPosition = new Vector3(x, y);
 			}
 			else
 			{
-				gameObject.transform.localPosition = new Vector3(component2.finalClipRegion.x, 0f);
+				gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
 			}
 			return gameObject;
 		}
 
 		protected GameObject CreateButton(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionButtonPrefab);
 			gameObject.transform.parent = dataPageBase.rootParent.transform;
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
+			gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
 			string labelString = description.labelString;
 			string buttonColor = null;
 			if (description.paramScripts != null)
@@ -2579,11 +2579,11 @@ public partial class TutorialPageManager : ManagerPageBase
 		/// </summary>
 		protected CommonButtonSetting SetCommonButtonSetting(GameObject obj, string buttonLabel, string buttonColor, string linkScripts, bool _isPOP_UPAction = false)
 		{
-			CommonButtonSetting component = obj.GetComponent<CommonButtonSetting>();
-			if (component != null)
+			CommonButtonSetting buttonSetting = obj.GetComponent<CommonButtonSetting>();
+			if (buttonSetting != null)
 			{
-				component.Setup();
-				component.SetLabelText(buttonLabel);
+				buttonSetting.Setup();
+				buttonSetting.SetLabelText(buttonLabel);
 				if (!string.IsNullOrEmpty(buttonColor) && buttonColor != null)
 				{
 					if (!(buttonColor == "orange"))
@@ -2594,30 +2594,30 @@ public partial class TutorialPageManager : ManagerPageBase
 							{
 								if (buttonColor == "blueGray")
 								{
-									component.SetButtonType(CommonButtonSetting.ButtonType.blueGray, false, null);
+									buttonSetting.SetButtonType(CommonButtonSetting.ButtonType.blueGray, false, null);
 								}
 							}
 							else
 							{
-								component.SetButtonType(CommonButtonSetting.ButtonType.green, false, null);
+								buttonSetting.SetButtonType(CommonButtonSetting.ButtonType.green, false, null);
 							}
 						}
 						else
 						{
-							component.SetButtonType(CommonButtonSetting.ButtonType.yellow, false, null);
+							buttonSetting.SetButtonType(CommonButtonSetting.ButtonType.yellow, false, null);
 						}
 					}
 					else
 					{
-						component.SetButtonType(CommonButtonSetting.ButtonType.orange, false, null);
+						buttonSetting.SetButtonType(CommonButtonSetting.ButtonType.orange, false, null);
 					}
 				}
 				if (!string.IsNullOrEmpty(linkScripts))
 				{
-					DescriptionClickURL component2 = obj.GetComponent<DescriptionClickURL>();
-					if (component2 != null)
+					DescriptionClickURL clickUrl = obj.GetComponent<DescriptionClickURL>();
+					if (clickUrl != null)
 					{
-						component2.SetUrlText(linkScripts, _isPOP_UPAction);
+						clickUrl.SetUrlText(linkScripts, _isPOP_UPAction);
 					}
 					// A close-style link makes SetCloseButton hide the window's default close
 					// button.
@@ -2627,7 +2627,7 @@ public partial class TutorialPageManager : ManagerPageBase
 					}
 				}
 			}
-			return component;
+			return buttonSetting;
 		}
 
 		/// <summary>
@@ -2640,31 +2640,31 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				return true;
 			}
-			string[] array = linkScripts.Split(new char[]
+			string[] parts = linkScripts.Split(new char[]
 			{
 				'?'
 			});
 			// Uses the part after '?', or the whole string when there is none.
-			string text = (array.Length <= 1) ? array[0] : array[1];
-			TransitParam transitParam = TransitParam.DeployURLParam(text);
+			string query = (parts.Length <= 1) ? parts[0] : parts[1];
+			TransitParam transitParam = TransitParam.DeployURLParam(query);
 			return transitParam != null && transitParam.Equals(this.previousScene);
 		}
 
 		protected GameObject CreateTagScript(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			// Loads the prefab by name from Resources under the tag script asset path.
 			GameObject gameObject = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(CommonDescriptionTagScript.GetAssetPath() + description.fileName)) as GameObject;
 			if (gameObject != null)
 			{
 				gameObject.transform.parent = dataPageBase.rootParent.transform;
 				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-				CommonDescriptionTagScript component2 = gameObject.GetComponent<CommonDescriptionTagScript>();
-				if (component2 != null)
+				gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+				CommonDescriptionTagScript tagScript = gameObject.GetComponent<CommonDescriptionTagScript>();
+				if (tagScript != null)
 				{
-					component2.parentDescription = this.descriptionData;
-					component2.Create(description.paramScripts);
+					tagScript.parentDescription = this.descriptionData;
+					tagScript.Create(description.paramScripts);
 				}
 			}
 			return gameObject;
@@ -2672,20 +2672,20 @@ public partial class TutorialPageManager : ManagerPageBase
 
 		protected GameObject CreateSpace(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = new GameObject("Space");
 			if (gameObject != null)
 			{
 				gameObject.transform.parent = dataPageBase.rootParent.transform;
 				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-				UIWidget uIWidget = gameObject.AddComponent<UIWidget>();
-				if (uIWidget != null)
+				gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+				UIWidget widget = gameObject.AddComponent<UIWidget>();
+				if (widget != null)
 				{
-					uIWidget.width = (int)component.width;
+					widget.width = (int)panel.width;
 					// The height is the first param parsed with int.Parse. A missing or
 					// non-numeric value throws.
-					uIWidget.height = int.Parse(description.paramScripts[0]);
+					widget.height = int.Parse(description.paramScripts[0]);
 				}
 			}
 			return gameObject;
@@ -2696,7 +2696,7 @@ public partial class TutorialPageManager : ManagerPageBase
 		/// </summary>
 		protected GameObject CreateMultiButtons(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = new GameObject("MultiButtons");
 			if (description == null)
 			{
@@ -2705,56 +2705,56 @@ public partial class TutorialPageManager : ManagerPageBase
 			if (gameObject != null)
 			{
 				string labelString = string.Empty;
-				string text = string.Empty;
+				string buttonColor = string.Empty;
 				string linkScripts = string.Empty;
 				gameObject.transform.parent = dataPageBase.rootParent.transform;
 				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-				UIWidget uIWidget = gameObject.AddComponent<UIWidget>();
-				if (uIWidget != null)
+				gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+				UIWidget rowWidget = gameObject.AddComponent<UIWidget>();
+				if (rowWidget != null)
 				{
-					uIWidget.width = (int)component.width;
-					uIWidget.height = 86;
+					rowWidget.width = (int)panel.width;
+					rowWidget.height = 86;
 				}
-				int num = 20;
+				int spacing = 20;
 				for (int i = 0; i < description.paramScripts.Length; i++)
 				{
-					string[] array = description.paramScripts[i].Split(new string[]
+					string[] parts = description.paramScripts[i].Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
 					labelString = string.Empty;
-					text = string.Empty;
+					buttonColor = string.Empty;
 					linkScripts = string.Empty;
-					labelString = array[0];
-					string[] array2 = new string[array.Length - 1];
-					Array.Copy(array, 1, array2, 0, array2.Length);
-					Dictionary<string, string> tagProperty = CommonDescriptionTagScript.GetTagProperty(array2);
-					foreach (KeyValuePair<string, string> current in tagProperty)
+					labelString = parts[0];
+					string[] properties = new string[parts.Length - 1];
+					Array.Copy(parts, 1, properties, 0, properties.Length);
+					Dictionary<string, string> tagProperty = CommonDescriptionTagScript.GetTagProperty(properties);
+					foreach (KeyValuePair<string, string> property in tagProperty)
 					{
-						if (current.Key == "Link")
+						if (property.Key == "Link")
 						{
-							linkScripts = current.Value;
+							linkScripts = property.Value;
 						}
 						else
 						{
-							text = current.Value;
+							buttonColor = property.Value;
 						}
 					}
-					GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionButtonPrefab);
-					CommonButtonSetting component2 = gameObject2.GetComponent<CommonButtonSetting>();
-					if (component2 != null)
+					GameObject button = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionButtonPrefab);
+					CommonButtonSetting buttonSetting = button.GetComponent<CommonButtonSetting>();
+					if (buttonSetting != null)
 					{
 						// Example: width 600 with 3 buttons gives each 180, a step of 200, and x
 						// positions -200, 0 and 200.
-						component2.ResetSize(uIWidget.width / description.paramScripts.Length - num, uIWidget.height);
+						buttonSetting.ResetSize(rowWidget.width / description.paramScripts.Length - spacing, rowWidget.height);
 					}
-					float num2 = (float)(component2.width + num);
-					float x = num2 / 2f + num2 * (float)i - (float)(uIWidget.width / 2);
-					gameObject2.transform.parent = gameObject.transform;
-					gameObject2.transform.localScale = Vector3.one;
-					gameObject2.transform.localPosition = new Vector3(x, 0f);
-					this.SetCommonButtonSetting(gameObject2, labelString, text, linkScripts, false);
+					float step = (float)(buttonSetting.width + spacing);
+					float x = step / 2f + step * (float)i - (float)(rowWidget.width / 2);
+					button.transform.parent = gameObject.transform;
+					button.transform.localScale = Vector3.one;
+					button.transform.localPosition = new Vector3(x, 0f);
+					this.SetCommonButtonSetting(button, labelString, buttonColor, linkScripts, false);
 				}
 			}
 			description.marginUp = 0;
@@ -2768,7 +2768,7 @@ public partial class TutorialPageManager : ManagerPageBase
 		/// </summary>
 		protected GameObject CreateYesButton(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = new GameObject("YesButton");
             if (description == null)
             {
@@ -2777,56 +2777,56 @@ public partial class TutorialPageManager : ManagerPageBase
 			if (gameObject != null)
 			{
 				string labelString = string.Empty;
-				string text = string.Empty;
+				string buttonColor = string.Empty;
 				string linkScripts = string.Empty;
 				// Parented outside rootParent so DestroyChildren on the content does not remove it
 				// before ResizeDescriptionObject moves it.
 				gameObject.transform.parent = this.tutorial.tpm.rootPageDescriptionDisplay;
 				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-				UIWidget uIWidget = gameObject.AddComponent<UIWidget>();
-				if (uIWidget != null)
+				gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+				UIWidget rowWidget = gameObject.AddComponent<UIWidget>();
+				if (rowWidget != null)
 				{
-					uIWidget.width = (int)component.width;
-					uIWidget.height = 86;
+					rowWidget.width = (int)panel.width;
+					rowWidget.height = 86;
 				}
-				int num = 20;
+				int spacing = 20;
 				for (int i = 0; i < description.paramScripts.Length; i++)
 				{
-					string[] array = description.paramScripts[i].Split(new string[]
+					string[] parts = description.paramScripts[i].Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
 					labelString = string.Empty;
-					text = string.Empty;
+					buttonColor = string.Empty;
 					linkScripts = string.Empty;
-					labelString = array[0];
-					string[] array2 = new string[array.Length - 1];
-					Array.Copy(array, 1, array2, 0, array2.Length);
-					Dictionary<string, string> tagProperty = CommonDescriptionTagScript.GetTagProperty(array2);
-					foreach (KeyValuePair<string, string> current in tagProperty)
+					labelString = parts[0];
+					string[] properties = new string[parts.Length - 1];
+					Array.Copy(parts, 1, properties, 0, properties.Length);
+					Dictionary<string, string> tagProperty = CommonDescriptionTagScript.GetTagProperty(properties);
+					foreach (KeyValuePair<string, string> property in tagProperty)
 					{
-						if (current.Key == "Link")
+						if (property.Key == "Link")
 						{
-							linkScripts = current.Value;
+							linkScripts = property.Value;
 						}
 						else
 						{
-							text = current.Value;
+							buttonColor = property.Value;
 						}
 					}
-					GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionButtonPrefab);
-					CommonButtonSetting component2 = gameObject2.GetComponent<CommonButtonSetting>();
-					if (component2 != null)
+					GameObject button = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionButtonPrefab);
+					CommonButtonSetting buttonSetting = button.GetComponent<CommonButtonSetting>();
+					if (buttonSetting != null)
 					{
-						component2.ResetSize(uIWidget.width / description.paramScripts.Length - num, uIWidget.height);
+						buttonSetting.ResetSize(rowWidget.width / description.paramScripts.Length - spacing, rowWidget.height);
 					}
-					float num2 = (float)(component2.width + num);
-					float x = num2 / 2f + num2 * (float)i - (float)(uIWidget.width / 2);
-					gameObject2.transform.parent = gameObject.transform;
-					gameObject2.transform.localScale = Vector3.one;
-					gameObject2.transform.localPosition = new Vector3(x, 0f);
-					this.SetCommonButtonSetting(gameObject2, labelString, text, linkScripts, true);
+					float step = (float)(buttonSetting.width + spacing);
+					float x = step / 2f + step * (float)i - (float)(rowWidget.width / 2);
+					button.transform.parent = gameObject.transform;
+					button.transform.localScale = Vector3.one;
+					button.transform.localPosition = new Vector3(x, 0f);
+					this.SetCommonButtonSetting(button, labelString, buttonColor, linkScripts, true);
 				}
 			}
 			description.marginUp = 0;
@@ -2838,7 +2838,7 @@ public partial class TutorialPageManager : ManagerPageBase
 
 		protected GameObject CreateYesOrNoButton(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = new GameObject("YesOrNoButton");
 			if (description == null)
 			{
@@ -2847,54 +2847,54 @@ public partial class TutorialPageManager : ManagerPageBase
             if (gameObject != null)
             {
                 string labelString = string.Empty;
-                string text = string.Empty;
+                string buttonColor = string.Empty;
                 string linkScripts = string.Empty;
                 gameObject.transform.parent = this.tutorial.tpm.rootPageDescriptionDisplay;
                 gameObject.transform.localScale = Vector3.one;
-                gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-                UIWidget uIWidget = gameObject.AddComponent<UIWidget>();
-                if (uIWidget != null)
+                gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+                UIWidget rowWidget = gameObject.AddComponent<UIWidget>();
+                if (rowWidget != null)
                 {
-                    uIWidget.width = (int)component.width;
-                    uIWidget.height = 86;
+                    rowWidget.width = (int)panel.width;
+                    rowWidget.height = 86;
                 }
-                int num = 20;
+                int spacing = 20;
                 for (int i = 0; i < description.paramScripts.Length; i++)
                 {
-                    string[] array = description.paramScripts[i].Split(new string[]
+                    string[] parts = description.paramScripts[i].Split(new string[]
                     {
                         ","
                     }, StringSplitOptions.RemoveEmptyEntries);
                     labelString = string.Empty;
-                    text = string.Empty;
+                    buttonColor = string.Empty;
                     linkScripts = string.Empty;
-                    labelString = array[0];
-                    string[] array2 = new string[array.Length - 1];
-                    Array.Copy(array, 1, array2, 0, array2.Length);
-                    Dictionary<string, string> tagProperty = CommonDescriptionTagScript.GetTagProperty(array2);
-                    foreach (KeyValuePair<string, string> current in tagProperty)
+                    labelString = parts[0];
+                    string[] properties = new string[parts.Length - 1];
+                    Array.Copy(parts, 1, properties, 0, properties.Length);
+                    Dictionary<string, string> tagProperty = CommonDescriptionTagScript.GetTagProperty(properties);
+                    foreach (KeyValuePair<string, string> property in tagProperty)
                     {
-                        if (current.Key == "Link")
+                        if (property.Key == "Link")
                         {
-                            linkScripts = current.Value;
+                            linkScripts = property.Value;
                         }
                         else
                         {
-                            text = current.Value;
+                            buttonColor = property.Value;
                         }
                     }
-                    GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionButtonPrefab);
-                    CommonButtonSetting component2 = gameObject2.GetComponent<CommonButtonSetting>();
-                    if (component2 != null)
+                    GameObject button = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionButtonPrefab);
+                    CommonButtonSetting buttonSetting = button.GetComponent<CommonButtonSetting>();
+                    if (buttonSetting != null)
                     {
-                        component2.ResetSize(uIWidget.width / description.paramScripts.Length - num, uIWidget.height);
+                        buttonSetting.ResetSize(rowWidget.width / description.paramScripts.Length - spacing, rowWidget.height);
                     }
-                    float num2 = (float)(component2.width + num);
-                    float x = num2 / 2f + num2 * (float)i - (float)(uIWidget.width / 2);
-                    gameObject2.transform.parent = gameObject.transform;
-                    gameObject2.transform.localScale = Vector3.one;
-                    gameObject2.transform.localPosition = new Vector3(x, 0f);
-                    this.SetCommonButtonSetting(gameObject2, labelString, text, linkScripts, true);
+                    float step = (float)(buttonSetting.width + spacing);
+                    float x = step / 2f + step * (float)i - (float)(rowWidget.width / 2);
+                    button.transform.parent = gameObject.transform;
+                    button.transform.localScale = Vector3.one;
+                    button.transform.localPosition = new Vector3(x, 0f);
+                    this.SetCommonButtonSetting(button, labelString, buttonColor, linkScripts, true);
                 }
             }
 			description.marginUp = 0;
@@ -2905,17 +2905,17 @@ public partial class TutorialPageManager : ManagerPageBase
 
 		protected GameObject CreateCharaIcon(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionCharaIconPrefab);
 			gameObject.transform.parent = dataPageBase.rootParent.transform;
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-			string text = null;
+			gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+			string charaId = null;
 			if (description.paramScripts != null)
 			{
-				text = description.paramScripts[0];
+				charaId = description.paramScripts[0];
 			}
-			this.SetCharaIconSetting(gameObject, text);
+			this.SetCharaIconSetting(gameObject, charaId);
 			description.marginUp = 0;
 			description.marginDown = 10;
 			return gameObject;
@@ -2923,24 +2923,24 @@ public partial class TutorialPageManager : ManagerPageBase
 
 		protected GameObject CreateTicketIcons(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionTicketIconsPrefab);
 			gameObject.transform.parent = dataPageBase.rootParent.transform;
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-			List<string> list = new List<string>();
+			gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+			List<string> ticketIds = new List<string>();
 			if (description.paramScripts != null)
 			{
 				// Duplicate ids are dropped, keeping the first-seen order.
 				foreach (string item in description.paramScripts)
 				{
-					if (!list.Contains(item))
+					if (!ticketIds.Contains(item))
 					{
-						list.Add(item);
+						ticketIds.Add(item);
 					}
 				}
 			}
-			this.SetTicketIconsSetting(gameObject, list);
+			this.SetTicketIconsSetting(gameObject, ticketIds);
 			description.marginUp = 0;
 			description.marginDown = 10;
 			return gameObject;
@@ -2948,17 +2948,17 @@ public partial class TutorialPageManager : ManagerPageBase
 
 		protected GameObject CreateEvolveMaterialIcon(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionMaterialIconPrefab);
 			gameObject.transform.parent = dataPageBase.rootParent.transform;
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-			string text = null;
+			gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+			string charaId = null;
 			if (description.paramScripts != null)
 			{
-				text = description.paramScripts[0];
+				charaId = description.paramScripts[0];
 			}
-			this.SetEvolveMaterialIconSetting(gameObject, text);
+			this.SetEvolveMaterialIconSetting(gameObject, charaId);
 			description.marginUp = 0;
 			description.marginDown = 10;
 			return gameObject;
@@ -2966,61 +2966,61 @@ public partial class TutorialPageManager : ManagerPageBase
 
 		protected DescriptionCharaIcon SetCharaIconSetting(GameObject obj, string _charaId)
 		{
-			DescriptionCharaIcon component = obj.GetComponent<DescriptionCharaIcon>();
-			if (component != null)
+			DescriptionCharaIcon charaIcon = obj.GetComponent<DescriptionCharaIcon>();
+			if (charaIcon != null)
 			{
 				uint idIndex = 0u;
 				if (!string.IsNullOrEmpty(_charaId) && uint.TryParse(_charaId, out idIndex))
 				{
-					component.SetCharaIconData(idIndex);
+					charaIcon.SetCharaIconData(idIndex);
 				}
 			}
-			return component;
+			return charaIcon;
 		}
 
 		protected DescriptionTicketIcons SetTicketIconsSetting(GameObject obj, List<string> _ticketIdList)
 		{
-			DescriptionTicketIcons component = obj.GetComponent<DescriptionTicketIcons>();
-			if (component != null)
+			DescriptionTicketIcons ticketIcons = obj.GetComponent<DescriptionTicketIcons>();
+			if (ticketIcons != null)
 			{
-				component.SetTicketIcons(_ticketIdList);
+				ticketIcons.SetTicketIcons(_ticketIdList);
 			}
-			return component;
+			return ticketIcons;
 		}
 
 		protected DescriptionEvolveMaterial SetEvolveMaterialIconSetting(GameObject obj, string _charaId)
 		{
-			DescriptionEvolveMaterial component = obj.GetComponent<DescriptionEvolveMaterial>();
-			if (component != null)
+			DescriptionEvolveMaterial evolveMaterial = obj.GetComponent<DescriptionEvolveMaterial>();
+			if (evolveMaterial != null)
 			{
 				uint idIndex = 0u;
 				if (!string.IsNullOrEmpty(_charaId) && uint.TryParse(_charaId, out idIndex))
 				{
-					component.SetMaterial(idIndex);
+					evolveMaterial.SetMaterial(idIndex);
 				}
 			}
-			return component;
+			return evolveMaterial;
 		}
 
 		protected GameObject CreateItemIcon(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionItemIconPrefab);
 			gameObject.transform.parent = dataPageBase.rootParent.transform;
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-			string text = null;
-			string text2 = null;
-			string text3 = null;
+			gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+			string itemType = null;
+			string itemId = null;
+			string itemNum = null;
 			if (description.paramScripts != null)
 			{
 				// Non-null params need type, id and count in that order. The icon stays empty
 				// unless all three parse as unsigned numbers.
-				text = description.paramScripts[0];
-				text2 = description.paramScripts[1];
-				text3 = description.paramScripts[2];
+				itemType = description.paramScripts[0];
+				itemId = description.paramScripts[1];
+				itemNum = description.paramScripts[2];
 			}
-			this.SetItemIconSetting(gameObject, text, text2, text3);
+			this.SetItemIconSetting(gameObject, itemType, itemId, itemNum);
 			description.marginUp = 0;
 			description.marginDown = 10;
 			return gameObject;
@@ -3028,23 +3028,23 @@ public partial class TutorialPageManager : ManagerPageBase
 
 		protected GameObject CreateLimitedGemIcons(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
 		{
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionLimitedIconsPrefab);
 			gameObject.transform.parent = dataPageBase.rootParent.transform;
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-			List<string> list = new List<string>();
+			gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+			List<string> limitedGemIds = new List<string>();
 			if (description.paramScripts != null)
 			{
 				foreach (string item in description.paramScripts)
 				{
-					if (!list.Contains(item))
+					if (!limitedGemIds.Contains(item))
 					{
-						list.Add(item);
+						limitedGemIds.Add(item);
 					}
 				}
 			}
-			this.SetLimitedGemIconsSetting(gameObject, list);
+			this.SetLimitedGemIconsSetting(gameObject, limitedGemIds);
 			description.marginUp = 0;
 			description.marginDown = 10;
 			return gameObject;
@@ -3052,28 +3052,28 @@ public partial class TutorialPageManager : ManagerPageBase
 
 		protected DescriptionLimitedGemIcons SetLimitedGemIconsSetting(GameObject obj, List<string> _limitedGemIdList)
 		{
-			DescriptionLimitedGemIcons component = obj.GetComponent<DescriptionLimitedGemIcons>();
-			if (component != null)
+			DescriptionLimitedGemIcons limitedGemIcons = obj.GetComponent<DescriptionLimitedGemIcons>();
+			if (limitedGemIcons != null)
 			{
-				component.SetLimitedGemIcons(_limitedGemIdList);
+				limitedGemIcons.SetLimitedGemIcons(_limitedGemIdList);
 			}
-			return component;
+			return limitedGemIcons;
 		}
 
 		protected DescriptionItemIcon SetItemIconSetting(GameObject obj, string _itemType, string _itemId, string _num)
 		{
-			DescriptionItemIcon component = obj.GetComponent<DescriptionItemIcon>();
-			if (component != null)
+			DescriptionItemIcon itemIcon = obj.GetComponent<DescriptionItemIcon>();
+			if (itemIcon != null)
 			{
 				uint itemType = 0u;
 				uint itemId = 0u;
 				uint itemNum = 0u;
 				if (!string.IsNullOrEmpty(_itemType) && uint.TryParse(_itemType, out itemType) && uint.TryParse(_itemId, out itemId) && uint.TryParse(_num, out itemNum))
 				{
-					component.SetItemData((GameConfig.PresentItemType)itemType, itemId, itemNum);
+					itemIcon.SetItemData((GameConfig.PresentItemType)itemType, itemId, itemNum);
 				}
 			}
-			return component;
+			return itemIcon;
 		}
 
 		protected GameObject CreateSPRuleList(TutorialPageManager.DataDescriptionBase dataPageBase, TutorialPageManager.PageDescriptionBase.DescriptionObject description)
@@ -3081,57 +3081,57 @@ public partial class TutorialPageManager : ManagerPageBase
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionLabelPrefab);
 			gameObject.transform.parent = dataPageBase.rootParent.transform;
 			gameObject.transform.localScale = Vector3.one;
-			string text = null;
-			string text2 = null;
-			string text3 = null;
+			string colorParam = null;
+			string fontSizeParam = null;
+			string alignmentParam = null;
 			if (description.paramScripts != null)
 			{
 				if (description.paramScripts.Length > 0)
 				{
-					text = description.paramScripts[0];
+					colorParam = description.paramScripts[0];
 				}
 				if (description.paramScripts.Length > 1)
 				{
-					text2 = description.paramScripts[1];
+					fontSizeParam = description.paramScripts[1];
 				}
 				if (description.paramScripts.Length > 2)
 				{
-					text3 = description.paramScripts[2];
+					alignmentParam = description.paramScripts[2];
 				}
 			}
-			UIPanel component = dataPageBase.rootParent.GetComponent<UIPanel>();
-			UILabel component2 = gameObject.GetComponent<UILabel>();
-			component2.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
-			component2.width = (int)component.width;
+			UIPanel panel = dataPageBase.rootParent.GetComponent<UIPanel>();
+			UILabel label = gameObject.GetComponent<UILabel>();
+			label.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
+			label.width = (int)panel.width;
 			// The text always comes from GetLinkSpecialRuleString, and the markup only sets
 			// colour, size and alignment.
 			description.labelString = this.mpb.ed.GetLinkSpecialRuleString();
-			component2.text = description.labelString;
-			component2.color = text.ToColor();
+			label.text = description.labelString;
+			label.color = colorParam.ToColor();
 			int fontSize = 22;
-			if (int.TryParse(text2, out fontSize))
+			if (int.TryParse(fontSizeParam, out fontSize))
 			{
-				component2.fontSize = fontSize;
+				label.fontSize = fontSize;
 			}
-			if (!string.IsNullOrEmpty(text3) && text3 != null)
+			if (!string.IsNullOrEmpty(alignmentParam) && alignmentParam != null)
 			{
-				if (!(text3 == "Left"))
+				if (!(alignmentParam == "Left"))
 				{
-					if (!(text3 == "Center"))
+					if (!(alignmentParam == "Center"))
 					{
-						if (text3 == "Right")
+						if (alignmentParam == "Right")
 						{
-							component2.alignment = NGUIText.Alignment.Right;
+							label.alignment = NGUIText.Alignment.Right;
 						}
 					}
 					else
 					{
-						component2.alignment = NGUIText.Alignment.Center;
+						label.alignment = NGUIText.Alignment.Center;
 					}
 				}
 				else
 				{
-					component2.alignment = NGUIText.Alignment.Left;
+					label.alignment = NGUIText.Alignment.Left;
 				}
 			}
 			return gameObject;
@@ -3165,41 +3165,41 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				if (!(this.descriptionObjectList[i].gameObject == null))
 				{
-					float num = 0f;
-					UILabel uILabel = null;
-					UITexture uITexture = null;
+					float objectHeight = 0f;
+					UILabel label = null;
+					UITexture texture = null;
 					switch (this.descriptionObjectList[i].objectType)
 					{
 					case TutorialPageManager.PageDescriptionBase.ObjectType.Label:
 					case TutorialPageManager.PageDescriptionBase.ObjectType.SPRule:
 					case TutorialPageManager.PageDescriptionBase.ObjectType.Text:
-						uILabel = this.descriptionObjectList[i].gameObject.GetComponent<UILabel>();
-						if (uILabel != null)
+						label = this.descriptionObjectList[i].gameObject.GetComponent<UILabel>();
+						if (label != null)
 						{
 							// A lone newline as the first object shrinks to size 1, so it adds
 							// almost no top gap.
-							if (i == 0 && uILabel.text == "\n")
+							if (i == 0 && label.text == "\n")
 							{
-								uILabel.fontSize = 1;
-								uILabel.spacingY = 0;
+								label.fontSize = 1;
+								label.spacingY = 0;
 							}
-							uILabel.MakePixelPerfect();
-							num = uILabel.localSize.y;
+							label.MakePixelPerfect();
+							objectHeight = label.localSize.y;
 						}
 						break;
 					case TutorialPageManager.PageDescriptionBase.ObjectType.Texture:
-						uITexture = this.descriptionObjectList[i].gameObject.GetComponent<UITexture>();
-						if (uITexture != null)
+						texture = this.descriptionObjectList[i].gameObject.GetComponent<UITexture>();
+						if (texture != null)
 						{
-							uITexture.MakePixelPerfect();
-							num = uITexture.localSize.y;
+							texture.MakePixelPerfect();
+							objectHeight = texture.localSize.y;
 						}
 						else
 						{
-							uILabel = this.descriptionObjectList[i].gameObject.GetComponentInChildren<UILabel>();
-							if (uILabel != null)
+							label = this.descriptionObjectList[i].gameObject.GetComponentInChildren<UILabel>();
+							if (label != null)
 							{
-								num = uILabel.localSize.y;
+								objectHeight = label.localSize.y;
 							}
 						}
 						break;
@@ -3216,21 +3216,21 @@ public partial class TutorialPageManager : ManagerPageBase
 					case TutorialPageManager.PageDescriptionBase.ObjectType.YesOrNoButton:
 						continue;
 					}
-					BoxCollider component = this.descriptionObjectList[i].gameObject.GetComponent<BoxCollider>();
-					if (component != null)
+					BoxCollider boxCollider = this.descriptionObjectList[i].gameObject.GetComponent<BoxCollider>();
+					if (boxCollider != null)
 					{
 						// When a base object exists, only that one keeps its collider. Others are
 						// disabled so they do not steal taps.
 						if (this.baseObject != null && this.baseObject != this.descriptionObjectList[i].gameObject)
 						{
-							component.enabled = false;
+							boxCollider.enabled = false;
 						}
 						else
 						{
 							// The collider spans the panel width and extends downward from the
 							// object's origin by its height.
-							component.center = new Vector3(0f, -num / 2f, 0f);
-							component.size = new Vector3(_dataDescription.rootParent.GetComponent<UIPanel>().width, num, 1f);
+							boxCollider.center = new Vector3(0f, -objectHeight / 2f, 0f);
+							boxCollider.size = new Vector3(_dataDescription.rootParent.GetComponent<UIPanel>().width, objectHeight, 1f);
 						}
 					}
 				}
@@ -3255,30 +3255,30 @@ public partial class TutorialPageManager : ManagerPageBase
 						continue;
 					}
 					}
-					UIWidget uIWidget = this.descriptionObjectList[i].gameObject.GetComponent<UIWidget>();
-					if (uIWidget == null)
+					UIWidget widget = this.descriptionObjectList[i].gameObject.GetComponent<UIWidget>();
+					if (widget == null)
 					{
 						// Objects with no root widget take one from a known child component. The
 						// last one found wins.
 						DescriptionCharaIcon descriptionCharaIcon = this.descriptionObjectList[i].gameObject.GetComponentInChildren<DescriptionCharaIcon>();
 						if (descriptionCharaIcon != null)
 						{
-							uIWidget = descriptionCharaIcon.GetUIWidget();
+							widget = descriptionCharaIcon.GetUIWidget();
 						}
 						DescriptionEvolveMaterial descriptionEvolveMaterial = this.descriptionObjectList[i].gameObject.GetComponentInChildren<DescriptionEvolveMaterial>();
 						if (descriptionEvolveMaterial != null)
 						{
-							uIWidget = descriptionEvolveMaterial.GetUIWidget();
+							widget = descriptionEvolveMaterial.GetUIWidget();
 						}
 						DescriptionItemIcon descriptionItemIcon = this.descriptionObjectList[i].gameObject.GetComponentInChildren<DescriptionItemIcon>();
 						if (descriptionItemIcon != null)
 						{
-							uIWidget = descriptionItemIcon.GetUIWidget();
+							widget = descriptionItemIcon.GetUIWidget();
 						}
 						CommonDescriptionTagScript commonDescriptionTagScript = this.descriptionObjectList[i].gameObject.GetComponentInChildren<CommonDescriptionTagScript>();
 						if (commonDescriptionTagScript != null)
 						{
-							uIWidget = commonDescriptionTagScript.GetUIWidget();
+							widget = commonDescriptionTagScript.GetUIWidget();
 						}
 					}
 					// The first object stays where it was created. With a base object, later ones
@@ -3290,17 +3290,17 @@ public partial class TutorialPageManager : ManagerPageBase
 							// Example: after a 40 high label, a button 86 high with pivotOffset.y
 							// 0.5 goes to y = -(40 + 43) = -83. The running height then becomes 40
 							// + 86 + 10 = 136.
-							float y = height + uIWidget.height * (1f - uIWidget.pivotOffset.y) + this.descriptionObjectList[i].marginUp;
+							float y = height + widget.height * (1f - widget.pivotOffset.y) + this.descriptionObjectList[i].marginUp;
 							this.descriptionObjectList[i].gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, -y, 0f);
 						}
-						else if (uIWidget != null)
+						else if (widget != null)
 						{
-							uIWidget.depth = i;
+							widget.depth = i;
 						}
 					}
-					if (uIWidget != null)
+					if (widget != null)
 					{
-						height += uIWidget.height + this.descriptionObjectList[i].marginUp + this.descriptionObjectList[i].marginDown;
+						height += widget.height + this.descriptionObjectList[i].marginUp + this.descriptionObjectList[i].marginDown;
 					}
 				}
 			}
@@ -3316,16 +3316,16 @@ public partial class TutorialPageManager : ManagerPageBase
 		/// </summary>
 		protected List<string> GetDescriptionTextureFileNames()
 		{
-			List<string> list = new List<string>();
-			foreach (TutorialPageManager.PageDescriptionBase.DescriptionObject current in this.descriptionObjectList)
+			List<string> fileNames = new List<string>();
+			foreach (TutorialPageManager.PageDescriptionBase.DescriptionObject descriptionObject in this.descriptionObjectList)
 			{
-				TutorialPageManager.PageDescriptionBase.ObjectType objectType = current.objectType;
+				TutorialPageManager.PageDescriptionBase.ObjectType objectType = descriptionObject.objectType;
 				if (objectType == TutorialPageManager.PageDescriptionBase.ObjectType.Texture)
 				{
-					list.Add(current.fileName);
+					fileNames.Add(descriptionObject.fileName);
 				}
 			}
-			return list;
+			return fileNames;
 		}
 	}
 
