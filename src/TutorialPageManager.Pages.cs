@@ -3558,9 +3558,9 @@ public partial class TutorialPageManager : ManagerPageBase
 			}
 			if (data.withReadedIds != null && data.withReadedIds.Count > 0)
 			{
-				foreach (int current in data.withReadedIds)
+				foreach (int readedId in data.withReadedIds)
 				{
-					this.mpb.ed.userInfo.SetPlayDescriptionNo(current);
+					this.mpb.ed.userInfo.SetPlayDescriptionNo(readedId);
 				}
 			}
 			this.mpb.TransitPage(TransitMode.Tutorial_DescriptionDisplay);
@@ -3570,9 +3570,9 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			this.displayKind = TutorialPageManager.PageDescriptionBase.DisplayKind.Help;
 			this.descriptionData = new DescriptionDisplayData();
-			List<DescriptionDisplayTextData> list = new List<DescriptionDisplayTextData>();
-			list.Add(new DescriptionDisplayTextData(_helpSubDirectory.m_titleLangId, _helpSubDirectory.m_textLangId));
-			this.descriptionData.textData = list;
+			List<DescriptionDisplayTextData> textData = new List<DescriptionDisplayTextData>();
+			textData.Add(new DescriptionDisplayTextData(_helpSubDirectory.m_titleLangId, _helpSubDirectory.m_textLangId));
+			this.descriptionData.textData = textData;
 			this.mpb.TransitPage(TransitMode.Tutorial_DescriptionDisplay);
 		}
 
@@ -3580,9 +3580,9 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			this.displayKind = TutorialPageManager.PageDescriptionBase.DisplayKind.CutomMessage;
 			this.descriptionData = new DescriptionDisplayData();
-			List<DescriptionDisplayTextData> list = new List<DescriptionDisplayTextData>();
-			list.Add(new DescriptionDisplayTextData(_titleLangId, _textLangId));
-			this.descriptionData.textData = list;
+			List<DescriptionDisplayTextData> textData = new List<DescriptionDisplayTextData>();
+			textData.Add(new DescriptionDisplayTextData(_titleLangId, _textLangId));
+			this.descriptionData.textData = textData;
 			this.mpb.TransitPage(TransitMode.Tutorial_DescriptionDisplay);
 		}
 
@@ -3845,61 +3845,61 @@ public partial class TutorialPageManager : ManagerPageBase
 		protected override void InitDescriptionObject()
 		{
 			base.InitDescriptionObject();
-			UIPanel component = this.dataDescription.rootParent.GetComponent<UIPanel>();
-			component.alpha = 0f;
+			UIPanel panel = this.dataDescription.rootParent.GetComponent<UIPanel>();
+			panel.alpha = 0f;
 			this.dataDescription.DestoryChildObjects();
 		}
 
 		private List<string> GetSplitDescriptionText(string text)
 		{
-			List<string> list = new List<string>();
-			string[] separator = new string[]
+			List<string> splitText = new List<string>();
+			string[] objectSeparator = new string[]
 			{
 				"$(OBJECT)"
 			};
-			string[] separator2 = new string[]
+			string[] pieceSeparator = new string[]
 			{
 				"$"
 			};
 			// "Get it at$(OBJECT)1001$from stages" splits into "Get it at", "1001" and "from
 			// stages".
-			string[] array = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-			for (int i = 0; i < array.Length; i++)
+			string[] objectParts = text.Split(objectSeparator, StringSplitOptions.RemoveEmptyEntries);
+			for (int i = 0; i < objectParts.Length; i++)
 			{
-				string[] array2 = array[i].Split(separator2, StringSplitOptions.RemoveEmptyEntries);
-				for (int j = 0; j < array2.Length; j++)
+				string[] pieces = objectParts[i].Split(pieceSeparator, StringSplitOptions.RemoveEmptyEntries);
+				for (int j = 0; j < pieces.Length; j++)
 				{
-					list.Add(array2[j]);
+					splitText.Add(pieces[j]);
 				}
 			}
-			return list;
+			return splitText;
 		}
 
 		private List<string> GetDescriptionTextureNameList(string text)
 		{
-			List<string> list = new List<string>();
-			string[] separator = new string[]
+			List<string> nameList = new List<string>();
+			string[] objectSeparator = new string[]
 			{
 				"$(OBJECT)"
 			};
-			string[] separator2 = new string[]
+			string[] pieceSeparator = new string[]
 			{
 				"$"
 			};
-			string[] array = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+			string[] objectParts = text.Split(objectSeparator, StringSplitOptions.RemoveEmptyEntries);
 			// The first piece counts as an object name only when the text starts with the marker.
 			// Otherwise it is leading text.
-			if (text.IndexOf(separator[0]) == 0)
+			if (text.IndexOf(objectSeparator[0]) == 0)
 			{
-				string item = array[0].Split(separator2, StringSplitOptions.RemoveEmptyEntries)[0];
-				list.Add(item);
+				string item = objectParts[0].Split(pieceSeparator, StringSplitOptions.RemoveEmptyEntries)[0];
+				nameList.Add(item);
 			}
-			for (int i = 1; i < array.Length; i++)
+			for (int i = 1; i < objectParts.Length; i++)
 			{
-				string item = array[i].Split(separator2, StringSplitOptions.RemoveEmptyEntries)[0];
-				list.Add(item);
+				string item = objectParts[i].Split(pieceSeparator, StringSplitOptions.RemoveEmptyEntries)[0];
+				nameList.Add(item);
 			}
-			return list;
+			return nameList;
 		}
 
 		private void CreateDescriptionStageBannerObject(List<TutorialPageManager.PageDescriptionBase.DescriptionObject> _descriptionList)
@@ -3921,14 +3921,14 @@ public partial class TutorialPageManager : ManagerPageBase
 					}
 					else
 					{
-						string[] array = _descriptionList[i].fileName.Split(new char[]
+						string[] nameParts = _descriptionList[i].fileName.Split(new char[]
 						{
 							'_'
 						});
-						if (array.Length > 1)
+						if (nameParts.Length > 1)
 						{
 							uint chara_id = 0u;
-							if (uint.TryParse(array[1], out chara_id))
+							if (uint.TryParse(nameParts[1], out chara_id))
 							{
 								_descriptionList[i].gameObject = this.CreateEvolveMaterialIconObject(chara_id);
 								_descriptionList[i].marginUp = 10;
@@ -3945,9 +3945,9 @@ public partial class TutorialPageManager : ManagerPageBase
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dataDescriptionCommon.descriptionBannerEventStageBasePrefab);
 			gameObject.transform.parent = this.dataDescription.rootParent.transform;
 			gameObject.transform.localScale = Vector3.one;
-			UIPanel component = this.dataDescription.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = this.dataDescription.rootParent.GetComponent<UIPanel>();
 			gameObject.GetComponent<BannerEventStageBase>().InitializeBanner(_stageId);
-			gameObject.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
+			gameObject.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
 			return gameObject;
 		}
 
@@ -3955,9 +3955,9 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			DescriptionCharaIcon descriptionCharaIcon = ResourceManager.CreateObject<DescriptionCharaIcon>(this.dataDescriptionCommon.descriptionCharaIconPrefab, this.dataDescription.rootParent.transform);
 			descriptionCharaIcon.transform.localScale = Vector3.one;
-			UIPanel component = this.dataDescription.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = this.dataDescription.rootParent.GetComponent<UIPanel>();
 			descriptionCharaIcon.SetCharaIconData(_chara_id);
-			descriptionCharaIcon.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
+			descriptionCharaIcon.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
 			return descriptionCharaIcon.gameObject;
 		}
 
@@ -3965,9 +3965,9 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			DescriptionEvolveMaterial descriptionEvolveMaterial = ResourceManager.CreateObject<DescriptionEvolveMaterial>(this.dataDescriptionCommon.descriptionMaterialIconPrefab, this.dataDescription.rootParent.transform);
 			descriptionEvolveMaterial.transform.localScale = Vector3.one;
-			UIPanel component = this.dataDescription.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = this.dataDescription.rootParent.GetComponent<UIPanel>();
 			descriptionEvolveMaterial.SetMaterial(_chara_id);
-			descriptionEvolveMaterial.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
+			descriptionEvolveMaterial.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
 			return descriptionEvolveMaterial.gameObject;
 		}
 
@@ -3975,58 +3975,58 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			DescriptionItemIcon descriptionItemIcon = ResourceManager.CreateObject<DescriptionItemIcon>(this.dataDescriptionCommon.descriptionItemIconPrefab, this.dataDescription.rootParent.transform);
 			descriptionItemIcon.transform.localScale = Vector3.one;
-			UIPanel component = this.dataDescription.rootParent.GetComponent<UIPanel>();
+			UIPanel panel = this.dataDescription.rootParent.GetComponent<UIPanel>();
 			descriptionItemIcon.SetItemData(_itemType, _itemId, _num);
-			descriptionItemIcon.transform.localPosition = new Vector3(component.finalClipRegion.x, 0f);
+			descriptionItemIcon.transform.localPosition = new Vector3(panel.finalClipRegion.x, 0f);
 			return descriptionItemIcon.gameObject;
 		}
 
 		protected List<string> GetSplitText(string text)
 		{
-			List<string> list = new List<string>();
-			string[] separator = new string[]
+			List<string> splitText = new List<string>();
+			string[] textureSeparator = new string[]
 			{
 				"[(2D)"
 			};
-			string[] separator2 = new string[]
+			string[] closeSeparator = new string[]
 			{
 				"]"
 			};
-			string[] array = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-			for (int i = 0; i < array.Length; i++)
+			string[] textureParts = text.Split(textureSeparator, StringSplitOptions.RemoveEmptyEntries);
+			for (int i = 0; i < textureParts.Length; i++)
 			{
-				string[] array2 = array[i].Split(separator2, StringSplitOptions.RemoveEmptyEntries);
-				for (int j = 0; j < array2.Length; j++)
+				string[] pieces = textureParts[i].Split(closeSeparator, StringSplitOptions.RemoveEmptyEntries);
+				for (int j = 0; j < pieces.Length; j++)
 				{
-					list.Add(array2[j]);
+					splitText.Add(pieces[j]);
 				}
 			}
-			return list;
+			return splitText;
 		}
 
 		protected List<string> GetTextureNameList(string text)
 		{
-			List<string> list = new List<string>();
-			string[] separator = new string[]
+			List<string> nameList = new List<string>();
+			string[] textureSeparator = new string[]
 			{
 				"[(2D)"
 			};
-			string[] separator2 = new string[]
+			string[] closeSeparator = new string[]
 			{
 				"]"
 			};
-			string[] array = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-			if (text.IndexOf(separator[0]) == 0)
+			string[] textureParts = text.Split(textureSeparator, StringSplitOptions.RemoveEmptyEntries);
+			if (text.IndexOf(textureSeparator[0]) == 0)
 			{
-				string item = array[0].Split(separator2, StringSplitOptions.RemoveEmptyEntries)[0];
-				list.Add(item);
+				string item = textureParts[0].Split(closeSeparator, StringSplitOptions.RemoveEmptyEntries)[0];
+				nameList.Add(item);
 			}
-			for (int i = 1; i < array.Length; i++)
+			for (int i = 1; i < textureParts.Length; i++)
 			{
-				string item = array[i].Split(separator2, StringSplitOptions.RemoveEmptyEntries)[0];
-				list.Add(item);
+				string item = textureParts[i].Split(closeSeparator, StringSplitOptions.RemoveEmptyEntries)[0];
+				nameList.Add(item);
 			}
-			return list;
+			return nameList;
 		}
 
 		/// <summary>
@@ -4036,15 +4036,15 @@ public partial class TutorialPageManager : ManagerPageBase
 		protected void SetDescriptionObjectList(List<string> parseText, List<string> textureNameList)
 		{
 			this.descriptionObjectList.Clear();
-			int num = 0;
+			int textureIndex = 0;
 			for (int i = 0; i < parseText.Count; i++)
 			{
 				TutorialPageManager.PageDescriptionBase.DescriptionObject descriptionObject = new TutorialPageManager.PageDescriptionBase.DescriptionObject();
-				if (num < textureNameList.Count && parseText[i].Equals(textureNameList[num]))
+				if (textureIndex < textureNameList.Count && parseText[i].Equals(textureNameList[textureIndex]))
 				{
 					descriptionObject.objectType = TutorialPageManager.PageDescriptionBase.ObjectType.Texture;
-					descriptionObject.fileName = textureNameList[num];
-					num++;
+					descriptionObject.fileName = textureNameList[textureIndex];
+					textureIndex++;
 				}
 				else
 				{
@@ -4070,12 +4070,12 @@ public partial class TutorialPageManager : ManagerPageBase
 			if (this.isDescriptionStyleContainsKey(TutorialPageManager.PageDescriptionBase.StyleWindowType))
 			{
 				// Style value 2 selects Decoration. Every other value falls back to Normal.
-				int num = this.intDescriptionStyleValue(TutorialPageManager.PageDescriptionBase.StyleWindowType);
-				if (num != 0)
+				int styleWindowType = this.intDescriptionStyleValue(TutorialPageManager.PageDescriptionBase.StyleWindowType);
+				if (styleWindowType != 0)
 				{
-					if (num != 1)
+					if (styleWindowType != 1)
 					{
-						if (num != 2)
+						if (styleWindowType != 2)
 						{
 							this.ChangeWindowBg(TutorialPageManager.WindowType.Normal);
 						}
