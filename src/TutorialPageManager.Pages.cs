@@ -68,8 +68,7 @@ public partial class TutorialPageManager : ManagerPageBase
 		/// </summary>
 		public void Open(string text, List<AchievementsDescriptionRewards.ReceiveRewards> rewards, System.Action callBack)
 		{
-			List<Transform> childList = this.dataRewardConfirm.iconGrid.GetChildList();
-			foreach (Transform child in childList)
+			foreach (Transform child in this.dataRewardConfirm.iconGrid.GetChildList())
 			{
 				this.dataRewardConfirm.iconGrid.RemoveChild(child);
 				// Detaching before Destroy matters because Destroy is deferred to the end of the
@@ -170,7 +169,7 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				return;
 			}
-			ShinobiAchievementsData shinobiAchievementsData = this.mpb.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == (long)((ulong)achievemnt.achievement_id));
+			ShinobiAchievementsData shinobiAchievementsData = this.mpb.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == achievemnt.achievement_id);
 			if (shinobiAchievementsData == null || shinobiAchievementsData.category == 1)
 			{
 				return;
@@ -303,7 +302,7 @@ public partial class TutorialPageManager : ManagerPageBase
 		{
 			this.isBeginnerTrial = (this.dataBeginnerAchievement.achievementData.category == 1);
 			this.isComplete = false;
-			uint achieveId = (uint)this.dataBeginnerAchievement.achievementData.id;
+			uint achieveId = this.dataBeginnerAchievement.achievementData.id;
 			this.buttonNumber = 1;
 			// For rank entries, a complete state (3) keeps one button. Otherwise a second (jump)
 			// button appears only when a jump scene is known.
@@ -334,7 +333,7 @@ public partial class TutorialPageManager : ManagerPageBase
 					{
 						daily = false;
 					}
-					achievementKeyData = new Net.AchievementKeyData((uint)this.dataBeginnerAchievement.achievementData.id, daily);
+					achievementKeyData = new Net.AchievementKeyData(this.dataBeginnerAchievement.achievementData.id, daily);
 				}
 				this.isComplete = this.tlpm.ed.IsCompleteAchievement(achievementKeyData);
 				// Complete and not yet received gives two buttons, with receive shown. Complete
@@ -367,7 +366,7 @@ public partial class TutorialPageManager : ManagerPageBase
 					// The rank denominator is max - 1. For example, now 3 and max 11 shows 3 and
 					// 10 with 0.3 on the slider.
 					max = this.tlpm.rankAchievementProgress.max - 1;
-					progress = (float)now / (float)max;
+					progress = (float)now / max;
 				}
 				this.dataBeginnerAchievement.progressLabel.text = string.Format("{0}{1}{2}", now, this.mpb.ed.GetLanguageData("comnon_name_464"), max);
 			}
@@ -379,18 +378,18 @@ public partial class TutorialPageManager : ManagerPageBase
 				{
 					// Daily entries are matched on daily_date too, since the same id exists once
 					// per day.
-					achievementData = u_achievementList.Find((Net.AchievementData data) => (long)data.achievement_id == this.dataBeginnerAchievement.achievementData.id && data.daily_date == this.dataBeginnerAchievement.achievementKeyData.daily_date);
+					achievementData = u_achievementList.Find((Net.AchievementData data) => data.achievement_id == this.dataBeginnerAchievement.achievementData.id && data.daily_date == this.dataBeginnerAchievement.achievementKeyData.daily_date);
 				}
 				else
 				{
-					achievementData = u_achievementList.Find((Net.AchievementData data) => (long)data.achievement_id == this.dataBeginnerAchievement.achievementData.id);
+					achievementData = u_achievementList.Find((Net.AchievementData data) => data.achievement_id == this.dataBeginnerAchievement.achievementData.id);
 				}
 				if (achievementData != null)
 				{
 					now = (int)achievementData.counter;
 				}
 				max = this.mpb.ed.GetTargetProgressNumber(this.dataBeginnerAchievement.achievementData.id);
-				progress = (float)now / (float)max;
+				progress = (float)now / max;
 				// Truncated to whole percent, with any nonzero progress shown as at least 1%. For
 				// example, 1 of 300 floors to 0 and is bumped to 1%; 150 of 300 gives 50%.
 				progress = Mathf.Floor(progress * 100f) / 100f;
@@ -605,8 +604,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				this.dataDescription.windowBg.height = this.windowHeight;
 			}
 			UIPanel scrollPanel = this.dataDescription.rootParent.GetComponentInChildren<UIPanel>();
-			int? num = this.scrollViewTop;
-			if (!num.HasValue)
+			if (!this.scrollViewTop.HasValue)
 			{
 				this.scrollViewTop = new int?(scrollPanel.topAnchor.absolute);
 			}
@@ -692,7 +690,7 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				return false;
 			}
-			ShinobiAchievementsData shinobiAchievementsData = this.tlpm.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == (long)((ulong)this.tlpm.rankAchievementProgress.id));
+			ShinobiAchievementsData shinobiAchievementsData = this.tlpm.ed.achievementsDataList.Find((ShinobiAchievementsData data) => data.id == this.tlpm.rankAchievementProgress.id);
 			if (shinobiAchievementsData == null || shinobiAchievementsData.id == 0L)
 			{
 				return false;
@@ -704,9 +702,9 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				dailyNowString = TimeUtility.GetNow().ToString("yyyy-MM-dd");
 			}
-			Net.AchievementKeyData achievementKeyData = new Net.AchievementKeyData((uint)shinobiAchievementsData.id, dailyNowString);
+			Net.AchievementKeyData achievementKeyData = new Net.AchievementKeyData(shinobiAchievementsData.id, dailyNowString);
 			this.OpenAchievement(shinobiAchievementsData, achievementKeyData, isRewardEnable);
-			this.mpb.ed.userInfo.RemoveNewBeginner((uint)shinobiAchievementsData.id);
+			this.mpb.ed.userInfo.RemoveNewBeginner(shinobiAchievementsData.id);
 			return true;
 		}
 
@@ -2525,11 +2523,11 @@ public partial class TutorialPageManager : ManagerPageBase
 				// 200 and y = -300.
 				if (horizontal.IndexOf("left", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					x -= (float)baseWidget.localSize.x / 2f - (float)(texture2D.width / 2);
+					x -= baseWidget.localSize.x / 2f - (float)(texture2D.width / 2);
 				}
 				if (horizontal.IndexOf("right", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					x += (float)baseWidget.localSize.x / 2f - (float)(texture2D.width / 2);
+					x += baseWidget.localSize.x / 2f - (float)(texture2D.width / 2);
 				}
 				float y = 0f;
 				if (vertical.IndexOf("up", StringComparison.OrdinalIgnoreCase) >= 0)
@@ -2538,7 +2536,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				}
 				if (vertical.IndexOf("down", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					y = -baseWidget.localSize.y + (float)texture2D.height;
+					y = -baseWidget.localSize.y + texture2D.height;
 				}
 				if (vertical.IndexOf("center", StringComparison.OrdinalIgnoreCase) >= 0)
 				{
@@ -2749,8 +2747,8 @@ public partial class TutorialPageManager : ManagerPageBase
 						// positions -200, 0 and 200.
 						buttonSetting.ResetSize(rowWidget.width / description.paramScripts.Length - spacing, rowWidget.height);
 					}
-					float step = (float)(buttonSetting.width + spacing);
-					float x = step / 2f + step * (float)i - (float)(rowWidget.width / 2);
+					float step = buttonSetting.width + spacing;
+					float x = step / 2f + step * i - (float)(rowWidget.width / 2);
 					button.transform.parent = gameObject.transform;
 					button.transform.localScale = Vector3.one;
 					button.transform.localPosition = new Vector3(x, 0f);
@@ -2821,8 +2819,8 @@ public partial class TutorialPageManager : ManagerPageBase
 					{
 						buttonSetting.ResetSize(rowWidget.width / description.paramScripts.Length - spacing, rowWidget.height);
 					}
-					float step = (float)(buttonSetting.width + spacing);
-					float x = step / 2f + step * (float)i - (float)(rowWidget.width / 2);
+					float step = buttonSetting.width + spacing;
+					float x = step / 2f + step * i - (float)(rowWidget.width / 2);
 					button.transform.parent = gameObject.transform;
 					button.transform.localScale = Vector3.one;
 					button.transform.localPosition = new Vector3(x, 0f);
@@ -2889,8 +2887,8 @@ public partial class TutorialPageManager : ManagerPageBase
                     {
                         buttonSetting.ResetSize(rowWidget.width / description.paramScripts.Length - spacing, rowWidget.height);
                     }
-                    float step = (float)(buttonSetting.width + spacing);
-                    float x = step / 2f + step * (float)i - (float)(rowWidget.width / 2);
+                    float step = buttonSetting.width + spacing;
+                    float x = step / 2f + step * i - (float)(rowWidget.width / 2);
                     button.transform.parent = gameObject.transform;
                     button.transform.localScale = Vector3.one;
                     button.transform.localPosition = new Vector3(x, 0f);
