@@ -89,7 +89,7 @@ public partial class TutorialPageManager : ManagerPageBase
 					PresentIconBase presentIconBase = ResourceManager.CreateObject<PresentIconBase>(this.dataRewardConfirm.unitPresentIconPrefab, this.dataRewardConfirm.iconGridAnchor);
 					// itemType 8 is built as a GashaTicket item carrying its seqId. Other item
 					// types are cast directly.
-					if (rewards[i].itemType == 8u)
+					if (rewards[i].itemType == (uint)GameConfig.PresentItemType.GashaTicket)
 					{
 						presentIconBase.EditItemData(new PresentItemData(GameConfig.PresentItemType.GashaTicket, rewards[i].seqId));
 					}
@@ -325,7 +325,7 @@ public partial class TutorialPageManager : ManagerPageBase
 					// With no key given, category 5 builds a daily key and every other category a
 					// non-daily one.
 					bool daily;
-					if (this.dataBeginnerAchievement.achievementData.category == 5)
+					if (this.dataBeginnerAchievement.achievementData.category == (int)ShinobiAchievementsAsset.AchievementsCategory.Daily)
 					{
 						daily = true;
 					}
@@ -374,7 +374,7 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				List<Net.AchievementData> u_achievementList = this.mpb.ed.u_achievementList;
 				Net.AchievementData achievementData = new Net.AchievementData();
-				if (this.dataBeginnerAchievement.achievementData.category == 5)
+				if (this.dataBeginnerAchievement.achievementData.category == (int)ShinobiAchievementsAsset.AchievementsCategory.Daily)
 				{
 					// Daily entries are matched on daily_date too, since the same id exists once
 					// per day.
@@ -698,7 +698,7 @@ public partial class TutorialPageManager : ManagerPageBase
 			// Daily keys use today's date as yyyy-MM-dd. Non-daily keys use the fixed placeholder
 			// date.
 			string dailyNowString = "0000-00-00";
-			if (shinobiAchievementsData.category == 5)
+			if (shinobiAchievementsData.category == (int)ShinobiAchievementsAsset.AchievementsCategory.Daily)
 			{
 				dailyNowString = TimeUtility.GetNow().ToString("yyyy-MM-dd");
 			}
@@ -1434,7 +1434,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				}
 				_buttonSetting.SetButtonType(_buttonType, false, null);
 			}
-			if (Regex.IsMatch(this.headerText, "[\\[*\\]]"))
+			if (Regex.IsMatch(this.headerText, TutorialPageManager.DataDescriptionBase.headerLabelCustomRegex))
 			{
 				dataDescription.headerLabel.enabled = false;
 				if (dataDescription.headerLabelCustom)
@@ -1473,7 +1473,7 @@ public partial class TutorialPageManager : ManagerPageBase
 			{
 				this._closeLink = this.DescriptionStyleValue(TutorialPageManager.PageDescriptionBase.StyleClose);
 			}
-			if (Regex.IsMatch(this.headerText, "[\\[*\\]]"))
+			if (Regex.IsMatch(this.headerText, TutorialPageManager.DataDescriptionBase.headerLabelCustomRegex))
 			{
 				dataDescription.headerLabel.enabled = false;
 				if (dataDescription.headerLabelCustom)
@@ -1554,7 +1554,7 @@ public partial class TutorialPageManager : ManagerPageBase
 					// "(2D)" is followed by an optional bracketed parameter list and the file
 					// name. "(left,down)icon" gives params left and down with file icon; "icon"
 					// alone gives no params.
-					string[] parts = piece.Remove(tagIndex, "(2D)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tag2D.Length).Split(new string[]
 					{
 						"(",
 						")"
@@ -1598,7 +1598,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagButton))
 				{
 					int tagIndex = piece.IndexOf(tagButton);
-					string[] parts = piece.Remove(tagIndex, "(BUTTON)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagButton.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1641,7 +1641,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagExtension))
 				{
 					int tagIndex = piece.IndexOf(tagExtension);
-					string[] parts = piece.Remove(tagIndex, "(EXTENSION)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagExtension.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1665,7 +1665,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagSpace))
 				{
 					int tagIndex = piece.IndexOf(tagSpace);
-					string[] parts = piece.Remove(tagIndex, "(SPACE)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagSpace.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1686,8 +1686,8 @@ public partial class TutorialPageManager : ManagerPageBase
 				{
 					// "{A},{B}" splits into A, "," and B, and the bare commas are dropped. Fewer
 					// than two pieces leaves paramScripts unset.
-					int tagIndex = piece.IndexOf("(MULTIBUTTONS)");
-					string[] parts = piece.Remove(tagIndex, "(MULTIBUTTONS)".Length).Split(new string[]
+					int tagIndex = piece.IndexOf(tagMultiButtons);
+					string[] parts = piece.Remove(tagIndex, tagMultiButtons.Length).Split(new string[]
 					{
 						"{",
 						"}"
@@ -1720,7 +1720,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				{
 					int tagIndex = piece.IndexOf(tagYesButton);
 					// Same scheme as MULTIBUTTONS, with '<' and '>' as delimiters.
-					string[] parts = piece.Remove(tagIndex, "(YESBUTTON)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagYesButton.Length).Split(new string[]
 					{
 						"<",
 						">"
@@ -1752,7 +1752,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagYesOrNoButton))
 				{
 					int tagIndex = piece.IndexOf(tagYesOrNoButton);
-					string[] parts = piece.Remove(tagIndex, "(YESORNOBUTTON)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagYesOrNoButton.Length).Split(new string[]
 					{
 						"<",
 						">"
@@ -1784,7 +1784,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagCharaIcon))
 				{
 					int tagIndex = piece.IndexOf(tagCharaIcon);
-					string[] parts = piece.Remove(tagIndex, "(CHARAICON)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagCharaIcon.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1807,7 +1807,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagTicketIcons))
 				{
 					int tagIndex = piece.IndexOf(tagTicketIcons);
-					string[] parts = piece.Remove(tagIndex, "(TICKETICONS)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagTicketIcons.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1830,7 +1830,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagEvolveMaterialIcon))
 				{
 					int tagIndex = piece.IndexOf(tagEvolveMaterialIcon);
-					string[] parts = piece.Remove(tagIndex, "(EVOLVEMATERIALICON)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagEvolveMaterialIcon.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1853,7 +1853,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagItemIcon))
 				{
 					int tagIndex = piece.IndexOf(tagItemIcon);
-					string[] parts = piece.Remove(tagIndex, "(ITEMICON)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagItemIcon.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1899,7 +1899,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagSpRule))
 				{
 					int tagIndex = piece.IndexOf(tagSpRule);
-					string[] parts = piece.Remove(tagIndex, "(SPRULE)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagSpRule.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1922,7 +1922,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagText))
 				{
 					int tagIndex = piece.IndexOf(tagText);
-					string[] parts = piece.Remove(tagIndex, "(TEXT)".Length).Split(new string[]
+					string[] parts = piece.Remove(tagIndex, tagText.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1955,7 +1955,7 @@ public partial class TutorialPageManager : ManagerPageBase
 				else if (piece.Contains(tagLabel))
 				{
 					int tagIndex = piece.IndexOf(tagLabel);
-					paramScripts = piece.Remove(tagIndex, "(LABEL)".Length).Split(new string[]
+					paramScripts = piece.Remove(tagIndex, tagLabel.Length).Split(new string[]
 					{
 						","
 					}, StringSplitOptions.RemoveEmptyEntries);
@@ -1965,39 +1965,39 @@ public partial class TutorialPageManager : ManagerPageBase
 				{
 					// Opening modifiers set bits in openScripts and closing ones in closeScripts. Both are
 					// turned into NGUI tags on the next plain-text piece.
-					openScripts |= 1;
+					openScripts |= (int)TextScripts.Bold;
 					continue;
 				}
 				else if (piece == tagItalic)
 				{
-					openScripts |= 2;
+					openScripts |= (int)TextScripts.Italic;
 					continue;
 				}
 				else if (piece == tagUnderlined)
 				{
-					openScripts |= 4;
+					openScripts |= (int)TextScripts.Underlined;
 					continue;
 				}
 				else if (piece == tagStrikethrough)
 				{
-					openScripts |= 8;
+					openScripts |= (int)TextScripts.Strikethrough;
 					continue;
 				}
 				else if (piece == tagSubscript)
 				{
-					openScripts |= 16;
+					openScripts |= (int)TextScripts.Subscript;
 					continue;
 				}
 				else if (piece == tagSuperscript)
 				{
-					openScripts |= 32;
+					openScripts |= (int)TextScripts.Superscript;
 					continue;
 				}
 				else if (piece.Contains(tagColor))
 				{
-					openScripts |= 64;
+					openScripts |= (int)TextScripts.Color;
 					int tagIndex = piece.IndexOf(tagColor);
-					string colorCode = piece.Remove(tagIndex, "(COLOR)".Length);
+					string colorCode = piece.Remove(tagIndex, tagColor.Length);
 					// Expects an HTML colour such as #FF0000. The label later writes it back as a
 					// [RRGGBB] tag.
 					ColorUtility.TryParseHtmlString(colorCode, out objectColor);
@@ -2005,49 +2005,49 @@ public partial class TutorialPageManager : ManagerPageBase
 				}
 				else if (piece.Contains(tagLink))
 				{
-					openScripts |= 128;
+					openScripts |= (int)TextScripts.Link;
 					int tagIndex = piece.IndexOf(tagLink);
-					linkScripts = piece.Remove(tagIndex, "(LINK)".Length);
+					linkScripts = piece.Remove(tagIndex, tagLink.Length);
 					continue;
 				}
 				else if (piece == tagBoldEnd)
 				{
-					closeScripts |= 1;
+					closeScripts |= (int)TextScripts.Bold;
 					continue;
 				}
 				else if (piece == tagItalicEnd)
 				{
-					closeScripts |= 2;
+					closeScripts |= (int)TextScripts.Italic;
 					continue;
 				}
 				else if (piece == tagUnderlinedEnd)
 				{
-					closeScripts |= 4;
+					closeScripts |= (int)TextScripts.Underlined;
 					continue;
 				}
 				else if (piece == tagStrikethroughEnd)
 				{
-					closeScripts |= 8;
+					closeScripts |= (int)TextScripts.Strikethrough;
 					continue;
 				}
 				else if (piece == tagSubscriptEnd)
 				{
-					closeScripts |= 16;
+					closeScripts |= (int)TextScripts.Subscript;
 					continue;
 				}
 				else if (piece == tagSuperscriptEnd)
 				{
-					closeScripts |= 32;
+					closeScripts |= (int)TextScripts.Superscript;
 					continue;
 				}
 				else if (piece.Contains(tagColorEnd))
 				{
-					closeScripts |= 64;
+					closeScripts |= (int)TextScripts.Color;
 					continue;
 				}
 				else if (piece.Contains(tagLinkEnd))
 				{
-					closeScripts |= 128;
+					closeScripts |= (int)TextScripts.Link;
 					continue;
 				}
 				else
@@ -2055,63 +2055,63 @@ public partial class TutorialPageManager : ManagerPageBase
 					// Closing tags are written before opening ones, so "[(B)]bold[(/B)] plain"
 					// yields "[b]bold" and then "[/b] plain".
 					string tagPrefix = string.Empty;
-					if ((closeScripts & 1) > 0)
+					if ((closeScripts & (int)TextScripts.Bold) > 0)
 					{
 						tagPrefix += "[/b]";
 					}
-					if ((closeScripts & 2) > 0)
+					if ((closeScripts & (int)TextScripts.Italic) > 0)
 					{
 						tagPrefix += "[/i]";
 					}
-					if ((closeScripts & 4) > 0)
+					if ((closeScripts & (int)TextScripts.Underlined) > 0)
 					{
 						tagPrefix += "[/u]";
 					}
-					if ((closeScripts & 8) > 0)
+					if ((closeScripts & (int)TextScripts.Strikethrough) > 0)
 					{
 						tagPrefix += "[/s]";
 					}
-					if ((closeScripts & 16) > 0)
+					if ((closeScripts & (int)TextScripts.Subscript) > 0)
 					{
 						tagPrefix += "[/sub]";
 					}
-					if ((closeScripts & 32) > 0)
+					if ((closeScripts & (int)TextScripts.Superscript) > 0)
 					{
 						tagPrefix += "[/sup]";
 					}
-					if ((closeScripts & 64) > 0)
+					if ((closeScripts & (int)TextScripts.Color) > 0)
 					{
 						tagPrefix += "[-]";
 					}
-					if ((closeScripts & 128) > 0)
+					if ((closeScripts & (int)TextScripts.Link) > 0)
 					{
 						tagPrefix += "[/u][/url]";
 					}
-					if ((openScripts & 1) > 0)
+					if ((openScripts & (int)TextScripts.Bold) > 0)
 					{
 						tagPrefix += "[b]";
 					}
-					if ((openScripts & 2) > 0)
+					if ((openScripts & (int)TextScripts.Italic) > 0)
 					{
 						tagPrefix += "[i]";
 					}
-					if ((openScripts & 4) > 0)
+					if ((openScripts & (int)TextScripts.Underlined) > 0)
 					{
 						tagPrefix += "[u]";
 					}
-					if ((openScripts & 8) > 0)
+					if ((openScripts & (int)TextScripts.Strikethrough) > 0)
 					{
 						tagPrefix += "[s]";
 					}
-					if ((openScripts & 16) > 0)
+					if ((openScripts & (int)TextScripts.Subscript) > 0)
 					{
 						tagPrefix += "[sub]";
 					}
-					if ((openScripts & 32) > 0)
+					if ((openScripts & (int)TextScripts.Superscript) > 0)
 					{
 						tagPrefix += "[sup]";
 					}
-					if ((openScripts & 64) > 0)
+					if ((openScripts & (int)TextScripts.Color) > 0)
 					{
 						tagPrefix = string.Concat(new string[]
 						{
@@ -2121,7 +2121,7 @@ public partial class TutorialPageManager : ManagerPageBase
 							"]"
 						});
 					}
-					if ((openScripts & 128) > 0)
+					if ((openScripts & (int)TextScripts.Link) > 0)
 					{
 						tagPrefix = tagPrefix + "[url=" + linkScripts + "][u]";
 					}
