@@ -62,55 +62,55 @@ public class BrigadeRollListAdviser : RollListAdviser
 		int count = ed.userInfo.towerTeams.Count;
 		Vector2 clipOffset = panel.clipOffset;
 		// The scroll offset is measured in cards and rounded to one decimal place.
-		double num = Math.Round(clipOffset.x / itemSize, 1);
+		double scrollOffset = Math.Round(clipOffset.x / itemSize, 1);
 		// baseOffset is the whole number of laps the scroll has made. For example, with 4 teams
-		// and num 5.2, (int)6.2/4*4 gives 4.
-		double baseOffset = (int)(num + ((!(num < 0.0)) ? 1 : (-1))) / count * count;
+		// and scrollOffset 5.2, (int)6.2/4*4 gives 4.
+		double baseOffset = (int)(scrollOffset + ((!(scrollOffset < 0.0)) ? 1 : (-1))) / count * count;
 		double teamOffset = ed.currentTowerTeamNo - 1;
-		if (num < 0.0)
+		if (scrollOffset < 0.0)
 		{
 			teamOffset = 0.0 - (count - teamOffset) % count;
 		}
 		// The selection only changes once the scroll is at least one full card away from where the
 		// current team sits.
-		bool isMoved = Math.Abs(num - (baseOffset + teamOffset)) >= 1.0;
+		bool isMoved = Math.Abs(scrollOffset - (baseOffset + teamOffset)) >= 1.0;
 		// C# % can be negative, so it is shifted into the range 0 to count-1.
-		int num3 = (int)num % count;
-		if (num3 < 0)
+		int centerTeamIndex = (int)scrollOffset % count;
+		if (centerTeamIndex < 0)
 		{
-			num3 += count;
+			centerTeamIndex += count;
 		}
-		bool flag = ed.currentTowerTeamNo - 1 != num3;
-		if ((isMoved && flag) || isReset)
+		bool isTeamChanged = ed.currentTowerTeamNo - 1 != centerTeamIndex;
+		if ((isMoved && isTeamChanged) || isReset)
 		{
-			int num4 = num3 + 1;
-			if ((ulong)ed.currentTowerTeamNo != (ulong)num4)
+			int teamNo = centerTeamIndex + 1;
+			if ((ulong)ed.currentTowerTeamNo != (ulong)teamNo)
 			{
 				// Marks the team-skill animation to replay whenever the selected team really
 				// changes.
 				ed.isMemberChangeConnectSkillAnimFlag = true;
 			}
-			ed.currentTowerTeamNo = (uint)num4;
-			BrigadeListItem[] array = mpb.towerPageManager.brigadeListItems.ToArray();
-			if (array.Length > 0)
+			ed.currentTowerTeamNo = (uint)teamNo;
+			BrigadeListItem[] items = mpb.towerPageManager.brigadeListItems.ToArray();
+			if (items.Length > 0)
 			{
-				int num5 = (int)num % array.Length;
-				if (num5 < 0)
+				int centerSlot = (int)scrollOffset % items.Length;
+				if (centerSlot < 0)
 				{
-					num5 += array.Length;
+					centerSlot += items.Length;
 				}
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < items.Length; i++)
 				{
-					int num6 = (array[i].itemIndex - num5) % array.Length;
-					if (num6 < 0)
+					int relativeSlot = (items[i].itemIndex - centerSlot) % items.Length;
+					if (relativeSlot < 0)
 					{
-						num6 += array.Length;
+						relativeSlot += items.Length;
 					}
 					// The card with the highest relative slot wraps around to sit one team before
 					// the centre, so there is a card on the left.
-					int num7 = (num6 >= array.Length - 1) ? array.Length : 0;
-					int _teamIndex = (num3 + num6 + count - num7) % count;
-					array[i].SetItem(_teamIndex);
+					int wrapShift = (relativeSlot >= items.Length - 1) ? items.Length : 0;
+					int _teamIndex = (centerTeamIndex + relativeSlot + count - wrapShift) % count;
+					items[i].SetItem(_teamIndex);
 				}
 			}
 		}
@@ -119,8 +119,7 @@ public class BrigadeRollListAdviser : RollListAdviser
 	public int GetTeamIndex()
 	{
 		UpdateCurrentTeamNo();
-		int result = (int)ed.currentTowerTeamNo - 1;
-		return result;
+		return (int)ed.currentTowerTeamNo - 1;
 	}
 
 	/// <summary>
@@ -130,12 +129,12 @@ public class BrigadeRollListAdviser : RollListAdviser
 	{
 		if (contents.childCount >= 1)
 		{
-			int num = _setIndex % contents.childCount;
-			if (num < 0)
+			int childIndex = _setIndex % contents.childCount;
+			if (childIndex < 0)
 			{
-				num += contents.childCount;
+				childIndex += contents.childCount;
 			}
-			centerOnChild.CenterOn(contents.GetChild(num));
+			centerOnChild.CenterOn(contents.GetChild(childIndex));
 		}
 	}
 
@@ -147,52 +146,51 @@ public class BrigadeRollListAdviser : RollListAdviser
 	{
 		int count = ed.userInfo.towerTeams.Count;
 		Vector2 clipOffset = panel.clipOffset;
-		double num = Math.Round(clipOffset.x / itemSize, 1);
+		double scrollOffset = Math.Round(clipOffset.x / itemSize, 1);
 		// Throws DivideByZeroException when there are no teams, because this method does not check
 		// the team count.
-		int num2 = (int)num % count;
-		if (num2 < 0)
+		int centerTeamIndex = (int)scrollOffset % count;
+		if (centerTeamIndex < 0)
 		{
-			num2 += count;
+			centerTeamIndex += count;
 		}
-		int num3 = num2 + 1;
-		ed.currentTowerTeamNo = (uint)num3;
-		BrigadeListItem[] array = mpb.towerPageManager.brigadeListItems.ToArray();
-		if (array.Length <= 0)
+		ed.currentTowerTeamNo = (uint)(centerTeamIndex + 1);
+		BrigadeListItem[] items = mpb.towerPageManager.brigadeListItems.ToArray();
+		if (items.Length <= 0)
 		{
 			return;
 		}
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < items.Length; i++)
 		{
-			int num4 = (array[i].itemIndex - num2) % array.Length;
-			if (num4 < 0)
+			int relativeSlot = (items[i].itemIndex - centerTeamIndex) % items.Length;
+			if (relativeSlot < 0)
 			{
-				num4 += array.Length;
+				relativeSlot += items.Length;
 			}
-			int num5 = (num4 >= array.Length - 1) ? array.Length : 0;
-			int num6 = (num2 + num4 + count - num5) % count;
-			Vector3 localPosition = array[i].transform.localPosition;
-			int num7 = (num6 - num2) % count;
+			int wrapShift = (relativeSlot >= items.Length - 1) ? items.Length : 0;
+			int teamIndex = (centerTeamIndex + relativeSlot + count - wrapShift) % count;
+			Vector3 localPosition = items[i].transform.localPosition;
+			int teamOffset = (teamIndex - centerTeamIndex) % count;
 			// The offset is folded to the nearest side so a card never ends up a whole lap away
 			// from the centre.
-			if (num7 >= count - 1)
+			if (teamOffset >= count - 1)
 			{
-				num7 -= count;
+				teamOffset -= count;
 			}
-			else if (num7 <= (count - 1) * -1)
+			else if (teamOffset <= (count - 1) * -1)
 			{
-				num7 += count;
+				teamOffset += count;
 			}
-			localPosition.x = (num2 + num7) * itemSize;
-			array[i].transform.localPosition = localPosition;
-			array[i].SetItem(num6);
-			if (!array[i].transform.gameObject.activeSelf)
+			localPosition.x = (centerTeamIndex + teamOffset) * itemSize;
+			items[i].transform.localPosition = localPosition;
+			items[i].SetItem(teamIndex);
+			if (!items[i].transform.gameObject.activeSelf)
 			{
-				array[i].transform.gameObject.SetActive(value: true);
+				items[i].transform.gameObject.SetActive(value: true);
 			}
 		}
 		// Centres on the card whose team matches the wrapped offset, if there is one.
-		BrigadeListItem brigadeListItem = Array.Find(array, (BrigadeListItem data) => data.teamIndex == num2);
+		BrigadeListItem brigadeListItem = Array.Find(items, (BrigadeListItem data) => data.teamIndex == centerTeamIndex);
 		if (brigadeListItem != null)
 		{
 			centerOnChild.CenterOn(brigadeListItem.transform);
@@ -202,13 +200,13 @@ public class BrigadeRollListAdviser : RollListAdviser
 	public int GetCenterItemIndex()
 	{
 		Vector2 clipOffset = panel.clipOffset;
-		double num = Math.Round(clipOffset.x / itemSize, 1);
-		int num2 = (int)num % contents.childCount;
-		if (num2 < 0)
+		double scrollOffset = Math.Round(clipOffset.x / itemSize, 1);
+		int itemIndex = (int)scrollOffset % contents.childCount;
+		if (itemIndex < 0)
 		{
-			num2 += contents.childCount;
+			itemIndex += contents.childCount;
 		}
-		return num2;
+		return itemIndex;
 	}
 
 	/// <summary>
@@ -217,15 +215,15 @@ public class BrigadeRollListAdviser : RollListAdviser
 	/// </summary>
 	public void ResetAllItems()
 	{
-		int num = (int)ed.currentTowerTeamNo - 1;
+		int teamIndex = (int)ed.currentTowerTeamNo - 1;
 		Vector3 localPosition = panel.transform.localPosition;
 		Vector2 clipOffset = panel.clipOffset;
-		clipOffset.x = (float)num * itemSize;
+		clipOffset.x = teamIndex * itemSize;
 		localPosition.x = 0f - clipOffset.x;
 		panel.clipOffset = clipOffset;
 		panel.transform.localPosition = localPosition;
-		int num2 = num % max;
-		SetCenterTeam(num);
+		int wrappedIndex = teamIndex % max;
+		SetCenterTeam(teamIndex);
 		isResetAll = true;
 	}
 }
