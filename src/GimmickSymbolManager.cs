@@ -95,32 +95,32 @@ public class GimmickSymbolManager : LanguageUtil
             // The bounds start at 0, so the grid origin is always inside them. Icons at x = 0 and
             // x = 128 with 64-wide textures give a collider width of 128 + 64 = 192. All icons are
             // taken to share the first icon's size.
-            float num = 0f;
-            float num2 = 0f;
-            float num3 = 0f;
-            float num4 = 0f;
+            float minX = 0f;
+            float maxX = 0f;
+            float minY = 0f;
+            float maxY = 0f;
             foreach (GimmickSymbolLoader gimmickIcon in gimmickIcons)
             {
-                if (num > gimmickIcon.transform.localPosition.x)
+                if (minX > gimmickIcon.transform.localPosition.x)
                 {
-                    num = gimmickIcon.transform.localPosition.x;
+                    minX = gimmickIcon.transform.localPosition.x;
                 }
-                if (num2 < gimmickIcon.transform.localPosition.x)
+                if (maxX < gimmickIcon.transform.localPosition.x)
                 {
-                    num2 = gimmickIcon.transform.localPosition.x;
+                    maxX = gimmickIcon.transform.localPosition.x;
                 }
-                if (num3 > gimmickIcon.transform.localPosition.y)
+                if (minY > gimmickIcon.transform.localPosition.y)
                 {
-                    num3 = gimmickIcon.transform.localPosition.y;
+                    minY = gimmickIcon.transform.localPosition.y;
                 }
-                if (num4 < gimmickIcon.transform.localPosition.y)
+                if (maxY < gimmickIcon.transform.localPosition.y)
                 {
-                    num4 = gimmickIcon.transform.localPosition.y;
+                    maxY = gimmickIcon.transform.localPosition.y;
                 }
             }
-            float x = num2 - num + (float)gimmickIcons[0].Texture.width;
-            float y = num4 - num3 + (float)gimmickIcons[0].Texture.height;
-            gimmickCollider.center = new Vector3((num + num2) / 2f, (num3 + num4) / 2f, 0f);
+            float x = maxX - minX + gimmickIcons[0].Texture.width;
+            float y = maxY - minY + gimmickIcons[0].Texture.height;
+            gimmickCollider.center = new Vector3((minX + maxX) / 2f, (minY + maxY) / 2f, 0f);
             gimmickCollider.size = new Vector3(x, y, gimmickCollider.size.z);
         }
         else
@@ -174,19 +174,19 @@ public class GimmickSymbolManager : LanguageUtil
     /// </summary>
     private void OnGrab()
     {
-        int num = CheckInGimmickIcon();
-        if (num == SelectIndex)
+        int iconIndex = CheckInGimmickIcon();
+        if (iconIndex == SelectIndex)
         {
             return;
         }
-        SelectIndex = num;
+        SelectIndex = iconIndex;
         if (SelectIndex >= 0 && SelectIndex < gimmickIcons.Count)
         {
-            string languageData = SingleObject<ExternalData>.instance.GetLanguageData(gimmickIcons[SelectIndex].GimmickData.titleLangId);
-            string languageData2 = SingleObject<ExternalData>.instance.GetLanguageData(gimmickIcons[SelectIndex].GimmickData.textLangId);
+            string title = SingleObject<ExternalData>.instance.GetLanguageData(gimmickIcons[SelectIndex].GimmickData.titleLangId);
+            string explanation = SingleObject<ExternalData>.instance.GetLanguageData(gimmickIcons[SelectIndex].GimmickData.textLangId);
             Vector3 localPosition = gimmickIcons[SelectIndex].transform.localPosition;
             // The popup is placed 100 units above the icon's centre.
-            ShowWindow(new Vector3(localPosition.x, localPosition.y + 100f, localPosition.z), languageData, languageData2);
+            ShowWindow(new Vector3(localPosition.x, localPosition.y + 100f, localPosition.z), title, explanation);
         }
         else
         {
@@ -201,18 +201,18 @@ public class GimmickSymbolManager : LanguageUtil
     /// </summary>
     private int CheckInGimmickIcon()
     {
-        Vector3 vector = virtualResolution.TransformToVirtual(base.transform.position);
+        Vector3 origin = virtualResolution.TransformToVirtual(base.transform.position);
         Vector3 mousePosition = virtualResolution.GetMousePosition(Input.mousePosition);
-        float num = mousePosition.x - vector.x;
-        float num2 = mousePosition.y - vector.y;
-        int result = -1;
+        float pointerX = mousePosition.x - origin.x;
+        float pointerY = mousePosition.y - origin.y;
+        int result = INDEX_OUT_OF_RANDE;
         for (int i = 0; i < gimmickIcons.Count; i++)
         {
-            float num3 = gimmickIcons[i].transform.localPosition.x - (float)(gimmickIcons[i].Texture.width / 2);
-            float num4 = gimmickIcons[i].transform.localPosition.x + (float)(gimmickIcons[i].Texture.width / 2);
-            float num5 = gimmickIcons[i].transform.localPosition.y + (float)(gimmickIcons[i].Texture.height / 2);
-            float num6 = gimmickIcons[i].transform.localPosition.y - (float)(gimmickIcons[i].Texture.height / 2);
-            if (num3 < num && num4 > num && num5 > num2 && num6 < num2)
+            float left = gimmickIcons[i].transform.localPosition.x - (gimmickIcons[i].Texture.width / 2);
+            float right = gimmickIcons[i].transform.localPosition.x + (gimmickIcons[i].Texture.width / 2);
+            float top = gimmickIcons[i].transform.localPosition.y + (gimmickIcons[i].Texture.height / 2);
+            float bottom = gimmickIcons[i].transform.localPosition.y - (gimmickIcons[i].Texture.height / 2);
+            if (left < pointerX && right > pointerX && top > pointerY && bottom < pointerY)
             {
                 result = i;
             }
