@@ -76,40 +76,40 @@ public class LabelTextWrap : MonoBehaviour
     /// </summary>
     public static void UILabelWrap(UILabel uiLabel)
     {
-        string text = "、。）」』ぁぃぅぇぉっゃゅょゎァィゥェォッャュョヮヵヶ";
-        string text2 = string.Empty;
-        string[] array = uiLabel.text.Split('\n');
-        foreach (string text3 in array)
+        string lineStartForbidden = "、。）」』ぁぃぅぇぉっゃゅょゎァィゥェォッャュョヮヵヶ";
+        string wrappedText = string.Empty;
+        string[] sourceLines = uiLabel.text.Split('\n');
+        foreach (string sourceLine in sourceLines)
         {
-            if (text3.Length < 1)
+            if (sourceLine.Length < 1)
             {
-                text2 += "\n";
+                wrappedText += "\n";
                 continue;
             }
-            string input;
-            uiLabel.Wrap(text3, out input);
-            string[] array2 = input.Split('\n');
-            List<string> list = new List<string>();
-            for (int j = 0; j < array2.Length; j++)
+            string wrappedLine;
+            uiLabel.Wrap(sourceLine, out wrappedLine);
+            string[] wrappedLines = wrappedLine.Split('\n');
+            List<string> lines = new List<string>();
+            for (int j = 0; j < wrappedLines.Length; j++)
             {
-                string text4 = array2[j];
+                string line = wrappedLines[j];
                 // Reads index 0, so it relies on Wrap never producing an empty line segment.
-                string b = text4[0].ToString();
-                if (list.Count > 0 && text.IndexOf(b) >= 0)
+                string firstChar = line[0].ToString();
+                if (lines.Count > 0 && lineStartForbidden.IndexOf(firstChar) >= 0)
                 {
-                    // j - 1 matches list's last entry because one line is added to list on every
+                    // j - 1 matches lines' last entry because one line is added to lines on every
                     // pass.
-                    string str = list[j - 1].Substring(list[j - 1].Length - 1, 1);
-                    list[j - 1] = list[j - 1].Substring(0, list[j - 1].Length - 1);
-                    text4 = str + text4;
+                    string lastChar = lines[j - 1].Substring(lines[j - 1].Length - 1, 1);
+                    lines[j - 1] = lines[j - 1].Substring(0, lines[j - 1].Length - 1);
+                    line = lastChar + line;
                 }
-                list.Add(text4);
+                lines.Add(line);
             }
-            foreach (string item in list)
+            foreach (string item in lines)
             {
-                text2 = text2 + item + "\n";
+                wrappedText = wrappedText + item + "\n";
             }
         }
-        uiLabel.text = text2.TrimEnd('\n');
+        uiLabel.text = wrappedText.TrimEnd('\n');
     }
 }
