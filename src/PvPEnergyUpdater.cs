@@ -41,18 +41,18 @@ public class PvPEnergyUpdater : BaseLocalNotificationUpdater
 			return;
 		}
 		// Missing points out of 3. Zero means energy is full, so the reminder is removed.
-		uint num = 3 - ed.getPvPStamina;
-		if (num <= 0 || ed.getOpenPvPId < 1)
+		uint missingPoints = 3 - ed.getPvPStamina;
+		if (missingPoints <= 0 || ed.getOpenPvPId < 1)
 		{
 			lnm.UnregisterNotification(notificationParams.category);
 			return;
 		}
-		int num2 = ed.userInfo.UpdatePvPEnergy();
-		int num3 = (int)ed.userInfo.playerData.u_status.pvp_energy_recovery_time;
-		// The first point comes after num2 seconds, and each further missing point adds one
-		// recovery period. For example, num=2, num2=120 and num3=600 give 720 seconds. The product
-		// is computed in long before narrowing to int.
-		int seconds = num2 + (int)((long)(num - 1) * (long)num3);
+		int secondsToNextPoint = ed.userInfo.UpdatePvPEnergy();
+		int recoverySeconds = (int)ed.userInfo.playerData.u_status.pvp_energy_recovery_time;
+		// The first point comes after secondsToNextPoint seconds, and each further missing point adds
+		// one recovery period. For example, missingPoints=2, secondsToNextPoint=120 and
+		// recoverySeconds=600 give 720 seconds. The product is computed in long before narrowing to int.
+		int seconds = secondsToNextPoint + (int)((long)(missingPoints - 1) * recoverySeconds);
 		notificationParams.dateTime = TimeUtility.GetNow().AddSeconds(seconds);
 		lnm.RegisterNotification(notificationParams);
 	}
