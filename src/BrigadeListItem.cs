@@ -80,7 +80,7 @@ public class BrigadeListItem : LanguageUtil
 		{
 			return;
 		}
-		List<Unit> list = new List<Unit>();
+		List<Unit> units = new List<Unit>();
 		for (int j = 0; j < itemUnits.Length; j++)
 		{
 			if (itemUnits[j].unit != null && itemUnits[j].unit.id != 0)
@@ -99,34 +99,34 @@ public class BrigadeListItem : LanguageUtil
 				case 2:
 					break;
 				}
-				list.Add(itemUnits[j].unit);
+				units.Add(itemUnits[j].unit);
 			}
 		}
 		// Markers are only checked when all three of those slots are filled. Each unit is tested
 		// against the other two, and the first matching skill stops the search.
-		if (list.Count == 3)
+		if (units.Count == 3)
 		{
 			for (int k = 0; k < 3; k++)
 			{
-				List<Unit> list2 = new List<Unit>();
+				List<Unit> otherUnits = new List<Unit>();
 				for (int l = 0; l < 3; l++)
 				{
 					if (k != l)
 					{
-						list2.Add(list[l]);
+						otherUnits.Add(units[l]);
 					}
 				}
-				bool flag = false;
-				for (int m = 0; m < list[k].connectSkills.Length; m++)
+				bool isSkillFound = false;
+				for (int m = 0; m < units[k].connectSkills.Length; m++)
 				{
-					if (list[k].connectSkills[m] != 0 && !flag)
+					if (units[k].connectSkills[m] != 0 && !isSkillFound)
 					{
-						if (ed.ConnectSkillMatch(list[k].connectSkills[m], list2.ToArray()).Length > 0)
+						if (ed.ConnectSkillMatch(units[k].connectSkills[m], otherUnits.ToArray()).Length > 0)
 						{
 							if (!(itemUnits[k * 2].unitIconBase == null))
 							{
 								itemUnits[k * 2].unitIconBase.SetCSkillIcon();
-								flag = true;
+								isSkillFound = true;
 							}
 						}
 						else if (!(itemUnits[k * 2].unitIconBase == null))
@@ -139,13 +139,13 @@ public class BrigadeListItem : LanguageUtil
 		}
 		cm.PlayConnectSkillAnimSRoadTeam();
 		StartSwitchingAnimation();
-		list.Clear();
+		units.Clear();
 	}
 
 	private void StartSwitchingAnimation()
 	{
-		int num = itemUnits.Length;
-		for (int i = 0; i < num; i++)
+		int count = itemUnits.Length;
+		for (int i = 0; i < count; i++)
 		{
 			itemUnits[i].unitIconBase.StartSwitchAnimation();
 		}
@@ -193,16 +193,15 @@ public class BrigadeListItem : LanguageUtil
 	{
 		// teamIndex is 0-based and the lookup wants the team number, hence the +1.
 		List<CharaData> towerTeamCharaDatas = ed.GetTowerTeamCharaDatas((uint)(teamIndex + 1));
-		List<Unit> list = new List<Unit>();
-		BrigadeListItemUnit[] array = itemUnits;
-		foreach (BrigadeListItemUnit brigadeListItemUnit in array)
+		List<Unit> units = new List<Unit>();
+		foreach (BrigadeListItemUnit brigadeListItemUnit in itemUnits)
 		{
 			// Null units for empty slots are passed through as they are.
-			list.Add(brigadeListItemUnit.unit);
+			units.Add(brigadeListItemUnit.unit);
 		}
 		cm.OpenNested1Window(CommonManager.CommonNestedWindowType.TeamConnectSkillDetail, delegate(Action closeDialog)
 		{
 			closeDialog();
-		}, list, CommonManager.TeamConnectSkillDetailType.TeamAll, towerTeamCharaDatas);
+		}, units, CommonManager.TeamConnectSkillDetailType.TeamAll, towerTeamCharaDatas);
 	}
 }
