@@ -27,15 +27,15 @@ public class InfiniteScrollLeagueRankingPlateListItem : InfiniteScrollItemBase
 
   public override void Update()
   {
-    if ((UnityEngine.Object) this.mParentTrans == (UnityEngine.Object) null)
+    if (this.mParentTrans == null)
       return;
-    if ((UnityEngine.Object) this.scroller == (UnityEngine.Object) null)
+    if (this.scroller == null)
       this.scroller = this.mParentTrans.GetComponent<EndlessScroller>();
-    Vector3 vector3 = this.mParentTrans.localPosition + this.mTrans.localPosition;
+    Vector3 position = this.mParentTrans.localPosition + this.mTrans.localPosition;
     // Rows stay active from two cells above the parent's origin down to viewCount cells below it.
     // Outside that band the row hides itself so it can be reused. For example, with cellHeight 100
     // and viewCount 6, y must stay between -600 and 200.
-    if ((double) vector3.y <= (double) this.scroller.cellHeight * 2.0 && (double) vector3.y >= (double) this.scroller.cellHeight * -(double) this.scroller.viewCount)
+    if ((double) position.y <= (double) this.scroller.cellHeight * 2.0 && (double) position.y >= (double) this.scroller.cellHeight * -(double) this.scroller.viewCount)
       return;
     this.gameObject.SetActive(false);
   }

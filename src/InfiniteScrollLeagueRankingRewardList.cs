@@ -34,9 +34,9 @@ public class InfiniteScrollLeagueRankingRewardList : InfiniteScrollBase
       // them for later indexes.
       for (int index = 0; index < this.max && index < rewards.Count && index < this.table.viewCount; ++index)
       {
-        InfiniteScrollLeagueRankingRewardListItem itemGo = this.CreateItem(index);
-        if ((UnityEngine.Object) itemGo != (UnityEngine.Object) null)
-          this.items.Add(itemGo);
+        InfiniteScrollLeagueRankingRewardListItem item = this.CreateItem(index);
+        if (item != null)
+          this.items.Add(item);
       }
       this.ResetScrollPosition();
       // The scroll position and delta are cleared before UpdateList, so the first visible index is
@@ -62,16 +62,15 @@ public class InfiniteScrollLeagueRankingRewardList : InfiniteScrollBase
   private InfiniteScrollLeagueRankingRewardListItem CreateItem(int listNo)
   {
     GameObject go = NGUITools.AddChild(this.table.gameObject, this.listItemPrefab);
-    Vector3 vector3 = new Vector3(0.0f, (float) listNo * -(this.cellHeight + this.cellPadiding), 0.0f);
-    go.transform.localPosition = vector3;
+    go.transform.localPosition = new Vector3(0.0f, listNo * -(this.cellHeight + this.cellPadiding), 0.0f);
     go.name = listNo.ToString();
     // New rows start inactive and are shown only once SetItem has given them data.
     go.SetActive(false);
     InfiniteScrollLeagueRankingRewardListItem component = go.GetComponent<InfiniteScrollLeagueRankingRewardListItem>();
-    if ((UnityEngine.Object) component == (UnityEngine.Object) null)
+    if (component == null)
     {
-      UnityEngine.Object.DestroyObject((UnityEngine.Object) go);
-      return (InfiniteScrollLeagueRankingRewardListItem) null;
+      UnityEngine.Object.DestroyObject(go);
+      return null;
     }
     return component;
   }
@@ -84,7 +83,7 @@ public class InfiniteScrollLeagueRankingRewardList : InfiniteScrollBase
     // reuses slot 1. This relies on items holding viewCount entries. If fewer were created, a slot
     // past the end would be out of range.
     InfiniteScrollLeagueRankingRewardListItem leagueRankingRewardListItem = this.items[NTMath.RotateClamp(listNo, 0, this.table.viewCount - 1)];
-    leagueRankingRewardListItem.gameObject.transform.localPosition = new Vector3(0.0f, (float) listNo * -(this.cellHeight + this.cellPadiding), 0.0f);
+    leagueRankingRewardListItem.gameObject.transform.localPosition = new Vector3(0.0f, listNo * -(this.cellHeight + this.cellPadiding), 0.0f);
     leagueRankingRewardListItem.gameObject.name = listNo.ToString();
     leagueRankingRewardListItem.listNo = listNo;
     leagueRankingRewardListItem.reward = reward;
@@ -102,33 +101,33 @@ public class InfiniteScrollLeagueRankingRewardList : InfiniteScrollBase
     if (this.beforeIdPos == idPos)
       return;
     this.beforeIdPos = idPos;
-    int num = this.table.viewCount >= this.items.Count ? this.items.Count : this.table.viewCount;
-    for (int index = idPos; index < idPos + num; ++index)
+    int visibleCount = this.table.viewCount >= this.items.Count ? this.items.Count : this.table.viewCount;
+    for (int index = idPos; index < idPos + visibleCount; ++index)
     {
       if (index >= 0 && index < this.max)
       {
         InfiniteScrollLeagueRankingRewardListItem.LeagueRankingReward reward = this.leagueRewards[index];
-        bool flag = false;
-        InfiniteScrollLeagueRankingRewardListItem leagueRankingRewardListItem1 = (InfiniteScrollLeagueRankingRewardListItem) null;
+        bool isShown = false;
+        InfiniteScrollLeagueRankingRewardListItem shownItem = null;
         using (List<InfiniteScrollLeagueRankingRewardListItem>.Enumerator enumerator = this.items.GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
-            InfiniteScrollLeagueRankingRewardListItem leagueRankingRewardListItem2 = enumerator.Current;
+            InfiniteScrollLeagueRankingRewardListItem item = enumerator.Current;
             // A row that already shows this index is only reactivated, not rebound, which avoids
             // refilling its contents every frame.
-            if (leagueRankingRewardListItem2.listNo == reward.listNo)
+            if (item.listNo == reward.listNo)
             {
-              leagueRankingRewardListItem1 = leagueRankingRewardListItem2;
-              flag = true;
+              shownItem = item;
+              isShown = true;
               break;
             }
           }
         }
-        if (flag)
+        if (isShown)
         {
-          if (!leagueRankingRewardListItem1.gameObject.activeSelf)
-            leagueRankingRewardListItem1.gameObject.SetActive(true);
+          if (!shownItem.gameObject.activeSelf)
+            shownItem.gameObject.SetActive(true);
         }
         else
           this.SetItem(index, reward);

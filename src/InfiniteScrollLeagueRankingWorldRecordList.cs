@@ -31,9 +31,9 @@ public class InfiniteScrollLeagueRankingWorldRecordList : InfiniteScrollBase
       this.items = new List<InfiniteScrollLeagueRankingWorldRecordListItem>();
       for (int index = 0; index < this.max && index < infos.Count && index < this.table.viewCount; ++index)
       {
-        InfiniteScrollLeagueRankingWorldRecordListItem itemGo = this.CreateItem(index);
-        if ((UnityEngine.Object) itemGo != (UnityEngine.Object) null)
-          this.items.Add(itemGo);
+        InfiniteScrollLeagueRankingWorldRecordListItem item = this.CreateItem(index);
+        if (item != null)
+          this.items.Add(item);
       }
       this.UpdateList();
       this.SetItemSizeParameter(this.max);
@@ -55,15 +55,14 @@ public class InfiniteScrollLeagueRankingWorldRecordList : InfiniteScrollBase
   private InfiniteScrollLeagueRankingWorldRecordListItem CreateItem(int listNo)
   {
     GameObject go = NGUITools.AddChild(this.table.gameObject, this.listItemPrefab);
-    Vector3 vector3 = new Vector3(0.0f, (float) listNo * -(this.cellHeight + this.cellPadiding), 0.0f);
-    go.transform.localPosition = vector3;
+    go.transform.localPosition = new Vector3(0.0f, listNo * -(this.cellHeight + this.cellPadiding), 0.0f);
     go.name = listNo.ToString();
     go.SetActive(false);
     InfiniteScrollLeagueRankingWorldRecordListItem component = go.GetComponent<InfiniteScrollLeagueRankingWorldRecordListItem>();
-    if ((UnityEngine.Object) component == (UnityEngine.Object) null)
+    if (component == null)
     {
-      UnityEngine.Object.DestroyObject((UnityEngine.Object) go);
-      return (InfiniteScrollLeagueRankingWorldRecordListItem) null;
+      UnityEngine.Object.DestroyObject(go);
+      return null;
     }
     return component;
   }
@@ -74,16 +73,16 @@ public class InfiniteScrollLeagueRankingWorldRecordList : InfiniteScrollBase
       return;
     // The visible index wraps into one of viewCount reused rows. For example, index 9 with
     // viewCount 4 gives slot 1.
-    InfiniteScrollLeagueRankingWorldRecordListItem itemsItem = this.items[NTMath.RotateClamp(listNo, 0, this.table.viewCount - 1)];
-    itemsItem.gameObject.transform.localPosition = new Vector3(0.0f, (float) listNo * -(this.cellHeight + this.cellPadiding), 0.0f);
-    itemsItem.gameObject.name = listNo.ToString();
-    itemsItem.listNo = listNo;
-    itemsItem.record = record;
-    itemsItem.mParentTrans = this.table.transform;
-    itemsItem.manager = this.gameObject;
-    itemsItem.scrollList = this;
-    itemsItem.SetRankingWorldRecordItem();
-    itemsItem.gameObject.SetActive(true);
+    InfiniteScrollLeagueRankingWorldRecordListItem item = this.items[NTMath.RotateClamp(listNo, 0, this.table.viewCount - 1)];
+    item.gameObject.transform.localPosition = new Vector3(0.0f, listNo * -(this.cellHeight + this.cellPadiding), 0.0f);
+    item.gameObject.name = listNo.ToString();
+    item.listNo = listNo;
+    item.record = record;
+    item.mParentTrans = this.table.transform;
+    item.manager = this.gameObject;
+    item.scrollList = this;
+    item.SetRankingWorldRecordItem();
+    item.gameObject.SetActive(true);
   }
 
   public override void UpdateList()
@@ -93,33 +92,33 @@ public class InfiniteScrollLeagueRankingWorldRecordList : InfiniteScrollBase
     if (this.beforeIdPos == idPos)
       return;
     this.beforeIdPos = idPos;
-    int num = this.table.viewCount >= this.items.Count ? this.items.Count : this.table.viewCount;
-    for (int index = idPos; index < idPos + num; ++index)
+    int visibleCount = this.table.viewCount >= this.items.Count ? this.items.Count : this.table.viewCount;
+    for (int index = idPos; index < idPos + visibleCount; ++index)
     {
       if (index >= 0 && index < this.max)
       {
         InfiniteScrollLeagueRankingWorldRecordListItem.LeagueRankingWorldRecord record = this.leagueRecords[index];
-        bool flag = false;
-        InfiniteScrollLeagueRankingWorldRecordListItem itemsItem = (InfiniteScrollLeagueRankingWorldRecordListItem) null;
+        bool isShown = false;
+        InfiniteScrollLeagueRankingWorldRecordListItem shownItem = null;
         using (List<InfiniteScrollLeagueRankingWorldRecordListItem>.Enumerator enumerator = this.items.GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
-            InfiniteScrollLeagueRankingWorldRecordListItem current = enumerator.Current;
+            InfiniteScrollLeagueRankingWorldRecordListItem item = enumerator.Current;
             // If a row already shows this record, it is only reactivated. Otherwise, the wrapped
             // slot is rebound to this record.
-            if (current.listNo == record.listNo)
+            if (item.listNo == record.listNo)
             {
-              itemsItem = current;
-              flag = true;
+              shownItem = item;
+              isShown = true;
               break;
             }
           }
         }
-        if (flag)
+        if (isShown)
         {
-          if (!itemsItem.gameObject.activeSelf)
-            itemsItem.gameObject.SetActive(true);
+          if (!shownItem.gameObject.activeSelf)
+            shownItem.gameObject.SetActive(true);
         }
         else
           this.SetItem(index, record);

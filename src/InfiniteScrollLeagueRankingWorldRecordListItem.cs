@@ -21,14 +21,14 @@ public class InfiniteScrollLeagueRankingWorldRecordListItem : InfiniteScrollItem
 
   public override void Update()
   {
-    if ((UnityEngine.Object) this.mParentTrans == (UnityEngine.Object) null)
+    if (this.mParentTrans == null)
       return;
-    if ((UnityEngine.Object) this.scroller == (UnityEngine.Object) null)
+    if (this.scroller == null)
       this.scroller = this.mParentTrans.GetComponent<EndlessScroller>();
-    Vector3 vector3 = this.mParentTrans.localPosition + this.mTrans.localPosition;
+    Vector3 position = this.mParentTrans.localPosition + this.mTrans.localPosition;
     // Same visibility band as the other rows: active from cellHeight*2 down to
     // -cellHeight*viewCount relative to the parent.
-    if ((double) vector3.y <= (double) this.scroller.cellHeight * 2.0 && (double) vector3.y >= (double) this.scroller.cellHeight * -(double) this.scroller.viewCount)
+    if ((double) position.y <= (double) this.scroller.cellHeight * 2.0 && (double) position.y >= (double) this.scroller.cellHeight * -(double) this.scroller.viewCount)
       return;
     this.gameObject.SetActive(false);
   }
