@@ -40,14 +40,12 @@ public class CommonLabelSetting : MonoBehaviour
             // frame and the set size: a frame width of 200 with a width of 150 gives 140.
             if (width != 0)
             {
-                int num = Mathf.Min(frame.width, width);
-                label.width = Mathf.Max(1, num + Margin);
+                label.width = Mathf.Max(1, Mathf.Min(frame.width, width) + Margin);
             }
 
             if (height != 0)
             {
-                int num2 = Mathf.Min(frame.height, height);
-                label.height = Mathf.Max(1, num2 + Margin);
+                label.height = Mathf.Max(1, Mathf.Min(frame.height, height) + Margin);
             }
         }
         else
