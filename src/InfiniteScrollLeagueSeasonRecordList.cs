@@ -23,16 +23,16 @@ public class InfiniteScrollLeagueSeasonRecordList : InfiniteScrollBase
 		this.max = log_list.Count;
 		this.ResetListItems(false);
 		this.recordLists = new List<InfiniteScrollLeagueSeasonRecordListItem.LeagueSeasonRecord>();
-		int num = 0;
-		List<RtPvP2LogPastData> list = log_list.Values.ToList<RtPvP2LogPastData>();
+		int listNo = 0;
+		List<RtPvP2LogPastData> logs = log_list.Values.ToList<RtPvP2LogPastData>();
 		// The subtraction is on the ids' own type and is then cast to int. The order holds only
 		// while the difference fits in an int.
-		list.Sort((RtPvP2LogPastData x, RtPvP2LogPastData y) => (int)(y.rtpvp2_id - x.rtpvp2_id));
-		foreach (RtPvP2LogPastData current in list)
+		logs.Sort((RtPvP2LogPastData x, RtPvP2LogPastData y) => (int)(y.rtpvp2_id - x.rtpvp2_id));
+		foreach (RtPvP2LogPastData current in logs)
 		{
-			InfiniteScrollLeagueSeasonRecordListItem.LeagueSeasonRecord item = new InfiniteScrollLeagueSeasonRecordListItem.LeagueSeasonRecord(SingleObject<ExternalData>.instance, num, current, new Action<int>(this.OnClickLeagueRecordList_GenericPastRecordButton), new Action<int>(this.OnClickLeagueRecordList_MyPastRecordButton));
+			InfiniteScrollLeagueSeasonRecordListItem.LeagueSeasonRecord item = new InfiniteScrollLeagueSeasonRecordListItem.LeagueSeasonRecord(SingleObject<ExternalData>.instance, listNo, current, new Action<int>(this.OnClickLeagueRecordList_GenericPastRecordButton), new Action<int>(this.OnClickLeagueRecordList_MyPastRecordButton));
 			this.recordLists.Add(item);
-			num++;
+			listNo++;
 		}
 		this.items = new List<InfiniteScrollLeagueSeasonRecordListItem>();
 		for (int i = 0; i < this.max; i++)
@@ -88,8 +88,7 @@ public class InfiniteScrollLeagueSeasonRecordList : InfiniteScrollBase
 		// Unlike the other lists, new rows are not deactivated here and stay visible until the
 		// scroll check runs.
 		GameObject gameObject = NGUITools.AddChild(this.table.gameObject, this.listItemPrefab);
-		Vector3 localPosition = new Vector3(0f, (float)listNo * -(this.cellHeight + this.cellPadiding), 0f);
-		gameObject.transform.localPosition = localPosition;
+		gameObject.transform.localPosition = new Vector3(0f, listNo * -(this.cellHeight + this.cellPadiding), 0f);
 		gameObject.name = listNo.ToString();
 		InfiniteScrollLeagueSeasonRecordListItem component = gameObject.GetComponent<InfiniteScrollLeagueSeasonRecordListItem>();
 		if (component == null)
@@ -108,9 +107,9 @@ public class InfiniteScrollLeagueSeasonRecordList : InfiniteScrollBase
 		}
 		// The visible index wraps into viewCount slots. For example, index 10 with viewCount 4
 		// uses slot 2.
-		int num = NTMath.RotateClamp(listNo, 0, this.table.viewCount - 1);
-		InfiniteScrollLeagueSeasonRecordListItem infiniteScrollLeagueSeasonRecordListItem = this.items[num];
-		infiniteScrollLeagueSeasonRecordListItem.gameObject.transform.localPosition = new Vector3(0f, (float)listNo * -(this.cellHeight + this.cellPadiding), 0f);
+		int slot = NTMath.RotateClamp(listNo, 0, this.table.viewCount - 1);
+		InfiniteScrollLeagueSeasonRecordListItem infiniteScrollLeagueSeasonRecordListItem = this.items[slot];
+		infiniteScrollLeagueSeasonRecordListItem.gameObject.transform.localPosition = new Vector3(0f, listNo * -(this.cellHeight + this.cellPadiding), 0f);
 		infiniteScrollLeagueSeasonRecordListItem.gameObject.name = listNo.ToString();
 		infiniteScrollLeagueSeasonRecordListItem.listNo = listNo;
 		infiniteScrollLeagueSeasonRecordListItem.recordList = recordList;
@@ -141,24 +140,24 @@ public class InfiniteScrollLeagueSeasonRecordList : InfiniteScrollBase
 			return;
 		}
 		this.beforeIdPos = idPos;
-		int num = (this.table.viewCount >= this.items.Count) ? this.items.Count : this.table.viewCount;
-		for (int i = idPos; i < idPos + num; i++)
+		int visibleCount = (this.table.viewCount >= this.items.Count) ? this.items.Count : this.table.viewCount;
+		for (int i = idPos; i < idPos + visibleCount; i++)
 		{
 			if (i >= 0)
 			{
 				if (i <= this.max - 1)
 				{
 					InfiniteScrollLeagueSeasonRecordListItem.LeagueSeasonRecord recordList = this.recordLists[i];
-					bool flag = false;
+					bool isShown = false;
 					foreach (InfiniteScrollLeagueSeasonRecordListItem current in this.items)
 					{
 						if (current.listNo == recordList.listNo)
 						{
-							flag = true;
+							isShown = true;
 							break;
 						}
 					}
-					if (flag)
+					if (isShown)
 					{
 						// The reused row is looked up by the wrapped slot, not by the match found
 						// above, so this assumes slot and listNo agree.
