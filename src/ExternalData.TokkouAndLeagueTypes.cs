@@ -246,12 +246,12 @@ public partial class ExternalData : SingleObject<ExternalData>
             private int Compare(GashaTCharaListItem.GashaTokkouStageCategory a, GashaTCharaListItem.GashaTokkouStageCategory b)
             {
                 // Only the sign is kept, so the result is always -1, 0 or 1.
-                int num = (int)a - (int)b;
-                if (0 < num)
+                int diff = (int)a - (int)b;
+                if (0 < diff)
                 {
                     return 1;
                 }
-                else if (0 > num)
+                else if (0 > diff)
                 {
                     return -1;
                 }
@@ -266,12 +266,12 @@ public partial class ExternalData : SingleObject<ExternalData>
             {
                 // Inverted on purpose against the date and category keys: a larger id returns -1,
                 // so with ids 12 and 7 the stage 12 comes first.
-                int num = a.id - b.id;
-                if (0 < num)
+                int diff = a.id - b.id;
+                if (0 < diff)
                 {
                     return -1;
                 }
-                else if (0 > num)
+                else if (0 > diff)
                 {
                     return 1;
                 }
