@@ -1951,7 +1951,7 @@ public class ArenaPageManager : ManagerPageBase
 
             if (reward != null)
             {
-                int num = 0;
+                int rewardCount = 0;
                 // Only the first non-zero reward kind is shown, in this order: jewel, coin, friend
                 // point, gacha ticket, normal/rare/special gem, limited gem, lottery ticket, then
                 // unit.
@@ -1960,63 +1960,63 @@ public class ArenaPageManager : ManagerPageBase
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.Jewel);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = jewellStr;
-                    num = reward.jewel;
+                    rewardCount = reward.jewel;
                 }
                 else if (reward.coin > 0)
                 {
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.Coin);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = coinStr;
-                    num = reward.coin;
+                    rewardCount = reward.coin;
                 }
                 else if (reward.fp > 0)
                 {
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.FriendPoint);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = friendPointStr;
-                    num = reward.fp;
+                    rewardCount = reward.fp;
                 }
                 else if (reward.g_ticket_id > 0u)
                 {
                     RewardPresentIcon.EditItemData(new PresentItemData(GameConfig.PresentItemType.GashaTicket, reward.g_ticket_id));
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = mpb.ed.GetGashaTicketName(reward.g_ticket_id);
-                    num = (int)reward.g_ticket_num;
+                    rewardCount = (int)reward.g_ticket_num;
                 }
                 else if (reward.gemNormal > 0)
                 {
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.Gem);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = mpb.ed.GetItemLanguage(3u, 0u);
-                    num = reward.gemNormal;
+                    rewardCount = reward.gemNormal;
                 }
                 else if (reward.gemRare > 0)
                 {
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.Gem_Rare);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = mpb.ed.GetItemLanguage(4u, 0u);
-                    num = reward.gemRare;
+                    rewardCount = reward.gemRare;
                 }
                 else if (reward.gemSpecial > 0)
                 {
                     RewardPresentIcon.EditItemData(GameConfig.PresentItemType.Gem_Special);
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = mpb.ed.GetItemLanguage(5u, 0u);
-                    num = reward.gemSpecial;
+                    rewardCount = reward.gemSpecial;
                 }
                 else if (reward.gem_limited_id > 0u)
                 {
                     RewardPresentIcon.EditItemData(new PresentItemData(GameConfig.PresentItemType.Gem_Limited, reward.gem_limited_id));
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = mpb.ed.GetItemLanguage(9u, reward.gem_limited_id);
-                    num = (int)reward.gem_limited_num;
+                    rewardCount = (int)reward.gem_limited_num;
                 }
                 else if (reward.lottery_id > 0u)
                 {
                     RewardPresentIcon.EditItemData(new PresentItemData(GameConfig.PresentItemType.LotteryTicket, reward.lottery_id));
                     RewardUnitIcon.cachedGameObject.SetActive(false);
                     rewardText = mpb.ed.GetItemLanguage(10u, reward.lottery_id);
-                    num = (int)reward.lottery_num;
+                    rewardCount = (int)reward.lottery_num;
                 }
                 else if (reward.units != null && reward.units.Length > 0 && reward.units[0].unitId > 0u)
                 {
@@ -2035,7 +2035,7 @@ public class ArenaPageManager : ManagerPageBase
                     RewardUnitIcon.cachedGameObject.SetActive(true);
                     Unit unit = RewardUnitIcon.EditUnitData(false, false, false, charaData, false, true, InfiniteScrollItemBase.SortType.None, (Net.FriendData)null, (Unit)null, 1u, false, true, -1);
                     rewardText = string.Format("{0} {1}", mpb.ed.GetLanguageData(unit.langId), mpb.ed.GetLanguageData(unit.langId2));
-                    num = reward.units[0].unitNum;
+                    rewardCount = reward.units[0].unitNum;
                 }
                 else
                 {
@@ -2044,7 +2044,7 @@ public class ArenaPageManager : ManagerPageBase
                 }
                 // Label reads "<name> <calcStr><count>". If the matched reward has no kind, only
                 // the separator and 0 remain.
-                rewardText = string.Format("{0} {1}{2}", rewardText, calcStr, num);
+                rewardText = string.Format("{0} {1}{2}", rewardText, calcStr, rewardCount);
             }
 
             // With no matching reward, the label is set to an empty string.
