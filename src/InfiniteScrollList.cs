@@ -70,11 +70,11 @@ public class InfiniteScrollList : InfiniteScrollBase
 		if (beforeIdPos != _idPos) {
 			beforeIdPos = _idPos;
 
-			InfiniteScrollListItem[] obj = table.GetComponentsInChildren<InfiniteScrollListItem>();
+			InfiniteScrollListItem[] rowItems = table.GetComponentsInChildren<InfiniteScrollListItem>();
 
 			// Walks from one row above the top row; rows that already have an object are skipped,
 			// so no row is built twice.
-			int _length = (table.viewCount <= obj.Length) ? obj.Length : list.datas.Count;
+			int _length = (table.viewCount <= rowItems.Length) ? rowItems.Length : list.datas.Count;
 			for (int i = beforeIdPos - 1; i < beforeIdPos + _length; i ++) {
 
 				if (i < 0) continue;
@@ -83,7 +83,7 @@ public class InfiniteScrollList : InfiniteScrollBase
 				var menuDatas = list[i];
 
 				bool _isChild = false;
-				foreach (InfiniteScrollListItem _child in obj) {
+				foreach (InfiniteScrollListItem _child in rowItems) {
 					if (_child.listNo == i) {
 						_isChild = true;
 						break;
@@ -106,16 +106,16 @@ public class InfiniteScrollList : InfiniteScrollBase
 		// gap in the list.
 		if (!CheckDataAvailable(_menu.romType)) return;
 
-		GameObject obj = NGUITools.AddChild(table.gameObject, listItemPrefab);
+		GameObject rowObject = NGUITools.AddChild(table.gameObject, listItemPrefab);
 
 		// Rows begin 30 units down and step by cell height plus padding.
 		Vector3 v3Pos = new Vector3(0, -30 + (_listNo * -(this.cellHeight + this.cellPadiding)), 0);
-		obj.transform.localPosition = v3Pos;
-		obj.name = _listNo.ToString();
+		rowObject.transform.localPosition = v3Pos;
+		rowObject.name = _listNo.ToString();
 
-		InfiniteScrollListItem _item = obj.GetComponent<InfiniteScrollListItem>();
+		InfiniteScrollListItem _item = rowObject.GetComponent<InfiniteScrollListItem>();
 		if ((_item == null) || (_menu ==null)) {
-			UnityEngine.Object.DestroyObject(obj);
+			UnityEngine.Object.DestroyObject(rowObject);
 		} else {
 			_item.listNo = _listNo;
 			_item.menu = _menu;
