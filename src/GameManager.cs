@@ -151,29 +151,29 @@ public partial class GameManager : MonoBehaviour
 							if (!isCharaDetail && bUnit.isBack)
 							{
 								Vector2 vec = iMng.TouchPos_Center.FlipY() - touchBuddyP;
-								float val;
+								float dragDistance;
 								// The front icon swaps by dragging down (negative y) and the back
 								// icon by dragging up. Each is clamped to 0..10.
-								bool f = (bUnit.front == touchBuddyUnit);
-								if (f)
+								bool isFront = (bUnit.front == touchBuddyUnit);
+								if (isFront)
 								{
-									val = Mathf.Clamp(-vec.y, 0, 10);
+									dragDistance = Mathf.Clamp(-vec.y, 0, 10);
 								}
 								else
 								{
-									val = Mathf.Clamp(vec.y, 0, 10);
+									dragDistance = Mathf.Clamp(vec.y, 0, 10);
 								}
 								// A drag of 10 units marks the swap. It jumps to End in the same
 								// frame, so the drag is reset and the change is applied right
 								// away.
-								if (10 <= val)
+								if (10 <= dragDistance)
 								{
 									isBuddyChange = true;
 									goto case InputManager.TouchAction.End;
 								}
-								// The drag fraction is val / 50, so it ranges over 0..0.2. For
-								// example, val 5 gives 0.1.
-								changeMng.Drag(touchBuddyUnit.currentBuddy, f, val / 50);
+								// The drag fraction is dragDistance / 50, so it ranges over 0..0.2. For
+								// example, dragDistance 5 gives 0.1.
+								changeMng.Drag(touchBuddyUnit.currentBuddy, isFront, dragDistance / 50);
 							}
 						}
 					}
