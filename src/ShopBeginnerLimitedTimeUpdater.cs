@@ -39,8 +39,7 @@ public class ShopBeginnerLimitedTimeUpdater : BaseLocalNotificationUpdater
 		}
 		// While a tutorial is playing, nothing is changed, including any reminder already
 		// registered.
-		TutorialData nowPlayTutorialData = SingleObject<SceneManager>.instance.getNowPlayTutorialData;
-		if (nowPlayTutorialData != null)
+		if (SingleObject<SceneManager>.instance.getNowPlayTutorialData != null)
 		{
 			return;
 		}
@@ -51,38 +50,38 @@ public class ShopBeginnerLimitedTimeUpdater : BaseLocalNotificationUpdater
 			return;
 		}
 		DateTime now = TimeUtility.GetNow();
-		List<LocalNotificationData> list = new List<LocalNotificationData>();
+		List<LocalNotificationData> reminders = new List<LocalNotificationData>();
 		// There are two reminders, 1 day and 2 days 12 hours after tutorial end. The later one
 		// must stay last, because the next check reads the last entry.
-		list.Add(new LocalNotificationData(GetNotificationTime(tutorial_end_date, new TimeSpan(1, 0, 0, 0)), "common_name_839", "common_name_840"));
-		list.Add(new LocalNotificationData(GetNotificationTime(tutorial_end_date, new TimeSpan(2, 12, 0, 0)), "common_name_839", "common_name_841"));
+		reminders.Add(new LocalNotificationData(GetNotificationTime(tutorial_end_date, new TimeSpan(1, 0, 0, 0)), "common_name_839", "common_name_840"));
+		reminders.Add(new LocalNotificationData(GetNotificationTime(tutorial_end_date, new TimeSpan(2, 12, 0, 0)), "common_name_839", "common_name_841"));
 		// If the latest reminder time has passed, every reminder has, so the pending one is
 		// removed.
-		if (list[list.Count - 1].notificationTime < now)
+		if (reminders[reminders.Count - 1].notificationTime < now)
 		{
 			lnm.UnregisterNotification(notificationParams.category);
 			return;
 		}
 		LocalNotificationData localNotificationData = new LocalNotificationData();
-		bool flag = false;
+		bool isFound = false;
 		// Picks the earliest reminder not yet past. With now at tutorial end plus 1.5 days, only
 		// the 2.5-day entry qualifies.
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < reminders.Count; i++)
 		{
-			if (list[i].notificationTime >= TimeUtility.GetNow())
+			if (reminders[i].notificationTime >= TimeUtility.GetNow())
 			{
-				localNotificationData = list[i];
-				for (int j = 0; j < list.Count; j++)
+				localNotificationData = reminders[i];
+				for (int j = 0; j < reminders.Count; j++)
 				{
-					if (localNotificationData.notificationTime > list[j].notificationTime && list[j].notificationTime > TimeUtility.GetNow())
+					if (localNotificationData.notificationTime > reminders[j].notificationTime && reminders[j].notificationTime > TimeUtility.GetNow())
 					{
-						localNotificationData = list[j];
+						localNotificationData = reminders[j];
 					}
 				}
-				flag = true;
+				isFound = true;
 			}
 		}
-		if (!flag)
+		if (!isFound)
 		{
 			return;
 		}
