@@ -136,13 +136,13 @@ public class BattleTowerManager : MonoBehaviour {
 		rollListAdviser.btm = this;
 
 		// List<BattleTowerTeam> の初期化
-		var num = 3;
-		for (var i = 0; i < num; i++) {
+		var teamCount = 3;
+		for (var i = 0; i < teamCount; i++) {
 			battleTowerTeams.Add(new BattleTowerTeam(i));
 		}
 
 		// List<BattleTowerListItem> の初期化
-		for (var i = 0; i < num; i++) {
+		for (var i = 0; i < teamCount; i++) {
 			var obj = Instantiate(battleTowerListItemPrefab) as GameObject;
 			var root = obj.transform;
 			root.parent = battleTowerListContents;
