@@ -40,21 +40,21 @@ public class BattleTowerRollListAdviser : RollListAdviser {
 		int teamNum = 3;
 		// Scroll position in item widths, rounded to one decimal; e.g. offset -250 with itemSize
 		// 100 gives -2.5.
-		double value = System.Math.Round((double)(panel.clipOffset.x / itemSize), 1);
+		double scrollOffset = System.Math.Round(panel.clipOffset.x / itemSize, 1);
 
 		// Rounds away from zero then down to a multiple of three; for -2.5 this is -3 and for 4.2
 		// it is 3.
-		double value2 = (int)(value + ((value < 0d) ? -1 : 1)) / teamNum * teamNum;
-		double value3 = (double)(btm.currentTeamNo - 1);
-		if (value < 0) {
+		double baseOffset = (int)(scrollOffset + ((scrollOffset < 0d) ? -1 : 1)) / teamNum * teamNum;
+		double teamOffset = btm.currentTeamNo - 1;
+		if (scrollOffset < 0) {
 			// For negative positions the team offset is counted back from the next lower multiple
 			// of three.
-			value3 = -((teamNum - value3) % teamNum);
+			teamOffset = -((teamNum - teamOffset) % teamNum);
 		}
-		bool isFirstFlag = (System.Math.Abs(value - (value2 + value3)) >= 1d); // trueなら無限スクロール補正が必要な状態
+		bool isFirstFlag = (System.Math.Abs(scrollOffset - (baseOffset + teamOffset)) >= 1d); // trueなら無限スクロール補正が必要な状態
 
 		// Wraps into 0 to 2; e.g. -4 % 3 is -1, corrected to 2.
-		int listPos = (int)value % teamNum;
+		int listPos = (int)scrollOffset % teamNum;
 		if (listPos < 0) {
 			listPos = (listPos + teamNum); // 0 から 2 までしかない
 		}
@@ -68,7 +68,7 @@ public class BattleTowerRollListAdviser : RollListAdviser {
 
 			var listItems = btm.battleTowerListItems; // Teamアイコン
 			if (listItems.Count > 0) {
-				int slotIndex = (int)value % listItems.Count;
+				int slotIndex = (int)scrollOffset % listItems.Count;
 				if (slotIndex < 0) { slotIndex += (listItems.Count); }
 				for (int i = 0; i < listItems.Count; i++) {
 					int index = (listItems[i].itemIndex - slotIndex) % listItems.Count;
@@ -101,9 +101,9 @@ public class BattleTowerRollListAdviser : RollListAdviser {
 	}
 
 	public int GetCenterItemIndex () {
-		double value;
-		value = System.Math.Round((double)(panel.clipOffset.x / itemSize), 1);
-		int index = ((int)value % contents.childCount);
+		double scrollOffset;
+		scrollOffset = System.Math.Round(panel.clipOffset.x / itemSize, 1);
+		int index = ((int)scrollOffset % contents.childCount);
 		if (index < 0) { index += (contents.childCount); }
 
 		return index;
