@@ -46,22 +46,20 @@ public static class DebugLog
 	public static void LogInternal(object message, LogType logType = LogType.Normal)
 	{
 		string text = message.ToString();
-		string message2 = text;
 		if (logType == LogType.Warning)
 		{
-			Debug.LogWarning(message2);
+			Debug.LogWarning(text);
 		}
 		else if (logType == LogType.Error)
 		{
-			Debug.LogError(message2);
+			Debug.LogError(text);
 		}
 		else
 		{
-			Debug.Log(message2);
+			Debug.Log(text);
 		}
-		// The 1000 here matches max. The history holds at most that many entries, dropping the
-		// oldest first.
-		if (texts.Count == 1000)
+		// The history holds at most max entries, dropping the oldest first.
+		if (texts.Count == max)
 		{
 			texts.RemoveAt(0);
 		}
