@@ -40,9 +40,9 @@ public class BannerGashaBase : MonoBehaviour
         if (!ed.banners.IsCache((uint)data.banner_id))
         {
             index = _index;
-            Texture2D tex2 = new Texture2D(64, 64);
-            uiTexture.mainTexture = tex2;
-            uiTexture.material = ResourceManager.CreateMaterial(tex2);
+            Texture2D blankTexture = new Texture2D(64, 64);
+            uiTexture.mainTexture = blankTexture;
+            uiTexture.material = ResourceManager.CreateMaterial(blankTexture);
             uiTexture.width = 264;
             uiTexture.height = 85;
 
