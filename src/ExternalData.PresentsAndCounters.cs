@@ -1246,23 +1246,23 @@ public partial class ExternalData : SingleObject<ExternalData>
 
                 // データを分割格納
                 PvPPointDatas.Add( pvpId, new Dictionary<int, int>() );
-                foreach ( var item2 in item.arenaPoints )
+                foreach ( var point in item.arenaPoints )
                 {
                     // When a floor repeats, the first point value is kept.
-                    if ( !PvPPointDatas[pvpId].ContainsKey( item2.floor ) )
+                    if ( !PvPPointDatas[pvpId].ContainsKey( point.floor ) )
                     {
-                        PvPPointDatas[pvpId].Add( item2.floor, item2.apt );
+                        PvPPointDatas[pvpId].Add( point.floor, point.apt );
                     }
                 }
 
                 // 階ごとの報酬
                 PvPFloorRewards.Add( pvpId, new Dictionary<int, ArenaFloorReward>() );
-                foreach ( var item2 in item.arenaFloorRewards )
+                foreach ( var floorReward in item.arenaFloorRewards )
                 {
                     // When a floor repeats, the first reward is kept.
-                    if ( !PvPFloorRewards[pvpId].ContainsKey( item2.floor ) )
+                    if ( !PvPFloorRewards[pvpId].ContainsKey( floorReward.floor ) )
                     {
-                        PvPFloorRewards[pvpId].Add( item2.floor, item2 );
+                        PvPFloorRewards[pvpId].Add( floorReward.floor, floorReward );
                     }
                 }
 
@@ -1272,12 +1272,12 @@ public partial class ExternalData : SingleObject<ExternalData>
                 PvPRankingTable.Add( pvpId, new Dictionary<int, RankingTableData>() );
                 // Ranking rows are keyed by their order in the asset, starting at 0. The ranking
                 // table uses the same index, so both tables line up.
-                foreach ( var item2 in item.arenaRankingRewards )
+                foreach ( var rankingReward in item.arenaRankingRewards )
                 {
-                    PvPRankingRewards[pvpId].Add( rankingIndex, item2 );
+                    PvPRankingRewards[pvpId].Add( rankingIndex, rankingReward );
                     // The ranges depend on usePvPGlobalRankingReward at load time. If that setting
                     // changes, the data has to be loaded again.
-                    PvPRankingTable[pvpId].Add( rankingIndex, new RankingTableData( item2.GetRankingStart( playerParamInfo.usePvPGlobalRankingReward ), item2.GetRankingEnd( playerParamInfo.usePvPGlobalRankingReward ) ) );
+                    PvPRankingTable[pvpId].Add( rankingIndex, new RankingTableData( rankingReward.GetRankingStart( playerParamInfo.usePvPGlobalRankingReward ), rankingReward.GetRankingEnd( playerParamInfo.usePvPGlobalRankingReward ) ) );
                     rankingIndex++;
                 }
             }
@@ -1311,21 +1311,21 @@ public partial class ExternalData : SingleObject<ExternalData>
 
                     // データを分割格納
                     PvPPointDatas.Add( pvpId, new Dictionary<int, int>() );
-                    foreach ( var item2 in item.arenaPoints )
+                    foreach ( var point in item.arenaPoints )
                     {
-                        if ( !PvPPointDatas[pvpId].ContainsKey( item2.floor ) )
+                        if ( !PvPPointDatas[pvpId].ContainsKey( point.floor ) )
                         {
-                            PvPPointDatas[pvpId].Add( item2.floor, item2.apt );
+                            PvPPointDatas[pvpId].Add( point.floor, point.apt );
                         }
                     }
 
                     // 階ごとの報酬
                     PvPFloorRewards.Add( pvpId, new Dictionary<int, ArenaFloorReward>() );
-                    foreach ( var item2 in item.arenaFloorRewards )
+                    foreach ( var floorReward in item.arenaFloorRewards )
                     {
-                        if ( !PvPFloorRewards[pvpId].ContainsKey( item2.floor ) )
+                        if ( !PvPFloorRewards[pvpId].ContainsKey( floorReward.floor ) )
                         {
-                            PvPFloorRewards[pvpId].Add( item2.floor, item2 );
+                            PvPFloorRewards[pvpId].Add( floorReward.floor, floorReward );
                         }
                     }
 
@@ -1333,12 +1333,12 @@ public partial class ExternalData : SingleObject<ExternalData>
                     int rankingIndex = 0;
                     PvPRankingRewards.Add( pvpId, new Dictionary<int, ArenaRankingReward>() );
                     PvPRankingTable.Add( pvpId, new Dictionary<int, RankingTableData>() );
-                    foreach ( var item2 in item.arenaRankingRewards )
+                    foreach ( var rankingReward in item.arenaRankingRewards )
                     {
-                        PvPRankingRewards[pvpId].Add( rankingIndex, item2 );
+                        PvPRankingRewards[pvpId].Add( rankingIndex, rankingReward );
                         // The index matches the reward row, and the global flag is read when the
                         // callback runs.
-                        PvPRankingTable[pvpId].Add( rankingIndex, new RankingTableData( item2.GetRankingStart( playerParamInfo.usePvPGlobalRankingReward ), item2.GetRankingEnd( playerParamInfo.usePvPGlobalRankingReward ) ) );
+                        PvPRankingTable[pvpId].Add( rankingIndex, new RankingTableData( rankingReward.GetRankingStart( playerParamInfo.usePvPGlobalRankingReward ), rankingReward.GetRankingEnd( playerParamInfo.usePvPGlobalRankingReward ) ) );
                         rankingIndex++;
                     }
                 }
