@@ -144,11 +144,9 @@ namespace Game.Tests
 				rows.Select(r => r.titleLabel.text + " " + r.pointLabel.text + " " + r.achievedMark.activeSelf));
 			// The top's team button: the team page's roll list scrolls.
 			Click("SceneLabelContents.OnClickBackButton");
-			Assert.True(RunUntil(() => EngineHost.FindActive<ArenaPageManager>().transitMode == TransitMode.Arena_Top && !sm.isTransiting, 300));
+			Open<ArenaPageManager>(TransitMode.Arena_Top);
 			Click("ArenaPageManager.OnClickArenaTop_EditDeckButton");
-			EngineHost.Frames(20);
-			Assert.Equal(TransitMode.Arena_Location, EngineHost.FindActive<ArenaPageManager>().transitMode);
-			Assert.True(EngineHost.FindActive<ArenaPageManager>().dataPageArenaLocation.rollListAdviserCollider.enabled);
+			Assert.True(Open<ArenaPageManager>(TransitMode.Arena_Location).dataPageArenaLocation.rollListAdviserCollider.enabled);
 			AssertNoErrors();
 		}
 
