@@ -152,7 +152,7 @@ public class EvolveUXManager : MonoBehaviour, MixUXcontroller.IUXPlayer
 	/// </summary>
 	public bool isEnd()
 	{
-		// Only End counts as finished; Exit is still playing the result section for one frame.
+		// Only End counts as finished; Exit is still playing the result section.
 		return phase == Phase.End;
 	}
 
@@ -269,16 +269,16 @@ public class EvolveUXManager : MonoBehaviour, MixUXcontroller.IUXPlayer
 			}
 			break;
 
-			// Moves to End on the first Exit frame, so the instance is destroyed here only if the
-			// result clip has already stopped.
+			// Stays in Exit while the result clip plays; once it has stopped, the instance is
+			// destroyed and the phase moves to End.
 			case Phase.Exit:
 			if(evolvePlayer && evolvePlayer.stop)
 			{
 				GameObject.Destroy(evolve.cachedGameObject);
 				evolve = null;
 				evolvePlayer = null;
+				phase = Phase.End;
 			}
-			phase = Phase.End;
 			break;
 			
 			case Phase.End:

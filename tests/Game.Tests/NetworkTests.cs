@@ -95,6 +95,14 @@ namespace Game.Tests
 			Click("EvolvePageManager.OnClickEvolve");
 			Assert.True(RunUntil(() => Screen().Contains(ux), 30), "the animation never played");
 			Assert.True(RunUntil(() => Screen().Contains("[ss: result- playing]"), 600), "the last part never played");
+			// A tap while the evolution's last part plays does not cut it short (the awakening's ends on that tap).
+			if (charaNo == 1)
+			{
+				PlayerHost.Touch(new[] { "100", "100" });
+				EngineHost.Frames(5);
+				Assert.Contains("[ss: result- playing]", Screen());
+				Assert.True(RunUntil(() => !Screen().Contains("[ss: result-"), 60), "the last part never ended");
+			}
 			PlayerHost.Touch(new[] { "100", "100" });
 			string evolved = ed.GetLanguageData(ed.GetUnit(evolvedId).langId2);
 			Assert.True(RunUntil(() => EngineHost.FindActive<UnitDetailPageManager>() != null && EngineHost.FindActive<UnitDetailInfo>().name2Label.text == evolved, 600), "the evolved unit's detail never opened");
