@@ -444,7 +444,7 @@ public partial class ExternalData : SingleObject<ExternalData> {
             return BuddyUnitList.ToArray();
         }
         //存在チェック
-        if (connectSkill.id == 0) {
+        if (connectSkill == null || connectSkill.id == 0) {
             return BuddyUnitList.ToArray();
         }
         //ステート1~5まである条件の内
@@ -564,10 +564,11 @@ public partial class ExternalData : SingleObject<ExternalData> {
                         //掛け算になるのでどちらか比較して回ってあげる
                         for (int i = 0; i < ParamIdList_a.Count; i++) {
                             if (ParamIdList_a[i] == ParamIdList_b[i]) {
-                                // Removing inside the loop shifts later items down, so the element
-                                // after each removed one is skipped.
+                                // Removing shifts later items down, so the same index is looked at
+                                // again.
                                 ParamIdList_a.Remove(ParamIdList_a[i]);
                                 ParamIdList_b.Remove(ParamIdList_b[i]);
+                                i--;
                             }
                         }
                         if (ParamIdList_a.Count > 0 && ParamIdList_b.Count > 0) {

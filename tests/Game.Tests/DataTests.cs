@@ -18,7 +18,7 @@ namespace Game.Tests
 	public class DataTests : GameTest
 	{
 		// Units made here (id, attribute, types: 1 Leaf, 2 Mist, 3 Sand, 4 Rogue).
-		static readonly Dictionary<uint, Unit> units = new[] { U(1001, 3, 1), U(1002, 2, 2), U(1003, 1, 1, 4), U(1004, 4, 1), U(1005, 5, 3), U(1006, 3, 1) }.ToDictionary(u => u.id);
+		static readonly Dictionary<uint, Unit> units = new[] { U(1001, 3, 1), U(1002, 2, 2), U(1003, 1, 1, 4), U(1004, 4, 1), U(1005, 5, 3), U(1006, 3, 1), U(1007, 2, 4, 1) }.ToDictionary(u => u.id);
 
 		static Unit U(uint id, int attr, params uint[] types)
 		{
@@ -143,6 +143,9 @@ namespace Game.Tests
 			Assert.Empty(Match(fireAndWind, 1001, 1006));
 			Assert.Empty(Match(fireAndWind, 1003, 1002));
 			Assert.Empty(Match(fireAndWind, 1003));
+			// Two units that meet the same two of three conditions are no matching pair; an unknown skill matches none.
+			Assert.Empty(Match(Connect(State.Affiliation, "1,3,4", Limited.match), 1003, 1007));
+			Assert.Empty(ed.ConnectSkillMatch(99u, new[] { new CharaData { chara_id = 1001 }, new CharaData { chara_id = 1002 } }));
 			Assert.Equal(new uint[] { 1001, 1002 }, Match(noLight, 1001, 1002));
 			Assert.Empty(Match(noLight, 1001, 1004));
 
