@@ -674,17 +674,18 @@ public class CommonTips : LanguageUtil
 
         if (uiOperator != null)
         {
-            // Only an Idle operator is woken up here. An operator that is already Enable or Stop
-            // keeps its state.
-            if (uiOperator.operation == UIOperator.eOperation.Idle)
+            // An Idle operator, or one that a screen with no hint stopped, is woken up here. An
+            // operator that is already Enable keeps its state.
+            if (uiOperator.operation != UIOperator.eOperation.Enable)
             {
                 uiOperator.operation = UIOperator.eOperation.Enable;
             }
         }
 
         // The bool check on tips uses Unity's object test, so it also catches a label that has
-        // been destroyed but is not yet null.
-        if (!tips) return;
+        // been destroyed but is not yet null. Before Start has set uiOperator the text is left
+        // unset, so a later call sets it and starts the slide.
+        if (!tips || uiOperator == null) return;
 
         // The same text gives no restart, so coming back to a screen with an unchanged hint does
         // not reset a scroll that is already running.

@@ -256,6 +256,13 @@ namespace Game.Tests
 			SceneLabelContents header = EngineHost.FindActive<SceneLabelContents>();
 			Assert.Equal(ed.GetLanguageData(LanguageConfig.SceneLabelContents.Gasha_Top), header.label.text);
 			Assert.True(header.helpButton.activeSelf);
+			// Back from the home, which has no hint, the ticker scrolls the same hint again.
+			Open<HomeManager>(SceneList.SceneHome, TransitMode.Home_Home);
+			Open<GashaPageManager>(SceneList.SceneGacha, TransitMode.Gasha_Top);
+			Transform ticker = EngineHost.FindActive<CommonTips>().tips.transform;
+			float x = ticker.localPosition.x;
+			EngineHost.Frames(10);
+			Assert.NotEqual(x, ticker.localPosition.x);
 
 			Click("SceneLabelContents.OnClickHelpButton");
 			EngineHost.Frames(30);
