@@ -383,14 +383,14 @@ public class InAppGameManager : SingleObject<InAppGameManager> {
 	public void FirstPlaySettingDownload(Action callback)
 	{
 		// Only files bundled with the app are read here. On failure nothing is set and the
-		// callback is never called.
+		// network-error window is shown; its button starts again from the boot.
 		StartCoroutine(SingleObject<AssetBundleResource.ABRManager>.instance.LoadInAppGameData(
 		(InAppGameData succeeded) =>
 		{
 			SetInAppGameData(succeeded);
 			if (callback != null) callback();
 		}
-		, (string failed) => { }));
+		, (string failed) => { SingleObject<CommonManager>.instance.pageManager.pageNetworkError.Open(); }));
 	}
 
 	public void SetInAppGameData(InAppGameData data)

@@ -14,7 +14,18 @@ namespace Game.Tests
 		[Fact]
 		public void ANewAccountPlaysTheFirstBattleThenWalksTheTutorialStepsToItsEnd()
 		{
-			BootWithAccount(a => a["tutorial_end_date"] = null);
+			string inApp = null;
+			BootWithData(dir =>
+			{
+				EditJson(dir, "account.json", a => a["tutorial_end_date"] = null);
+				inApp = Path.Combine(dir, "dl", InAppGameData.GetBinPath());
+				File.Move(inApp, inApp + ".off");
+			});
+			// The first battle's data could not be had: the network-error window says so, and its button starts again.
+			PassTitle();
+			Assert.True(RunUntil(() => Screen().Contains("bodyLabel [label: Could not connect to the server."), 300), "no network-error window");
+			File.Move(inApp + ".off", inApp);
+			Click("CommonPageManager.OnClickErrorWindow");
 			PassTitle();
 			Assert.True(RunUntil(() => EngineHost.FindActive<BattlePageManager>() != null), "the first battle never opened");
 			Assert.True(ed.IsInAppFirstBattle);
