@@ -42,10 +42,6 @@ public class TutorialEventButton : LanguageUtil
 			return;
 		}
 
-		// last is set before the checks below, so a tap that returns early still blocks a repeat
-		// tap on this button.
-		last = this;
-
 		this.tutorialData = SingleObject<SceneManager>.instance.getNowPlayTutorialData;
 
 		if(this.tutorialData == null || SingleObject<TutorialManager>.instance.isTutorialPlay ==false )
@@ -65,7 +61,9 @@ public class TutorialEventButton : LanguageUtil
 			return;
 		}
 
-		// The page advances only after every guard has passed.
+		// The page advances only after every guard has passed; only then does this button count
+		// as the last one tapped, so a tap that returns early leaves it free for the next.
+		last = this;
 		SingleObject<TutorialManager>.instance.PlayNextPage();
 
 		if (GetComponent<UnitIconBase> ()) 
